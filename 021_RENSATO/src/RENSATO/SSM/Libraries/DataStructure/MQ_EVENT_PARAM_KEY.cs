@@ -1,0 +1,20 @@
+using System;
+
+namespace RENSATO.SSM.Libraries.DataStructure
+{
+    /// <summary>
+    /// Parameter names used in message-queue event payloads; senders and receivers must use
+    /// identical spelling and case.
+    /// </summary>
+    public class MQ_EVENT_PARAM_KEY
+    {
+        public MQ_EVENT_PARAM_KEY() {}
+
+        public static readonly String MESSAGE = "message";
+        public static readonly String PLAYTIME = "playtime";
+        public static readonly String NAME = "name";
+        public static readonly String NAME2 = "name2";
+        public static readonly String PEER_ADDRESS = "peerAddress";
+
+    }
+}

@@ -1,0 +1,22 @@
+namespace RENSATO.SSM.Libraries.DataStructure
+{
+    /// <summary>
+    /// Only NONE has an explicit value; the others number upward from 1 in declaration order.
+    /// Inserting a member shifts every later value.
+    /// </summary>
+    public enum SSL_STATUS
+    {
+        NONE = 0x00,
+        SUPPORT_RENSATO_DEVICE_CERTIFICATE,
+        SUPPORT_SELF_SIGNED_CERTIFICATE,
+        INVALID_RENSATO_DEVICE_CERTIFICATE_MACADDRESS,
+        RENSATO_DEVICE_CERTIFICATE_EXPIRED,
+        INVALID_RENSATO_DEVICE_CERTIFICATE_CHAIN,
+        INVALID_RENSATO_ROOT_CA,
+        RENSATO_ROOT_CA_EXPIRED,
+        RENSATO_ROOT_CA_STORED_FAIL,
+        UNKNOWN_CERTIFICATE,
+        CHANGED_CERTIFICATE,
+        INVALID_DEVICE_CERTIFICATE,
+    }
+}

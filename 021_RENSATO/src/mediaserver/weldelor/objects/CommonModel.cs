@@ -1,0 +1,4 @@
+namespace  mediaserver.weldelor.objects
+{
+    public delegate int OnResponse(RequestObj res);
+}

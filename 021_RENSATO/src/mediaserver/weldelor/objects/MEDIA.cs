@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Control;
+
+
+namespace mediaserver.weldelor.objects
+{
+    /// <summary>
+    /// Serializable so the whole stream, including its frame list, can be copied or persisted as
+    /// one graph.
+    /// </summary>
+    [Serializable]
+    public class MEDIA
+    {
+        /// <summary>
+        /// Starts empty, never null, so callers can append frames without a check.
+        /// </summary>
+        public List<Frame> frames = new List<Frame>();
+        public uint m_nSessID;
+        public uint m_nMediaID;
+        public Guid m_Uuid;
+        public string m_strMulticastIP = "";
+        public ushort m_nMulticastPort;
+        public MetaInfo m_MetaInfo;
+
+        public string m_strName = "";
+
+        public STREAM_TYPE m_nStreamType;
+        public int m_nMediaControlID;
+        public CAMERA_VIEW_MODE m_nViewMode;
+
+    }
+}

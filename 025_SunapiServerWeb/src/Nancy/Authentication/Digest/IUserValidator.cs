@@ -1,0 +1,13 @@
+using RENSATO.SSM.Libraries.DataStructure;
+using Nancy.Security;
+
+namespace Nancy.Authentication.Digest 
+{
+    /// <summary>
+    /// Implementations turn a parsed digest authorization into a user identity.
+    /// </summary>
+    public interface IUserValidator 
+    {
+        IUserIdentity Validate(DigestAuthenticationInfo digestAuthenticationInfo);
+    }
+}
