@@ -375,7 +375,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
                 return true;
             }
 
-            strMac = SystemConfig.GetValue("MacAddress");
+            strMac = SystemConfig.GetValue("MacAddress", "");
 
             // The configured MAC is compared case-insensitively, while the list below needs an
             // exact match.

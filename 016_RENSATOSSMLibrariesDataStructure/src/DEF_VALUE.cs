@@ -36,6 +36,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public static readonly int EVENT_PLAYBACK_PRE_TIME = -5; // -5sec (if val is 5, is playback start time -5sec, 기본 Event Playback start time 을 -5sec 로 정의함)
 
         public static readonly ushort DEFAULT_REMOTE_PORT = 4510;
+        /// <summary>Added to a request's sub-command to mark its response (007 SystemService).</summary>
+        public const int MASK_RESPONSE = 0x8000;
         public static readonly ushort DEFAULT_REMOTE_SSL_PORT = 4512;
         public static readonly ushort DEFAULT_VMD_PORT = 19190;
         public static readonly ushort DEFAULT_VMG_PORT = 19191;
@@ -91,24 +93,21 @@ namespace RENSATO.SSM.Libraries.DataStructure
     public class UI_INI_CONFIG
     {
         /// <summary>
-        /// No CharSet is given, so strings are marshalled as ANSI. Characters outside the system
-        /// code page do not survive a write and read.
+        /// Profile calls go to the managed PrivateProfile (UTF-8 files), which also runs on Mono.
         /// </summary>
-        [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "GetPrivateProfileString")]
-        private static extern int GetPrivateProfileString(
+        private static int GetPrivateProfileString(
         string section,
         string key,
         string def,
         System.Text.StringBuilder retVal,
         int size,
-        string path);
+        string path) => PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, path);
 
-        [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "WritePrivateProfileString")]
-        private static extern long WritePrivateProfileString(
+        private static long WritePrivateProfileString(
         string section,
         string key,
         string val,
-        string path);
+        string path) => PrivateProfile.WritePrivateProfileString(section, key, val, path);
 
         /// <summary>
         /// strViewer is the INI section name.
@@ -117,7 +116,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         {
             string strMgrType = CommUtil.GetModelType().ToString();
 
-            String strPath = CommUtil.GetDBPath() + @"\" + strMgrType + "_UIConfig.ini";
+            String strPath = System.IO.Path.Combine(CommUtil.GetDBPath(), strMgrType + "_UIConfig.ini");
             return WritePrivateProfileString(strViewer, strKey, value, strPath);
         }
 
@@ -132,7 +131,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
             {
                 string strMgrType = CommUtil.GetModelType().ToString();
 
-                String strPath = CommUtil.GetDBPath() + @"\" + strMgrType + "_UIConfig.ini";
+                String strPath = System.IO.Path.Combine(CommUtil.GetDBPath(), strMgrType + "_UIConfig.ini");
                 System.Text.StringBuilder sb = new System.Text.StringBuilder(2000);
                 try
                 {

@@ -16,18 +16,18 @@ namespace RENSATO.SSM.Libraries.DataStructure
     public class INI_VALUE
     {
         /// <summary>
-        /// Win32 profile reader. It copies at most size-1 characters into retVal and substitutes
+        /// Profile reader (managed PrivateProfile, same contract as the Win32 call). It copies at most size-1 characters into retVal and substitutes
         /// def when the file, section or key is absent.
         /// </summary>
-        [DllImport("kernel32.dll")]
-        static extern int GetPrivateProfileString(String section, String key, String def, StringBuilder retVal, int size, String path);
+        static int GetPrivateProfileString(String section, String key, String def, StringBuilder retVal, int size, String path)
+            => PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, path);
 
         /// <summary>
-        /// Win32 profile writer. It creates the file, section or key as needed. Its result is
+        /// Profile writer (managed PrivateProfile). It creates the file, section or key as needed. Its result is
         /// handed back to callers unchanged; nonzero means the write succeeded.
         /// </summary>
-        [DllImport("kernel32.dll")]
-        static extern long WritePrivateProfileString(String section, String key, String val, String path);
+        static long WritePrivateProfileString(String section, String key, String val, String path)
+            => PrivateProfile.WritePrivateProfileString(section, key, val, path);
 
         #region public static void ReadIniConfig() : 시스템 매니저에서 Config 파일 읽기 
 
@@ -234,6 +234,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
             SETUP_INSTANTVIEWER_SIZE = (GetInitValue("CONSOLE", "SETUP_INSTANTVIEWER_SIZE") == "Y") ? true : false;
             SETUP_INSTANTVIEWER_ARRANGE = (GetInitValue("CONSOLE", "SETUP_INSTANTVIEWER_ARRANGE") == "Y") ? true : false;
+            SETUP_FPS_FRAMERATE = (GetInitValue("CONSOLE", "SETUP_FPS_FRAMERATE") == "Y") ? true : false;
             strValue = GetInitValue("CONSOLE", "SETUP_INSTANTVIEWER_NUM");
             // Assigned directly from the call, so strValue still holds SETUP_INSTANTVIEWER_NUM for
             // the parse on the next line.
@@ -351,8 +352,14 @@ namespace RENSATO.SSM.Libraries.DataStructure
         /// </summary>
         private static string GetModelSection()
         {
+            return GetModelSection(CommUtil.GetModelType());
+        }
+
+        /// <summary>Section of the given module type (020 reads another module's settings).</summary>
+        public static string GetModelSection(MODEL_TYPE type)
+        {
             string strSection;
-            switch (CommUtil.GetModelType())
+            switch (type)
             {
                 case MODEL_TYPE.MEDIA_SERVER:
                     strSection = "MEDIASERVER";
@@ -402,7 +409,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
             }
             else
             {
-				path = CommUtil.GetInstPathRegValue() + @"\config.ini";
+				path = Path.Combine(CommUtil.GetInstPathRegValue(), "config.ini");
             }
 			return WritePrivateProfileString(GetModelSection(), strKey, value, path);
         }
@@ -420,7 +427,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
             }
             else
             {
-				path = CommUtil.GetInstPathRegValue() + @"\config.ini";
+				path = Path.Combine(CommUtil.GetInstPathRegValue(), "config.ini");
             }
 
             LogUtil.WriteLog(String.Format("SetIniValue Path({0}) Key({1}) Value({2})", path, strKey, value));
@@ -447,15 +454,15 @@ namespace RENSATO.SSM.Libraries.DataStructure
                 else if (CommUtil.GetModelType() == MODEL_TYPE.SYSTEM_MANAGER)
                 {
                     // Uses HOME on Unix and macOS, otherwise HOMEDRIVE plus HOMEPATH. The
-                    // backslash suffix below is appended in either case.
+                    // file path below is joined on in either case.
                     path = (System.Environment.OSVersion.Platform == PlatformID.Unix || System.Environment.OSVersion.Platform == PlatformID.MacOSX) ? System.Environment.GetEnvironmentVariable("HOME") : System.Environment.ExpandEnvironmentVariables("%HOMEDRIVE%%HOMEPATH%");
                     // The system manager reads a per-user properties file here instead of
                     // config.ini, but SetIniValue still writes to config.ini.
-                    path += @"\.systemanager\sm.properties";
+                    path = Path.Combine(path, ".systemanager", "sm.properties");
                 }
                 else
                 {
-                    path = CommUtil.GetInstPathRegValue() + @"\config.ini";
+                    path = Path.Combine(CommUtil.GetInstPathRegValue(), "config.ini");
                 }
 
                 // The API truncates values longer than 1999 characters to fit this buffer.
@@ -501,7 +508,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
                 }
                 else
                 {
-                    path = CommUtil.GetInstPathRegValue() + @"\config.ini";
+                    path = Path.Combine(CommUtil.GetInstPathRegValue(), "config.ini");
                 }
 
                 StringBuilder sbValue = new StringBuilder(2000);
@@ -634,6 +641,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         // 인스턴트 뷰어 타일링 사이즈 변경. Thumbnail를 이용하여 Session 획득
         public static bool SETUP_INSTANTVIEWER_SIZE = false;
         public static bool SETUP_INSTANTVIEWER_ARRANGE = false;
+        public static bool SETUP_FPS_FRAMERATE = false;
         public static int SETUP_INSTANTVIEWER_NUM = 3;
         public static string THUMBNAIL_ACTION ="";
 

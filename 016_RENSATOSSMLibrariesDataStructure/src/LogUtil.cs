@@ -17,16 +17,14 @@ namespace RENSATO.SSM.Libraries.DataStructure
             try
             {
                 String dir = Application.StartupPath;
-                dir += @"\ServiceLogs";
+                dir = Path.Combine(dir, "ServiceLogs");
                 DirectoryInfo di = new DirectoryInfo(dir);
                 if (!di.Exists)
                 {
                     di.Create();
                 }
 
-                // Month and day are not zero-padded, so month 1 day 15 and month 11 day 5 produce
-                // the same file name.
-                fs = new FileStream(dir + @"\" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + ".txt", FileMode.Append, FileAccess.Write);
+                fs = new FileStream(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".txt"), FileMode.Append, FileAccess.Write);
                 StreamWriter m_streamWriter = new StreamWriter(fs);
                 m_streamWriter.WriteLine("[" + DateTime.Now + "] " + str);
                 m_streamWriter.Close();

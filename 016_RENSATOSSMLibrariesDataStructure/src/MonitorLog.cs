@@ -3,6 +3,9 @@ namespace RENSATO.SSM.Libraries.DataStructure {
         public static int LIFE_MAX = 10;
         public uint m_nVideoCnt;
         public uint m_nAudioCnt;
+        public uint m_nMetadataCnt;
+        public uint m_nBackupCnt;
+        public uint m_nMetaImageCnt;
         public string m_sName;
         public uint m_nMID;
         public int m_nLife;

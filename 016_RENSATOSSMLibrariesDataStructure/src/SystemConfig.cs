@@ -68,5 +68,23 @@ namespace RENSATO.SSM.Libraries.DataStructure
             LogUtil.WriteLog(String.Format("Changed Config Key({0}) Value({1} -> {2})", strKey, nPreValue, value));
             return INI_VALUE.SetIniValue2(strKey, string.Format("{0}", value));
         }
+
+        /// <summary>GetValue(string, int) in the config of another module (022 reads the console's WATCH).</summary>
+        public static int GetValue(string strKey, int nDefault, MODEL_TYPE type)
+        {
+            MODEL_TYPE current = CommUtil.GetModelType();
+            CommUtil.SetModelType(type);
+            try { return GetValue(strKey, nDefault); }
+            finally { CommUtil.SetModelType(current); }
+        }
+
+        /// <summary>SetValue2(string, int) in the config of another module.</summary>
+        public static long SetValue2(string strKey, int value, MODEL_TYPE type)
+        {
+            MODEL_TYPE current = CommUtil.GetModelType();
+            CommUtil.SetModelType(type);
+            try { return SetValue2(strKey, value); }
+            finally { CommUtil.SetModelType(current); }
+        }
     }
 }

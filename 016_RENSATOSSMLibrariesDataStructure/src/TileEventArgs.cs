@@ -70,4 +70,20 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public Guid m_nCamUID = Guid.Empty;
 
     }
+
+    // Ported from the 021 twin DataEventArgs.cs (left out of the build): 017 raises it.
+    public class DecodedFrameEventArgs : EventArgs
+    {
+        public DecodedFrameEventArgs() { }
+
+        public UInt32 m_nMediaID;
+        public UInt16 m_nWidth;
+        public UInt16 m_nHeight;
+        public SYSTEM_TIME m_tRecTime;
+        /// <summary>
+        /// The frame bytes are held by reference. A handler that keeps the array shares it with
+        /// whoever raised the event.
+        /// </summary>
+        public Byte[] m_btFrame;
+    }
 }

@@ -17,8 +17,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         /// Returns milliseconds since boot as a 32-bit value. Compare two readings with GetTickDiff
         /// rather than by subtracting.
         /// </summary>
-        [DllImport("kernel32.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "GetTickCount")]
-        public static extern UInt32 GetTickCount();
+        public static UInt32 GetTickCount() { return unchecked((UInt32)Environment.TickCount); }
 
         /// <summary>
         /// The result is negative while the key is down (high bit set). The low bit holds the

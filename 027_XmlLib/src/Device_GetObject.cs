@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using RENSATO.SSM.Libraries.Xml;
 
 [System.SerializableAttribute()]
 [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]

@@ -126,6 +126,14 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         //------------------------------------------------------------------------
         public Camera(Camera camera) : base(camera)
         {
+            // MediaServer-line fields; the LED colours get their own dictionary.
+            m_nAIStatus = camera.m_nAIStatus;
+            LedIndex = camera.LedIndex;
+            LedColor = new System.Collections.Generic.Dictionary<int, LED_INDICATOR_COLOR>(camera.LedColor);
+            MetaShareMode = camera.MetaShareMode;
+            ParkedVehicleCount = camera.ParkedVehicleCount;
+            ParkedVehicleMax = camera.ParkedVehicleMax;
+            ChannelIndex = camera.ChannelIndex;
             // The copy starts from the empty, field-initialised dictionary. Because values are
             // read through GetVideoProfile, a type missing in the source becomes 0, or its enum
             // value for an extension source. The copy therefore always holds all five keys.
@@ -234,6 +242,29 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         [JsonProperty("AudioOutInfo")]
         [MessageDistributor(MessageType.Configuration | MessageType.Status)]
         public  AudioOutInfo            m_AudioOutInfo              = new AudioOutInfo();                           //!< audio output information
+
+        // MediaServer-line fields (AI status, LED, parking and metadata sharing of the device).
+        [MessageDistributor(MessageType.Configuration)]
+        [JsonProperty("AIStatus")]
+        public AI_STATUS m_nAIStatus = AI_STATUS.NONE;
+
+        [MessageDistributor(MessageType.Configuration)]
+        public int LedIndex = 0;
+
+        [MessageDistributor(MessageType.Configuration)]
+        public int ParkedVehicleCount = 0;
+
+        [MessageDistributor(MessageType.Configuration)]
+        public int ParkedVehicleMax = 0;
+
+        [MessageDistributor(MessageType.Configuration)]
+        public int ChannelIndex = 0;
+
+        [MessageDistributor(MessageType.Configuration)]
+        public METADATA_SHARE_MODE MetaShareMode = METADATA_SHARE_MODE.NONE;
+
+        [MessageDistributor(MessageType.Configuration)]
+        public System.Collections.Generic.Dictionary<int, LED_INDICATOR_COLOR> LedColor = new System.Collections.Generic.Dictionary<int, LED_INDICATOR_COLOR>();
 
         #endregion
 

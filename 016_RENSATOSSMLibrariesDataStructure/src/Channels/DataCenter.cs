@@ -6,7 +6,10 @@ using System.Threading;
 using RENSATO.SSM.Base.Utilities;
 using RENSATO.SSM.Fundamentals.Define;
 using RENSATO.SSM.Libraries.DataStructure.Control;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
+using XmlLib;
+using CameraEx = RENSATO.SSM.MediaServer.Library.DataCenter.CameraEx;
 
 namespace RENSATO.SSM.Libraries.DataStructure.Channels
 {
@@ -108,7 +111,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             this.Clear();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             this.Clear();
         }
@@ -284,6 +287,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             if (channel == null)
                 return;
 
+            bool bChanged = false;
             try
             {
                 lock (m_lstChannel)
@@ -292,6 +296,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
                     if (node == null)
                     {
                         AddChannel(channel);
+                        bChanged = true;
                         return;
                     }
 
@@ -299,12 +304,14 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
                     {
                         DeleteChannel(channel.Uuid);
                         AddChannel(channel);
+                        bChanged = true;
                         return;
                     }
 
                     // The node stays where it is: its children are kept, and it is not moved even
                     // when the new unit carries a different ParentUuid.
                     node.m_Unit = channel;
+                    bChanged = true;
                 }
             }
             catch (Exception ex)
@@ -316,6 +323,19 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             finally
             {
                 SortChannels();
+                // Listeners (addObjectChangedEventHandler) hear of every added, replaced or
+                // updated camera, sensor and relay; other kinds come as NONE.
+                if (bChanged)
+                {
+                    CHANGED_OBJECT_TYPE messageType = CHANGED_OBJECT_TYPE.NONE;
+                    switch (channel.ChannelType)
+                    {
+                        case CHANNEL_TYPE.CAMERA: messageType = CHANGED_OBJECT_TYPE.CAMERA; break;
+                        case CHANNEL_TYPE.SENSOR: messageType = CHANGED_OBJECT_TYPE.SENSOR; break;
+                        case CHANNEL_TYPE.RELAY: messageType = CHANGED_OBJECT_TYPE.RELAY; break;
+                    }
+                    ObjectChangedEvent(channel.Uuid, messageType, channel);
+                }
             }
         }
 
@@ -2119,5 +2139,241 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
 
             return 0;
         }
+        #region [MediaServer line: device sub channels, RTSP session keys, change listeners]
+        public enum CHANGED_OBJECT_TYPE
+        {
+            NONE = 0x00000000,
+            CAMERA = 0x00000100,
+            PROFILE = 0x00000101,
+            SENSOR = 0x00000200,
+            RELAY = 0x00000300
+        }
+        private List<uint> m_rtspSessionKeyList = new List<uint>();
+
+        /// <summary>
+        /// Counts licensed devices and camera channels under a unit. Units flagged
+        /// LICENSE_DEACTIVATE are excluded, and units are grouped by device ID. Example: three
+        /// units with device ID "A" (two cameras and one sensor) and one camera with "B" give
+        /// cameraCount 2 and cameraChannelCount 3.
+        /// </summary>
+        public void GetLicenseActivatedSubChannelCount(Guid uuid, out int cameraCount, out int cameraChannelCount)
+        {
+            cameraCount = 0;
+            cameraChannelCount = 0;
+
+            if (uuid == Guid.Empty)
+                return;
+
+            lock (this.m_lstChannel)
+            {
+                UnitNode node = GetChannelNode(uuid);
+
+                if (node != null)
+                {
+                    var devGrp = GetSubChannelsAsTree(node)
+                        .Where(unit => unit.Uuid != uuid 
+                        && !unit.Capability.HasFlag(ENTITY_CAPABILITY.LICENSE_DEACTIVATE))
+                        .GroupBy(unit => unit.m_strDeviceID).ToList();
+
+                    if (devGrp != null)
+                    {
+                        foreach (var grpItem in devGrp)
+                        {
+                            var items = grpItem.GetEnumerator();
+                            // Each device-ID group counts as one device, even if the group holds
+                            // no camera channel.
+                            ++cameraCount;
+                            while (items.MoveNext())
+                            {
+                                //Set Channel Count
+                                if(items.Current.ChannelType == CHANNEL_TYPE.CAMERA)
+                                    ++cameraChannelCount;
+                            }
+                        }
+                    }
+                }
+            }
+        } //public void GetLicenseActivatedSubChannelCount(Guid uuid, out int cameraCount, out int cameraChannelCount)
+
+        /**
+         * @remarks     A하위에서 B해당 Device의 채널들만 가져온다.
+         * @param[in]   parentUuid : UUID of device('RECORDER_TYPE.RECORDING_SERVER and RECORDER_TYPE.EDGE')
+         * @param[in]   deviceID   : ID of device
+         * @param[in]   channelType : 가져올 채널 타입(Default : CHANNEL_TYPE.ALL)
+         */
+        public List<BaseUnit> GetSubChannelsByDeviceID(Guid parentUuid, string deviceID, CHANNEL_TYPE channelType = CHANNEL_TYPE.ALL, bool sortByCameraChannelNumber = false)
+        {
+            if (parentUuid == Guid.Empty)
+                return null;
+
+            var parentUnit = GetChannel(parentUuid);
+
+            if (parentUnit == null || parentUnit.ChannelType != CHANNEL_TYPE.RECORDER_SERVER)
+                return null;
+
+            List<BaseUnit> lstChannel = new List<BaseUnit>();
+
+            // deviceID가 유니크하지않다. 고로, 'recordingServerUuid'하위에서만 찾는다.
+            if (((Recorder)parentUnit).RecorderType == RECORDER_TYPE.RECORDING_SERVER)
+            {
+                lock (this.m_lstChannel)
+                {
+                    UnitNode node = GetChannelNode(parentUuid);
+                    if (node != null)
+                    {
+                        lstChannel = GetSubChannelsAsTree(node)
+                        .Where(unit => unit.m_strDeviceID == deviceID && unit.Uuid != parentUuid
+                        && (unit.ChannelType & channelType) == unit.ChannelType)
+                        .ToList();
+                    }
+                }
+            }
+            else
+            {
+                //Device의 경우 Device이하 or 자기 자신 Device가 UNIT의 Parent일 경우의 채널들
+                GetSubChannels(parentUuid, ref lstChannel);
+
+                lstChannel = lstChannel.FindAll(obj => obj.Uuid != parentUuid && (obj.ChannelType & channelType) == obj.ChannelType);
+            }
+
+            // Sorting casts every unit to CameraEx and orders by ChannelIndex ascending. It only
+            // runs when exactly CAMERA was requested.
+            if(sortByCameraChannelNumber && channelType == CHANNEL_TYPE.CAMERA)
+            {
+                lstChannel.Sort(delegate (BaseUnit x, BaseUnit y)
+                {
+                    if (((CameraEx)x).ChannelIndex > ((CameraEx)y).ChannelIndex)
+                        return 1;
+                    else if (((CameraEx)x).ChannelIndex < ((CameraEx)y).ChannelIndex)
+                        return -1;
+                    else
+                        return 0;
+                });
+            }
+
+            return lstChannel;
+        } //public List<BaseUnit> GetSubChannelsByDeviceID(Guid parentUuid, string deviceID, CHANNEL_TYPE channelType = CHANNEL_TYPE.ALL, bool sortByCameraChannelNumber = false)
+
+        /**
+         * @remarks     하위 채널을 deviceID 별로 구분하여 가져온다.
+         * @warning     주의! UUID를 해당 리스트에 포함시키지 않는다.
+         */
+        public void GetSubChannels(Guid uuid, ref Dictionary<string, List<BaseUnit>> channelInfoList, out int channelCount, CHANNEL_TYPE channelType = CHANNEL_TYPE.ALL)
+        {
+            channelCount = 0;
+            if (uuid == Guid.Empty)
+                return;
+
+            lock (this.m_lstChannel)
+            {
+                UnitNode node = GetChannelNode(uuid);
+                if (node != null)
+                {
+                    var devGrp = GetSubChannelsAsTree(node)
+                        .Where(unit => unit.Uuid != uuid && (channelType == CHANNEL_TYPE.ALL ? true : unit.ChannelType == channelType))
+                        .GroupBy(unit => unit.m_strDeviceID).ToList();
+
+                    if (devGrp != null)
+                    {
+                       foreach(var grp in devGrp)
+                       {
+                            var items = grp.GetEnumerator();
+                            //대표가되는 유닛을 추가
+                            List<BaseUnit> tmpUnitList = new List<BaseUnit>();
+                            while (items.MoveNext())
+                            {
+                                 tmpUnitList.Add(items.Current);
+                            }
+                            channelInfoList.Add(grp.Key, tmpUnitList);
+                            channelCount += tmpUnitList.Count;
+                       }
+                        var order = channelInfoList.OrderBy(channelInfo => channelInfo.Key);
+                        channelInfoList = order.ToDictionary(pair => pair.Key, pair => pair.Value);
+                    }
+                }
+            }
+        } //public void GetSubChannels(Guid uuid, ref Dictionary<string, List<BaseUnit>> channelInfoList, out int channelCount, CHANNEL_TYPE channelType = CHANNEL_TYPE.ALL)
+
+        /** @brief       하위 유닛을 지정한 리스트에 복사하여 가져온다.
+         *  @warning     주의! UUID를 해당 리스트에 포함시키지 않는다.
+         */
+        /**-----------------------------------------------------------------
+         *  RTSP
+         * -----------------------------------------------------------------*/
+        /** @remarks      Add the SessionKey to prevent them from dupulicate.
+         *  @param[in]    rtspSessionKey: rtsp session key value
+         *  @return       Add key value : true , Already exist key value : false
+         */
+        public bool AddRtspSessionKey( uint sessionKey)
+        {
+            if (m_rtspSessionKeyList.Contains(sessionKey))
+            {
+                return false;
+            }
+            else
+            {
+                m_rtspSessionKeyList.Add(sessionKey);
+                return true;
+            }  
+        } //public bool AddRtspSessionKey(uint sessionKey)
+
+        /** @remarks      Delete the SessionKey from the session key List.
+         *  @param[in]    rtspSessionKey: rtsp session key value
+         *  @return       Session key of the Remove Value : true , there is no deleted key : false 
+         */
+        public bool DeleteRtspSessionKey( uint rtspSessionKey)
+        {
+            return m_rtspSessionKeyList.Remove(rtspSessionKey);
+        } //public bool DeleteRtspSessionKey(uint rtspSessionKey)
+
+        /** @remarks      Get the all SessionKey from the session key List
+         *  @return       All the Session Key
+         */
+        public List<uint> GetAllRtspSessionKey()
+        {
+            // Returns a copy, so callers can iterate it while keys are added or removed.
+            return new List<uint>(m_rtspSessionKeyList);
+        } //public List<uint> GetAllRtspSessionKey()
+
+        #region Design Pattern - Observer
+        // Observer
+        private static event Action<Guid, CHANGED_OBJECT_TYPE, object> _objectChangedEventHandler = null;
+
+        public static void addObjectChangedEventHandler(Action<Guid, CHANGED_OBJECT_TYPE, object> callback)
+        {
+            if (callback != null)
+            {
+                _objectChangedEventHandler += callback;
+            }
+        }
+
+        public static void removeObjectChangedEventHandler(Action<Guid, CHANGED_OBJECT_TYPE, object> callback)
+        {
+            if (callback != null)
+            {
+                _objectChangedEventHandler -= callback;
+            }
+        }
+
+        /// <summary>
+        /// async void returns to the caller before the handlers run. Handlers execute on a
+        /// thread-pool task, in subscription order, and an exception thrown by a handler is not
+        /// seen by the caller. Empty Uuids are never reported.
+        /// </summary>
+        public static async void ObjectChangedEvent(Guid uuid, CHANGED_OBJECT_TYPE type, object changedObject)
+        {
+            if (uuid == Guid.Empty)
+                return;
+
+            await Task.Run(() =>
+            {
+                if (_objectChangedEventHandler != null)
+                {
+                    _objectChangedEventHandler(uuid, type, changedObject);
+                }
+            });
+        }
+        #endregion
+        #endregion
     }
 }

@@ -203,6 +203,13 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
     public class Recorder : BaseComponent
     {
         private RECORDER_TYPE m_nRecoderType;
+        [MessageDistributor(Json.MessageType.DeviceStatus)]
+        [JsonProperty("MaxBestshot")]
+        public uint MaxBestshot = 0;
+
+        public SNMP_MIB_TYPE SnmpMibType;
+        public SNMP_VERSION SnmpVersion = SNMP_VERSION.V3;
+        public SNMP_AUTH_PRIV SnmpAuthPriv = SNMP_AUTH_PRIV.SHA256_AES128;
         [MessageDistributor(Json.MessageType.Network)]
         [JsonProperty("SSLStatus")]
         public SSL_STATUS m_nSSLStatus;
@@ -275,6 +282,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             RecorderType = recorder.RecorderType;
             UserAuthorityKey = recorder.UserAuthorityKey;
             Configurable = recorder.Configurable;
+            MaxBestshot = recorder.MaxBestshot;
         }
     }
 }

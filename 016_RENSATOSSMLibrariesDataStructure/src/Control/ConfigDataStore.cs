@@ -623,7 +623,21 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             public Guid Uuid;
             public string Id;
             public string Password;
+
+            /// <summary>The MediaServer line's name of Id.</summary>
+            public string UserID
+            {
+                get { return Id; }
+                set { Id = value; }
+            }
+            public Guid UserGroupUuid;
+            public USER_TYPE UserType;
         }
+
+        /// <summary>
+        /// The accounts keyed by user id, as the MediaServer line carries them.
+        /// </summary>
+        public Dictionary<string, UserAccount> UserAccounts = new Dictionary<string, UserAccount>();
 
         /// <summary>
         /// Starts empty, so a request with no accounts carries an empty list rather than null.

@@ -164,11 +164,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         {
             get
             {
-                // Keeps only the text after the last backslash, so "C:\\cfg\\a.cfg" gives "a.cfg".
-                // With no backslash LastIndexOf returns -1, and the +1 keeps the whole string.
+                // Keeps only the text after the last backslash or slash, so "C:\\cfg\\a.cfg" and
+                // "/cfg/a.cfg" give "a.cfg". With neither, the +1 keeps the whole string.
                 // Null or empty gives "".
                 if ((m_strFileName == null) || (m_strFileName.Length == 0)) return "";
-                else return m_strFileName.Substring(m_strFileName.LastIndexOf("\\") + 1);
+                else return m_strFileName.Substring(m_strFileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             }
             set { m_strFileName = value; }
         }
@@ -207,10 +207,10 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         {
             get
             {
-                // Same rule as CfgImport.FileName: only the text after the last backslash is
-                // exposed.
+                // Same rule as CfgImport.FileName: only the text after the last backslash or
+                // slash is exposed.
                 if ((m_strFileName == null) || (m_strFileName.Length == 0)) return "";
-                else return m_strFileName.Substring(m_strFileName.LastIndexOf("\\") + 1);
+                else return m_strFileName.Substring(m_strFileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             }
             set { m_strFileName = value; }
         }
@@ -253,10 +253,10 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         {
             get
             {
-                // Same rule as CfgImport.FileName: only the text after the last backslash is
-                // exposed.
+                // Same rule as CfgImport.FileName: only the text after the last backslash or
+                // slash is exposed.
                 if ((m_strFileName == null) || (m_strFileName.Length == 0)) return "";
-                else return m_strFileName.Substring(m_strFileName.LastIndexOf("\\") + 1);
+                else return m_strFileName.Substring(m_strFileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             }
             set { m_strFileName = value; }
         }

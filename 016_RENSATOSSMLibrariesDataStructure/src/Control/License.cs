@@ -44,6 +44,52 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         {
         }
 
+        // One license as the MediaServer line carries it (flat fields, not lstKeyInfo).
+        public Guid uuid;
+        public string featureId;
+        public int licenseChannel;
+        public int maxRecordingChannel;
+        public bool isTrial;
+        public bool expired;
+
+        public bool isValidLicense()
+        {
+            // A license is valid only with a non-empty uuid and when it is not expired; isTrial
+            // and the channel counts are not checked here.
+            if (this.uuid != Guid.Empty && !this.expired)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Returns the set of protocols that may be recorded as flags: NONE for an invalid license,
+        /// SVP alone for the free feature, and SVP, ONVIF and RTSP combined otherwise.
+        /// </summary>
+        public DEVICE_PROTOCOL_TYPE getRecordingAllowedProtocols()
+        {
+            if (isValidLicense())
+            {
+                if (isFreeLicense())
+                {
+                    return DEVICE_PROTOCOL_TYPE.SVP;
+                }
+                else
+                {
+                    return DEVICE_PROTOCOL_TYPE.SVP | DEVICE_PROTOCOL_TYPE.ONVIF | DEVICE_PROTOCOL_TYPE.RTSP;
+                }
+            }
+            return DEVICE_PROTOCOL_TYPE.NONE;
+        }
+
+        public bool isFreeLicense()
+        {
+            // The null or empty check keeps a license without a feature id from being treated as
+            // free.
+            return !string.IsNullOrEmpty(this.featureId) && this.featureId == RENSATO.SSM.MediaServer.Library.DataCenter.GlobalValue.FREE_LICENSE_FEATURE;
+        }
+
         /// <summary>
         /// uuid defaults to Guid.Empty and licenseChannel to 0 until set, so an unfilled entry
         /// still serialises with those values.

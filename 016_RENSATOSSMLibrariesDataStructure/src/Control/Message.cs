@@ -24,16 +24,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     public class LoginDigest : BaseCommand
     {
         /// <summary>
-        /// DEFAULT and MD5 share the value 0, so an unset Algorithm means MD5 and both names parse
-        /// to the same value.
+        /// The library's DIGEST_ALGORITHM (Enum.cs): DEFAULT and MD5 share the value 0, so an unset
+        /// Algorithm means MD5.
         /// </summary>
-        public enum DIGEST_ALGORITHM : int
-        {
-            DEFAULT = 0,
-            MD5 = 0,
-            SHA256,
-        };
-
         [Json.MessageDistributor(Json.MessageType.Command)]
         public DIGEST_ALGORITHM Algorithm;
 

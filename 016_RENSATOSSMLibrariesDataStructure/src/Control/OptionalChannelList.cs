@@ -16,6 +16,38 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             /// inserting members changes what is sent.
             /// </summary>
             DELETE,
+            UPDATE,
+            REMOVE = DELETE,
+        }
+
+        /// <summary>
+        /// The channels of ChannelList with the given action, each given this list's parent
+        /// unit (Uuid, looked up in the MediaServer units) device ID and its OID as temp param.
+        /// Returns null when ChannelList is null or the parent unit is unknown.
+        /// </summary>
+        public List<BaseChannel> GetChannels(ACTION action)
+        {
+            List<BaseChannel> lstChannel = null;
+
+            if (ChannelList != null)
+            {
+                List<ChannelInfo> lstChannelInfo = ChannelList.FindAll(obj => obj.Action == action);
+
+                BaseUnit parentUnit = mediaserver.weldelor.units.Units.inst().GetChannel(Uuid);
+
+                if (parentUnit != null)
+                {
+                    lstChannel = new List<BaseChannel>();
+                    foreach (ChannelInfo channel in lstChannelInfo)
+                    {
+                        channel.Channel.m_lstTempParam[RENSATO.SSM.MediaServer.Library.DataCenter.TEMP_PARAM_KEY.OID] = channel.Oid;
+                        channel.Channel.m_strDeviceID = parentUnit.m_strDeviceID;
+                        lstChannel.Add(channel.Channel);
+                    }
+                }
+            }
+
+            return lstChannel;
         }
 
         /// <summary>

@@ -11,6 +11,16 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     public class SearchAI : BaseObj
     {
         /// <summary>
+        /// Writes the ids, TypeName and the Command members as property pairs into an object the
+        /// caller has opened; the MediaServer line sends search results this way.
+        /// </summary>
+        public override void WriteJsonData(ref JsonWriter writer)
+        {
+            base.WriteJsonData(ref writer);
+            WriteDistributedMembers(ref writer, Json.MessageType.Command);
+        }
+
+        /// <summary>
         /// Every attribute list starts empty rather than null, but an explicit null in the JSON
         /// still sets it to null.
         /// </summary>

@@ -19,7 +19,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         /// Writes property/value pairs into an object the caller has already opened. The caller
         /// must write the surrounding start and end object.
         /// </summary>
-        public void WriteJsonData(ref JsonWriter writer)
+        public override void WriteJsonData(ref JsonWriter writer)
         {
             writer.WritePropertyName("BestShotList");
             writer.WriteStartArray();

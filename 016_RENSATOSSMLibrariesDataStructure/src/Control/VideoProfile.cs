@@ -153,6 +153,24 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         [JsonProperty("FisEyeSubMenuList")]
         public List<FishEyeSubMenu> m_lstFishEyeSubMemu = new List<FishEyeSubMenu>();
 
+        [MessageDistributor(MessageType.Command)]
+        [JsonProperty("Bitrate")]
+        public uint m_nBitrate;
+
+        [MessageDistributor(MessageType.Command)]
+        [JsonProperty("Gov")]
+        public uint m_nGov;
+
+        /// <summary>
+        /// Writes the ids, TypeName and the Command members as property pairs into an object the
+        /// caller has opened (the MediaServer line's media-open response).
+        /// </summary>
+        public override void WriteJsonData(ref JsonWriter writer)
+        {
+            base.WriteJsonData(ref writer);
+            WriteDistributedMembers(ref writer, MessageType.Command);
+        }
+
         /// <summary>
         /// Width and Height are UInt16, so each runs 0 to 65535, and 1920 x 1080 fits. The
         /// parameterless constructor gives 0 x 0.

@@ -102,6 +102,19 @@ namespace RENSATO.SSM.Libraries.DataStructure.Network
         X_REQUEST   = 0x0021,
         X_RESPONSE  = 0x0021,
         X_EVENT     = 0x0022,
+        // Names other parts use (appended; "= NAME" marks another name of that member).
+        // The client (013) and the gateway (010) name the same Cs body kinds differently.
+        CS_BINARY = PKT_TYPE_MEDIA_EXTCMD,
+        CS_CONTROL = PKT_TYPE_CTRL,
+        CS_JSON = PKT_TYPE_PROTOCOL,
+        CS_MEDIA_TYPE_V = 38,
+        PACKET_EVT_JSON = 39,
+        PACKET_REQ_JSON = 40,
+        PKT_TYPE_CTRL = 41,
+        PKT_TYPE_MEDIA_EXTCMD = 42,
+        PKT_TYPE_PROTOCOL = 43,
+        TYPE_EVENT = PACKET_EVT_JSON,
+        TYPE_JSON = PACKET_REQ_JSON,
     }
 
     //////////////////////////////////////////////////////////////////////////

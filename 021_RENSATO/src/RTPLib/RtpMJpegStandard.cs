@@ -233,7 +233,7 @@ namespace RTPLib
                             jpegInfo.precision = data[nLengthTemp + 2];
                             jpegInfo.height = (int)data[nLengthTemp + 3] << 8 | (int)data[nLengthTemp + 4];
                             jpegInfo.width = ((int)data[nLengthTemp + 5] << 8) + (int)data[nLengthTemp + 6];
-                            jpegInfo.components = (int)data[nLengthTemp + 7];
+                            jpegInfo.components = data[nLengthTemp + 7];
                             jpegInfo.luma_table = -1;
                             jpegInfo.chroma_table = -1;
                             for (int x = 0; x < jpegInfo.components; x++)

@@ -35,7 +35,7 @@ namespace RTPLib
         /// </summary>
         public static List<byte[]> GetMJPEG_ONVIF(MEDIA MedObj, ref ushort nSeqNum, uint rectime, byte nPlayResCSeq, RENSATO.SSM.MediaServer.Library.DataCenter.RTSP_REQUIRE_TYPE requireType, short nTimeZone)
         {
-            RENSATO.SSM.Libraries.DataStructure.VideoFrame frame = MedObj.frames[0];
+            RENSATO.SSM.Libraries.DataStructure.VideoFrame frame = (RENSATO.SSM.Libraries.DataStructure.VideoFrame)MedObj.frames[0];
             List<byte[]> list = new List<byte[]>();
             JPEG_INFO pjpegInfo = new JPEG_INFO();
                       

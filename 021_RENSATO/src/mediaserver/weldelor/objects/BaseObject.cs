@@ -21,6 +21,38 @@ namespace mediaserver.weldelor.objects
             CONFIGURATION = 4,
             COMMAND,
             ROLE,
+            // Names other parts use: new kinds after the last member, other names of a kind set
+            // equal to it.
+            OT_RULE,
+            OT_STATUS,
+            CONTROLLER,
+            DEVICE_IP,
+            DESCRIPTOR,
+            DATA,
+            IDENTITY_CAMERALIST,
+            Channel = CHANNEL,
+            Child_Object = CHANNEL,
+            TYPE_UNITENTRY = CHANNEL,
+            UNIT = COMPONENT,
+            Unit = COMPONENT,
+            TYPE_UNIT = COMPONENT,
+            OBJECT_UNIT = COMPONENT,
+            OT_UNIT = COMPONENT,
+            DEVICE = COMPONENT,
+            DEVICE_SERVER = COMPONENT,
+            ControlData = COMMAND,
+        }
+
+        /// <summary>
+        /// Result codes of the service calls that carry BaseObjs (SSM line).
+        /// </summary>
+        public enum ERR_CODE
+        {
+            NO_ERROR = 0,
+            UNKNOWN_ERROR,
+            PORTOCOL_ERROR,
+            SOCKET_DISCONNECT_ERROR,
+            INVALID_SERVICE_OBJECT,
         }
 
         protected ObjectType m_nDataType;
@@ -91,6 +123,22 @@ namespace mediaserver.weldelor.objects
             writer.WritePropertyName(nameof(ParentUuid)); writer.WriteValue(this.ParentUuid);
             writer.WritePropertyName(nameof(Uuid)); writer.WriteValue(this.Uuid);
         }
+        /// <summary>
+        /// For WriteJsonData overrides: writes TypeName and the members the message type selects
+        /// (JsonContractResolver), under their JSON names, after the ids the base wrote.
+        /// </summary>
+        protected void WriteDistributedMembers(ref JsonWriter writer, MessageType msgType)
+        {
+            writer.WritePropertyName(nameof(TypeName)); writer.WriteValue(this.TypeName);
+
+            JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new JsonContractResolver(msgType) });
+            foreach (Newtonsoft.Json.Linq.JProperty property in Newtonsoft.Json.Linq.JObject.FromObject(this, serializer).Properties())
+            {
+                if (property.Name != nameof(ParentUuid) && property.Name != nameof(Uuid) && property.Name != nameof(TypeName))
+                    property.WriteTo(writer);
+            }
+        }
+
         /// <summary>
         /// Static and not virtual: it writes only ParentUuid, Uuid and TypeName even for derived
         /// objects, so use MediaReq.ToJson for full request data.

@@ -1,4 +1,5 @@
 namespace  mediaserver.weldelor.objects
 {
     public delegate int OnResponse(RequestObj res);
+    public delegate int OnMedia(MEDIA MedObj);
 }

@@ -31,6 +31,16 @@ namespace mediaserver.weldelor.objects
             }
         }
 
+        /// <summary>
+        /// The SSM line's names of raw and rawLength.
+        /// </summary>
+        public byte[] m_btFrame
+        {
+            get { return raw; }
+            set { raw = value; }
+        }
+        public int nLength { get { return rawLength; } }
+
         protected MEDIA_TYPE m_nMediaType;
         public MEDIA_TYPE nMediaType { get { return this.m_nMediaType; } }
 

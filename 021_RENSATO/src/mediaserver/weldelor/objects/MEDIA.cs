@@ -29,6 +29,26 @@ namespace mediaserver.weldelor.objects
         public STREAM_TYPE m_nStreamType;
         public int m_nMediaControlID;
         public CAMERA_VIEW_MODE m_nViewMode;
+        public uint m_nScreenID;
+
+        /// <summary>
+        /// The SSM line's name of frames: the same list.
+        /// </summary>
+        public List<Frame> m_lstFrame
+        {
+            get { return frames; }
+            set { frames = value; }
+        }
+
+        /// <summary>
+        /// Copies the fields; the frame list is new but holds the same frame objects.
+        /// </summary>
+        public MEDIA Copy()
+        {
+            MEDIA newObj = (MEDIA)this.MemberwiseClone();
+            newObj.frames = new List<Frame>(frames);
+            return newObj;
+        }
 
     }
 }

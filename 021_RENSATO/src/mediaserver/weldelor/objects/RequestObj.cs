@@ -14,7 +14,7 @@ namespace mediaserver.weldelor.objects
         public RequestObj(REQ_TYPE nReq, SUB_REQ_TYPE nSubReq) { m_nCommand = nReq; m_nSubCommand = nSubReq; }
 
         // member functions
-        public int onResponseEx(IManager.IBaseMan man)
+        public int onResponseEx(RENSATO.SSM.Libraries.DataStructure.IManager.IBaseMan man)
         {
             if (funcOnResponse != null) return funcOnResponse(this);
             else if (man != null) return man.OnResponseEx(this);
@@ -69,6 +69,7 @@ namespace mediaserver.weldelor.objects
 
         public uint m_nSeqID;
         public uint m_nSessID;
+        public uint m_nScreenID;
         public int m_nParam;
 
         public List<BaseObject> m_lstData = new List<BaseObject>();
@@ -80,6 +81,6 @@ namespace mediaserver.weldelor.objects
         public RES_CODE m_nResCode;
         public MAN_TYPE m_DestMan;
 
-        public IManager.DeleOnResponse funcOnResponse;
+        public RENSATO.SSM.Libraries.DataStructure.IManager.DeleOnResponse funcOnResponse;
     }
 }

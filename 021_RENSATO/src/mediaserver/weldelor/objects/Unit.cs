@@ -188,6 +188,30 @@ namespace mediaserver.weldelor.objects
         protected bool m_bDisable = false;
         protected bool m_bExtension;
 
+        [MessageDistributor(MessageType.Attribute)]
+        public bool Extension
+        {
+            get { return this.m_bExtension; }
+            set { this.m_bExtension = value; }
+        }
+
+        [MessageDistributor(MessageType.Attribute)]
+        public string Description
+        {
+            get { return this.m_strDescription; }
+            set { this.m_strDescription = value; }
+        }
+
+        /// <summary>
+        /// Tree order; the smaller is the higher.
+        /// </summary>
+        [MessageDistributor(MessageType.Attribute)]
+        public ulong Order
+        {
+            get { return this.m_nOrder; }
+            set { this.m_nOrder = value; }
+        }
+
         [MessageDistributor(MessageType.Registration | MessageType.Configuration)]
         public string Name2
         {
@@ -238,6 +262,25 @@ namespace mediaserver.weldelor.objects
         protected FAILOVER_STATUS m_nFailoverStatus;
         #endregion
 
+
+        /// <summary>
+        /// Follows ParentUuid from the unit up to the top of its tree and returns the uuid of the
+        /// last unit found there (the unit itself when it has no known parent).
+        /// </summary>
+        public static Guid GetParentTreeRootGuid(DataCenter dataCenter, Guid uuid)
+        {
+            Guid root = uuid;
+            Unit unit = dataCenter.GetChannel(uuid);
+            // Bounded, so a parent loop in bad data cannot spin forever.
+            for (int depth = 0; unit != null && unit.ParentUuid != Guid.Empty && depth < 64; depth++)
+            {
+                Unit parent = dataCenter.GetChannel(unit.ParentUuid);
+                if (parent == null) break;
+                root = parent.Uuid;
+                unit = parent;
+            }
+            return root;
+        }
 
         #region use internal
         [JsonProperty("dynamicEvents")]

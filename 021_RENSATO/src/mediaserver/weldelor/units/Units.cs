@@ -50,7 +50,7 @@ namespace mediaserver.weldelor.units
     /// Returns the live registry list itself. The lock is released on return, so callers must lock
     /// it again while they enumerate.
     /// </summary>
-    public static SortedList<Guid, UnitNode> getChannels() {
+    public static Dictionary<Guid, UnitNode> getChannels() {
       lock (_units.m_lstChannel) {
         return _units.m_lstChannel;
       }

@@ -140,5 +140,10 @@ namespace RENSATO.SSM.Libraries.DataStructure
         DOWN = 0x00000002,
         LEFT = 0x00000003,
         RIGHT = 0x00000004,
+        // Names other parts use (appended; "= NAME" marks another name of that member).
+        SUB_TILE_DOWN = 5,
+        SUB_TILE_LEFT = 6,
+        SUB_TILE_RIGHT = 7,
+        SUB_TILE_UP = 8,
     }
 }

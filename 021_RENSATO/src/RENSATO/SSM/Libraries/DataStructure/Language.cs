@@ -73,26 +73,28 @@ namespace RENSATO.SSM.Libraries.DataStructure
                         {
                             // A second registry read builds the error-code path because strPath
                             // has already been extended above.
-                            strPath += @"\System\dalbeRex.xml";
+                            strPath = System.IO.Path.Combine(strPath, "System", "dalbeRex.xml");
                             strErrCodePath = CommUtil.GetInstPathRegValue();
-                            strErrCodePath += @"\System\SSMErrCode.xml";
+                            strErrCodePath = System.IO.Path.Combine(strErrCodePath, "System", "SSMErrCode.xml");
                         }
                         break;
                     case MODEL_TYPE.UPDATER:
-                        strPath += @"\Updater.xml";
+                        strPath = System.IO.Path.Combine(strPath, "Updater.xml");
                         break;
                     case MODEL_TYPE.SERVICE_MANAGER:
+                    case MODEL_TYPE.SSM:        // 022 ServiceManager and 019's setup forms
+                    case MODEL_TYPE.HNP_321:    // 019 MediaGatewayFormLanguage
                         // This model reads its file from the executable's folder, not from the
                         // install path.
-                        strPath = Application.StartupPath + @"\ServiceManager.xml";
+                        strPath = System.IO.Path.Combine(Application.StartupPath, "ServiceManager.xml");
                         break;
 
                     case MODEL_TYPE.SCHEDULE_BACKUP:
-                        strPath += @"\ScheduleBackup.xml";
+                        strPath = System.IO.Path.Combine(strPath, "ScheduleBackup.xml");
                         break;
 
                     case MODEL_TYPE.SVM_VMM:
-                        strPath += @"\System\dalbeRex_SVM.xml";
+                        strPath = System.IO.Path.Combine(strPath, "System", "dalbeRex_SVM.xml");
                         break;
                 }
 

@@ -8,6 +8,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
     {
         NONE = 0,
         MD5_DES = 1,
-        SHA256_AES128 = 2
+        SHA256_AES128 = 2,
+        // Names other parts use (appended; "= NAME" marks another name of that member).
+        SHA256_AES = 3,
     }
 }

@@ -12,6 +12,10 @@ namespace RENSATO.SSM.Libraries.DataStructure
         VIDEO = 0x01 << 1,
         COMPONENT = 0x01 << 2,
         ANALOG_PC  = ( VIDEO | COMPONENT ),
-        HDMI_DVI = 0x07
+        HDMI_DVI = 0x07,
+        // Names other parts use (appended; "= NAME" marks another name of that member).
+        STWOT_AUDIO_SSU = 8,
+        STWOT_VIDEO_SSU = 9,
+        STWOT_VIDEO_VIEWER = 5500,
     }
 }

@@ -18,5 +18,18 @@ namespace RENSATO.SSM.Libraries.DataStructure
         UNKNOWN_CERTIFICATE,
         CHANGED_CERTIFICATE,
         INVALID_DEVICE_CERTIFICATE,
+        // Names other parts use (appended; "= NAME" marks another name of that member).
+        SSL_ATTACK = 12,
+        SSL_BLOCK_LENS = 13,
+        SSL_CHANGED_COLOR = 14,
+        SSL_DEFOCUS = 15,
+        SSL_DIRTY_LENS = 16,
+        SSL_DISCONNECT = 17,
+        SSL_FRAME_MOVEMENT = 18,
+        SSL_INSTALLED = 19,
+        SSL_NORMAL = 20,
+        SSL_SHOCK = 21,
+        SSL_UNINSTALLED = 22,
+        SSL_VIDEO_LOSS = 23,
     }
 }

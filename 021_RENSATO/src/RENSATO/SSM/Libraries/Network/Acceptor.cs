@@ -534,6 +534,7 @@ namespace RENSATO.SSM.Libraries.Network
 		private int m_nSentLength;
 		private byte[] m_btBuffer;
 		private int m_nTryToSendLength;
+		private int m_nParam;
 
 		public SendPacket(Object client, byte[] btBuffer)
 		{
@@ -621,6 +622,13 @@ namespace RENSATO.SSM.Libraries.Network
 		{
 			get { return m_nTryToSendLength; }
 			set { m_nTryToSendLength = value; }
+		}
+
+		// Caller's tag carried with the packet to OnSent (e.g. the request command it belongs to).
+		public int nParam
+		{
+			get { return m_nParam; }
+			set { m_nParam = value; }
 		}
 
 	}

@@ -174,10 +174,14 @@ namespace RENSATO.SSM.Libraries.Network
 		#endregion
 
 		#region Abstract Method
-		public abstract void SetMaxSendQueueSize();
+		// Sessions that keep the default queue size (m_nMaxQueueCount) need not override it.
+		public virtual void SetMaxSendQueueSize() { }
 
-		[DllImport( "kernel32.dll" )]
-		public static extern uint GetTickCount();
+		// Milliseconds since start-up, as kernel32 GetTickCount gave; Environment.TickCount runs on Mono too.
+		public static uint GetTickCount()
+		{
+			return (uint)Environment.TickCount;
+		}
 		#endregion
 
 		#region Virtual Method

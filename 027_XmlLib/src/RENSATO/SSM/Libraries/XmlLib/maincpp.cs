@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+using XmlLib.Json;
+
 namespace RENSATO.SSM.Libraries.XmlLib
 {
     using System.Xml.Serialization;

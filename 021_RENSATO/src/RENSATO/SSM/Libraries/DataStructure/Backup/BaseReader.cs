@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
-using SecReader;
+using static RENSATO.SSM.Libraries.DataStructure.Backup.SecReader;
 using mediaserver.weldelor.objects;
 
 namespace RENSATO.SSM.Libraries.DataStructure.Backup

@@ -1,7 +1,7 @@
 using System;
 using RENSATO.SSM.Libraries.DataStructure.Json;
 using Newtonsoft.Json;
-using static RENSATO.SSM.Libraries.DataStructure.Control.CAMERA_VIEW_MODE;
+using static RENSATO.SSM.Libraries.DataStructure.CAMERA_VIEW_MODE;
 using static RENSATO.SSM.Libraries.DataStructure.Json.MessageType;
 
 // ReSharper disable once CheckNamespace

@@ -66,7 +66,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Json
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Channels.Relay).Name) return new RENSATO.SSM.Libraries.DataStructure.Channels.Relay(Guid.Empty, Guid.Empty);
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Channels.Epos).Name) return new RENSATO.SSM.Libraries.DataStructure.Channels.Epos(Guid.Empty, Guid.Empty);
             // From this line on, every type is created through its parameterless constructor.
-            if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Channels.Entities.AudioOutInfo).Name) return new RENSATO.SSM.Libraries.DataStructure.Channels.Entities.AudioOutInfo();
+            if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Channels.AudioOutInfo).Name) return new RENSATO.SSM.Libraries.DataStructure.Channels.AudioOutInfo();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.LogInMedia).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.LogInMedia();
             // MediaReq is written without a namespace and is resolved through the using directives
             // at the top of this file. Only its short name takes part in the match, as for every
@@ -155,11 +155,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Json
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.HWStatus).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.HWStatus();
             // The name is matched exactly as spelled in the class name, so senders must use this
             // same spelling in TypeName.
-            if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.RegisterLow4SSMReulst).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.RegisterLow4SSMReulst();
+            if (type == typeof(RENSATO.SSM.Libraries.DataStructure.RegisterLow4SSMReulst).Name) return new RENSATO.SSM.Libraries.DataStructure.RegisterLow4SSMReulst();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.SearchFaceRecognition).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.SearchFaceRecognition();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.SearchFRImageLibrary).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.SearchFRImageLibrary();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.DriveGroupInfo).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.DriveGroupInfo();
-            if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.RtspSessionKeyInfo).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.RtspSessionKeyInfo();
+            if (type == typeof(RENSATO.SSM.Libraries.DataStructure.RtspSessionKeyInfo).Name) return new RENSATO.SSM.Libraries.DataStructure.RtspSessionKeyInfo();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.MetaFrameCapability).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.MetaFrameCapability();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.GeolocationData).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.GeolocationData();
             if (type == typeof(RENSATO.SSM.Libraries.DataStructure.Control.PowerShutdown).Name) return new RENSATO.SSM.Libraries.DataStructure.Control.PowerShutdown();

@@ -1,6 +1,7 @@
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using mediaserver.weldelor.log;
+using Log = mediaserver.weldelor.log.Log;
 using System;
 using System.Globalization;
 using System.IO;
@@ -77,7 +78,7 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
         /// Read once at type initialisation; later config changes need a restart. Falls back to
         /// 3000 when the key is absent.
         /// </summary>
-        public static readonly int MAX_ALLOWED_CHANNEL_COUNT = SystemConfig.GetValue<int>("MAX_ALLOWED_CHANNEL_COUNT",3000);
+        public static readonly int MAX_ALLOWED_CHANNEL_COUNT = SystemConfig.GetValue("MAX_ALLOWED_CHANNEL_COUNT",3000);
 
         public static readonly string WEB_SERVER_CERT_FILE_PATH = @"WebServerCert\MSCert.pfx";
         public static readonly string DEVICE_CERT_FILE_PATH = "DeviceCert.pfx";
@@ -92,7 +93,7 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
         /// <summary>
         /// Also read once at startup, with 328 as the fallback.
         /// </summary>
-        public static readonly int MaxRegistrableChannel = SystemConfig.GetValue<int>("MAX_REC_CH",328);
+        public static readonly int MaxRegistrableChannel = SystemConfig.GetValue("MAX_REC_CH",328);
 
         public static readonly bool USE_ID_ENCRYPTION = true;
 

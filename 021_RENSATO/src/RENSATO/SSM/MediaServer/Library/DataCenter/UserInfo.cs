@@ -1,5 +1,6 @@
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using mediaserver.weldelor.log;
+using Log = mediaserver.weldelor.log.Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,0 +1,54 @@
+// Stand-in for the System Manager's domain certificate: a self-signed RSA certificate for
+// 127.0.0.1 made at start (BouncyCastle; Mono has no CertificateRequest). It serves the HTTPS port,
+// and its PKCS#12 bytes answer GET /V1/Domain/certificate (saved by 023 as Cert.pfx).
+using System;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
+
+namespace SystemManagerStandIn
+{
+    public class DomainCertificate
+    {
+        /// <summary>PKCS#12 with an empty password.</summary>
+        public byte[] Pfx { get; private set; }
+        public X509Certificate2 Certificate { get; private set; }
+
+        public DomainCertificate(string commonName)
+        {
+            SecureRandom random = new SecureRandom();
+            RsaKeyPairGenerator keyGen = new RsaKeyPairGenerator();
+            keyGen.Init(new KeyGenerationParameters(random, 2048));
+            AsymmetricCipherKeyPair keys = keyGen.GenerateKeyPair();
+
+            X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
+            Org.BouncyCastle.Asn1.X509.X509Name name = new Org.BouncyCastle.Asn1.X509.X509Name("CN=" + commonName);
+            gen.SetSerialNumber(BigInteger.ProbablePrime(120, random));
+            gen.SetIssuerDN(name);
+            gen.SetSubjectDN(name);
+            gen.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            gen.SetNotAfter(DateTime.UtcNow.AddYears(5));
+            gen.SetPublicKey(keys.Public);
+            Org.BouncyCastle.X509.X509Certificate cert = gen.Generate(new Asn1SignatureFactory("SHA256WITHRSA", keys.Private, random));
+
+            Pkcs12Store store = new Pkcs12StoreBuilder()
+                .SetCertAlgorithm(PkcsObjectIdentifiers.PbeWithShaAnd3KeyTripleDesCbc)
+                .SetKeyAlgorithm(PkcsObjectIdentifiers.PbeWithShaAnd3KeyTripleDesCbc)
+                .Build();
+            store.SetKeyEntry("domain", new AsymmetricKeyEntry(keys.Private), new[] { new X509CertificateEntry(cert) });
+            using (MemoryStream ms = new MemoryStream())
+            {
+                store.Save(ms, new char[0], random);
+                Pfx = ms.ToArray();
+            }
+            Certificate = new X509Certificate2(Pfx, "", X509KeyStorageFlags.Exportable);
+        }
+    }
+}
