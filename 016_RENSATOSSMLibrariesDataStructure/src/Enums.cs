@@ -155,3 +155,15 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         CONFIRM_ACQUIRE = CS_IN_PROCESS,
     }
 }
+
+namespace RENSATO.SSM.Libraries.DataStructure
+{
+    /// <summary>
+    /// Channel states as callers test them against a unit's Status: the ENTITY_STATUS bits
+    /// (007 SystemService: Connect).
+    /// </summary>
+    public static class CHANNEL_STATUS
+    {
+        public const ENTITY_STATUS Connect = ENTITY_STATUS.CONNECT;
+    }
+}

@@ -41,7 +41,14 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         ENTITY_LIVE_VIDEO   = 0x20001000,
         ENTITY_PLAYBACK_VIDEO = 0x20001001,
         ENTITY_AUDIO_TALK   = 0x20001002,
-        ENTITY_CONTROL_PTZ  = 0x20001003
+        ENTITY_CONTROL_PTZ  = 0x20001003,
+        // Names 007 SystemService uses (appended; set equal to the member they name).
+        CONFIG_TYPE_SYSTEM = SYSTEM_INFO,
+        CONFIG_TYPE_LAYOUT = LAYOUT,
+        CONFIG_TYPE_TILEPATTERN = TILE_PATTERN_DATA,
+        CONFIG_TYPE_SCHEDULE = SCHEDULE_INFO,
+        CONFIG_TYPE_EVENTACTION = EVENTACTION,
+        CONFIG_TYPE_ADMIN = USER,
     }
 
     public enum RECORDER_TYPE : uint
@@ -56,6 +63,13 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         TS_CONTAINER        = 0x07,
         NET_I_WARE          = 0x08,
         PANORAMA            = 0x09,
+        // Recorder kinds 007 SystemService tests (appended).
+        NETWORK_VIDEO_RECORDER_CMS = 0x10,
+        NX760               = 0x11,
+        RTDataCenter        = 0x12,
+        Active              = 0x13,
+        VIRTUAL_RECORDER    = 0x14,
+        M_SERIES            = 0x15,
     }
 
     public enum TRANSACTION_SERVER_TYPE : uint
@@ -92,6 +106,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         RELAY_BEEP              = 0x800000000,
         RELAY_AUX               = 0x1000000000,
         RELAY_AC                = 0x2000000000,
+        // Camera kinds 007 SystemService tests (appended, free camera bits).
+        CHANNEL_SUB_TYPE_ELD    = 0x00002000,
+        CS_IPE_THERMAL          = 0x00004000,
     }
 
     public enum UNIT_ASSIGN_OPERATION

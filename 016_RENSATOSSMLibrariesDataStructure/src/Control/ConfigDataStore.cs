@@ -124,7 +124,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         {
             ADD = 0,
             REMOVE = 1,
-            UPDATE_ASSIGN = 2
+            UPDATE_ASSIGN = 2,
+            // Names 007 SystemService uses (appended).
+            ADD_CHANNEL = ADD,
+            DELETE_CHANNEL = REMOVE,
+            MOVE_CHANNEL = 3,
         }
     }
     #endregion
@@ -197,6 +201,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             /// </summary>
             ADD = 0,//!< [GCP -> DBAgent] S.NScreen Layout 추가 요청
             REMOVE,//!< [GCP -> DBAgent] S.NScreen Layout 제거 요청
+            DELETE = REMOVE, // name 007 SystemService uses
         }
     }
     #endregion

@@ -130,6 +130,14 @@ namespace RENSATO.SSM.Libraries.DataStructure.IManager
         }
 
         /// <summary>
+        /// The one-argument form sends the event to every sink, as a null list does.
+        /// </summary>
+        public int OnEventEx(EventObj EvtObj)
+        {
+            return OnEventEx(EvtObj, null);
+        }
+
+        /// <summary>
         /// 258 is returned unless a derived class handles media.
         /// </summary>
         public virtual int OnMedia(MediaObj MedObj)

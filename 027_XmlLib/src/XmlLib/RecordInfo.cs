@@ -196,5 +196,8 @@ namespace XmlLib {
                 this.useDualRecordingField = value;
             }
         }
+        
+        // Record encryption flag (the 021 copy of this class has it; 006 RecorderService reads and writes it).
+        public uint UseEncrypt { get; set; }
     }
 }

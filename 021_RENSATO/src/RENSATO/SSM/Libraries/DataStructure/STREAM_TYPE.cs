@@ -39,7 +39,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         BACKUP_TTS = 32774,
         BEFORE_ALARM_MEDIA = 32775,
         COLLECT = 32776,
-        COMMAND_CHANNEL = 32777,
+        COMMAND_CHANNEL = CONTROL, // Cs control session: the gateway (010) checks COMMAND_CHANNEL, the client (013) sends CONTROL
         COMPONENT = 32778,
         DEFAULT = 32779,
         DOWNLOAD = 32780,
@@ -85,7 +85,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         STREAM_PLAYBACK_FULL = 32819,
         STREAM_REDIRECT = 32820,
         STREAM_REMOTE_BACKUP = 32821,
-        STREAM_SES_CONTROL = 32822,
+        STREAM_SES_CONTROL = CONTROL,
         STREAM_SES_PLAYBACK = 32823,
         STREAM_SYNC = 32824,
         STREAM_TYPE_LIVE_2 = 32825,

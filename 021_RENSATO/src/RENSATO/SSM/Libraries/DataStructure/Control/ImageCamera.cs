@@ -70,7 +70,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     }
 
     [Serializable]
-    public class ImageCamera : BaseObject
+    public class ImageCamera : BaseCommand
     {
         #region Public Member Variables
         /// <summary>
@@ -87,6 +87,6 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         #region Public Member Functions
 
         #endregion
-        public ImageCamera() : base(ObjectType.COMMAND) { }
+        public ImageCamera() { }
     }
 }
