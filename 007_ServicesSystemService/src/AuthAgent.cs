@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Common;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.Xml;
 using Library.Logger;
 
 namespace Services.SystemService
@@ -40,6 +38,20 @@ namespace Services.SystemService
 				requestObj = ReqObj;
 			}
 		}
+
+		/// <summary>
+		/// Values of Authority: None (the NOT_SEARCH start value), a grant being asked from the
+		/// media gateway (LocalAuth) and a grant the gateway has given (MediaGwAuth).
+		/// </summary>
+		public static class AUTHORITY
+		{
+			public const int None = (int)AUTH_SEARCH_TYPE.NOT_SEARCH;
+			public const int LocalAuth = 1;
+			public const int MediaGwAuth = 2;
+		}
+
+		/// <summary>Milliseconds a LocalAuth agent waits for the gateway's answer before it is rebuilt.</summary>
+		public const uint DEVICE_AUTH_TIMEOUT = 30000;
 
 		private bool iSAsyncPlayback;
 		private int authority = (int)AUTH_SEARCH_TYPE.NOT_SEARCH;
@@ -82,7 +94,7 @@ namespace Services.SystemService
 
 				if (nStreamType == STREAM_TYPE.MEDIA || nStreamType == STREAM_TYPE.GUI)
 				{
-					return RES_CODE.NO_ERROR;
+					return (int)RES_CODE.NO_ERROR;
 				}
 
 				foreach (AuthToken token in tokenList)
@@ -91,12 +103,12 @@ namespace Services.SystemService
 						token.requestManID != nReqManID)
 					{
 						logger.Debug("IsAvailableToGetAuthority() return RES_CODE.ERR_NOT_ALLOWED. (token.m_nReqManID:" + token.requestManID + ", nReqManID:" + nReqManID);
-						return RES_CODE.ERR_NOT_ALLOWED;
+						return (int)RES_CODE.ERR_NOT_ALLOWED;
 					}
 				}
 			}
 
-			return RES_CODE.NO_ERROR;
+			return (int)RES_CODE.NO_ERROR;
 		}
 
 		/// <summary>
@@ -115,13 +127,13 @@ namespace Services.SystemService
 							token.requestManID != nReqManID)
 						{
 							logger.Debug("IsAvailableToMediaAuthority() return RES_CODE.ERR_NOT_ALLOWED. (token.m_nReqManID:" + token.requestManID + ", nReqManID:" + nReqManID);
-							return RES_CODE.ERR_NOT_ALLOWED;
+							return (int)RES_CODE.ERR_NOT_ALLOWED;
 						}
 					}
 				}
 			}
 
-			return RES_CODE.NO_ERROR;
+			return (int)RES_CODE.NO_ERROR;
 		}
 
 		/// <summary>
@@ -136,7 +148,7 @@ namespace Services.SystemService
 			int retVal;
 			lock (tokenList)
 			{
-				if ((retVal = IsAvailableToGetAuthority(sa.ParentUuid, sa.m_nStreamType, (uint)ReqObj.PeekLastManType())) != RES_CODE.NO_ERROR)
+				if ((retVal = IsAvailableToGetAuthority(sa.ParentUuid, sa.m_nStreamType, (uint)ReqObj.PeekLastManType())) != (int)RES_CODE.NO_ERROR)
 				{
 					return retVal;
 				}
@@ -155,7 +167,7 @@ namespace Services.SystemService
 					token.requestManID = (uint)ReqObj.PeekLastManType();
 				}
 			}
-			return RES_CODE.NO_ERROR;
+			return (int)RES_CODE.NO_ERROR;
 		}
 
 		/// <summary>
@@ -173,7 +185,7 @@ namespace Services.SystemService
 						token.requestManID == nReqManID)
 					{
 						tokenList.Remove(token);
-						return RES_CODE.NO_ERROR;
+						return (int)RES_CODE.NO_ERROR;
 					}
 				}
 			}
@@ -191,7 +203,7 @@ namespace Services.SystemService
 				authority = (int)AUTH_SEARCH_TYPE.NOT_SEARCH;
 				tokenList.Clear();
 			}
-			return RES_CODE.NO_ERROR;
+			return (int)RES_CODE.NO_ERROR;
 		}
 
 		public List<AuthToken> GetTokenList()

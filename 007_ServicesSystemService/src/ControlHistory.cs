@@ -6,7 +6,6 @@ using Library.Logger;
 using RENSATO.SSM.Libraries.DataStructure;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
-using RENSATO.SSM.Libraries.DataStructure.Xml;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 
 namespace Services.SystemService

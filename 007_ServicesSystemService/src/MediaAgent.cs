@@ -6,13 +6,6 @@ using System.Threading;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.Sensor;
-using RENSATO.SSM.Libraries.DataStructure.Sensor.Control;
-using RENSATO.SSM.Libraries.DataStructure.Alarm;
-using RENSATO.SSM.Libraries.DataStructure.Event;
-using RENSATO.SSM.Libraries.DataStructure.Contents;
-using RENSATO.SSM.Libraries.DataStructure.EventRule;
-using RENSATO.SSM.Libraries.DataStructure.Management;
 
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 

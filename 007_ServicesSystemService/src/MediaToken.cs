@@ -29,7 +29,7 @@ namespace Services.SystemService
 		public uint m_nMediaID;
 		public MAN_TYPE m_nReqMan;
 		public bool m_bListen;
-		public IManager.DeleOnMedia D_OnMedia;
+		public RENSATO.SSM.Libraries.DataStructure.IManager.DeleOnMedia D_OnMedia;
 		public uint m_nScreenID;
 		public Guid m_RedirectUuid = Guid.Empty;
 

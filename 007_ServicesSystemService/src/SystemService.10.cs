@@ -4,7 +4,6 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using Logger;
 
 namespace Services.SystemService
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
@@ -497,7 +496,7 @@ namespace Services.SystemService
             MediaServerConfig mediaSvrConfig = (MediaServerConfig)ResObj.m_lstData[0];
             // On a changed notice every unit under the server gets sensor input capability and is
             // removed from all site tables before one update event is sent for them all.
-            if (ResObj.m_nSubCommand == SUB_EVENT_TYPE.SE_CHANGED)
+            if ((int)ResObj.m_nSubCommand == (int)SUB_EVENT_TYPE.SE_CHANGED)
             {
                 if (ResObj.m_nResCode == RES_CODE.SUCCESS)
                 {

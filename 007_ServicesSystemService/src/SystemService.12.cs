@@ -5,6 +5,7 @@ using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using Library.Logger;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
+using DataStructure = RENSATO.SSM.Libraries.DataStructure;
 
 namespace Services.SystemService
 {

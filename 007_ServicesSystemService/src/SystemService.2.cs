@@ -1,14 +1,11 @@
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.CommonStruct;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.Device;
-using RENSATO.SSM.Libraries.DataStructure.Event;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Library.Logger;
-using RENSATO.SSM.Managers.SystemMan;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
+using IManager = RENSATO.SSM.Libraries.DataStructure.IManager;
 using System.Reflection.Emit;
 
 namespace Services.SystemService

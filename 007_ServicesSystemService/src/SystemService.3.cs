@@ -1,5 +1,4 @@
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.BusHandler;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
@@ -438,7 +437,7 @@ namespace Services.SystemService
             // Response lines report the ReqMan that the caller passes in. The search case below is
             // the exception: it reports PeekLastManType() from the response object instead.
             MAN_TYPE subMan = nReqMan;
-            System.Int32 nSeqId = ResObj.m_nSeqID;
+            System.Int32 nSeqId = (int)ResObj.m_nSeqID;
             switch (ResObj.m_nCommand)
             {
                 case REQ_TYPE.REQ_TYPE_CONNECT:

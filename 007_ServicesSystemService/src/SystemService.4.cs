@@ -9,14 +9,10 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 
 using Library.Logger;
-using Library.Config;
-using Library.Event;
 using static RENSATO.SSM.Libraries.DataStructure.EventObj;
 using System.Diagnostics.Eventing.Reader;
-using RENSATO.SSM.Libraries.DataStructure.User;
-using RENSATO.SSM.Libraries.DataStructure.System;
 using System.Threading;
-using static RENSATO.SSM.Libraries.DataStructure.RequestObj;
+using static mediaserver.weldelor.objects.RequestObj;
 
 namespace Services.SystemService
 {
@@ -235,6 +231,12 @@ namespace Services.SystemService
       reqUserInfoObj.m_nSeqID = GetNextSeqID();
       RequestEx(ref reqUserInfoObj, MAN_TYPE.MAN_WEB_SERVER);
 
+      // request every object of the logged-in system (the data service answers ALL_NODE;
+      // Res_GetObject stores the answer in the data center)
+      RequestObj reqAllNodeObj = new RequestObj(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.ALL_NODE);
+      reqAllNodeObj.m_nSeqID = GetNextSeqID();
+      RequestEx(ref reqAllNodeObj, MAN_TYPE.MAN_WEB_SERVER);
+
       return RESULT.RES_SUCCESS;
     }
 
@@ -434,7 +436,7 @@ namespace Services.SystemService
               if (
                    ((Camera)_temp).Disable == false &&
                    isCovert == false &&
-                   (((Camera)_channel).Capability & (int)ENTITY_CAP.ENTITY_CAP_VIDEO) == (int)ENTITY_CAP.ENTITY_CAP_VIDEO
+                   ((int)((Camera)_channel).Capability & (int)ENTITY_CAP.ENTITY_CAP_VIDEO) == (int)ENTITY_CAP.ENTITY_CAP_VIDEO
                  )
               {
                 tempTransmitData.Add(_channel);

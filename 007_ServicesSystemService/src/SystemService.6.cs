@@ -159,8 +159,9 @@ namespace Services.SystemService
             SUB_REQ_TYPE reqSubType = ResObj.m_nSubCommand;
             switch(reqSubType)
             {
+            case SUB_REQ_TYPE.ALL_NODE: // whole tree asked by Res_LogIn: stored as the CORE answer is
             case SUB_REQ_TYPE.GET:
-                switch (ResObj.PeekLastManType())
+                switch (reqSubType == SUB_REQ_TYPE.ALL_NODE ? MAN_TYPE.CORE : ResObj.PeekLastManType())
                 {
                 case MAN_TYPE.CORE:
                     foreach (var obj in ResObj.m_lstData)
@@ -246,9 +247,9 @@ namespace Services.SystemService
                     if (channelList.Count > 0)
                     {
                         var reqNotifyPropertyChangedObj = new RequestObj(REQ_TYPE.CORE, SUB_REQ_TYPE.NOTIFY_PROPERTY_CHANGED);
-                        // Reusing lastSeqID lets the receiver execute this notification without a
-                        // sequence ID increase.
-                        reqNotifyPropertyChangedObj.m_nSeqID = lastSeqID; // Send NOTIFY_PROPERTY_CHANGED without increasing SeqId, Receiver could execute.
+                        // Reusing the last SeqID (the GET answer's) lets the receiver execute this
+                        // notification without a sequence ID increase.
+                        reqNotifyPropertyChangedObj.m_nSeqID = ResObj.m_nSeqID; // Send NOTIFY_PROPERTY_CHANGED without increasing SeqId, Receiver could execute.
                         reqNotifyPropertyChangedObj.m_lstData.AddRange(channelList);
                         RequestEx(ref reqNotifyPropertyChangedObj, MAN_TYPE.CORE);
                     }

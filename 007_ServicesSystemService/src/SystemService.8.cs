@@ -8,7 +8,6 @@ using RENSATO.SSM.Libraries.DataStructure.IManager;
 using Library.Logger;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using System.Linq;
-using RENSATO.SSM.Libraries.DataStructure.UDP;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -200,7 +199,7 @@ namespace Services.SystemService
                         // and its failover state picks the path below.
                         Guid recGuid = BaseUnit.GetParentTreeRootGuid(dataCenter, pg.Uuid);
                         Recorder recorderObj = dataCenter.GetChannel(recGuid) as Recorder;
-                        AgentBase agentBase = deviceAuthStatus.GetAuthAgent(recGuid);
+                        AuthAgent agentBase = deviceAuthStatus.GetAuthAgent(recGuid);
                         if (agentBase == null)
                         {
                             // This log line reads recorderObj.FailoverStatus, so it needs

@@ -1,11 +1,6 @@
-using Core.Services.SystemService.Sender;
-using Core.Services.SystemService.TransferMode;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using LogUtility;
-using Services.SystemService.DbProxies;
-using SsmUtility;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -10,10 +10,8 @@ namespace Services.SystemService
 {
     public partial class SystemService : BaseMan
     {
-        public delegate void CallbackEvent(RequestObj reqObj);
         public CallbackEvent OnCallbackEvent;
 
-        public delegate void CallbackRequest(RequestObj reqObj);
         public CallbackRequest OnCallbackRequest;
 
         private DataCenter dataCenter;
@@ -142,6 +140,9 @@ namespace Services.SystemService
                     return Req_DeviceRecord(ReqObj);
                 case REQ_TYPE.DEV_PTZ:
                     return Req_PtzControl(ref ReqObj);
+                case REQ_TYPE.RequestImageCameraControl:
+                case REQ_TYPE.RequestImageFocusControl:
+                    return Req_ImageCameraControl(ref ReqObj);
                 case REQ_TYPE.MEDIA_OPEN:
                     return Req_MediaOpen(ref ReqObj);
                 case REQ_TYPE.MEDIA_CLOSE:

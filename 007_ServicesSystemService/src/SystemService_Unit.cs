@@ -2,7 +2,6 @@ namespace Services.SystemService
 {
 	using RENSATO.SSM.Libraries.DataStructure;
 	using RENSATO.SSM.Libraries.DataStructure.Channels;
-	using RENSATO.SSM.Libraries.DataStructure.MapData;
 	using RENSATO.SSM.Libraries.DataStructure.IManager;
 	using System;
 	using System.Collections.Generic;

@@ -363,7 +363,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         GET_RC = 12036,
         GET_SC = 12037,
         GET_SCC = 12038,
-        GET_SERVER_INFO = 12039,
+        GET_SERVER_INFO = SERVER_INFO, // the Domain pushed to the gateway front servers (014 ADD_OBJECT/SERVER_INFO)
         GET_SERVICE_CREDENTIAL = 12040,
         GET_SESSION_ID_COMMON = 12041,
         GET_TRANSCODE = 12042,
@@ -432,7 +432,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         SUB_COMPONENT_GROUP = 12105,
         SUB_DEVICE_CONNECT = 12106,
         SUB_DEVICE_CONNECT_BY_TREE = 12107,
-        SUB_DOMAIN = 12108,
+        SUB_DOMAIN = SERVER_INFO, // the Domain pushed to the gateway front servers (014 ADD_OBJECT/SERVER_INFO)
         SUB_INSTALL_PLAY = 12109,
         SUB_MY_ALARM_CHAT = 12110,
         SUB_MY_ALARM_CHAT_CLOSE = 12111,

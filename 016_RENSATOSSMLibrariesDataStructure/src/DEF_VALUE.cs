@@ -38,6 +38,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public static readonly ushort DEFAULT_REMOTE_PORT = 4510;
         /// <summary>Added to a request's sub-command to mark its response (007 SystemService).</summary>
         public const int MASK_RESPONSE = 0x8000;
+        /// <summary>Capability of a unit that is kept out of the site tables (023 DataService removes it from them).</summary>
+        public const ENTITY_CAPABILITY SITECONTENTS = ENTITY_CAPABILITY.DEACTIVATE;
         public static readonly ushort DEFAULT_REMOTE_SSL_PORT = 4512;
         public static readonly ushort DEFAULT_VMD_PORT = 19190;
         public static readonly ushort DEFAULT_VMG_PORT = 19191;

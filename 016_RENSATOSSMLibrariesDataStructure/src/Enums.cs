@@ -165,5 +165,33 @@ namespace RENSATO.SSM.Libraries.DataStructure
     public static class CHANNEL_STATUS
     {
         public const ENTITY_STATUS Connect = ENTITY_STATUS.CONNECT;
+        public const ENTITY_STATUS STATUS_ENABLE = ENTITY_STATUS.ACTIVE; // 014 SystemMan
+        public const ENTITY_STATUS AUTHORIZED = ENTITY_STATUS.CONNECT; // 025 MediaModule: a camera its gateway is logged in to
+    }
+
+    /// <summary>
+    /// Result values of the gateway managers' int-returning calls (014 SystemMan, 005): success is
+    /// 0 (as RequestObj.PopRequestor's empty-stack -1 is a failure), failures are negative.
+    /// </summary>
+    public static class ERR_TYPE
+    {
+        public const int ERR_SUCCESS = 0;
+        public const int ID_ERROR_NONE = 0;
+        public const int ERR_FAIL = -1;
+        public const int ERR_WARNING = -2;
+        public const int ERR_NOTCONNECT = -3;
+        public const int ERR_END_INDEX = -4;
+    }
+
+    /// <summary>
+    /// Which web prefixes the SunapiServer opens (config.ini HTTPS_MODE, 020: 1 http only, 2 https
+    /// only, 3 both); OPTION makes the Digest hook redirect http requests to https.
+    /// </summary>
+    public enum HTTPS_MODE
+    {
+        OFF = 1,
+        ONLY = 2,
+        BOTH = 3,
+        OPTION = 4,
     }
 }

@@ -112,5 +112,14 @@ namespace RENSATO.SSM.Libraries.DataStructure
         /// <summary>Uuid of the system (Domain) the site belongs to.</summary>
         public Guid SystemGuid;
         public bool IsTopSite;
+
+        /// <summary>Order of the site's devices (023 DataService.NotifyOrdering).</summary>
+        public List<Ordering> m_lstOrdering = new List<Ordering>();
+
+        public class Ordering
+        {
+            public Guid m_nDeviceID;
+            public uint m_nOrderingNumber;
+        }
     }
 }

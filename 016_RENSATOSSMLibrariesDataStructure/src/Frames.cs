@@ -43,6 +43,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
     public class MetaFrame : Frame
     {
         public uint m_nObjectId;
+        // Kind of metadata the frame carries (006 MediaService keeps ISMT_METAINFO frames on its agents).
+        public METADATA_TYPE m_nMetaType;
 
         public MetaFrame() { m_nMediaType = MEDIA_TYPE.METADATA; }
         public MetaFrame(MEDIA_TYPE nMediaType) { m_nMediaType = nMediaType; }

@@ -10,8 +10,9 @@
 // - /RestoreSSM copies the media server database files and xns2_dll_settings.ini back from the
 //   backup folder; what would need a Windows program (pg_restore, licence files, certificate,
 //   setup forms, time sync) is only recorded in the log.
-// - /QueryService is not sent by 019/022: it answers the kept service states for whoever
-//   replaces ServiceController on Mono (one status name, or "name<TAB>status" lines).
+// - /QueryService is not a command of the executor program; the ServiceController stand-in
+//   (ServiceProcess/ServiceController.cs, compiled into 019 and 022 in place of Mono's, which
+//   throws) asks it for the kept service states (one status name, or "name<TAB>status" lines).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -76,7 +76,7 @@ namespace SSM.Tests.CoreLib
             JArray command = JArray.Parse(ToJson(evt.m_lstData, MessageType.Command));
             Assert.Null(command[0]["Status"]);
             Assert.Equal(7, (int)command[1]["X1"]);
-            Assert.Null(command[1]["TypeName"]);       // the ids travel with Registration/Status/Configuration/Attribute
+            Assert.Equal("PtzCtrl", (string)command[1]["TypeName"]); // ids and TypeName go with every object
 
             // A type whose members carry no flag at all is written whole (e.g. a SYSTEM_TIME inside).
             JObject time = JObject.Parse(ToJson(new SYSTEM_TIME(2024, 2, 29, 23, 59, 58, 0), MessageType.Command));

@@ -9,6 +9,12 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
     /// </summary>
     public class BaseChannel : BaseUnit
     {
+        /// <summary>Channel kinds beyond CHANNEL_TYPE that 014 SystemMan compares as ints.</summary>
+        public enum OTHER_CHANNEL_TYPE
+        {
+            RECORDER_CAM = CHANNEL_TYPE.CAMERA, // camera channel of a recorder
+        }
+
         //------------------------------------------------------------------------
         #region Constructor
 
@@ -92,6 +98,13 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
     /// </summary>
     public class Camera : BaseChannel
     {
+        /// <summary>Status bits of a camera by the names 025 reads (system.Monitoring).</summary>
+        public static class STATUS
+        {
+            public const ENTITY_STATUS VIDEOLOSS = ENTITY_STATUS.VIDEOLOSS;
+            public const ENTITY_STATUS CONNECTED = ENTITY_STATUS.CONNECT;
+        }
+
         //------------------------------------------------------------------------
         #region Constructor
 

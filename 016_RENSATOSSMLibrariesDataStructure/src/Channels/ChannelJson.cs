@@ -189,6 +189,12 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         [MessageDistributor(MessageType.Attribute | MessageType.Update)]
         [JsonProperty(PropertyName = "MaxPortCnt")]
         public uint m_nMaxPortCnt;
+        // OSD switches 023 ObjectConverter sends with the wall.
+        public int m_nShowDecoderStatus;
+        public int m_nShowMonitorName;
+        public int m_nShowCameraOsd;
+        public int m_nShowNoVideoOsd;
+        public int m_nShowIntelOsd;
         [MessageDistributor(MessageType.Attribute | MessageType.Update)]
         [JsonProperty(PropertyName = "LastWallModeUuid")]
         public Guid m_LastWallModeUuid;
@@ -310,6 +316,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         public string m_strWallPattern = String.Empty;
         [JsonProperty(PropertyName = "items")]
         public List<WallLayoutItem> m_lstWallLayoutItem = new List<WallLayoutItem>();
+        // Read from the layout's additional info by 023 ObjectConverter.
+        public int m_iUsedCnt;
+        public Guid m_sLastOsdUuid;
 
         public WallLayout()
             : base(CONFIGURATION_TYPE.WALL_LAYOUT)
@@ -353,6 +362,10 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             }
             [JsonProperty(PropertyName = "itemId")]
             public Guid m_MonitorItemUuid = Guid.Empty;
+            // Filled by 023 ObjectConverter from the wall layout item model.
+            public string VisualID;
+            public string AlarmText;
+            public long DisplayTime;
             /// <summary>
             /// Items start with the shared Base4x4 pattern value unless another is assigned.
             /// </summary>

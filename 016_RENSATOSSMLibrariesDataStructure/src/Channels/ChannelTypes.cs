@@ -70,6 +70,14 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         Active              = 0x13,
         VIRTUAL_RECORDER    = 0x14,
         M_SERIES            = 0x15,
+        // Recorder kinds 014 SystemMan / 018 use (appended).
+        BASIC_STANDALONE    = 0x16,
+        STANDALONE          = BASIC_STANDALONE,
+        RECORDER_FORTHINK   = 0x17,
+        TYPE_NETWORK_RECORDER = NVR,
+        // Recorder kinds 023 DataService uses (appended).
+        VIRTUAL_MULTI_MEDIA = 0x18,
+        EXTENSION_UNIT      = 0x19,
     }
 
     public enum TRANSACTION_SERVER_TYPE : uint

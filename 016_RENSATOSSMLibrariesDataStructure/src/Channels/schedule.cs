@@ -17,7 +17,18 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             Monthly,
             Holiday,
             Always,
-            None
+            None,
+            // Names 023 DataService uses (appended).
+            NONE = None,
+            HOLIDAY = Holiday,
+            ADVANCED = Weekly,
+            CUSTOM_DAY, // 018: extra dates merged into the schedule of the same UUID
+        }
+        /// <summary>Kind of a holiday date entry (023 DataService); sent as the value plus one.</summary>
+        public enum ScheduleDateType
+        {
+            SPECIFIC_DATE = 0,
+            INTERVAL_DATE = 1,
         }
         public TIME_CYCLE m_nTimeCycle = TIME_CYCLE.Daily;
         public bool m_bUseHolidaySchedule = false;

@@ -129,6 +129,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             ADD_CHANNEL = ADD,
             DELETE_CHANNEL = REMOVE,
             MOVE_CHANNEL = 3,
+            // Names 023 DataService uses (appended).
+            REMOVE_CHANNEL = REMOVE,
+            REMOVE_CHANNEL_CHILD = 4,
         }
     }
     #endregion

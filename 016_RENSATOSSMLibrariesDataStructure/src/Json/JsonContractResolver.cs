@@ -29,6 +29,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Json
 
             foreach (JsonProperty property in properties)
             {
+                // The ids and the TypeName the receiver's JsonObjectConverter picks the class by go
+                // with every object, as BaseObject.WriteJsonData/WriteDistributedMembers write them.
+                if (property.DeclaringType == typeof(mediaserver.weldelor.objects.BaseObject) &&
+                    (property.PropertyName == "TypeName" || property.PropertyName == "Uuid" || property.PropertyName == "ParentUuid"))
+                    continue;
                 MessageDistributorAttribute attr = GetDistributor(property);
                 if (attr == null || !attr.Matches(m_nMessageType))
                     property.ShouldSerialize = obj => false;

@@ -30,6 +30,10 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels.Entities
         SYNC_PLAY       = 0x00000040,
         CONSECUTIVE     = 0x00000080,
         CONTINIOUS_PAUSE     = 0x00000100,
+        // Names 025 attributes.cgi uses ("= NAME" marks another name of that member).
+        CAP_CONTINUOUS_PLAY = CONSECUTIVE,
+        CAP_PLAY_BACKWARD = BSTEP,
+        CAP_PLAY_LIVE = SYNC_PLAY,
     }
 
     public enum PLAYBACK_SPEED_CAP : uint
@@ -51,6 +55,24 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels.Entities
         B32 = 0x00002000,
         B64 = 0x00004000,
         B128 = 0x00008000,
+        // Names 025 attributes.cgi uses ("= NAME" marks another name of that member).
+        CAP_PLAY_SLOW_SPEED = F1,
+        PLAYBACK_CAP_MBR4_FORWARD = F1,
+        PLAYBACK_CAP_MBR4_FASTFORWARD2X = F2,
+        PLAYBACK_CAP_MBR4_FASTFORWARD4X = F4,
+        PLAYBACK_CAP_MBR4_FASTFORWARD8X = F8,
+        PLAYBACK_CAP_MBR4_FASTFORWARD16X = F16,
+        PLAYBACK_CAP_MBR4_FASTFORWARD32X = F32,
+        PLAYBACK_CAP_MBR4_FASTFORWARD64X = F64,
+        PLAYBACK_CAP_MBR4_FASTFORWARD128X = F128,
+        PLAYBACK_CAP_MBR4_FASTREVERSE = B1,
+        PLAYBACK_CAP_MBR4_FASTREVERSE2X = B2,
+        PLAYBACK_CAP_MBR4_FASTREVERSE4X = B4,
+        PLAYBACK_CAP_MBR4_FASTREVERSE8X = B8,
+        PLAYBACK_CAP_MBR4_FASTREVERSE16X = B16,
+        PLAYBACK_CAP_MBR4_FASTREVERSE32X = B32,
+        PLAYBACK_CAP_MBR4_FASTREVERSE64X = B64,
+        PLAYBACK_CAP_MBR4_FASTREVERSE128X = B128,
     }
 
     public enum MEDIA_SERVER_TYPE : uint

@@ -40,6 +40,8 @@ namespace mediaserver.weldelor.objects
             OT_UNIT = COMPONENT,
             DEVICE = COMPONENT,
             DEVICE_SERVER = COMPONENT,
+            DATA_TYPE_CHANNEL = CHANNEL, // 025 SSMClient
+            DATA_TYPE_DEVICE = COMPONENT, // 025 SSMClient
             ControlData = COMMAND,
         }
 

@@ -231,11 +231,11 @@ namespace RENSATO.SSM.Libraries.DataStructure
         GET_ALL_RTSP_SESSION_KEY = 60000,
         // Names other parts use (appended; "= NAME" marks another name of that member).
         ACTIVATE = 60001,
-        ADD = 60002,
+        ADD = ADD_OBJECT, // 005 RtspServerMan
         ADD_LOG = 60003,
         AGENT_PROC_DATA = 60004,
         ALARM = 60005,
-        ALARMOUT_CTRL = 60006,
+        ALARMOUT_CTRL = ALARM_OUT_CONTROL, // 007 sends ALARMOUT_CTRL and reads the answer as REQ_ALARMOUT_CONTROL
         AUTH_LOGIN = LOG_IN,
         AUTH_LOGOUT = 60008,
         AUX2_CTRL = 60009,
@@ -251,8 +251,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         CAM_SCONNECT = 60019,
         CAM_SDISCONNECT = 60020,
         CHANNEL = 60021,
-        CM_SET_AUTO_FOCUS_CTRL = 60022,
-        CM_SET_IMAGE_FOCUS_CTRL = 60023,
+        CM_SET_AUTO_FOCUS_CTRL = DEV_PTZ, // 025 ImageModule: one-shot autofocus sent as a PtzCtrl
+        CM_SET_IMAGE_FOCUS_CTRL = RequestImageFocusControl, // 025 ImageModule sends an ImageFocusControl, 007 Req_ImageCameraControl takes it
         CONNECT = 60024,
         CONTROL_DEVICE_INFO = 60025,
         CORE = 60026,
@@ -276,7 +276,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         DEV_RECORD = 60044,
         DEV_STATUS_CHANGE = 60045,
         DISCONNECT = 60046,
-        DISCONNECTED_MEDIA = 60047,
+        DISCONNECTED_MEDIA = LOG_OUT_MEDIA_SESSION, // 010 MediaSession sends it when its connection drops, CsServerMan handles LOG_OUT_MEDIA_SESSION
         EVT = 60048,
         FAILOVER_DISABLE = 60049,
         FAILOVER_ENABLE = 60050,
@@ -333,9 +333,9 @@ namespace RENSATO.SSM.Libraries.DataStructure
         NET_RECORDDOWNLOAD = 60098,
         NET_RECORDDOWNLOAD_ABORT = 60099,
         NET_RECORDINGRESULTSEARCH = 60100,
-        OCX_REQ_MEDIA = 60101,
-        OCX_REQ_PLAYBACK_TIME = 60102,
-        OCX_REQ_STREAM_PLAY = 60103,
+        OCX_REQ_MEDIA = MEDIA_OPEN, // 005 RTSP sessions: the answer to their MEDIA_OPEN
+        OCX_REQ_PLAYBACK_TIME = SEARCH_AUTHORITY, // 005: answer to the search authority of a playback DESCRIBE
+        OCX_REQ_STREAM_PLAY = MEDIA_TALK, // 005: answer to the talk start of a back-channel PLAY
         OVERLAP_TRACK_INFO = 60104,
         POS_CLOSE = 60105,
         POS_OPEN = 60106,
@@ -400,7 +400,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         REQ_DEVICE_DISCONNECT = DEVICE_DISCONNECT,
         REQ_DEVICE_UPDATE = 60155,
         REQ_DIGITAL_SIGNATURE = 60156,
-        REQ_DISCONNECT = 60157,
+        REQ_DISCONNECT = LOG_OUT_SESSION, // 010 ControlSession sends it when its connection drops, CsServerMan handles LOG_OUT_SESSION
         REQ_EVENTTABLE_ADD = 60158,
         REQ_EVENTTABLE_DELETE = 60159,
         REQ_EVENTTABLE_INFO = 60160,
@@ -533,7 +533,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         REQ_TYPE_DISCONNECT = 60265,
         REQ_TYPE_DISCONNECT_MEDIAGW = 60266,
         REQ_TYPE_EVENT_RESET = 60267,
-        REQ_TYPE_INTERNAL_GET_SEND_SESSION = 60268,
+        REQ_TYPE_INTERNAL_GET_SEND_SESSION = GET_RTSP_OVER_HTTP_SEND_SESSION, // 005 RtspOverHttpSession asks, RtspServerMan answers
         REQ_TYPE_LOG_INFO = 60269,
         REQ_TYPE_MEDIA_CLOSE = MEDIA_CLOSE,
         REQ_TYPE_MEDIA_CTRL = 60270,
@@ -634,7 +634,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         Req_VideoProfile = 60361,
         RequestImageCameraControl = 60362,
         RequestImageFocusControl = 60363,
-        SATRT = 60364,
+        SATRT = SERVICE_START, // misspelt start notice 007 Req_ServiceStart sends to the joined services
         SCREEN_INFO = 60365,
         SEARCH_ALARM = 60366,
         SEARCH_ALARM_EVENT = 60367,
@@ -700,7 +700,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         TREE_MAN = 60425,
         UNINIT_MEDIA = LOG_OUT,
         UNREGISTER = 60427,
-        UPDATE = 60428,
+        UPDATE = UPDATE_OBJECT, // 005 RtspServerMan
         UPDATE_CLIP_LIST = 60429,
         UPDATE_FISHEYE_BOOKMARKS = 60430,
         UPDATE_LOGSEARCH = 60431,
@@ -1016,7 +1016,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         AI_SERVER_CONNECT_ERROR = 0x4001,
         ALM_INVALID_SESSION = 0x4002,
         ALREADY_LOGINED_ERROR = 0x4003,
-        AUTH_LOCK = 0x4004,
+        AUTH_LOCK = AES_ERROR_USER_LOCK, // 025 UserValidator passes AUTH_LOCK, its Digest hook answers 490 on AES_ERROR_USER_LOCK
         BAD_NONCE = LOGIN_UNAUTHORIZED, // Cs digest challenge: the gateway (010) answers ERR_UNAUTHORIZED, the client (013) reads these names
         CAMERA_NOT_EXIST = 0x4005,
         COMMON_DATA_NOT_FOUND = 0x4006,
@@ -1122,7 +1122,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         RES_FAIL_URI = 0x4060,
         RES_IS_DOING = 0x4061,
         RES_NEED_MORE_DATA = 61548, // 16-bit Cs header result codes: value - 0x1000
-        RES_OCX_CMD_SUCCESS = 0x4062,
+        RES_OCX_CMD_SUCCESS = NOERR, // 005 sessions test the gateway's answers with this name
         RES_OK = NOERR,
         RES_PARAM_INVALID = 0x4063,
         RES_SERVER_REBOOTING = 61552,
@@ -1820,7 +1820,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         G711_RTP = 8,
         G711_RTCP = 9,
         // Names other parts use (appended; "= NAME" marks another name of that member).
-        CH3 = 10,
+        CH3 = G711_RTP, // 005: the audio track (interleaved channel of the G.711 packets)
     }
 
     public enum SCHEDULE_REPORT_INTERVAL

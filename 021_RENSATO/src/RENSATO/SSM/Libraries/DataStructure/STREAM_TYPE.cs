@@ -54,7 +54,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         JPEG = 32789,
         LIVE_STD = 32790,
         LIVE_TAB = 32791,
-        LIVE_VIDEO = 32792,
+        LIVE_VIDEO = LIVE, // Cs media session of live video: the client (013) logs it in as LIVE, the gateway (010) files it under LIVE_VIDEO
         MEDIA = 32793,
         MEDIA_STREAM_MEDIA = 32794,
         MULTICAST = 32795,
@@ -62,7 +62,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         PLAYBACK_CALLER = 32797,
         PLAYBACK_CLIP = 32798,
         PLAYBACK_TTS = 32799,
-        PLAYBACK_VIDEO = 32800,
+        PLAYBACK_VIDEO = PLAYBACK, // likewise for the playback media session
         PROFILE = 32801,
         RECORDER_LIVESTREAMING = 32802,
         REPEATERED_MEDIA = 32803,

@@ -94,6 +94,8 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
         /// Also read once at startup, with 328 as the fallback.
         /// </summary>
         public static readonly int MaxRegistrableChannel = SystemConfig.GetValue("MAX_REC_CH",328);
+        // 1 turns on the auto logout timer of the media server (006 ServiceConfig); config.ini AutoLogoutEnable.
+        public static readonly int AutoLogoutEnable = SystemConfig.GetValue("AutoLogoutEnable", 0);
 
         public static readonly bool USE_ID_ENCRYPTION = true;
 
