@@ -24,9 +24,9 @@ namespace RENSATO.SSM.ConsoleStudio
             {
                 using (callback)
                 {
-                    // Builds "<DownloadPath>\<SuggestedFileName>"; e.g. "C:\Users\x\Downloads" and
-                    // "a.pdf" give "C:\Users\x\Downloads\a.pdf".
-                    var path = string.Format("{0}\\{1}", DownloadPath, downloadItem.SuggestedFileName);
+                    // Builds "<DownloadPath>/<SuggestedFileName>" with the platform's separator; e.g.
+                    // "C:\Users\x\Downloads" and "a.pdf" give "C:\Users\x\Downloads\a.pdf".
+                    var path = Path.Combine(DownloadPath, downloadItem.SuggestedFileName);
                     // The true argument keeps the save dialog open, so the user sees and can
                     // change the path.
                     callback.Continue(path, true);

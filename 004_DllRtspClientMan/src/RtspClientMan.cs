@@ -12,6 +12,8 @@ using mediaserver.weldelor;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.log;
 using mediaserver.service.media;
+using mediaserver.weldelor.units;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
 
 namespace DllRtspClientMan
 {
@@ -534,6 +536,31 @@ namespace DllRtspClientMan
             DeleteSession(((RtspClientSession)session).nMediaID);
         }
 
+        /// <summary>
+        /// Opens the camera's multicast stream for a MEDIA_OPEN: the camera's device gives the
+        /// address, RTSP port and account; the new session gets a media ID, which goes back in
+        /// the MediaReq. False when the camera or its device is unknown.
+        /// </summary>
+        public bool AddSession(RequestObj ReqObj)
+        {
+            MediaReq mediaReq = ReqObj.m_lstData.Count > 0 ? ReqObj.m_lstData[0] as MediaReq : null;
+            if (mediaReq == null)
+                return false;
+
+            Unit camera = Units.inst().GetChannel(mediaReq.Uuid) as Unit;
+            BaseComponent device = camera != null ? Units.inst().GetChannel(camera.ParentUuid) as BaseComponent : null;
+            if (device == null || device.NetInfo == null)
+                return false;
+
+            ushort port = device.NetInfo.GetPort(ADDRESS_TYPE.RTSP);
+            RtspClientSession session = new RtspClientSession(D_OnEvent, mediaReq.Uuid, (ushort)mediaReq.m_nProfile, MediaUtil.getNextMediaID(),
+                                                              ReqObj.m_nSessID, device.NetInfo.m_strID, device.NetInfo.m_strPassword);
+            mediaReq.m_nMediaID = session.nMediaID;
+            AddSession(session);
+            session.Connect(device.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE_IPv4), port != 0 ? port : 554, null);
+            return true;
+        }
+
         public void AddSession(BaseSession session)
         {
             lock (m_lstSession)
@@ -607,7 +634,7 @@ namespace DllRtspClientMan
     
     class RtspClientSession : BaseSession
     {
-        private static Log log = LogFactory.getLog(typeof(RtspClientSession));
+        private static Log log = Logs.GET(typeof(RtspClientSession));
         private DeleOnEvent D_OnEvent;
         private RtspClientRequest rtspClientReq;
 
@@ -626,6 +653,21 @@ namespace DllRtspClientMan
         /// Releases the allocated media ID when the session is finalized. An ID of 0 means nothing
         /// was allocated.
         /// </summary>
+        /// <summary>
+        /// A session to one camera stream; Connect starts the OPTIONS..PLAY exchange (OnConnected).
+        /// </summary>
+        public RtspClientSession(DeleOnEvent _OnEvent, Guid cameraUuid, ushort profile, ushort nMediaID, uint nTcpSessID, string strUserId, string strPassword)
+        {
+            D_OnEvent = _OnEvent;
+            m_Uuid = cameraUuid;
+            profileNum = profile;
+            mediaID = nMediaID;
+            tcpSessID = nTcpSessID;
+            userId = strUserId;
+            password = strPassword;
+            nSessType = STREAM_TYPE.LIVE;
+        }
+
         ~RtspClientSession()
         {
             if( mediaID != 0 )
@@ -912,7 +954,8 @@ namespace DllRtspClientMan
         // 미디어 오픈명령
         private int Req_MediaOpen( RequestObj ReqObj )
         {
-            m_SessCenter.AddSession( ReqObj );
+            if (!m_SessCenter.AddSession( ReqObj ))
+                ReqObj.m_nResCode = RES_CODE.UNIT_ID_NOT_FOUND;
             OnResponse(ReqObj);
 
             return 0;

@@ -27,6 +27,7 @@ using RENSATO.SSM.Libraries.Network;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 
 using Newtonsoft.Json;
+using ChannelType = RENSATO.SSM.Libraries.DataStructure.CHANNEL_TYPE;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
@@ -209,7 +210,9 @@ namespace DllCsServerMan
 				case REQ_TYPE.REQ_USER_LOGIN:	
 					byte[] btJsonUser2	= new byte[0];
 					ReqObj	= MakeRequestObject(header, packet.Buffer, strJson, ref btJsonUser2);
-					if(ReqObj != null) (ReqObj.m_lstData[0] as MediaTalkCtrl).m_btFrameData = btJsonUser2;
+					// Only a talk request carries a MediaTalkCtrl for the extra data; snapshot,
+					// password change and user login carry other objects.
+					if(ReqObj != null && ReqObj.m_lstData.Count > 0 && ReqObj.m_lstData[0] is MediaTalkCtrl) (ReqObj.m_lstData[0] as MediaTalkCtrl).m_btFrameData = btJsonUser2;
 					break;
 				case REQ_TYPE.REQ_SM_SEARCH:
 				case REQ_TYPE.REQ_SET_SM_GROUP_ID:

@@ -1460,6 +1460,23 @@ namespace DllCsServerMan
             return System.Text.Encoding.UTF8.GetBytes(json);
         }
 
+        // Scan, IP install and RSA key events carry their objects (found devices, configured
+        // addresses, the key) as the JSON body, like the other HW events.
+        private byte[] MakeEventPacket_DeviceIpScan(EventObj EvtObj, MessageType msgtype)
+        {
+            return MakeEventDataPacket(EvtObj, msgtype);
+        }
+
+        private byte[] MakeEventPacket_DeviceIpInstall(EventObj EvtObj, MessageType msgtype)
+        {
+            return MakeEventDataPacket(EvtObj, msgtype);
+        }
+
+        private byte[] MakeEventPacket_RSAKeyInfo(EventObj EvtObj, MessageType msgtype)
+        {
+            return MakeEventDataPacket(EvtObj, msgtype);
+        }
+
         private byte[] MakeLogEventPacket(EventObj EvtObj)
         {
             // Log events must carry prebuilt JSON in their first item. Any other type gives null,

@@ -17,6 +17,8 @@ using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using IManager = RENSATO.SSM.Libraries.DataStructure.IManager;
+using DataCenter = RENSATO.SSM.MediaServer.Library.DataCenter;
 
 namespace DllCsServerMan
 {
@@ -501,7 +503,7 @@ namespace DllCsServerMan
                     // MEDIA_TYPE.AUDIO
                     if (frame.nMediaType == MEDIA_TYPE.AUDIO || frame.nMediaType == MEDIA_TYPE.I_AUDIO)
                     {
-                        mediaHeader.nChannel = ((AudioFrame)frame).m_nChannel;
+                        mediaHeader.nChannel = (ushort)((AudioFrame)frame).m_nChannel;
                         mediaHeader.nSampling = (ushort)(((AudioFrame)frame).m_nSampling / 1000);
                         mediaHeader.nBits = (ushort)((AudioFrame)frame).m_nBits;
                     }
@@ -611,9 +613,9 @@ namespace DllCsServerMan
                     // MEDIA_TYPE.AUDIO
                     else if (frame.nMediaType == MEDIA_TYPE.AUDIO || frame.nMediaType == MEDIA_TYPE.I_AUDIO)
                     {
-                        mediaHeader.nChannel = ((AudioFrame)frame).m_nChannel;
+                        mediaHeader.nChannel = (ushort)((AudioFrame)frame).m_nChannel;
                         mediaHeader.nSampling = ((AudioFrame)frame).m_nSampling;
-                        mediaHeader.nBits = ((AudioFrame)frame).m_nBits;
+                        mediaHeader.nBits = (ushort)((AudioFrame)frame).m_nBits;
                     }
                     else if (frame.nMediaType == MEDIA_TYPE.BACKUP)
                     {

@@ -2,7 +2,6 @@ using System.ServiceProcess;
 
 
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.Property;
 
 namespace MediaGatewayService
 {

@@ -3,9 +3,7 @@ using System.Configuration.Install;
 using System.Diagnostics;
 
 
-using RENSATO.SSM.Libraries.MediaServerService;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.Property;
 
 using DllSystemMan;
 using DllCsServerMan;
@@ -14,7 +12,6 @@ using DllSmClientMan;
 
 using mediaserver.weldelor.units;
 using mediaserver.service;
-using mediaserver.enums;
 using mediaserver.webserver;
 
 namespace MediaGatewayService
@@ -34,9 +31,9 @@ namespace MediaGatewayService
         {
             InitializeComponent();
 
-            // This overrides the name set in InitializeComponent, so it stays equal to the
-            // ServiceName registered by WindowsServiceInstaller.
-            this.ServiceName = "MediaGatewayService";
+            // The same name as InitializeComponent's, as WindowsServiceInstaller registers and as
+            // 019/022 control it ("SSM MediaServerService", exe MediaGatewayService.exe).
+            this.ServiceName = "SSM MediaServerService";
         }
 
         protected override void OnStart(string[] args)
@@ -56,6 +53,51 @@ namespace MediaGatewayService
             // Shared data is freed only after Release has stopped and released every manager that
             // could still use it.
             Units.inst().Dispose();
+        }
+
+        /// <summary>
+        /// Mirror of Release: creates the hub and the managers, joins each manager's input to the
+        /// hub and the hub's inputs to the managers it requests (the MAN_TYPE names of both ends
+        /// meet: 021 SSM_DataStructure.cs MAN_TYPE), registers the session event listener, starts
+        /// the recorder and then every manager.
+        /// </summary>
+        private void Initialize()
+        {
+            CommUtil.SetModelType(MODEL_TYPE.MEDIA_GATEWAY);    // config.ini section MEDIASERVER
+            mediaserver.weldelor.log.Logs.init();
+
+            m_SysMan = SystemMan.GetInstance();
+            m_DeviceMan = new mediaserver.deviceold.DeviceMan();
+            m_SmClientMan = new DllSmClientMan.SmClientMan();
+            m_CsServerMan = new DllCsServerMan.CsServerMan();
+            m_RtspServerMan = new DllRtspServerMan.RtspServerMan();
+            webserver = new WebServerMan(new RequestCallback(m_SysMan.Request));
+
+            // Front managers -> hub (each offers its own input before it is accepted).
+            RENSATO.SSM.Libraries.DataStructure.IManager.IManInput iman;
+            if ((iman = m_SmClientMan.GetInput(MAN_TYPE.MAN_TYPE_DATA_SERVICE)) != null) m_SysMan.AcceptInput(iman);
+            if ((iman = m_CsServerMan.GetInput(MAN_TYPE.MEDIA_SERVER_MAN_MAIN)) != null) m_SysMan.AcceptInput(iman);
+            if ((iman = m_RtspServerMan.GetInput(MAN_TYPE.SYSTEM)) != null) m_SysMan.AcceptInput(iman);
+
+            // Hub -> managers it requests: its VIEW/CONTROL inputs name the device manager (one
+            // input serves both names once accepted), CMS the System Manager client; the Cs and
+            // RTSP servers get one hub input each (SystemMan requests SESSION and MAN_TYPE_RTSP).
+            if ((iman = m_SysMan.GetInput(MAN_TYPE.VIEW)) != null) m_DeviceMan.AcceptInput(iman);
+            if ((iman = m_SysMan.GetInput(MAN_TYPE.CMS)) != null) m_SmClientMan.AcceptInput(iman);
+            m_SysMan.AddInput(new DllSystemMan.ISystemInput(m_SysMan, MAN_TYPE.SESSION));
+            if ((iman = m_SysMan.GetInput(MAN_TYPE.SESSION)) != null) m_CsServerMan.AcceptInput(iman);
+            m_SysMan.AddInput(new DllSystemMan.ISystemInput(m_SysMan, MAN_TYPE.MAN_TYPE_RTSP));
+            if ((iman = m_SysMan.GetInput(MAN_TYPE.MAN_TYPE_RTSP)) != null) m_RtspServerMan.AcceptInput(iman);
+
+            RENSATO.SSM.Libraries.Network.BaseSession.AddEventListener(m_SmClientMan);
+            mediaserver.service.Lombok.start();
+
+            m_SysMan.ServiceStart();
+            m_DeviceMan.ServiceStart();
+            m_SmClientMan.ServiceStart();
+            m_RtspServerMan.ServiceStart();
+            m_CsServerMan.ServiceStart();
+            webserver.ServiceStart();
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System.Configuration.Install;
 using System.ServiceProcess;
 using System.ComponentModel;
 
-using RENSATO.SSM.Libraries.Property;
 
 namespace MediaGatewayService
 {
@@ -20,7 +19,7 @@ namespace MediaGatewayService
             // The service must be started explicitly and does not start at boot.
             serviceInstaller.StartType = ServiceStartMode.Manual;
             // This must match the ServiceName that Service1 sets.
-            serviceInstaller.ServiceName = "MediaGatewayService";
+            serviceInstaller.ServiceName = "SSM MediaServerService";
 
             this.Installers.Add(processInstaller);
             this.Installers.Add(serviceInstaller);

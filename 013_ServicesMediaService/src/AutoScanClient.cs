@@ -9,6 +9,7 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.Network;
 using Services.DataService;
+using IManager = RENSATO.SSM.Libraries.DataStructure.IManager;
 
 namespace Services.MediaService
 {

@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading;
 using System.Collections.Generic;
 using Library.Logger;
-using RENSATO.SSM.Libraries.CoreHandler;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.Json;
@@ -201,7 +200,7 @@ namespace Services.MediaService
             return base.ConnectSSL(strAddress, (int)nPort, strHostName, null);
         }
 
-        public void DisConnect(bool bCheckDiconnected)
+        public void DisConnect(bool bCheckDiconnected = false)
         {
             if ( isStarted )
             {
@@ -688,6 +687,7 @@ namespace Services.MediaService
 
                 SendPacket packet = new SendPacket(base.Client, btPacket);
                 packet.nParam   = (int)ReqObj.m_nCommand;
+                nLastSendCommand = (uint)ReqObj.m_nCommand;
 
                 base.BeginSend(packet, true);
             }
@@ -2287,9 +2287,12 @@ namespace Services.MediaService
         {
             get
             {
-                return ((STREAM_TYPE)(ushort)m_nSessType).ToString() + "_" + m_Uuid.ToString();
+                return ((SESSION_TYPE)(ushort)m_nSessType).ToString() + "_" + m_Uuid.ToString();
             }
         }
+
+        // Command of the last request sent; the heartbeat check skips reconnecting during a SW upload.
+        public uint nLastSendCommand { get; private set; }
 
         public bool IsStarted
         {

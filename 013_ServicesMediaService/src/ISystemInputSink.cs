@@ -4,14 +4,14 @@ using RENSATO.SSM.Libraries.DataStructure.IManager;
 namespace Services.MediaService
 {
     /// <summary>
-    /// Sink registered as the system-type manager whose requests are routed to the media manager.
+    /// The media manager's end of the link to the system service: the system service's requests reach the media manager through it.
     /// </summary>
     class ISystemInputSink : IManInputSink
     {
         public ISystemInputSink(BaseMan baseMan)
         {
-            m_nManType = MAN_TYPE.MAN_TYPE_SYSTEM;
-            m_nDestManType = MAN_TYPE.MAN_TYPE_MEDIA;
+            m_nManType = MAN_TYPE.MAN_TYPE_MEDIA;
+            m_nDestManType = MAN_TYPE.MAN_TYPE_SYSTEM;
             m_BaseMan = baseMan;
         }
 

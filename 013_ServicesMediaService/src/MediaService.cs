@@ -347,7 +347,7 @@ namespace Services.MediaService
                     goto default;
 
                 default:
-                    EvtObj.m_nParam = (uint)MAN_TYPE.MEDIA;
+                    EvtObj.m_nParam = (int)MAN_TYPE.MEDIA;
                     return ISystemServiceSink.OnEvent(EvtObj);
             }
         }
@@ -542,8 +542,67 @@ namespace Services.MediaService
             }
         }
 
+        public override int Request(ref RequestObj ReqObj)
+        {
+            switch (ReqObj.m_nCommand)
+            {
+                case REQ_TYPE.SERVICE_START:
+                    return Req_ServiceStart(ReqObj);
+
+                case REQ_TYPE.SERVICE_STOP:
+                    return Req_ServiceStop(ReqObj);
+
+                case REQ_TYPE.LOGIN:
+                    return Req_LogIn(ReqObj);
+
+                case REQ_TYPE.LOGOUT:
+                    return Req_LogOut(ReqObj);
+
+                case REQ_TYPE.ADD_OBJECT:
+                    return Req_AddObject(ReqObj);
+
+                case REQ_TYPE.DELETE_OBJECT:
+                    return Req_DeleteObject(ReqObj);
+
+                case REQ_TYPE.GET_OBJECT:
+                    return Req_GetObject(ReqObj);
+
+                case REQ_TYPE.DEVICE_CONNECT:
+                    return Req_DeviceConnect(ReqObj);
+
+                case REQ_TYPE.MEDIA_OPEN:
+                case REQ_TYPE.RELAY_OPEN:
+                    return Req_MediaOpen(ref ReqObj);
+
+                case REQ_TYPE.MEDIA_CLOSE:
+                    return Req_MediaClose(ref ReqObj);
+
+                case REQ_TYPE.MEDIA_TALK_SEND:
+                    return Req_MediaTalkSend(ref ReqObj);
+
+                case REQ_TYPE.SEARCH_AUTHORITY:
+                    return Req_SearchAuthority(ref ReqObj);
+
+                case REQ_TYPE.DAY_NIGHT_CONTROL:
+                    return Req_DayNightControl(ref ReqObj);
+
+                case REQ_TYPE.DEVICE_AUTOSCAN:
+                    return Req_DeviceAutoScan(ReqObj);
+
+                case REQ_TYPE.SW_UPLOAD:
+                    return Req_SwUpload(ref ReqObj, true);
+
+                default:
+                    return RequestEx(ref ReqObj, (ReqObj.m_lstData.Count > 0) ? ReqObj.m_lstData[0].Uuid : Guid.Empty);
+            }
+        }
+
         public override int ServiceStart()
         {
+            // The shared network sessions drop what they receive until the management server is
+            // ready (the gateway sets it after its System Manager login); here the gateways come
+            // from the System Manager through DataService, so the sessions may receive.
+            RENSATO.SSM.MediaServer.Library.DataCenter.GlobalValue.ManagementServerReady = true;
             return (int)RES_CODE.RES_OK;
         }
 
@@ -631,7 +690,7 @@ namespace Services.MediaService
                         if (IsConnectedMediaGateway(mg.Uuid) == true)
                         {
                             RequestObj reqObj = new RequestObj(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.RECORDER);
-                            reqObj.m_nParam = (uint)RECORDER_STATE_FLAG.STATUS;
+                            reqObj.m_nParam = (int)RECORDER_STATE_FLAG.STATUS;
                             reqObj.m_nSeqID = GetNextSeqID();
                             reqObj.m_lstData.Add(Unit);
                             RequestEx(ref reqObj, ((Recorder)Unit).Uuid);
@@ -901,7 +960,7 @@ namespace Services.MediaService
             sessionCenter.DeleteSession(mg_uuid, Guid.Empty, 0, SESSION_TYPE.LIVE);
             sessionCenter.DeleteSession(mg_uuid, Guid.Empty, 0, SESSION_TYPE.PLAYBACK);
             sessionCenter.DeleteSession(mg_uuid, Guid.Empty, 0, SESSION_TYPE.BACKUP);
-            sessionCenter.DeleteSession(mg_uuid, Guid.Empty, 0, SESSION_TYPE.MULTICAST);
+            sessionCenter.DeleteSession(mg_uuid, Guid.Empty, 0, SESSION_TYPE.LIVE_MULTICAST);
 
             BaseUnit unit = dataCenter.GetChannel(mg_uuid);
             if (unit == null)
@@ -911,7 +970,7 @@ namespace Services.MediaService
 
             unit.Status = ENTITY_STATUS.ON;  //force to change status != 0
             RequestObj reqObj = new RequestObj(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.RECORDER); //ums에 정보를 요청하고, 응답 data를 ip로 add한다.
-            reqObj.m_nParam = (uint)RECORDER_STATE_FLAG.MEDIAGATEWAY_AND_RECORDER;
+            reqObj.m_nParam = (int)RECORDER_STATE_FLAG.MEDIAGATEWAY_AND_RECORDER;
             reqObj.m_nSeqID = GetNextSeqID();
             reqObj.m_lstData.Add(unit);
             Req_GetObject(reqObj); //GetRecorder
@@ -1134,7 +1193,7 @@ namespace Services.MediaService
                          && sessionCenter.GetMulticastSession(mediaReq.Uuid, mediaReq.m_nProfile) != null)
                     {
                         mediaReq.m_nPtclType = MEDIA_PROTOCOL_TYPE.SRTP_MULTICAST;
-                        sessionCenter.DeleteSession(Guid.Empty, mediaReq.Uuid, mediaReq.m_nProfile, SESSION_TYPE.MULTICAST);
+                        sessionCenter.DeleteSession(Guid.Empty, mediaReq.Uuid, mediaReq.m_nProfile, SESSION_TYPE.LIVE_MULTICAST);
                     }
                 }
             }

@@ -339,7 +339,7 @@ namespace Services.MediaService
 						pLogInMedia.m_nSessType = (RENSATO.SSM.Libraries.DataStructure.STREAM_TYPE)tmpReqLogIn.nSessType;
 						pLogInMedia.m_nParentSessID = tmpReqLogIn.nParentSessID;
 
-						RENSATO.SSM.Libraries.DataStructure.RequestObj ReqObj = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN);
+						RequestObj ReqObj = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN);
 						ReqObj.m_nSeqID = header.nSeqID;
 						ReqObj.m_nSessID = m_nSessID;
 						ReqObj.m_nResCode = (RENSATO.SSM.Libraries.DataStructure.RES_CODE)header.nResCode;
@@ -378,8 +378,8 @@ namespace Services.MediaService
 							return;
 						}
 
-						RENSATO.SSM.Libraries.DataStructure.MediaObj MediaObj = new RENSATO.SSM.Libraries.DataStructure.MediaObj();
-						RENSATO.SSM.Libraries.DataStructure.BaseFrame baseFrame = null;
+						MediaObj MediaObj = new MediaObj();
+						BaseFrame baseFrame = null;
 
 						MediaObj.m_nSessID = header.nSessID;
 						MediaObj.m_nMediaID = tmpMpacket2105.nMediaID;
@@ -537,8 +537,8 @@ namespace Services.MediaService
 							return;
 						}
 
-						RENSATO.SSM.Libraries.DataStructure.MediaObj MediaObj = new RENSATO.SSM.Libraries.DataStructure.MediaObj();
-						RENSATO.SSM.Libraries.DataStructure.BaseFrame baseFrame = null;
+						MediaObj MediaObj = new MediaObj();
+						BaseFrame baseFrame = null;
 
 						MediaObj.m_nSessID = header.nSessID;
 						MediaObj.m_nMediaID = tmpMpacket.nMediaID;
@@ -689,7 +689,7 @@ namespace Services.MediaService
 					}
 
 					if (header.nBodyType == RENSATO.SSM.Libraries.DataStructure.Network.CS_PACKET_TYPE.PKT_TYPE_PROTOCOL && header.nCommand == 3 && domainVersion != "2.10.5") {
-						RENSATO.SSM.Libraries.DataStructure.RequestObj ReqObj = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN);
+						RequestObj ReqObj = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN);
 
 						m_nSessID = header.nSessID;
 						ReqObj.m_nSessID = m_nSessID;
@@ -699,7 +699,7 @@ namespace Services.MediaService
 
 						string strData = System.Text.Encoding.UTF8.GetString(packet.Buffer, nHeadetLen, header.nBodySize);
 						try {
-							System.Collections.Generic.List<RENSATO.SSM.Libraries.DataStructure.BaseObj> listConvertObjects = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<RENSATO.SSM.Libraries.DataStructure.BaseObj>>(strData, new Newtonsoft.Json.JsonConverter[] { new RENSATO.SSM.Libraries.DataStructure.Json.JsonObjectConverter() });
+							System.Collections.Generic.List<BaseObj> listConvertObjects = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<BaseObj>>(strData, new Newtonsoft.Json.JsonConverter[] { new RENSATO.SSM.Libraries.DataStructure.Json.JsonObjectConverter() });
 							if (listConvertObjects.Count > 0) {
 								if (listConvertObjects[0] is RENSATO.SSM.Libraries.DataStructure.Control.LoginDigest) {
 									loginDigestObj = listConvertObjects[0] as RENSATO.SSM.Libraries.DataStructure.Control.LoginDigest;
@@ -744,8 +744,8 @@ namespace Services.MediaService
 							return;
 						}
 
-						if (msgObj is RENSATO.SSM.Libraries.DataStructure.RequestObj) {
-							RENSATO.SSM.Libraries.DataStructure.RequestObj ReqObj = (RENSATO.SSM.Libraries.DataStructure.RequestObj)msgObj;
+						if (msgObj is RequestObj) {
+							RequestObj ReqObj = (RequestObj)msgObj;
 
 							if (ReqObj.m_nCommand == RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN) {
 								RENSATO.SSM.Libraries.DataStructure.Control.LogInMedia pLogInMedia = (RENSATO.SSM.Libraries.DataStructure.Control.LogInMedia)ReqObj.m_lstData[0];
@@ -767,8 +767,8 @@ namespace Services.MediaService
 							if (D_OnEvent != null) {
 								D_OnEvent(pEvtObj);
 							}
-						} else if (msgObj is RENSATO.SSM.Libraries.DataStructure.MediaObj) {
-							RENSATO.SSM.Libraries.DataStructure.MediaObj pMediaObj = (RENSATO.SSM.Libraries.DataStructure.MediaObj)msgObj;
+						} else if (msgObj is MediaObj) {
+							MediaObj pMediaObj = (MediaObj)msgObj;
 
 							pMediaObj.m_nSessID = this.m_nParentSessID;
 
@@ -799,7 +799,7 @@ namespace Services.MediaService
 			Fire_OnDisConnected = _OnDisConnected;
 		}
 
-		public Int32 Request(RENSATO.SSM.Libraries.DataStructure.RequestObj ReqObj)
+		public Int32 Request(RequestObj ReqObj)
 		{
 			byte[] pData = null;
 			RENSATO.SSM.Libraries.Network.SendPacket SendPacket = null;
@@ -825,7 +825,7 @@ namespace Services.MediaService
 					pData = RENSATO.SSM.Libraries.DataStructure.Network.CS_HEADER_PACKET.Binary_StructuresToBytes(header, bMessage);
 				} else {
 					ReqObj.m_nSessID = m_nSessID;
-					pData = RENSATO.SSM.Libraries.DataStructure.Network.CS_HEADER_PACKET.Marshal_ObjectToBytes(ReqObj, typeof(RENSATO.SSM.Libraries.DataStructure.RequestObj), m_nSessID);
+					pData = RENSATO.SSM.Libraries.DataStructure.Network.CS_HEADER_PACKET.Marshal_ObjectToBytes(ReqObj, typeof(RequestObj), m_nSessID);
 				}
 
 				if (pData == null) {
@@ -933,7 +933,7 @@ namespace Services.MediaService
 		private UInt32 Req_LoginMedia()
 		{
 			
-			RENSATO.SSM.Libraries.DataStructure.RequestObj ReqObj = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN);
+			RequestObj ReqObj = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGIN);
 			RENSATO.SSM.Libraries.DataStructure.Control.LoginDigest loginDigest = new RENSATO.SSM.Libraries.DataStructure.Control.LoginDigest();
 
 			loginDigest.Uuid = m_Uuid;
@@ -953,7 +953,7 @@ namespace Services.MediaService
 		{
             try
             {
-                RENSATO.SSM.Libraries.DataStructure.RequestObj ReqObj = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGOUT);
+                RequestObj ReqObj = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.MEDIA_LOGOUT);
                 RENSATO.SSM.Libraries.DataStructure.Control.LoginDigest loginDigest = new RENSATO.SSM.Libraries.DataStructure.Control.LoginDigest();
 
                 loginDigest.Uuid = m_Uuid;
@@ -980,7 +980,7 @@ namespace Services.MediaService
 		{
 			get
 			{
-				return (RENSATO.SSM.Libraries.DataStructure.STREAM_TYPE)base.m_nSessType + "_" + m_Uuid.ToString();
+				return (SESSION_TYPE)base.m_nSessType + "_" + m_Uuid.ToString();
 			}
 		}
 

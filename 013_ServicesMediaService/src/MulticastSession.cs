@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Logger;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.Network;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
@@ -64,7 +63,7 @@ namespace Services.MediaService
         public MulticastSession(
             Guid mg_uuid, Guid cam_uuid, uint nProfile, uint nMediaID, string strAddress, ushort nPort, DeleOnMedia _OnMedia)
         {
-            m_nSessType = (uint)STREAM_TYPE.MULTICAST;
+            m_nSessType = (uint)SESSION_TYPE.LIVE_MULTICAST;
             m_nPtclType = PROTOCOL_TYPE.UDP;
 
             mediaServerUuid = mg_uuid;
@@ -1202,7 +1201,7 @@ namespace Services.MediaService
         {
             get
             {
-                return ((STREAM_TYPE)m_nSessType).ToString() + cameraUuid.ToString() + profile.ToString();
+                return ((SESSION_TYPE)m_nSessType).ToString() + "_" + cameraUuid.ToString() + "_" + profile.ToString();
             }
         }
 

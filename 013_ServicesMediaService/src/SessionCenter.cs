@@ -20,6 +20,7 @@ namespace Services.MediaService
         STAT_CONNECTED = 2,         // Connect
         STAT_DISCONNECTING = 3,     // DisConnect
         STAT_DISCONNECTED = 4,      // DisConnect
+        CLOSED_BY_CONTROLSESSION = 5,
     }
 
     enum SESSION_TYPE : ushort
@@ -97,7 +98,7 @@ namespace Services.MediaService
                 // A session closed because its control session went down is skipped. The control
                 // teardown already removes the siblings, and repeating it would recurse into the
                 // control close.
-                if ((session as MediaSession).SessionStatus != SessionStatus.CLOSED_BY_CONTROLSESSION)
+                if ((session as MediaSession).SessionStatus != SESSION_STAT.CLOSED_BY_CONTROLSESSION)
                 {
                     // 사유가 Control세션 끊기는 이유로 강제 닫힌게 아니면...
                     BaseSession proxySession = GetSession((session as MediaSession).Uuid, SESSION_TYPE.CONTROL);
@@ -131,7 +132,7 @@ namespace Services.MediaService
                 return;
 
             // 컨트롤 세션을 기존 네이티브 프로토콜로 추가
-            proxySession = new ControlSession(STREAM_TYPE.NATIVE, mg.Uuid, Fire_OnResponse, Fire_OnEvent, Fire_OnMedia, dataCenter.ModelType);
+            proxySession = new ControlSession(STREAM_TYPE.CONTROL, mg.Uuid, Fire_OnResponse, Fire_OnEvent, Fire_OnMedia, dataCenter.ModelType);
             (proxySession as ControlSession).SetSessionEvent(OnConnected, OnDisConnected);
             (proxySession as ControlSession).SetConnectionInfo(mg.NetInfo.GetAddress(ADDRESS_TYPE.PRIMARY), mg.NetInfo.GetAddress(ADDRESS_TYPE.SUB), mg.NetInfo.GetPort(ADDRESS_TYPE.PRIMARY), bUseDDNS);
             // AddMediaGateway registers the session under its key, but the shown code never calls

@@ -6,7 +6,6 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.EventArgs;
 using mediaserver.weldelor.objects;
 using System.Threading;
 using mediaserver.weldelor.log;

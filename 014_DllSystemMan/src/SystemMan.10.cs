@@ -3,14 +3,8 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using RENSATO.SSM.Libraries.DataStructure.Manager;
-using RENSATO.SSM.Libraries.DataStructure.Media.RTP;
 using RENSATO.SSM.Libraries.DataStructure.Network;
-using RENSATO.SSM.Libraries.RTP;
-using Libraries.watchdog;
-using mediaserver.weldelor.exceptions;
 using mediaserver.weldelor.log;
-using mediaserver.weldelor.net;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using System;
@@ -19,19 +13,10 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
 using System.Threading;
-using TDll;
-using RENSATO.SSM.Web.Lib;
-using RENSATO.SSM.Libraries.DataStructure.Account;
-using DllMediaEngineManager;
-using RENSATO.SSM.Libraries.DataStructure.UI;
 using System.Timers;
 using System.IO;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 using System.Management;
-using RENSATO.SSM.Program;
-using RENSATO.SSM.Version;
-using RENSATO.SSM.Base;
-using RENSATO.SSM.Libraries.DataStructure.Network.RestAPI;
 
 namespace DllSystemMan
 {
@@ -106,7 +91,7 @@ namespace DllSystemMan
             }
 
             // DevMan receives the whole merged list, not just the new entries.
-            RequestObj reqObj = new RequestObj((REQ_TYPE.SET << 6) | CONFIG_TYPE.NETWORK_IGNORE_INFO);
+            RequestObj reqObj = new RequestObj((REQ_TYPE)(((int)REQ_TYPE.SET << 6) | (int)CONFIG_TYPE.NETWORK_IGNORE_INFO));
             AutoDiscoveryIgnoreList lst = new AutoDiscoveryIgnoreList();
             lst.m_lstDeviceInfo.AddRange(lstIgnoreDevice.Values);
             reqObj.m_lstData.Add(lst);
@@ -140,7 +125,7 @@ namespace DllSystemMan
             // Only a channel SET is refused on a standby (non-active) unit, and even then a
             // request relayed by WebMan is let through. Other commands go to DevMan without this
             // check.
-            if (ReqObj.m_nCommand == (REQ_TYPE.SET << 6 | CONFIG_TYPE.CHANNEL))
+            if (ReqObj.m_nCommand == (REQ_TYPE)(((int)REQ_TYPE.SET << 6) | (int)CONFIG_TYPE.CHANNEL))
             {
                 if (!Units.isActiveUnit(camChannel.FailoverStatus) && ReqObj.PeekLastManType() != MAN_TYPE.WebMan)
                 {
@@ -198,7 +183,7 @@ namespace DllSystemMan
         private int Res_CameraConnect(RequestObj ResObj)
         {
             // CamMan 에 RTSP ReConnection 을 요청하기 위해 RTSP Connection 명령을 하나 더 보낸다.
-            RequestObj reqReconnectObj = new RequestObj((REQ_TYPE.EVT << 6) | SUB_EVENT_TYPE.RTSP_RECONNECTION);
+            RequestObj reqReconnectObj = new RequestObj((REQ_TYPE)(((int)REQ_TYPE.EVT << 6) | (int)SUB_EVENT_TYPE.RTSP_RECONNECTION));
             reqReconnectObj.m_nSeqID = GetNextSeqID();
             reqReconnectObj.m_lstData.AddRange(ResObj.m_lstData);
             RequestEx(ref reqReconnectObj, MAN_TYPE.DevMan);
@@ -322,7 +307,7 @@ namespace DllSystemMan
                     {
                         // A channel DEL command in the config means the recorded data is deleted
                         // too ("1"). Any other command keeps it ("0").
-                        if (mediaServerConfig.m_nMsCommand == (uint)(REQ_TYPE.DEL << 6 | CONFIG_TYPE.CHANNEL))
+                        if (mediaServerConfig.m_nMsCommand == (uint)(REQ_TYPE)(((int)REQ_TYPE.DEL << 6) | (int)CONFIG_TYPE.CHANNEL))
                         {
                             if (camChannel.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
                                 camChannel.m_lstTempParam[TEMP_PARAM_KEY.DELETE_REC_DATA] = "1";

@@ -1,45 +1,14 @@
 using System;
 using System.Collections.Generic;
-using DataManMS.Protocols;
-using DllSystemMan.Common.WMI;
-using DllSystemMan.Common.WMI.Processor;
-using DllSystemMan.Common.Log;
-using DllSystemMan.ETC;
-using DllSystemMan.Plugin;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using RENSATO.SSM.Libraries.Common.Base.Memory;
-using RENSATO.SSM.Libraries.Common.Runnable;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Analysis.FireHunter;
-using RENSATO.SSM.Libraries.DataStructure.Analysis.ObjectTracker;
-using RENSATO.SSM.Libraries.DataStructure.Analysis.Postprocess;
-using RENSATO.SSM.Libraries.DataStructure.Analysis.Preprocess;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.Device;
-using RENSATO.SSM.Libraries.DataStructure.Event;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using RENSATO.SSM.Libraries.DataStructure.Mediatube;
-using RENSATO.SSM.Libraries.DataStructure.Packet.Music;
-using RENSATO.SSM.Libraries.DataStructure.Privileges;
-using RENSATO.SSM.Libraries.DataStructure.Recorder;
-using RENSATO.SSM.Libraries.DataStructure.SystemInfo;
-using RENSATO.SSM.Libraries.DataStructure.System.Device.Option;
-using RENSATO.SSM.Libraries.DataStructure.System.Device.Version;
-using RENSATO.SSM.Libraries.DataStructure.Unit;
-using RENSATO.SSM.Libraries.DataStructure.Unit.Option;
-using RENSATO.SSM.Libraries.Network.Protocol.Http.Request;
-using RENSATO.SSM.Libraries.Network.Protocol.UMP;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using DataManMS.Enumerations;
-using TEXTAPI = DllSystemMan.Pattern.TextPattern;
-using RENSATO.SSM.Libraries.DataStructure.LoadBalanceInfo;
-using RENSATO.SSM.Libraries.DataStructure.SchedulePlay;
-using DllSystemMan.MSCore.Controllers;
-using RENSATO.SSM.Libraries.Common.Log;
 using DataManMS;
-using mediaserver.weldelor.extend.analytics;
 
 namespace DllSystemMan
 {

@@ -232,7 +232,7 @@ namespace DllSystemMan
             // Failover cameras are only activated while the recording server is alive. Otherwise
             // the channels are kept in _failoverChannels for activation after it connects,
             // replacing any list kept before.
-            if (recorder != null && (recorder.Status & DEVICE_STATUS.ALIVE) == DEVICE_STATUS.ALIVE)
+            if (recorder != null && ((int)recorder.StatusEx & (int)DEVICE_STATUS.ALIVE) == (int)DEVICE_STATUS.ALIVE)
             {
                 ActivateFailoverCamera(flDevice.channels);
             }

@@ -10,14 +10,10 @@ using System.ServiceProcess;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.MediaServer.Library.CommonLog;
+using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using mediaserver.weldelor.objects.system;
-using mediaserver.weldelor.objects.system.userControl;
-using mediaserver.weldelor.objects.system.Control;
 using DllRtspClientMan;
 
-using mediaserver.weldelor.config;
 
 namespace DllSystemMan
 {
@@ -142,7 +138,7 @@ namespace DllSystemMan
                             DEVICE_PROTOCOL_TYPE devProtocol = updateCamera.NetInfo.m_nDevProtocolType;
 
                             // 재연결 대상에 추가
-                            if ((updateCamera.Status & (uint)SVR_STATUS.DA_CONNECTED) != (uint)SVR_STATUS.DA_CONNECTED)
+                            if ((updateCamera.Status & SVR_STATUS.DA_CONNECTED) != SVR_STATUS.DA_CONNECTED)
                             {
                                 lstDelayedRequestConnectCamera.Add(updateCamera);
                             }
@@ -213,7 +209,7 @@ namespace DllSystemMan
                         if ((recorder.Capability & ENTITY_CAPABILITY.LICENSE_CHECK) == ENTITY_CAPABILITY.LICENSE_CHECK &&
                             ((Recorder)recorder).NetInfo.m_nDevProtocolType == (((Recorder)recorder).NetInfo.m_nDevProtocolType & recordingAllowedProtocols))
                         {
-                            if ((recorder.Status & (uint)SVR_STATUS.DA_CONNECTED) != (uint)SVR_STATUS.DA_CONNECTED)
+                            if ((recorder.Status & SVR_STATUS.DA_CONNECTED) != SVR_STATUS.DA_CONNECTED)
                             {
                                 lstDelayedRequestConnectComponent.Add(recorder);
                             }
@@ -243,7 +239,7 @@ namespace DllSystemMan
                     if ((recorder.Capability & ENTITY_CAPABILITY.LICENSE_CHECK) != ENTITY_CAPABILITY.LICENSE_CHECK)
                     {
                         recorder.Capability |= ENTITY_CAPABILITY.LICENSE_CHECK;
-                        if ((recorder.Status & (uint)SVR_STATUS.DA_CONNECTED) == (uint)SVR_STATUS.DA_CONNECTED)
+                        if ((recorder.Status & SVR_STATUS.DA_CONNECTED) == SVR_STATUS.DA_CONNECTED)
                         {
                             lstDelayedRequestDisconnectComponent.Add(recorder);
                         }

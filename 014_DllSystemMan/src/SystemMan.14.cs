@@ -1,13 +1,10 @@
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.EventLog;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using RENSATO.SSM.MediaServer.Library.MediaMan.VPX;
 using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
-using mediaserver.weldelor.objects.CircleBuffer;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,25 +1,15 @@
 using DllRtspClientMan;
-using DllSystemMan.Core;
-using DllSystemMan.Core.Control;
-using DllSystemMan.Core.DataCenter;
-using DllSystemMan.Core.HttpService;
-using DllSystemMan.Core.HttpService.Object;
-using DllSystemMan.Object.DataCenter;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Authorization;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using RENSATO.SSM.Service.Packet;
-using RENSATO.SSM.Service.ServicePacket.MediaServer;
 using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using System;
 using System.Collections.Generic;
 using System.ServiceProcess;
-using Log = mediaserver.weldelor.log.Log;
 
 namespace DllSystemMan
 {
@@ -550,7 +540,7 @@ namespace DllSystemMan
                     DisplayResponseLog(ResObj);
                     // An empty requestor stack gives a warning rather than a failure. The response
                     // is already logged but goes nowhere.
-                    if (ResObj.PopRequestor(out requestor) < ERR_TYPE.ERR_SUCCESS)
+                    if (ResObj.PopRequestor(ref requestor) < ERR_TYPE.ERR_SUCCESS)
                     {
                         return ERR_TYPE.ERR_WARNING;
                     }

@@ -8,27 +8,19 @@ using System.Management;
 using mediaserver.weldelor.log;
 using RENSATO.SSM.Libraries;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Api;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.DataBase;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using RENSATO.SSM.Libraries.DataStructure.Property;
-using RENSATO.SSM.Libraries.DataStructure.System;
 using RENSATO.SSM.MediaServer.Library;
-using ApiClient;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
-using mediaserver.weldelor.net;
 using mediaserver.service;
 
-using mediaserver.weldelor.support;
 
 namespace DllSystemMan
 {
-    public class SystemMan : BaseMan
+    public partial class SystemMan : BaseMan
     {
-        private static readonly Log log = Log.Inst;
 
         private const int DeviceChannelType = 8192;
         

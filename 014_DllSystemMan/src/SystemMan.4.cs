@@ -5,21 +5,16 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
 
-using RENSATO.SSM.Alarm.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using RENSATO.SSM.Libraries.DataStructure.Policies;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using mediaserver.weldelor.comm;
 using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
-using mediaserver.weldelor.objects.MediaServer;
 using mediaserver.weldelor.units;
 
 using DllRtspClientMan;
-using static RENSATO.SSM.Libraries.DataStructure.Policies.PolicyBase;
 
 namespace DllSystemMan
 {
@@ -35,7 +30,7 @@ namespace DllSystemMan
             // Peeked, not popped, so the manager chain on the response stays as it is for later
             // routing.
             MAN_TYPE manType = ResObj.PeekLastManType();
-            int nSeqID = ResObj.m_nSeqID;
+            int nSeqID = (int)ResObj.m_nSeqID;
             
             // The logger pair is chosen once from the result code so most branches log at info on
             // success and at error otherwise. The media start/stop and keep-alive branches pick
@@ -202,19 +197,19 @@ namespace DllSystemMan
                     MediaCtrl mediaCtrl = (MediaCtrl)ResObj.m_lstData[0];
                     if (mediaCtrl.m_nControl == MEDIA_CONTROL.STOP)
                     {
-                        string strMedia = string.Format("[RES2] [CMD({0}/{1}),SEQ({2}),SessID({3}),ReqMan({4})]"
+                        string strPtzLog = string.Format("[RES2] [CMD({0}/{1}),SEQ({2}),SessID({3}),ReqMan({4})]"
                             , ResObj.m_nCommand, ResObj.m_nSubCommand, ResObj.m_nSeqID, ResObj.m_nSessID, ResObj.PeekLastManType());
-                        strMedia += string.Format(" : MID({0}),UUID({1}),CTRL({2}),SPD({3}),RES({4})"
+                        strPtzLog += string.Format(" : MID({0}),UUID({1}),CTRL({2}),SPD({3}),RES({4})"
                             , mediaCtrl.m_nMediaID, mediaCtrl.Uuid, mediaCtrl.m_nControl, mediaCtrl.m_nSpeed, ResObj.m_nResCode);
-                        nLogMessage(strMedia);
+                        nLogMessage(strPtzLog);
                     }
                     else
                     {
-                        string strMedia = string.Format("[RES2] [CMD({0}/{1}),SEQ({2}),SessID({3}),ReqMan({4})]"
+                        string strPtzLog = string.Format("[RES2] [CMD({0}/{1}),SEQ({2}),SessID({3}),ReqMan({4})]"
                             , ResObj.m_nCommand, ResObj.m_nSubCommand, ResObj.m_nSeqID, ResObj.m_nSessID, ResObj.PeekLastManType());
-                        strMedia += string.Format(" : MID({0}),UUID({1}),CTRL({2}),SPD({3}),START({4}),RES({5})"
+                        strPtzLog += string.Format(" : MID({0}),UUID({1}),CTRL({2}),SPD({3}),START({4}),RES({5})"
                             , mediaCtrl.m_nMediaID, mediaCtrl.Uuid, mediaCtrl.m_nControl, mediaCtrl.m_nSpeed, mediaCtrl.m_tStart, ResObj.m_nResCode);
-                        nLogMessage(strMedia);
+                        nLogMessage(strPtzLog);
                     }
                     break;
 

@@ -5,7 +5,6 @@ using System.Collections.Concurrent;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using mediaserver.weldelor.objects;
-using mediaserver.weldelor.threads;
 using mediaserver.weldelor.units;
 using mediaserver.weldelor.log;
 using System.IO.Compression;
@@ -21,25 +20,12 @@ using RENSATO.SSM.MediaServer.Library.DataCenter;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using System.ServiceProcess;
 using mediaserver.service;
-using RENSATO.SSM.Libraries.PluginManager;
-using mediaserver.weldelor.UDPProtocol.ObnorexPlugin;
-using RtspProtocol;
-using RENSATO.SSM.Libraries.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Drawing.Imaging;
-using System.Management.Automation.Runspaces;
-using Microsoft.Management.Infrastructure.Serialization;
-using System.Management.Automation;
-using System.Web.UI.DataVisualization.Charting;
 using System.Collections.Concurrent;
 using System.Web.UI;
 using System.Security.Principal;
-using RENSATO.SSM.Libraries.DataStructure.IUnit;
-using RENSATO.SSM.MediaServer.Service.Services;
-using RENSATO.SSM.Libraries.DataStructure.IManager.IUnit;
-using mediaserver.obnorex.Plc;
-using RENSATO.SSM.Libraries.DataStructure.Alarm;
 using System.Collections.Concurrent;
 
 namespace DllSystemMan
@@ -276,7 +262,7 @@ namespace DllSystemMan
 
             string strAddr;
             ushort nPort;
-            Unit.NetInfo.GetAddress(ADDRESS_TYPE.MANAGE, out strAddr, out nPort);
+            ((BaseComponent)Unit).NetInfo.GetAddress(ADDRESS_TYPE.MANAGE, out strAddr, out nPort);
             if (nPort < 0 || nPort > 65535)
             {
                 ReqObj.m_nResCode = RES_CODE.INVALIDATE_PARAMETER;

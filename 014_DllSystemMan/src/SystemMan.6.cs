@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.ServiceProcess;
 using System.Management;
-using RENSATO.SSM.Service.Library;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using mediaserver.weldelor.RunService;
-using mediaserver.weldelor.commsoc;
 using mediaserver.weldelor.units;
 using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
@@ -179,7 +176,7 @@ namespace DllSystemMan
                  //"O"-register ok, "F"-network fail
                     int nOkCount = 0;
                     int nCamCount = 0;
-                    var regLowRec = new RENSATO.SSM.Libraries.DataStructure.Control.RegisterLow4SSMReulst();
+                    var regLowRec = new RENSATO.SSM.Libraries.DataStructure.RegisterLow4SSMReulst();
                     foreach (var obj in ResObj.m_lstData)
                     {
                         if (obj.DataType == BaseObject.ObjectType.IDENTITY_CAMERALIST)

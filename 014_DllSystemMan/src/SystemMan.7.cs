@@ -394,7 +394,7 @@ namespace DllSystemMan
                 RequestObj reqObjwithoutOwner = new RequestObj(ReqObj.m_nCommand, ReqObj.m_nSubCommand);
                 reqObjwithoutOwner.m_nParam = ReqObj.m_nParam;
                 reqObjwithoutOwner.m_lstData = ReqObj.m_lstData;
-                NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType());
+                NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType(), ReqObj.PeekLastManType());
                 // The original request still goes on to MediaMan, but the caller gets 0 at once
                 // instead of a response code.
                 RequestEx(ref ReqObj, MAN_TYPE.enm_MediaMan);
@@ -462,7 +462,7 @@ namespace DllSystemMan
                 RequestObj reqObjwithoutOwner = new RequestObj(ReqObj.m_nCommand, ReqObj.m_nSubCommand);
                 reqObjwithoutOwner.m_nParam = ReqObj.m_nParam;
                 reqObjwithoutOwner.m_lstData = ReqObj.m_lstData;
-                NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType());
+                NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType(), ReqObj.PeekLastManType());
                 // MediaMan is sent the ownerless copy, while the original request is answered
                 // directly below.
                 RequestEx(ref reqObjwithoutOwner, MAN_TYPE.enm_MediaMan);
@@ -575,7 +575,7 @@ namespace DllSystemMan
             RequestObj reqObjwithoutOwner = new RequestObj(REQ_TYPE.DEVICE_DELETE);
             reqObjwithoutOwner.m_nSeqID = GetNextSeqID();
             reqObjwithoutOwner.m_lstData = ReqObj.m_lstData;
-            NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType());
+            NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType(), ReqObj.PeekLastManType());
             return OnResponseEx(ReqObj);
         }
 

@@ -4,17 +4,13 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using mediaserver.weldelor.exceptions;
-using mediaserver.weldelor.jobPool;
 using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static RENSATO.SSM.Libraries.DataStructure.Channels.VideoRTSPInfo;
 using static RENSATO.SSM.Libraries.DataStructure.Control.SearchTime;
-using static RENSATO.SSM.Libraries.DataStructure.IO;
 
 namespace DllSystemMan
 {
@@ -38,14 +34,14 @@ namespace DllSystemMan
 
             if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_MEDIA_GATEWAY_UPDATE)
             {
-                Channels.BaseComponent oComponent;
+                RENSATO.SSM.Libraries.DataStructure.Channels.BaseComponent oComponent;
                 if (ReqObj.m_lstData.Count <= 0)
                 {
                     ReqObj.m_nResCode = RES_CODE.RES_CODE_PARAM_TYPE_INVALID;
                     return this.OnResponseEx(ReqObj);
                 }
 
-                oComponent = ReqObj.m_lstData[0] as Channels.BaseComponent;
+                oComponent = ReqObj.m_lstData[0] as RENSATO.SSM.Libraries.DataStructure.Channels.BaseComponent;
                 if (null == oComponent)
                 {
                     ReqObj.m_nResCode = RES_CODE.RES_CODE_PARAM_TYPE_INVALID;

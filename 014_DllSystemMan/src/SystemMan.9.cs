@@ -1,15 +1,12 @@
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.System;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using mediaserver.service.Lombok;
+using static mediaserver.service.Lombok;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.log;
-using mediaserver.weldelor.managers;
 using mediaserver.weldelor.units;
-using mediaserver.weldelor.infos;
 using System;
 using System.Collections.Generic;
 using System.ServiceProcess;
@@ -598,12 +595,12 @@ namespace DllSystemMan
                 // are never processed.
                 if (reqUuid == Guid.Empty || reqUuid == GlobalValue.MediaGatewayUuid)
                 {
-                    var listCamera = Units.inst().GetChannelWithSubChannels(GlobalValue.MediaGatewayUuid).FindAll(obj => (int)(obj as Unit).ChannelType == CHANNEL_CLASS.MDCAMERA && ((((obj as Unit).Capability & (int)CHANNEL_CAPA.VIRTUAL)) != (int)CHANNEL_CAPA.VIRTUAL));
+                    var listCamera = Units.inst().GetChannelWithSubChannels(GlobalValue.MediaGatewayUuid).FindAll(obj => (int)(obj as Unit).ChannelType == CHANNEL_CLASS.MDCAMERA && ((((ulong)(obj as Unit).Capability & (ulong)CHANNEL_CAPA.VIRTUAL)) != (ulong)CHANNEL_CAPA.VIRTUAL));
 
                     // The cast to Camera assumes that every MDCAMERA unit here is a Camera.
                     foreach (Camera unit in listCamera)
                     {
-                        if ((unit.Status & (int)CHANNEL_STATUS.STATUS_ENABLE) == (int)CHANNEL_STATUS.STATUS_ENABLE)
+                        if ((unit.Status & CHANNEL_STATUS.STATUS_ENABLE) == CHANNEL_STATUS.STATUS_ENABLE)
                         {
                             if (unit.GetType() == typeof(CameraEx))
                             {

@@ -17,23 +17,13 @@ using mediaserver.service;
 using mediaserver.weldelor.util;
 
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Options;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.Information;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
-using RENSATO.SSM.Libraries.DataStructure.Input;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using RENSATO.SSM.Libraries.DataStructure.Enums.EventInfoKind;
-using RENSATO.SSM.Libraries.DataStructure.Media.Recorder;
 
 using RENSATO.SSM.MediaServer.Library;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using RENSATO.SSM.MediaServer.Library.UnitExtension;
-using RENSATO.SSM.MediaServer.Library.ThirdParty;
-using RENSATO.SSM.MediaServer.Library.Drivers;
 
-using RENSATO.SSM.MediaServer.Library.Streaming;
-using RENSATO.SSM.MediaServer.MediaTalk;
 using System.Threading;
 
 namespace DllSystemMan
@@ -575,8 +565,8 @@ public void OnObjectChangedEvent(Guid uuid, DataCenter.CHANGED_OBJECT_TYPE type,
                                 TimeZoneInfo2 timezoneInfo;
                                 // An IP camera takes its time zone from CameraEx.TimeZone. Every
                                 // other unit uses the component's m_TimeZone.
-                                if ((unit.Capability & (ulong)RENSATO.SSM.Libraries.DataStructure.Enums.DeviceCapability.CA_IP_CAMERA) == (ulong)RENSATO.SSM.Libraries.DataStructure.Enums.DeviceCapability.CA_IP_CAMERA
-                                    && unit.ChannelType == RENSATO.SSM.Libraries.DataStructure.Channels.ChannelType.CAMERA)
+                                if (unit is RENSATO.SSM.MediaServer.Library.DataCenter.CameraEx // IP camera: the CameraEx kept for a directly connected camera
+                                    && unit.ChannelType == CHANNEL_TYPE.CAMERA)
                                 {
                                     timezoneInfo = ((RENSATO.SSM.MediaServer.Library.DataCenter.CameraEx)unit).TimeZone;
                                 }

@@ -7,9 +7,7 @@ using System.Linq;
 using System.Threading;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using RENSATO.SSM.Libraries.DataStructure.ManagerConfig;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
-using RENSATO.SSM.MediaServer.Client;
 
 namespace DllSystemMan
 {

@@ -16,7 +16,7 @@ namespace SunapiServerWeb
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            this.ServiceName = "Service1";
+            this.ServiceName = "SSM Sunapi Server";
         }
     }
 }

@@ -415,7 +415,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         RQ_SUB_CONTROL_CAMERA_DELETE = 12088,
         RQ_SUB_CONTROL_DEV_DISCONNECT = 12089,
         RQ_SUB_CONTROL_NVR_DISCONNECT = 12090,
-        SEARCH_ALL = 12091,
+        SEARCH_ALL = SUPPORT_CHANNEL_LIST, // 008 status: the unit list (014 Req_GetObject)
         SEARCH_STATUS_BYUUID = 12092,
         SERVER_INFO = 12093,
         SET_BOOKMARK = 12094,

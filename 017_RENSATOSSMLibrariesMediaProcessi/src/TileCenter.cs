@@ -23,7 +23,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
     /// layout cell i. Every access to m_lstTile locks that list object, and methods that call out
     /// to tiles or delegates work on a snapshot instead.
     /// </summary>
-    public class TileCenter : IDisposable
+    public partial class TileCenter : IDisposable
     {
         #region Delegate for Tile
         /// <summary>
@@ -495,7 +495,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             }
         }
 
-        public void UnsetHighlight(Tile exceptMe)
+        public void UnsetHighlight(Tile exceptMe = null)
         {
             lock (m_lstTile)
             {
@@ -1238,7 +1238,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         /// negative timeout or leaving full screen only clears m_nFullScreenTick, which makes a
         /// pending OnTimer do nothing.
         /// </summary>
-        public void SetFullScreen(bool bFullScreen, UInt32 nTileID, int nTimeOut, bool bUserClick, bool bIsAnimate = true)
+        public void SetFullScreen(bool bFullScreen, UInt32 nTileID, int nTimeOut = 0, bool bUserClick = false, bool bIsAnimate = true)
         {
             if (bFullScreen && nTimeOut > 0 && nTimeOut <= FULLSCREEN_MAXTIME)
             {
@@ -1412,7 +1412,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                         // For dual-stream event playback, the playback time, speed and control of
                         // the full-screen tile are copied to every tile on the same device first,
                         // so reopened tiles resume at the same point.
-                        if ((tile as Tile).Status.m_nStreamType == STREAM_TYPE.STREAM_DUAL && ((tile as Tile).Status.m_nPlayCapV2 & (uint)CAP2.EVENT_PLAY) == (uint)CAP2.EVENT_PLAY)
+                        if ((tile as Tile).Status.m_nStreamType == STREAM_TYPE.STREAM_DUAL && (((uint)(tile as Tile).Status.m_nPlayCapV2) & (uint)CAP2.EVENT_PLAY) == (uint)CAP2.EVENT_PLAY)
                         {
                             // GetTileWithTileID takes the list lock; this is safe here only
                             // because the loop runs on a snapshot outside it.
@@ -1855,7 +1855,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                         if(cam.m_bCovert == true )
                         {
                             //covert mode                        
-                           if( (tile.nUserCap & (uint)CAP3.COVERT) != (uint)CAP3.COVERT )
+                           if( ((uint)tile.nUserCap & (uint)CAP3.COVERT) != (uint)CAP3.COVERT )
                            {
                                covertModeEnable = true;                               
                            }
@@ -2062,7 +2062,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                             // For dual-stream event playback, the tile first takes playback time,
                             // speed and control from a visible tile on the same device; the last
                             // match in list order wins.
-                            if ((tile as Tile).Status.m_nStreamType == STREAM_TYPE.STREAM_DUAL && ((tile as Tile).Status.m_nPlayCapV2 & (uint)CAP2.EVENT_PLAY) == (uint)CAP2.EVENT_PLAY)
+                            if ((tile as Tile).Status.m_nStreamType == STREAM_TYPE.STREAM_DUAL && (((uint)(tile as Tile).Status.m_nPlayCapV2) & (uint)CAP2.EVENT_PLAY) == (uint)CAP2.EVENT_PLAY)
                             {
                                 foreach (BaseTile sub_tile in lstTile)
                                 {

@@ -176,7 +176,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                         {
                             Fisheye_XScreen_MouseUp((Tile)baseTile2);
                         }
-                        else if ((baseTile2.Status.m_nProfileCap & (long)CAMERA_PROFILE_CAP.CAMERA_PTZ_CHOSE) == (long)CAMERA_PROFILE_CAP.CAMERA_PTZ_CHOSE)
+                        else if (((long)baseTile2.Status.m_nProfileCap & (long)CAMERA_PROFILE_CAP.CAMERA_PTZ_CHOSE) == (long)CAMERA_PROFILE_CAP.CAMERA_PTZ_CHOSE)
                         {
                             if (baseTile2.Status.m_nCameraViewMode == CAMERA_VIEW_MODE.MULTI_PTZ ||
                                 baseTile2.Status.m_nCameraViewMode == CAMERA_VIEW_MODE.MULTI_PTZ_RAW)

@@ -5,7 +5,7 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.MediaProcessings.XMapTile11;
 using RENSATO.SSM.Libraries.MediaProcessings.XTileControl11;
-using RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.Figure;
+using static RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.Figure;
 
 namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 {
@@ -219,7 +219,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                                     // Without dewarping, a ceiling-mounted camera with PTZ
                                     // capability is steered by dragging while the left button is
                                     // held.
-                                    if ((((Tile)selTile).Status.m_nProfileCap & (long)PROFILE_CAP.PTZCONTROL) == (long)PROFILE_CAP.PTZCONTROL
+                                    if (((long)((Tile)selTile).Status.m_nProfileCap & (long)PROFILE_CAP.PTZCONTROL) == (long)PROFILE_CAP.PTZCONTROL
                                         && ((Tile)selTile).Status.m_nCameraViewMode == CAMERA_VIEW_MODE.CEILING_MOD
                                         && m_LeftMouseBtnDowned == true)
                                     {

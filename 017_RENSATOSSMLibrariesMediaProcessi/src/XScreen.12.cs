@@ -82,12 +82,12 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                         }
 
-                        if (Tile.Status.IsPtz == true && ((Tile.Status.m_nPtzCapV2 & (int)ENUM_PTZ_CAPABILITIES_V2.ZOOM_SUPPORT) == (int)ENUM_PTZ_CAPABILITIES_V2.ZOOM_SUPPORT || Tile.Status.IsSwPtz == true))
+                        if (Tile.Status.IsPtz == true && (((int)Tile.Status.m_nPtzCapV2 & (int)ENUM_PTZ_CAPABILITIES_V2.ZOOM_SUPPORT) == (int)ENUM_PTZ_CAPABILITIES_V2.ZOOM_SUPPORT || Tile.Status.IsSwPtz == true))
                         {
                             // Fisheye digital PTZ zooms locally through the image processor with a
                             // signed speed at the cursor position within the displayed image. No
                             // PTZ command goes to the camera, and the timer is not involved.
-                            if (Tile.Status.m_bFishEyeDewarpOn == true && (Tile.Status.m_nChannelSubType & (long)(SUPPORT_MDEIA_OFFSET_V3.DIGITAL_PTZ_SUPPORT)) == (long)(SUPPORT_MDEIA_OFFSET_V3.DIGITAL_PTZ_SUPPORT))
+                            if (Tile.Status.m_bFishEyeDewarpOn == true && ((long)Tile.Status.m_nChannelSubType & (long)(SUPPORT_MDEIA_OFFSET_V3.DIGITAL_PTZ_SUPPORT)) == (long)(SUPPORT_MDEIA_OFFSET_V3.DIGITAL_PTZ_SUPPORT))
                             {
                                 int pan_tilt_speed = (int)fZoomSpeedVal;
                                 if (pan_tilt_speed == 0)
@@ -210,7 +210,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                 // On multicast screens and panorama layout tiles the delete key never closes
                 // media.
-                if ((this.Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN) != (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN
+                if (((int)this.Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN) != (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN
                     && Status != null && Status.m_bPanoramaLayoutTile == false)
                 {
                     if (Status.m_bMediaOpen || nScreenMode == SCREEN_MODE.MAP_LAYOUT_FULL || nScreenMode == SCREEN_MODE.VIRTUAL_PTZ)
@@ -218,7 +218,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 }
             }
 
-            if ((this.Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN) != (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN)
+            if (((int)this.Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN) != (int)SCREEN_TYPE_OFFSET.MUILTICAST_SCREEN)
             {
                 if (m_Params.ScreenMode == SCREEN_MODE.MAP_LAYOUT_FULL || m_Params.ScreenMode == SCREEN_MODE.VIRTUAL_PTZ || m_Params.ScreenMode == SCREEN_MODE.MAP)
                 {
@@ -512,7 +512,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                                     Point point = ((Control)sender).PointToClient(new Point(Control.MousePosition.X, Control.MousePosition.Y));
 
                                     Rectangle newTileRect = new Rectangle(point.X, point.Y, Tile.TileRect.Width, Tile.TileRect.Height);
-                                    if ((m_Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MAP_SCREEN) == (int)SCREEN_TYPE_OFFSET.MAP_SCREEN)
+                                    if (((int)m_Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MAP_SCREEN) == (int)SCREEN_TYPE_OFFSET.MAP_SCREEN)
                                     {
                                         // The ratio is cast to int before multiplying, so a ratio
                                         // of 1.5 sizes the tile at 1x the base size.

@@ -465,7 +465,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                         if (tile != null)
                             if (tile.GetType() == typeof(Tile))
                                 if (!((Tile)tile).bReqMediaClose)
-                                    if ((tile.Status.m_nUnitCapV2 & (long)UNIT_CAP_V2.PROFILE_V3) == (long)UNIT_CAP_V2.PROFILE_V3)
+                                    if (((long)tile.Status.m_nUnitCapV2 & (long)UNIT_CAP_V2.PROFILE_V3) == (long)UNIT_CAP_V2.PROFILE_V3)
                                         if (evtObj.m_lstData.Exists(data => data.GetType() == typeof(Control.VideoProfileInfo)))
                                         {
                                             var info = (Control.VideoProfileInfo)evtObj.m_lstData.Find(data => data.GetType() == typeof(Control.VideoProfileInfo));
@@ -491,7 +491,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         /// are ignored when they come from an unselected tile on an unselected or sequencing
         /// screen.
         /// </summary>
-        void NotifySelectedTileStatus(BaseTile tile, bool bMouseClick)
+        void NotifySelectedTileStatus(BaseTile tile, bool bMouseClick = false)
         {
             if (bMouseClick == false)
             {

@@ -51,19 +51,19 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             {
                 if (nStreamType == STREAM_TYPE.STM_META)
                 {
-                    if ((camera.Capability & (long)CAMERA_CAP.META) != (long)CAMERA_CAP.META)
+                    if (((long)camera.Capability & (long)CAMERA_CAP.META) != (long)CAMERA_CAP.META)
                     {
                         return nResult = (int)RES_CODE.ERR_NOT_SUPPORT_FUNCTION;
                     }
 
-                    if ((GetUserCap(camera.Uuid) & (int)USER_CAP_TYPE.META_POLICY) != (int)USER_CAP_TYPE.META_POLICY)
+                    if (((int)GetUserCap(camera.Uuid) & (int)USER_CAP_TYPE.META_POLICY) != (int)USER_CAP_TYPE.META_POLICY)
                     {
                         return nResult = (int)RES_CODE.ERR_NOT_SUPPORT_FUNCTION;
                     }
                 }
                 else if (nStreamType == STREAM_TYPE.STM_LIVE_SUB)
                 {
-                    if (!isNoRight && (GetUserCap(camera.Uuid) & (int)USER_CAP_TYPE.SECONDARY_MEDIA) != (int)USER_CAP_TYPE.SECONDARY_MEDIA)
+                    if (!isNoRight && ((int)GetUserCap(camera.Uuid) & (int)USER_CAP_TYPE.SECONDARY_MEDIA) != (int)USER_CAP_TYPE.SECONDARY_MEDIA)
                     {
                         // Sub stream
                         isNoRight = true;
@@ -352,7 +352,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             return nResult;
         }
       
-        private int Req_MediaClose(Tile tile, bool bFake, bool bVMD_notify = false, bool bNeedReopen = false)
+        private int Req_MediaClose(Tile tile, bool bFake = false, bool bVMD_notify = false, bool bNeedReopen = false)
         {
             if (LogManager.GetLogLevel() >= 5)
                 LogManager.OutputDebugString(5, this, string.Format("[XScreenCtrl / Req_MediaClose()] {0}", new System.Diagnostics.StackTrace().ToString()));
@@ -529,7 +529,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         //
         // PTZ Authority
         //
-        private int Req_PTZAuthority(BaseTile tile, bool GetAutho, bool IsAuto)
+        private int Req_PTZAuthority(BaseTile tile, bool GetAutho, bool IsAuto = false)
         {
             // Every early exit returns 0, the same value as a skipped request, so callers cannot
             // tell a skip from success.

@@ -19,7 +19,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
     public partial class XScreen : MediatorParticipant
     {
         #region [Initialize]
-        public void Initialize(uint nScreenID, IManager.DeleRequest Request, int nMaxTileCount, SCREEN_TYPE nScreenType, MAN_TYPE nManType,
+        public void Initialize(uint nScreenID, DataStructure.IManager.DeleRequest Request, int nMaxTileCount, SCREEN_TYPE nScreenType, MAN_TYPE nManType,
             ShowMessageCallback deleShowMessage, bool DoCheckDxAdapter = true)
         {
             LogManager.OutputDebugString(LogTag.Both, this, string.Format("XScreen::Initialize():: nScreenID={0}, nMaxTileCount={1}, nScreenType={2}, nManType={3}, CheckDxAdapter={4}", nScreenID, nMaxTileCount, nScreenType, nManType, DoCheckDxAdapter));
@@ -46,7 +46,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             Domain domainInfo = this.m_DataCenter.GetChannel(DEF_VALUE.DEFAULT_MGMT_UID) as Domain;
             if (domainInfo == null)
             {
-                domainInfo = new Domain();
+                domainInfo = new Domain(DEF_VALUE.DEFAULT_MGMT_UID, Guid.Empty);
             }
 
             SetParam(systemInfo.m_nDisplayOSD,
@@ -290,7 +290,6 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
             if (m_curZoomIn != null)
             {
-                DestroyIcon(m_curZoomIn.Handle);
                 m_curZoomIn.Dispose();
             }
             m_curZoomIn = null;
@@ -329,7 +328,6 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             // field was assigned again in the meantime.
             if (m_curZoomIn != null)
             {
-                DestroyIcon(m_curZoomIn.Handle);
             }
             m_curZoomIn = null;
 
@@ -376,7 +374,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
         #region [InvokeShowMessage]
         public bool InvokeShowMessage(MessageBoxIcon iconType, MessageBoxButtons buttonType,
-            string title, string message, bool isModal, bool isSingletone, string singletoneKey, Control control)
+            string title, string message, bool isModal, bool isSingletone = false, string singletoneKey = "", Control control = null)
         {
             try
             {

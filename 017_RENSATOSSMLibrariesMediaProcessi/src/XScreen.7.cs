@@ -22,7 +22,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         /// first child. Returns null when there is no map tile, no such layout, or no site
         /// configuration.
         /// </summary>
-        private DataStructure.Channels.Layout GetChildMaps(Guid layoutUID, List<Guid> childMapUIDs, bool findFirstChild)
+        private DataStructure.Channels.Layout GetChildMaps(Guid layoutUID, List<Guid> childMapUIDs, bool findFirstChild = false)
         {
             DataStructure.Channels.Layout retChildMapLayout = null;
             DataStructure.Channels.Layout findLayout = null;
@@ -221,7 +221,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     {
                         // Only profiles whose lowest capability bit is clear are listed. The menu
                         // text and enabled state are left untouched for the others.
-                        if ((videoProfile.m_lstProfile[i].Capability & 0x0001) != 0x0001)
+                        if (((long)videoProfile.m_lstProfile[i].Capability & 0x0001) != 0x0001)
                         {
                             // The profile number is used directly as the drop-down index, because
                             // item 0 is the auto-select entry and items 1 and up match profile
@@ -255,7 +255,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                             }
                             // Bit 47 is tested on a UInt64 mask. Shifting an int literal would
                             // wrap the count to 15 and test the wrong bit.
-                            if ((videoProfile.m_lstProfile[i].Capability & ((UInt64)1 << 47)) == ((UInt64)1 << 47))
+                            if (((UInt64)videoProfile.m_lstProfile[i].Capability & ((UInt64)1 << 47)) == ((UInt64)1 << 47))
                             {
                                 m_Menu_Video_Profile.DropDownItems[index].Text += ":DPTZ";
                             }
@@ -639,7 +639,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     req.Command = e.ClickedItem.Text;
                     // The heater command goes out as a UI request tagged with this screen's ID and
                     // with the camera and device of the selected tile.
-                    DataStructure.RequestObj request = new DataStructure.RequestObj(DataStructure.REQ_TYPE.REQ_UI_HEATER_ACTION);
+                    RequestObj request = new RequestObj(DataStructure.REQ_TYPE.REQ_UI_HEATER_ACTION);
                     request.m_lstData.Add(req);
                     request.m_nScreenID = nScreenID;
                     RequestEx(ref request);

@@ -150,7 +150,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 						{
 							// A covert camera stays hidden unless the tile's user rights include
 							// COVERT_READ.
-							tl.bCovert = !((tl.nUserCap & ENTITY_CAPABILITY.COVERT_READ) == ENTITY_CAPABILITY.COVERT_READ);
+							tl.bCovert = !(((ENTITY_CAPABILITY)tl.nUserCap & ENTITY_CAPABILITY.COVERT_READ) == ENTITY_CAPABILITY.COVERT_READ);
 						}
 						else
 						{

@@ -30,7 +30,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         private bool released;
         uint m_nScreenID;
 
-        XParams m_Params;
+        XParams m_Params = new XParams();
         TileCenter m_TileCenter;
         DataCenter m_DataCenter;
         DXGraphics m_DxGraphics;
@@ -135,8 +135,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         private PTZ_ACTION m_nWheelAction;
         private Tile WheelTile;
 
-        private TimeSynchronizer m_TimeSynchronizer;
-        private TimeSynchronizer m_FramePlayer;
+        private TimeSynchronizeLibrary.TimeSynchronizer m_TimeSynchronizer;
+        private TimeSynchronizeLibrary.TimeSynchronizer m_FramePlayer;
         private SYSTEM_TIME m_timeRecordStart;
         private bool m_bAutoRecord = false;
 
@@ -348,9 +348,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
             // The cursor file is looked up next to the executable. The handle goes into a Cursor,
             // and m_curOld keeps the cursor to restore afterwards.
-            m_curZoomIn = new Cursor(LoadCursorFromFile(Application.StartupPath + "\\handIcons.cur"));
+            string zoomCursorFile = System.IO.Path.Combine(Application.StartupPath, "handIcons.cur");
+            m_curZoomIn = System.IO.File.Exists(zoomCursorFile) ? new Cursor(zoomCursorFile) : null;
 
-            m_TileCenter = new TileCenter();
+            m_TileCenter = new TileCenter(m_Params);
             m_TileCenter.ScreenWidth = base.Width;
             m_TileCenter.ScreenHeight = base.Height;
 
@@ -390,7 +391,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             // These assignments overwrite any delegates a caller set before construction, so they
             // always point at this instance's own handlers.
             DeleChangeList = ChangeConfigurationList;
-            DeleGetUserCap = GetUserCap;
+            // The default answer comes from the data center; GetUserCap itself asks DeleGetUserCap.
+            DeleGetUserCap = m_DataCenter != null ? m_DataCenter.FindParentUserPermission : (GetUserCapDelegate)null;
             deleResScreenCapture = ScreenShotProcess;
             SetSupportPopupMenu(true);
         }

@@ -53,9 +53,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             // dome or UMEYE. Other sub-types get a plain preset request even with dewarp on.
             if (tile.Status.m_bFishEyeDewarpOn)
             {
-                    if (tile.Status.m_nChannelSubType == (uint)SUB_DEVICE_DEFINE.DEVICE_TYPE_PANORAMA
-                    || tile.Status.m_nChannelSubType == (uint)SUB_DEVICE_DEFINE.DEVICE_TYPE_DOME
-                    || tile.Status.m_nChannelSubType == (uint)SUB_DEVICE_DEFINE.DEVICE_TYPE_UMEYE
+                    if ((uint)tile.Status.m_nChannelSubType == (uint)SUB_DEVICE_DEFINE.DEVICE_TYPE_PANORAMA
+                    || (uint)tile.Status.m_nChannelSubType == (uint)SUB_DEVICE_DEFINE.DEVICE_TYPE_DOME
+                    || (uint)tile.Status.m_nChannelSubType == (uint)SUB_DEVICE_DEFINE.DEVICE_TYPE_UMEYE
                     )
                 {
                     RO.m_nSubCommand = SUB_REQ_TYPE.SUB_REQ_DEWARP_ON;
@@ -224,7 +224,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         /// or not connected. A caller-supplied ReqObj is reused and this control is appended to its
         /// data list.
         /// </summary>
-        private int Req_MediaControl(XTileControl11.Tile tile, MEDIA_CONTROL nControl, int nSpeed, SYSTEM_TIME tStart, int TrackID, PROFILE_TYPE profileType, Guid playbackSessionID, RequestObj ReqObj = null, bool bUpdateStatus = true, bool bForFramePlay = false)
+        private int Req_MediaControl(XTileControl11.Tile tile, MEDIA_CONTROL nControl, int nSpeed, SYSTEM_TIME tStart, int TrackID, PROFILE_TYPE profileType, Guid playbackSessionID = default(Guid), RequestObj ReqObj = null, bool bUpdateStatus = true, bool bForFramePlay = false)
         {
             int nRet = 0;
 
@@ -599,7 +599,6 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         #endregion
 
         #region Request CallBack
-        private delegate object DeleReq_MapOrderToXScreen(ref MapOrder order);
 
         #region PlaybackProfileLockmodePopup
         public delegate void OnChangePlaybackProfile(TRANSCODER_PROFILE_TYPE selectedProfile);
@@ -620,7 +619,6 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         #endregion
 
         #region CamDefog
-        private delegate int DelRes_CamDefog(RequestObj ResObj);
         #endregion
 
         #region NotifyReceiveMedia

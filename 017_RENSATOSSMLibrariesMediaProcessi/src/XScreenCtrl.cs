@@ -201,7 +201,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                 // Fisheye handling applies only when the tile status has the ABSORB capability
                 // bit. If the profile info is not part of the reply, it is requested separately.
-                if ((aTile.Status.m_nUnitCapV2 & (int)ENTITY_CAPABILITY_V2.e_ENTITY_CAPABILITY_V2_ABSORB) == (int)ENTITY_CAPABILITY_V2.e_ENTITY_CAPABILITY_V2_ABSORB)
+                if (((long)aTile.Status.m_nUnitCapV2 & (int)ENTITY_CAPABILITY_V2.e_ENTITY_CAPABILITY_V2_ABSORB) == (int)ENTITY_CAPABILITY_V2.e_ENTITY_CAPABILITY_V2_ABSORB)
                 {
                     if (resObj.m_lstData.Exists(data => data.GetType().Equals(typeof(VideoProfileInfo))))
                     {

@@ -343,7 +343,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 					m_Menu_Video_Profile.Enabled = false;
 				}
 
-				UNIT_CAP_V2 m_UnitCap;
+				ENTITY_CAPABILITY m_UnitCap;
 				m_UnitCap = tileStatus.m_nUnitCapV2;
 
 				m_Menu_Properties.Enabled = tileStatus.m_bMediaOpen;

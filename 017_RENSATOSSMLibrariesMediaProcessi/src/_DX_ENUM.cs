@@ -23,7 +23,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         SET_POLY_EX,
         SET_LINE,
         SET_MASK_RECT,
-        SET_BACKUP_MASK_RECT
+        SET_BACKUP_MASK_RECT,
+        SUPPORT_MODE,
+        DUMMY
     }
     
     /// <summary>

@@ -18,6 +18,8 @@ namespace DllSmClientMan
         protected cs_weldelor.log.Log log = cs_weldelor.log.Logs.GET(typeof(DdnsManager));
 
         const int DDNS_REGI_PORT = 7016;
+        // The DDNS server hosts come from config.ini (DDNS_URL, DDNS_REGISTER_HOST, DDNS_DYNDNS_HOST,
+        // DDNS_NOIP_HOST, DDNS_CHANGEIP_HOST); unset, the built-in names are used.
 
         protected SmClientMan m_SmClientMan = null;
         protected EndPoint m_LocalEP = null;		// 소켓을 바인드할 NIC
@@ -192,7 +194,7 @@ namespace DllSmClientMan
                 {
                     sRegister.Bind(LocalEP);
                 }
-                sRegister.Connect(DEF_VALUE.DDNS_URL, DDNS_REGI_PORT);
+                sRegister.Connect(SystemConfig.GetValue("DDNS_URL", DEF_VALUE.DDNS_URL), DDNS_REGI_PORT);
                 if (sRegister.Send(data, System.Text.Encoding.Default.GetByteCount(strSend), SocketFlags.None) > 0 &&
                     sRegister.Receive(data, data.Length, SocketFlags.None) > 0)
                 {
@@ -254,7 +256,7 @@ namespace DllSmClientMan
                 {
                     socket.Bind(LocalEP);
                 }
-                socket.Connect("ddns-register.example", 20003);
+                socket.Connect(SystemConfig.GetValue("DDNS_REGISTER_HOST", "ddns-register.example"), 20003);
 
                 n = socket.Send(data);
                 if (n == 48)
@@ -311,7 +313,7 @@ namespace DllSmClientMan
                 {
                     socket.Bind(LocalEP);
                 }
-                socket.Connect("members.dyndns.org", 80);
+                socket.Connect(SystemConfig.GetValue("DDNS_DYNDNS_HOST", "members.dyndns.org"), 80);
                 nSend = socket.Send(data, System.Text.Encoding.Default.GetByteCount(strSend), SocketFlags.None);
                 if (nSend > 0)
                 {
@@ -411,7 +413,7 @@ namespace DllSmClientMan
                 {
                     socket.Bind(LocalEP);
                 }
-                socket.Connect("dynupdate.no-ip.com", 80);
+                socket.Connect(SystemConfig.GetValue("DDNS_NOIP_HOST", "dynupdate.no-ip.com"), 80);
                 if (socket.Send(data, System.Text.Encoding.Default.GetByteCount(strSend), SocketFlags.None) > 0)
                 {
                     if (socket.Receive(data, data.Length, SocketFlags.None) > 0)
@@ -525,7 +527,7 @@ namespace DllSmClientMan
                 {
                     socket.Bind(LocalEP);
                 }
-                socket.Connect("www.changeip.com", 80);
+                socket.Connect(SystemConfig.GetValue("DDNS_CHANGEIP_HOST", "www.changeip.com"), 80);
 
                 if (socket.Send(data, System.Text.Encoding.Default.GetByteCount(strSend), SocketFlags.None) > 0)
                 {
@@ -610,7 +612,7 @@ namespace DllSmClientMan
                 {
                     sRegister.Bind(LocalEP);
                 }
-                sRegister.Connect(DEF_VALUE.DDNS_URL, DDNS_REGI_PORT);
+                sRegister.Connect(SystemConfig.GetValue("DDNS_URL", DEF_VALUE.DDNS_URL), DDNS_REGI_PORT);
                 int num = sRegister.Send(data, System.Text.Encoding.Default.GetByteCount(strSend), SocketFlags.None);
                 if (num > 0)
                 {

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using RENSATO.SSM.Libraries;
 using mediaserver.weldelor;
 using mediaserver.weldelor.log;
-using mediaserver.weldelor.media.buffer;
 using mediaserver.weldelor.objects;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
@@ -15,8 +14,6 @@ using RENSATO.SSM.MediaServer.Library;
 using ww = RENSATO.SSM.MediaServer.Library.DataCenter;
 using WebServiceStubDll;
 using Newtonsoft.Json.Bson;
-using RENSATO.SSM.Libraries.MNetLib;
-using WebServiceStubDll.StatusPacket;
 using System.Runtime.InteropServices;
 
 namespace DllSmClientMan

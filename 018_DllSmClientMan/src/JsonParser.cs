@@ -204,17 +204,17 @@ namespace DllSmClientMan
                 Guid.TryParse(smComponent.guid, out testUuid) == bValidationCheck &&
                 string.IsNullOrEmpty(smComponent.oid) == false)
             {
-                if ((CHANNEL_TYPE)smComponent.type != CHANNEL_TYPE.LOCALRECORDER ||
+                if (ToChannelType(smComponent.type) != CHANNEL_TYPE.LOCALRECORDER ||
                     (RECORDER_TYPE)smComponent.recorderType == RECORDER_TYPE.STANDALONE ||
                     string.IsNullOrEmpty(smComponent.deviceId) == false)
                 {
                     if (smComponent.networkInfo != null)
                     {
-                        mediaserver.weldelor.objects.Unit existChannel = ((DataCenter)DataCenter.inst()).GetChannel(testUuid);
+                        mediaserver.weldelor.objects.Unit existChannel = ((DataCenter)mediaserver.weldelor.units.Units.inst()).GetChannel(testUuid);
 
                         NetworkInfo networkInfo = ConvertNetworkInformation(smComponent.networkInfo);
 
-                        switch ((CHANNEL_TYPE)smComponent.type)
+                        switch (ToChannelType(smComponent.type))
                         {
                             case CHANNEL_TYPE.MEDIAGATEWAY:
                                 MediaGateway media = new MediaGateway(Guid.Parse(smComponent.guid), Guid.Empty);
@@ -252,7 +252,7 @@ namespace DllSmClientMan
                                 channelComponent = recorder;
                                 break;
                             default:
-                                channelComponent = new BaseComponent(Guid.Parse(smComponent.guid), Guid.Empty, (CHANNEL_TYPE)smComponent.type);
+                                channelComponent = new BaseComponent(Guid.Parse(smComponent.guid), Guid.Empty, ToChannelType(smComponent.type));
                                 channelComponent.NetInfo = networkInfo;
                                 break;
                         }
@@ -279,7 +279,7 @@ namespace DllSmClientMan
                         channelComponent.Name = smComponent.name;
                         channelComponent.Name2 = smComponent.name2;
 
-                        if ((CHANNEL_TYPE)smComponent.type == CHANNEL_TYPE.MEDIAGATEWAY)
+                        if (ToChannelType(smComponent.type) == CHANNEL_TYPE.MEDIAGATEWAY)
                             channelComponent.m_lstTempParam.Add(MSDataCenter.TEMP_PARAM_KEY.PW, smComponent.oid);
                         else
                             channelComponent.m_lstTempParam.Add(MSDataCenter.TEMP_PARAM_KEY.OID, smComponent.oid);
@@ -291,7 +291,7 @@ namespace DllSmClientMan
 
                         channelComponent.m_TimeZone = ConvertTimeZone(smComponent.timeZone);
 
-                        channelComponent.ChannelType = (CHANNEL_TYPE)smComponent.type;
+                        channelComponent.ChannelType = ToChannelType(smComponent.type);
                         channelComponent.CreateTime = (long)smComponent.createTime;
                         channelComponent.FailoverStatus = (FAILOVER_STATUS)smComponent.failOver;
                         Guid temp = Guid.Empty;
@@ -568,9 +568,9 @@ namespace DllSmClientMan
                     foreach (SmFileInfo data in fileInfoList.FileInfo)
                     {
                         TalkFileInfo talkInfo = new TalkFileInfo();
-                        talkInfo.m_nIndex = data.Index;
-                        talkInfo.m_nRev = data.fileRevision;
-                        talkInfo.m_nFileSize = (long)data.FileSize;
+                        talkInfo.m_nIndex = (int)data.Index;
+                        talkInfo.m_nRev = (int)data.fileRevision;
+                        talkInfo.m_nFileSize = (int)data.FileSize;
                         talkInfo.m_strFileName = data.FileName;
                         // The unique name joins index, revision and file name. Index 3, revision 2
                         // and "a.wav" give "3_2_a.wav".

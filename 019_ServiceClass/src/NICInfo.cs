@@ -30,7 +30,7 @@ namespace ServiceClass
             
             foreach (var info in ipProps.UnicastAddresses)
             {
-                if (info.DuplicateAddressDetectionState == DuplicateAddressDetectionState.Preferred &&
+                if (IsPreferred(info) &&
                     info.Address.AddressFamily == AddressFamily.InterNetwork)
                 {
                     ipAddressList.Add(new Tuple<string,string,string>(macAddress, info.Address.ToString(), info.IPv4Mask.ToString()));
@@ -38,6 +38,23 @@ namespace ServiceClass
             }
             return ipAddressList;
         }
+
+        /// <summary>
+        /// Mono does not have DuplicateAddressDetectionState (NotImplementedException); there every
+        /// address the system lists for the interface is taken as preferred.
+        /// </summary>
+        private static bool IsPreferred(UnicastIPAddressInformation info)
+        {
+            try
+            {
+                return info.DuplicateAddressDetectionState == DuplicateAddressDetectionState.Preferred;
+            }
+            catch (NotImplementedException)
+            {
+                return true;
+            }
+        }
+
         /// <summary>
         /// Returns only Ethernet-family and Wi-Fi interfaces that are up; null when the system
         /// reports no interfaces at all.

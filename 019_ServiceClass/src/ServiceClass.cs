@@ -15,7 +15,11 @@ namespace ServiceClass
     {
         START = 0,
         STOP,
-        DONE
+        DONE,
+        // States 022 ServiceManager keeps for its start-all / stop-all (appended).
+        PENDING,
+        PENDING_RUNNING,
+        PENDING_STOP
     }
 
     public enum NETWORK_SETTING_TYPE
@@ -38,6 +42,15 @@ namespace ServiceClass
         SYSTEM_MANAGER,
         MEDIA_GATEWAY,
         RECORDING_SERVER,
-        SUNAPI_SERVER
+        SUNAPI_SERVER,
+        // Names 022 and 020 use (appended; "= NAME" marks another name of that member).
+        All = 5,
+        System = SYSTEM_MANAGER,
+        SystemManager = SYSTEM_MANAGER,
+        Media = MEDIA_GATEWAY,
+        Sunapi = SUNAPI_SERVER,
+        SunapiServer = SUNAPI_SERVER,
+        NETWORK_SETTING = 6,            // 020 MediaGatewaySetupView: the media gateway's network values
+        SERVICE_MANAGER_MANAGER = 7     // 020 NICSetupView1: the network cards, used by every service
     }
 }

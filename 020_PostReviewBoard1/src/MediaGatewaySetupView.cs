@@ -6,7 +6,6 @@ namespace PostReviewBoard1
     using System.Drawing;
     using System.Windows.Forms;
     using RENSATO.SSM.Libraries.DataStructure;
-    using IPTextBox;
     using ServiceClass;
     using ServiceClass.SSM.MediaGateway;
     public class MediaGatewaySetupView : UserControl

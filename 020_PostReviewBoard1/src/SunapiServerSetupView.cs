@@ -31,8 +31,9 @@ namespace PostReviewBoard1
         private IPTextBox.IPTextBox m_ipTextBox;
         public int HttpsMode;
 
-        [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
-        private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
+        // Managed INI reading: Mono has no kernel32 GetPrivateProfileString.
+        private static int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath)
+            => PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, filePath);
 
         public SunapiServerSetupView()
         {

@@ -76,8 +76,9 @@ namespace RENSATO.SSM.ServiceManager
         public bool m_bFlagLanguage;
         private bool m_bInit;
 
-        [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
-        private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
+        // Managed INI reading: Mono has no kernel32 GetPrivateProfileString.
+        private static int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath)
+            => PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, filePath);
 
         #region 생성자
         public ServiceManager()
@@ -612,7 +613,7 @@ namespace RENSATO.SSM.ServiceManager
             {
                 if (m_lstService[i].IsShowlist)
                 {
-                    m_dataGridViewServiceStatus.Rows.Add(new object[] { m_lstService[i].GetServiceDisplayName, "Initializing", "Initializing", "Initializing" });
+                    m_dataGridViewServiceStatus.Rows.Add(new object[] { m_lstService[i].GetServiceDisplayName, "Initializing", "Initializing" });
                     m_dataGridViewServiceStatus[SERVICE_NAME, i].Tag = m_lstService[i].GetServiceName;
                 }
             }

@@ -19,8 +19,11 @@ namespace RENSATO.SSM.ServiceManager
     /// <summary>
     /// Static helpers for the service manager: Windows service control, registry reads, process
     /// lookups, daily logging, and relaying commands over TCP to the local executor process.
+    /// It is 019's ServiceClass.SystemControl with these members added: the names and helpers
+    /// only 019 has (GetInstalledServices, MEDIA_GATEWAY, ...) are reached through this one name;
+    /// the members both have are this file's for the ServiceManager's own calls.
     /// </summary>
-    internal class SystemControl
+    internal class SystemControl : ServiceClass.SystemControl
     {
         // 서비스명 보관용
         public static string m_strInstalled = "";

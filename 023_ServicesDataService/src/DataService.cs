@@ -18,6 +18,11 @@ namespace Services.DataService
     {
         private static readonly Logger logger = LogConfig.GET(typeof(DataService));
         private DataStructure.IManager.IManInputSink ISystemServiceSink = null;
+        /// <summary>
+        /// m_nParam of the notify events sent to the connected system service: 0, which the system
+        /// service reads as a notification to store and pass on (its RSP_CONTEXT_TYPE.NOTIFY).
+        /// </summary>
+        private const int ServiceSinkConnected = 0;
 
         private string SSLCertificationName = string.Empty;
         private string SSLExpireDate = string.Empty;
@@ -174,6 +179,7 @@ namespace Services.DataService
             serverIP = DataStructure.SystemConfig.GetValue("SMAddress", "127.0.0.1");
             serverPort = (UInt16)GetSmPort();
             serverSSLPort = (UInt16)GetSmSslPort();
+            mqPort = (UInt16)DataStructure.SystemConfig.GetValue("MQPort", 61616);
             DataStructure.SystemConfig.SetValue("SMAddress", serverIP);
             DataStructure.SystemConfig.SetValue("SMPort", serverPort);
         }
@@ -390,6 +396,8 @@ namespace Services.DataService
             }
             else
             {
+                // Signalled here too, or StopLoginTimer (Release) waits for it forever.
+                autoEvent.Set();
                 DataStructure.EventObj EvtObj = new DataStructure.EventObj(DataStructure.EVENT_TYPE.LOGIN_COMPLETE);
                 OnEvent(EvtObj);
             }
@@ -451,7 +459,7 @@ namespace Services.DataService
                                 DataStructure.MODEL_TYPE modelType = DataStructure.CommUtil.GetModelType();
                                 bool thisServerFailoverStatusChanged = false;
                                
-                                List<DataStructure.BaseObj> lstBaseObj = new List<DataStructure.BaseObj>();
+                                List<BaseObj> lstBaseObj = new List<BaseObj>();
                                 List<ServerStubModel> serverStubModelList = new List<ServerStubModel>();
                                 nRet= (int)webServiceManager.SelectServerList(isLocalServerOnly, ref serverStubModelList, 0);
                                 if (nRet == (int)HTTP_STATUS_CODE.HTTP_OK )
@@ -462,7 +470,7 @@ namespace Services.DataService
                                         if (serverStubModel.type == (long)DataStructure.UNIT_TYPE.MEDIA_GATEWAY)
                                         {
                                             DataStructure.Channels.MediaGateway mediaGateway = ObjectConverter.convert(serverStubModel);
-                                            DataStructure.BaseUnit comparedBaseUnit = DataCenter.GetChannel(mediaGateway.Uuid);
+                                            BaseUnit comparedBaseUnit = DataCenter.GetChannel(mediaGateway.Uuid);
 
                                             logger.Infof("***** Server failover status IP({0}) Name({1}) FailoverStatus(before : {2}, after : {3})", 
                                                  mediaGateway.NetInfo.GetAddress(DataStructure.ADDRESS_TYPE.ADDRESS),
@@ -575,7 +583,7 @@ namespace Services.DataService
             UInt32 nErrCode = 0;
             if (messageQueueManager != null)
             {
-                bSuccess = messageQueueManager.InitializeMessageQueue(serverIP, mqPort, out messageSessionID, out nErrCode);
+                bSuccess = messageQueueManager.InitializeMessageQueue(serverIP, mqPort, ref messageSessionID, ref nErrCode);
 
                 if (!bSuccess) return (int)DataStructure.RES_CODE.COMMUNICATION_NOT_OPEN;
             }
@@ -599,7 +607,7 @@ namespace Services.DataService
 
             string strHostAddress = serverIP;
 
-            List<DataStructure.BaseUnit> lstBaseUnit = dataCenter.GetChannelsByParentUuid(DataStructure.DEF_VALUE.DEFAULT_MGMT_UID);
+            List<BaseUnit> lstBaseUnit = dataCenter.GetChannelsByParentUuid(DataStructure.DEF_VALUE.DEFAULT_MGMT_UID);
             if (lstBaseUnit.Count <= 1)
                 return false;
 
@@ -638,7 +646,7 @@ namespace Services.DataService
                         string sessionID = "";
                         UInt32 errCode = 0;
 
-                        bool isInitializeSuccess = messageQueueManager.InitializeMessageQueue(server_ip, 61616, out sessionID, out errCode);
+                        bool isInitializeSuccess = messageQueueManager.InitializeMessageQueue(server_ip, mqPort, ref sessionID, ref errCode);
                         if (!isInitializeSuccess)
                         {
                             continue;
@@ -678,7 +686,7 @@ namespace Services.DataService
 
             DataStructure.EventObj EvtObj = new DataStructure.EventObj();
 
-            if (log.m_nType == (DataStructure.Control.LOG_TYPE.SERVICE_CRITICAL) && log.m_nStatus == (DataStructure.Control.CONFIRM_STATUS.OPEN_SUCCESS) && log.m_nResCode == (DataStructure.RES_CODE.COMPONENT_CRITICAL_ERROR)) // Communication Process halted due to critical error".
+            if (log.m_nType == (DataStructure.LOG_TYPE.SERVICE_CRITICAL) && log.m_nStatus == (DataStructure.Control.CONFIRM_STATUS.OPEN_SUCCESS) && log.m_nResCode == (DataStructure.RES_CODE.COMPONENT_CRITICAL_ERROR)) // Communication Process halted due to critical error".
             {
                 if (log.m_strUser == "de-clustering")
                 {
@@ -698,7 +706,7 @@ namespace Services.DataService
                 return 0;
             }
 
-            if (log.m_nType == DataStructure.Control.LOG_TYPE.VIDEO_EVENT || log.m_nType == DataStructure.Control.LOG_TYPE.VIDEO_EVENT_END)
+            if (log.m_nType == DataStructure.LOG_TYPE.VIDEO_EVENT || log.m_nType == DataStructure.LOG_TYPE.VIDEO_EVENT_END)
             {
                 return 0;
             }
@@ -729,7 +737,7 @@ namespace Services.DataService
         {
             Guid nSMKey = Guid.Empty;
 
-            DataStructure.BaseUnit pNode = dataCenter.FindParentChannel(nUID, DataStructure.CHANNEL_TYPE.BACKUP);
+            BaseUnit pNode = dataCenter.FindParentChannel(nUID, DataStructure.CHANNEL_TYPE.BACKUP);
             if (pNode != null)
             {
                 nSMKey = pNode.Uuid;
@@ -771,17 +779,17 @@ namespace Services.DataService
         {
             DataStructure.IManager.IManInputSink Interface = ISystemServiceSink;
 
-            if (Interface == null) return (int)DataStructure.ERR_CODE.INVALID_SERVICE_OBJECT;
+            if (Interface == null) return (int)BaseObj.ERR_CODE.INVALID_SERVICE_OBJECT;
 
             return Interface.OnEvent(EvtObj);
         }
 
-        public override int OnResponse(DataStructure.RequestObj ResObj)
+        public override int OnResponse(RequestObj ResObj)
         {
             return OnResponseEx(ResObj);
         }
 
-        public override int Request(ref DataStructure.RequestObj ReqObj)
+        public override int Request(ref RequestObj ReqObj)
         {
             switch (ReqObj.m_nCommand)
             {
@@ -1003,7 +1011,7 @@ namespace Services.DataService
                 {
                     DataStructure.Control.SiteTableInfo.ChannelAssignInfo assignInfo = new DataStructure.Control.SiteTableInfo.ChannelAssignInfo();
                     assignInfo.ChannelNodeGuid = new Guid(assignStub.channelGuid);
-                    assignInfo.ChannelType = (DataStructure.CHANNEL_TYPE)assignStub.channelType;
+                    assignInfo.ChannelType = ObjectConverter.ConvertChannelType(assignStub.channelType);
                     siteTableInfo.ChannelNodeList.Add(assignInfo);
                 }
             }
@@ -1174,7 +1182,7 @@ namespace Services.DataService
 
                                     assignInfo.ChannelNodeGuid = channelGuid;
                                     assignInfo.SiteGuid = new Guid(assignStub.siteGuid);
-                                    assignInfo.ChannelType = (DataStructure.CHANNEL_TYPE)assignStub.channelType;
+                                    assignInfo.ChannelType = ObjectConverter.ConvertChannelType(assignStub.channelType);
                                     siteTableInfo.ChannelNodeList.Add(assignInfo);
                                 }
                             }
@@ -1212,25 +1220,25 @@ namespace Services.DataService
             string channel_str = "";
             DataStructure.Channels.Recorder recorder = null;
 
-            List<DataStructure.BaseObj> lstBaseObj = new List<DataStructure.BaseObj>();
+            List<BaseObj> lstBaseObj = new List<BaseObj>();
             List<ComponentStubModel> componentStubModelList = new List<ComponentStubModel>();
-            int nReturn = (int)webServiceManager.SelectRecorderListWithServerGuid(ssmServerGuid, out componentStubModelList);
+            int nReturn = (int)webServiceManager.SelectRecorderListWithServerGuid(ssmServerGuid, ref componentStubModelList);
             if (nReturn == (int)HTTP_STATUS_CODE.HTTP_OK)
             {
                 foreach (ComponentStubModel componentStubModel in componentStubModelList)
                 {
-                    List<DataStructure.BaseObj> lstBaseObjTemp = new List<DataStructure.BaseObj>();
+                    List<BaseObj> lstBaseObjTemp = new List<BaseObj>();
                     if (componentStubModel.type == (long)DataStructure.UNIT_TYPE.RECORDER)
                     {
                         recorder = ObjectConverter.ConvertRecorder(componentStubModel);
                         lstBaseObjTemp.Add(recorder);
                         component_str += recorder.Uuid + ", ";
                         DataStructure.Channels.BaseChannel baseChannel = null;
-                        List<DataStructure.BaseObj> lstCamera = new List<DataStructure.BaseObj>();
-                        List<DataStructure.BaseObj> lstAlarm = new List<DataStructure.BaseObj>();
+                        List<BaseObj> lstCamera = new List<BaseObj>();
+                        List<BaseObj> lstAlarm = new List<BaseObj>();
 
                         List<ChannelStubModel> subChannelStubModelList = new List<ChannelStubModel>();
-                        nReturn = (int)webServiceManager.SelectSubChannels(recorder.ParentUuid, recorder.Uuid, out subChannelStubModelList);
+                        nReturn = (int)webServiceManager.SelectSubChannels(recorder.ParentUuid, recorder.Uuid, ref subChannelStubModelList);
 
                         if (nReturn == (int)HTTP_STATUS_CODE.HTTP_OK)
                         {
@@ -1378,7 +1386,7 @@ namespace Services.DataService
             string strDDnsInfo = "";
             bool m_bDdnsResult = false;
             bool m_bAutorunDdnsReg = false;
-            webServiceManager.SelectDDNS(out strDDnsInfo, out m_bDdnsResult, out m_bAutorunDdnsReg);
+            webServiceManager.SelectDDNS(ref strDDnsInfo, ref m_bDdnsResult, ref m_bAutorunDdnsReg);
             mgmt.NetInfo.m_strDdnsID = strDDnsInfo;
             mgmt.NetInfo.m_bUseDdns = m_bAutorunDdnsReg;
 
@@ -1399,7 +1407,7 @@ namespace Services.DataService
         {
             EvtObj.m_nSubCommand = DataStructure.SUB_EVENT_TYPE.RECORDER_CONFIG;
 
-            List<DataStructure.BaseObj> lstDevice = null;
+            List<BaseObj> lstDevice = null;
             lstDevice = webServiceManager.SelectRecorderWithSubChannels(new Guid(pDBUpdateInfo.uid));
             if (lstDevice == null)
             {
@@ -1416,7 +1424,7 @@ namespace Services.DataService
 
             if (lstDevice != null)
             {
-                EvtObj.m_lstData.AddRange(lstDevice.Cast<DataStructure.BaseObj>().ToList());
+                EvtObj.m_lstData.AddRange(lstDevice.Cast<BaseObj>().ToList());
             }
 
             return OnEvent(EvtObj);
@@ -1425,7 +1433,7 @@ namespace Services.DataService
         {
             EvtObj.m_nSubCommand = DataStructure.SUB_EVENT_TYPE.RECORDER_CONFIG;
 
-            List<DataStructure.BaseObj> lstDevice = null;
+            List<BaseObj> lstDevice = null;
             lstDevice = webServiceManager.SelectRecorderWithSubChannels(new Guid(pDBUpdateInfo.uid));
 
 
@@ -1436,7 +1444,7 @@ namespace Services.DataService
             }
             if (lstDevice != null)
             {
-                EvtObj.m_lstData.AddRange(lstDevice.Cast<DataStructure.BaseObj>().ToList());
+                EvtObj.m_lstData.AddRange(lstDevice.Cast<BaseObj>().ToList());
             }
             return OnEvent(EvtObj);
         }
@@ -1541,7 +1549,7 @@ namespace Services.DataService
         {
             EvtObj.m_nSubCommand = DataStructure.SUB_EVENT_TYPE.ALARM_CONFIG;
 
-            DataStructure.BaseUnit tempUnit = dataCenter.GetChannel(new Guid(pDBUpdateInfo.request_uid));
+            BaseUnit tempUnit = dataCenter.GetChannel(new Guid(pDBUpdateInfo.request_uid));
 
             if (tempUnit != null && tempUnit is DataStructure.Channels.TransactionServer)
             {
@@ -1606,7 +1614,7 @@ namespace Services.DataService
         {
             EvtObj.m_nSubCommand = DataStructure.SUB_EVENT_TYPE.RELAY_CONFIG;
 
-            DataStructure.BaseUnit tempUnit = dataCenter.GetChannel(new Guid(pDBUpdateInfo.request_uid));
+            BaseUnit tempUnit = dataCenter.GetChannel(new Guid(pDBUpdateInfo.request_uid));
             if (tempUnit != null && tempUnit is DataStructure.Channels.TransactionServer)
             {
                 logger.Info(String.Format("TS channel added ({0})", pDBUpdateInfo.uid));
@@ -1667,7 +1675,7 @@ namespace Services.DataService
         {
             EvtObj.m_nSubCommand = DataStructure.SUB_EVENT_TYPE.POS_CONFIG;
 
-            DataStructure.BaseUnit tempUnit = dataCenter.GetChannel(new Guid(pDBUpdateInfo.request_uid));
+            BaseUnit tempUnit = dataCenter.GetChannel(new Guid(pDBUpdateInfo.request_uid));
             if (tempUnit != null && tempUnit is DataStructure.Channels.TransactionServer)
             {
                 logger.Info(String.Format("TS channel added ({0})", pDBUpdateInfo.uid));
@@ -1851,7 +1859,7 @@ namespace Services.DataService
                 return (int)DataStructure.RES_CODE.NO_ERROR;
             }
 
-            List<DataStructure.BaseObj> lstBaseObj = webServiceManager.SelectRecordSchedule(deviceGuid);
+            List<BaseObj> lstBaseObj = webServiceManager.SelectRecordSchedule(deviceGuid);
             if (lstBaseObj == null)
             {
                 logger.Info("MESSAGE : RecordSchedule Loading fail...!!! (webservice error)");
@@ -1904,7 +1912,7 @@ namespace Services.DataService
 
                     oldServerEvent.m_nParam = ServiceSinkConnected;
 
-                    var tsSubChannels = new List<DataStructure.BaseUnit>();
+                    var tsSubChannels = new List<BaseUnit>();
                     dataCenter.GetSubChannels(tempDevice.Uuid, ref tsSubChannels);
 
                     tempDevice.Status = DataStructure.ENTITY_STATUS.DEVICE_CONNECTED;
@@ -1920,7 +1928,7 @@ namespace Services.DataService
                         }
                     }
 
-                    oldServerEvent.m_lstData.AddRange(tsSubChannels.Cast<DataStructure.BaseObj>().ToList());
+                    oldServerEvent.m_lstData.AddRange(tsSubChannels.Cast<BaseObj>().ToList());
 
                     return OnEvent(oldServerEvent);
                 }
@@ -1939,7 +1947,7 @@ namespace Services.DataService
 
                     oldServerEvent.m_nParam = ServiceSinkConnected;
 
-                    var tsSubChannels = new List<DataStructure.BaseUnit>();
+                    var tsSubChannels = new List<BaseUnit>();
                     dataCenter.GetSubChannels(tempDevice.Uuid, ref tsSubChannels);
 
                     tempDevice.Status = DataStructure.ENTITY_STATUS.NONE;
@@ -1957,7 +1965,7 @@ namespace Services.DataService
                         }
                     }
 
-                    oldServerEvent.m_lstData.AddRange(tsSubChannels.Cast<DataStructure.BaseObj>().ToList());
+                    oldServerEvent.m_lstData.AddRange(tsSubChannels.Cast<BaseObj>().ToList());
 
                     return OnEvent(oldServerEvent);
                 }
@@ -1969,7 +1977,7 @@ namespace Services.DataService
             // Failover 를 지원하는 모델에서만 실행.
             if (dataCenter.ModelType == DataStructure.MODEL_TYPE.MULTI_MGMT)
             {
-                List<DataStructure.BaseObj> lstDevice = webServiceManager.SelectRecorderWithSubChannels(new Guid(pDBUpdateInfo.uid));
+                List<BaseObj> lstDevice = webServiceManager.SelectRecorderWithSubChannels(new Guid(pDBUpdateInfo.uid));
                 if (lstDevice == null)
                 {
                     logger.Info("MESSAGE DB_NOTI_MG_CHANGED : Device + Camera + Alarm + EPOS Info Loading fail!!!");
@@ -1978,7 +1986,7 @@ namespace Services.DataService
 
                 DataStructure.Channels.Recorder mainDevice = new DataStructure.Channels.Recorder(default(Guid), default(Guid), default(DataStructure.Channels.RECORDER_TYPE));
 
-                foreach (DataStructure.BaseObj temp in lstDevice)
+                foreach (BaseObj temp in lstDevice)
                 {
                     if (temp.GetType() == typeof(DataStructure.Channels.Recorder))
                     {
@@ -2017,7 +2025,7 @@ namespace Services.DataService
             ushort ssl_port_temp = 0;
             string systemVersion_temp = "";
             string langValue = "";
-            retcode = (uint)webServiceManager.GetSystemManagerStatus(serverIP, serverPort, out ssl_port_temp, out systemVersion_temp, out langValue);
+            retcode = (uint)webServiceManager.GetSystemManagerStatus(serverIP, serverPort, ref ssl_port_temp, ref systemVersion_temp, ref langValue);
             if (retcode == (uint)DataStructure.RES_CODE.COMMUNICATION_NOT_OPEN)
             {
                 return (int)DataStructure.RES_CODE.NO_ERROR;
@@ -2078,14 +2086,14 @@ namespace Services.DataService
                 Guid siteGuid = new Guid(pDBUpdateInfo.uid);
 
 
-                List<DataStructure.BaseObj> lstBaseObj = new List<DataStructure.BaseObj>();
+                List<BaseObj> lstBaseObj = new List<BaseObj>();
 
-                List<DataStructure.BaseObj> siteList = !isLocalServerOnly ? webServiceManager.GetFederationSiteList() : null;
+                List<BaseObj> siteList = !isLocalServerOnly ? webServiceManager.GetFederationSiteList() : null;
 
                 // 관리서버는 add하지 않음.
                 if (siteList != null)
                 {
-                    foreach (DataStructure.BaseObj site in siteList)
+                    foreach (BaseObj site in siteList)
                     {
                         if (site.Uuid != DataStructure.DEF_VALUE.DEFAULT_MGMT_UID)
                         {
@@ -2130,7 +2138,7 @@ namespace Services.DataService
                     continue;
                 }
 
-                DataStructure.BaseUnit BaseUnit = dataCenter.GetChannel(Guid.Parse(oneUnit.unitGuid));
+                BaseUnit BaseUnit = dataCenter.GetChannel(Guid.Parse(oneUnit.unitGuid));
 
                 if (BaseUnit != null)
                 {
@@ -2150,8 +2158,8 @@ namespace Services.DataService
                     // Failover 발생 시 UM,CM 에서 device > component > unit Info 처리.
                     if (BaseUnit is DataStructure.Channels.Recorder)
                     {
-                        List<DataStructure.BaseUnit> chList = dataCenter.GetChannelsByParentUuid(BaseUnit.Uuid);
-                        EvtObj.m_lstData.AddRange(chList.Cast<DataStructure.BaseObj>().ToList());
+                        List<BaseUnit> chList = dataCenter.GetChannelsByParentUuid(BaseUnit.Uuid);
+                        EvtObj.m_lstData.AddRange(chList.Cast<BaseObj>().ToList());
                     }
                 }
             }
@@ -2313,14 +2321,14 @@ namespace Services.DataService
             if (recorderSet.Count > 0)
             {
                 // send new component and channel infomation
-                List<DataStructure.BaseObj> ltUnit = GetUnitsByRecorderGuidList(channelComponenetMapping, recorderSet.ToList());
+                List<BaseObj> ltUnit = GetUnitsByRecorderGuidList(channelComponenetMapping, recorderSet.ToList());
                 if (ltUnit != null)
                 {
                     foreach (var unit in ltUnit)
                     {
                         if (dataCenter.GetChannel(unit.Uuid) == null)
                         {
-                            if (unit is DataStructure.BaseUnit && ((DataStructure.BaseUnit)unit).ChannelType == DataStructure.CHANNEL_TYPE.RECORDER)
+                            if (unit is BaseUnit && ((BaseUnit)unit).ChannelType == DataStructure.CHANNEL_TYPE.RECORDER)
                             {
                                 EvtObjR.m_lstData.Add(unit);
                             }
@@ -2358,7 +2366,7 @@ namespace Services.DataService
                 }
                 else
                 {
-                    assignInfo.ChannelType = ((DataStructure.BaseUnit)EvtObjC.m_lstData.Find(new Predicate<DataStructure.BaseObj>(c => c.Uuid == assignInfo.ChannelNodeGuid))).ChannelType;
+                    assignInfo.ChannelType = ((BaseUnit)EvtObjC.m_lstData.Find(new Predicate<BaseObj>(c => c.Uuid == assignInfo.ChannelNodeGuid))).ChannelType;
                 }
                 siteTableInfo.ChannelNodeList.Add(assignInfo);
             }
@@ -2447,7 +2455,7 @@ namespace Services.DataService
             var deleteComponentSet = new SortedSet<Guid>();
             foreach (Guid component in recorderSet)
             {
-                List<DataStructure.BaseUnit> lst = new List<DataStructure.BaseUnit>();
+                List<BaseUnit> lst = new List<BaseUnit>();
                 SortedSet<string> channels = new SortedSet<string>();
                 dataCenter.GetSubChannels(component, ref lst);
                 foreach (var temp in lst)
@@ -2470,7 +2478,7 @@ namespace Services.DataService
                 EvtObj3.m_nParam = ServiceSinkConnected;
                 for (int i = 0; i < deleteComponentSet.Count; i++)
                 {
-                    DataStructure.BaseUnit tempUnit = DataCenter.GetChannel(deleteComponentSet.ElementAt(i));
+                    BaseUnit tempUnit = DataCenter.GetChannel(deleteComponentSet.ElementAt(i));
                     if (tempUnit != null && tempUnit is DataStructure.Channels.Recorder && ((DataStructure.Channels.Recorder)tempUnit).RecorderType == DataStructure.Channels.RECORDER_TYPE.VIRTUAL_MULTI_MEDIA)
                     {
                         continue;
@@ -2479,7 +2487,7 @@ namespace Services.DataService
                     DataStructure.Channels.Recorder responseDevice = new DataStructure.Channels.Recorder(deleteComponentSet.ElementAt(i), Guid.Empty, default(DataStructure.Channels.RECORDER_TYPE));
                     EvtObj3.m_lstData.Add(responseDevice);
 
-                    List<DataStructure.BaseUnit> subUnits = new List<DataStructure.BaseUnit>();
+                    List<BaseUnit> subUnits = new List<BaseUnit>();
                     dataCenter.GetSubChannels(deleteComponentSet.ElementAt(i), ref subUnits);
 
                     if (subUnits != null && subUnits.Count > 0)
@@ -2517,16 +2525,16 @@ namespace Services.DataService
             DataStructure.Channels.SiteTable.ChannelNode removeSite = userGroupSiteTable.GetNode(removeSiteGuid);
             if (removeSite == null)
             {
-                DataStructure.EventObj EvtObj1 = new DataStructure.EventObj(DataStructure.EVENT_TYPE.UPDATE_OBJECT, DataStructure.SUB_EVENT_TYPE.SITE_HIERARCHICAL_PATH);
-                EvtObj1.m_nParam = ServiceSinkConnected;
+                DataStructure.EventObj EvtObjSite = new DataStructure.EventObj(DataStructure.EVENT_TYPE.UPDATE_OBJECT, DataStructure.SUB_EVENT_TYPE.SITE_HIERARCHICAL_PATH);
+                EvtObjSite.m_nParam = ServiceSinkConnected;
                 DataStructure.Control.SiteTableInfo siteTableInfo = new DataStructure.Control.SiteTableInfo();
                 siteTableInfo.Uuid = DataStructure.DEF_VALUE.DEFAULT_SITE_UID;
                 siteTableInfo.Operation = DataStructure.Control.SiteTableInfo.OPERATION.REMOVE_CHANNEL;
                 DataStructure.Control.SiteTableInfo.ChannelAssignInfo assignInfo = new DataStructure.Control.SiteTableInfo.ChannelAssignInfo();
                 assignInfo.ChannelNodeGuid = removeSiteGuid;
                 siteTableInfo.ChannelNodeList.Add(assignInfo);
-                EvtObj1.m_lstData.Add(siteTableInfo);
-                OnEvent(EvtObj1);
+                EvtObjSite.m_lstData.Add(siteTableInfo);
+                OnEvent(EvtObjSite);
                 return (int)DataStructure.RES_CODE.NO_ERROR;
             }
 
@@ -2542,13 +2550,13 @@ namespace Services.DataService
             Dictionary<Guid, SortedSet<Guid>> usergroupChannels = new Dictionary<Guid, SortedSet<Guid>>();
             foreach (var deletedNode in deletedNodeSet)
             {
-                DataStructure.BaseUnit parentNode = dataCenter.GetParentChannel(deletedNode);
+                BaseUnit parentNode = dataCenter.GetParentChannel(deletedNode);
                 if (parentNode != null)
                 {
                     if (!usergroupChannels.ContainsKey(parentNode.Uuid))
                     {
                         SortedSet<Guid> sortedSet = new SortedSet<Guid>();
-                        List<DataStructure.BaseUnit> lst = new List<DataStructure.BaseUnit>();
+                        List<BaseUnit> lst = new List<BaseUnit>();
                         dataCenter.GetSubChannels(parentNode.Uuid, ref lst);
                         foreach (var unit in lst)
                         {
@@ -2609,7 +2617,7 @@ namespace Services.DataService
         }
         public int DeleteRecorderNotify(Guid removeRecorderGuid, Guid userGroupGuid)
         {
-            List<DataStructure.BaseUnit> children = new List<DataStructure.BaseUnit>();
+            List<BaseUnit> children = new List<BaseUnit>();
             dataCenter.GetSubChannels(removeRecorderGuid, ref children);
 
             DataStructure.Control.SiteTableInfo siteTableInfoTemp = new DataStructure.Control.SiteTableInfo();
@@ -2680,7 +2688,7 @@ namespace Services.DataService
             {
                 List<ChannelStubModel> channelList = new List<ChannelStubModel>();
 
-                HTTP_STATUS_CODE ret = webServiceManager.SelectChannelsWithServerGuid(pair.Key, pair.Value, out channelList);
+                HTTP_STATUS_CODE ret = webServiceManager.SelectChannelsWithServerGuid(pair.Key, pair.Value, ref channelList);
 
                 if (ret == HTTP_STATUS_CODE.HTTP_OK && channelList != null)
                 {
@@ -2722,14 +2730,14 @@ namespace Services.DataService
         /// <param name="channelComponentMapping"></param>
         /// <param name="componentGuidList"></param>
         /// <returns></returns>
-        public List<DataStructure.BaseObj> GetUnitsByRecorderGuidList(Dictionary<Guid, Guid> channelComponentMapping, List<Guid> componentGuidList)
+        public List<BaseObj> GetUnitsByRecorderGuidList(Dictionary<Guid, Guid> channelComponentMapping, List<Guid> componentGuidList)
         {
-            List<DataStructure.BaseObj> ltUnit = new List<DataStructure.BaseObj>();
+            List<BaseObj> ltUnit = new List<BaseObj>();
             Dictionary<Guid, List<Guid>> updateChannelMap = new Dictionary<Guid, List<Guid>>();
 
             //Get New Channel List
             List<ComponentStubModel> componentList = new List<ComponentStubModel>();
-            int nReturn = (int)webServiceManager.SelectRecorders(componentGuidList, out componentList);
+            int nReturn = (int)webServiceManager.SelectRecorders(componentGuidList, ref componentList);
             if (nReturn == (int)HTTP_STATUS_CODE.HTTP_OK && componentList != null)
             {
                 foreach (ComponentStubModel componentStub in componentList)
@@ -2759,7 +2767,7 @@ namespace Services.DataService
             foreach (KeyValuePair<Guid, List<Guid>> pair in updateChannelMap)
             {
                 List<ChannelStubModel> channelList = new List<ChannelStubModel>();
-                nReturn = (int)webServiceManager.SelectChannelsWithServerGuid(pair.Key, pair.Value, out channelList);
+                nReturn = (int)webServiceManager.SelectChannelsWithServerGuid(pair.Key, pair.Value, ref channelList);
                 if (nReturn == (int)HTTP_STATUS_CODE.HTTP_OK && channelList != null)
                 {
 
@@ -2803,12 +2811,12 @@ namespace Services.DataService
 
         #endregion
 
-        public override int AcceptRequest(ref DataStructure.RequestObj ReqObj)
+        public int AcceptRequest(ref RequestObj ReqObj)
         {
             return Request(ref ReqObj);
         }
 
-        public int Req_ServiceStart(DataStructure.RequestObj ReqObj)
+        public int Req_ServiceStart(RequestObj ReqObj)
         {
             if (m_nStatus == DataStructure.SERVICE_STATUS.INITIALIZE) ServiceStop();
 
@@ -2817,14 +2825,14 @@ namespace Services.DataService
             return OnResponseEx(ReqObj);
         }
 
-        public int Req_ServiceStop(DataStructure.RequestObj ReqObj)
+        public int Req_ServiceStop(RequestObj ReqObj)
         {
             ServiceStop();
 
             return OnResponseEx(ReqObj);
         }
 
-        public int Req_LogIn(DataStructure.RequestObj ReqObj)
+        public int Req_LogIn(RequestObj ReqObj)
         {
             ReqObj.m_nResCode = LoginRequest();
             if (ReqObj.m_nResCode != DataStructure.RES_CODE.SUCCESS) StartLoginTimer();
@@ -2839,7 +2847,7 @@ namespace Services.DataService
             webServiceManager.SetWebServerInfo(serverIP, serverPort);
 
             // 1.
-            int nReturn = webServiceManager.GetSystemManagerStatus(serverIP, serverPort, out serverSSLPort, out systemVersion, out langValue);
+            int nReturn = webServiceManager.GetSystemManagerStatus(serverIP, serverPort, ref serverSSLPort, ref systemVersion, ref langValue);
 
             logger.Infof("*** STEP 1 : GetSystemManagerStatus : {0}", (DataStructure.RES_CODE)nReturn);
 
@@ -2858,7 +2866,7 @@ namespace Services.DataService
             // 2.
             Guid mgmtGuid = Guid.Empty;
             string sunapiPassword = string.Empty;
-            nReturn = webServiceManager.GetComponentStatus(out mgmtGuid, out sunapiPassword);
+            nReturn = webServiceManager.GetComponentStatus(ref mgmtGuid, ref sunapiPassword);
 
             serverGuid = mgmtGuid.ToString();
             Config.SunapiServerPassword = sunapiPassword;
@@ -2871,7 +2879,7 @@ namespace Services.DataService
 
             // 3.
             UInt32 nOutErrCode = 0;
-            bool bSuccess = messageQueueManager.InitializeMessageQueue(serverIP, mqPort, out messageSessionID, out nOutErrCode);
+            bool bSuccess = messageQueueManager.InitializeMessageQueue(serverIP, mqPort, ref messageSessionID, ref nOutErrCode);
             logger.Infof("*** STEP 3 : InitializeMessageQueue : {0}", bSuccess);
             if (bSuccess == false)
             {
@@ -2919,20 +2927,20 @@ namespace Services.DataService
             return DataStructure.RES_CODE.SUCCESS;
         }
 
-        public int Req_GetObject(DataStructure.RequestObj ReqObj)
+        public int Req_GetObject(RequestObj ReqObj)
         {
             if (ReqObj.m_nSubCommand == DataStructure.SUB_REQ_TYPE.ALL_NODE)
             {
-                List<DataStructure.BaseObj> objs = GetAllObject();
+                List<BaseObj> objs = GetAllObject();
                 ReqObj.m_lstData.AddRange(objs);
             }
 
             return OnResponse(ReqObj);
         }
 
-        public List<DataStructure.BaseObj> GetAllObject()
+        public List<BaseObj> GetAllObject()
         {
-            List<DataStructure.BaseObj> lstBaseObj = new List<DataStructure.BaseObj>();
+            List<BaseObj> lstBaseObj = new List<BaseObj>();
 
             Guid mgmtGuid = Guid.Empty;
             DataStructure.Site topSite = null;
@@ -2957,8 +2965,8 @@ namespace Services.DataService
             lstBaseObj.Add(gisServerInfo);
 
             // usergroup configs
-            List<DataStructure.BaseObj> lstUserGroup = null;
-            List<DataStructure.BaseObj> lstUser = null;
+            List<BaseObj> lstUserGroup = null;
+            List<BaseObj> lstUser = null;
             lstUserGroup = webServiceManager.SelectUserGroupList();
 
             if (lstUserGroup != null)
@@ -2974,14 +2982,14 @@ namespace Services.DataService
             // Federation site configs
             try
             {
-                List<DataStructure.BaseObj> siteList = null;
+                List<BaseObj> siteList = null;
                 if (!isLocalServerOnly)
                 {
                     siteList = null;
                     siteList = webServiceManager.GetFederationSiteList();
                     if (siteList != null)
                     {
-                        foreach (DataStructure.BaseObj site in siteList)
+                        foreach (BaseObj site in siteList)
                         {
                             if (site.ParentUuid == Guid.Empty)
                             {
@@ -3000,7 +3008,7 @@ namespace Services.DataService
                 logger.Errorf("[EXCEPTION] Get All Object V2 (Federation) Fail : " + e.Message);
             }
 
-            List<DataStructure.BaseObj> lstSite = webServiceManager.SelectSiteList();
+            List<BaseObj> lstSite = webServiceManager.SelectSiteList();
 
             for (int i = 0; i < lstSite.Count; i++)
             {
@@ -3013,7 +3021,7 @@ namespace Services.DataService
 
             lstBaseObj.AddRange(lstSite);
 
-            List<DataStructure.BaseObj> lstSiteTable = new List<DataStructure.BaseObj>();
+            List<BaseObj> lstSiteTable = new List<BaseObj>();
 
             DataStructure.Channels.SiteTable defaultSiteTable = null;
             Guid topSiteGuid = Guid.Empty;
@@ -3029,7 +3037,7 @@ namespace Services.DataService
             }
             for (int i = 0; i < lstSite.Count; i++)
             {
-                defaultSiteTable.AddNode(lstSite[i] as DataStructure.BaseUnit);
+                defaultSiteTable.AddNode(lstSite[i] as BaseUnit);
                 var asignlist = new List<AssignStubModel>();
                 logger.Info("SelectSiteAssignInfo start");
 
@@ -3040,7 +3048,7 @@ namespace Services.DataService
                     foreach (var assignStub in asignlist)
                     {
                         var channelguid = new Guid(assignStub.channelGuid);
-                        var channeltype = (DataStructure.CHANNEL_TYPE)assignStub.channelType;
+                        var channeltype = ObjectConverter.ConvertChannelType(assignStub.channelType);
                         var parentguid = new Guid(assignStub.componentGuid);
 
                         defaultSiteTable.AddNode(channelguid, lstSite[i].Uuid, 0, channeltype);
@@ -3063,7 +3071,7 @@ namespace Services.DataService
                         foreach (var assignStub in asignlist)
                         {
                             var channelguid = new Guid(assignStub.channelGuid);
-                            var channeltype = (DataStructure.CHANNEL_TYPE)assignStub.channelType;
+                            var channeltype = ObjectConverter.ConvertChannelType(assignStub.channelType);
                             var parentguid = new Guid(assignStub.componentGuid);
                             var siteTableNode = defaultSiteTable.GetNode(channelguid);
 
@@ -3137,7 +3145,7 @@ namespace Services.DataService
                             externalComponent.SystemUuid = new Guid(serverStubModel.domainGuid);
 
                             externalComponentGuid = externalComponent.Uuid;
-                            externalComponent.ChannelType = (DataStructure.CHANNEL_TYPE)serverStubModel.type;
+                            externalComponent.ChannelType = ObjectConverter.ConvertChannelType(serverStubModel.type);
                             lstBaseObj.Add(externalComponent);
                         }
                     }
@@ -3146,11 +3154,11 @@ namespace Services.DataService
 
             foreach (ServerStubModel serverStubModel in serverStubModelList)
             {
-                List<DataStructure.BaseObj> lstDeviceTemp = new List<DataStructure.BaseObj>();
-                List<DataStructure.BaseObj> lstDevice = new List<DataStructure.BaseObj>();
+                List<BaseObj> lstDeviceTemp = new List<BaseObj>();
+                List<BaseObj> lstDevice = new List<BaseObj>();
                 DataStructure.Channels.Recorder recorder = null;
                 List<ComponentStubModel> componentStubModelList = new List<ComponentStubModel>();
-                nReturn = (int)webServiceManager.SelectRecorderListWithServerGuid(new Guid(serverStubModel.guid), out componentStubModelList);
+                nReturn = (int)webServiceManager.SelectRecorderListWithServerGuid(new Guid(serverStubModel.guid), ref componentStubModelList);
                 if (nReturn == (int)HTTP_STATUS_CODE.HTTP_OK)
                 {
                     foreach (ComponentStubModel componentStubModel in componentStubModelList)
@@ -3169,7 +3177,7 @@ namespace Services.DataService
                 logger.Info("SelectAllChannels start");
                 nReturn = (int)webServiceManager.SelectAllChannels(ref channelStubModelList, serverStubModel.guid, guidList);
                 logger.Info("SelectAllChannels end");
-                List<DataStructure.BaseObj> channel = new List<DataStructure.BaseObj>();
+                List<BaseObj> channel = new List<BaseObj>();
                 if (nReturn == (int)HTTP_STATUS_CODE.HTTP_OK && channelStubModelList != null)
                 {
                     foreach (ChannelStubModel channelStubModel in channelStubModelList)

@@ -41,6 +41,12 @@ namespace Services.DataService
         DB_FILE_UPDATE = 0X4000,
         DB_SOUND_FILE_UPDATE = 0X4001,
         DB_SSL_CONFIG_CHANGE = 23334,
+        // Names MessageQueueManager and DataService use (appended).
+        DB_DELETE_FEDERATION_UPLINK_PROGRESS = 4100,
+        DB_FEDERATION_ASSIGN_UPDATE = 4101,
+        CMS_DBO_FAIL_OVER_MODE_SUCCESS = 0x1701,
+        CMS_DBO_FAIL_BACK_MODE_SUCCESS = 0x1702,
+        CMS_DBO_FAIL_OVER_RECOVERY_SUCCESS = 0x1703,
     }
 
     public enum ASSIGN_NOTIFICATION_TYPE
@@ -52,6 +58,9 @@ namespace Services.DataService
         SITE_DEVICE_MAPPING = 1024,
         USERGROUP_DEVICE_MAPPING = 1025,
         USERGROUP_LAYOUT_MAPPING = 1026,
-        SITE_EXTERNAL_DEVICE_MAPPING = 1027
+        SITE_EXTERNAL_DEVICE_MAPPING = 1027,
+        // crudOperation of a DBUpdateChannelAssign message: the DB_CREATE / DB_DELETE numbers.
+        CREATE = (int)CMS_DB_UPDATE_OPERATION_TYPE.DB_CREATE,
+        DELETE = (int)CMS_DB_UPDATE_OPERATION_TYPE.DB_DELETE,
     }
 }

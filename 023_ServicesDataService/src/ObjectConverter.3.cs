@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using RENSATO.SSM.Libraries.DataStructure.Svc;
 
 namespace Services.DataService
 {

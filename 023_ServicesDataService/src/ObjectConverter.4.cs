@@ -1,7 +1,6 @@
 #region Using Directives
 
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Attributes;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using Services.DataService.WebService;
@@ -10,9 +9,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using static RENSATO.SSM.Libraries.DataStructure.Control.Log;
 using Guid = System.Guid;
-using Vector = RENSATO.SSM.Libraries.DataStructure.Vector;
 
-using static RENSATO.SSM.Libraries.DataStructure.Control.Configuration;
 #endregion
 
 namespace Services.DataService
@@ -62,11 +59,11 @@ namespace Services.DataService
                         // On a failed parse, TryParse still writes 0 to the out field, so an
                         // unreadable row value resets m_nRow to 0 rather than keeping the earlier
                         // value.
-                        Int32.TryParse(additionalInfo.Value, out wallLayout.m_nRow);
+                        UInt32.TryParse(additionalInfo.Value, out wallLayout.m_nRow);
                     }
                     else if (additionalInfo.Key == "column")
                     {
-                        Int32.TryParse(additionalInfo.Value, out wallLayout.m_nCol);
+                        UInt32.TryParse(additionalInfo.Value, out wallLayout.m_nCol);
                     }
                     else if (additionalInfo.Key == "maxUsedCnt")
                     {
@@ -373,7 +370,7 @@ namespace Services.DataService
             decoderServer.Name = (component.name != null ? component.name : "");
             decoderServer.Name2 = (component.name2 != null ? component.name2 : "");
             decoderServer.Description = (component.description != null ? component.description : "");
-            decoderServer.Order = component.ordering;
+            decoderServer.Order = (ulong)component.ordering;
             decoderServer.PeerAddress = (component.peerAddress != null ? component.peerAddress : "");
             decoderServer.Disable = component.disable;
             decoderServer.Extension = component.extension;
@@ -457,7 +454,7 @@ namespace Services.DataService
             decoderMonitor.Name = (channel.name != null ? channel.name : "");
             decoderMonitor.Name2 = (channel.name2 != null ? channel.name2 : "");
             decoderMonitor.Description = (channel.description != null ? channel.description : "");
-            decoderMonitor.Order = channel.ordering;
+            decoderMonitor.Order = (ulong)channel.ordering;
             decoderMonitor.PeerAddress = (channel.peerAddress != null ? channel.peerAddress : "");
             decoderMonitor.Disable = channel.disable;
             decoderMonitor.Extension = channel.extension;

@@ -15,12 +15,8 @@ namespace Services.DataService
     /// <summary>
     /// object converter
     /// </summary>
-    public class ObjectConverter
+    public partial class ObjectConverter
     {
-        /// <summary>
-        /// logger 
-        /// </summary>
-        private static readonly Logger logger = new Logger(typeof(ObjectConverter));
 
         /// <summary>
         /// 서버와 이벤트로그 조회에 필요한 정보를 교환하기 위해 convert를 하는 함수

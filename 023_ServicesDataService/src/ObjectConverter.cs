@@ -391,7 +391,7 @@ namespace Services.DataService
             smu.Uuid = (server.guid != null) ? new Guid(server.guid) : Guid.Empty;
             smu.ParentUuid = (server.currentDomainGuid != null) ? new Guid(server.currentDomainGuid) : Guid.Empty;
             smu.SystemUuid = (server.domainGuid != null) ? new Guid(server.domainGuid) : Guid.Empty;
-            smu.ChannelType = (CHANNEL_TYPE)(uint)server.type;
+            smu.ChannelType = ConvertChannelType(server.type);
             smu.Name = (server.name != null) ? server.name : "";
             smu.Name2 = (server.name2 != null) ? server.name2 : "";
             smu.Description = (server.description != null) ? server.description : "";

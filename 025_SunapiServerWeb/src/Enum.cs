@@ -34,41 +34,41 @@ namespace SunapiServerWeb.Datastructure
     /// </summary>
     public enum SunapiHttpStatusCode
     {
-        [System.ComponentModel.Description("Account Blocked")]
+        [global::System.ComponentModel.Description("Account Blocked")]
         AccountBlocked = 490,
-        [System.ComponentModel.Description("Additional Password Required")]
+        [global::System.ComponentModel.Description("Additional Password Required")]
         AdditionalPasswordRequired = 491,
-        [System.ComponentModel.Description("Submenu Not Found")]
+        [global::System.ComponentModel.Description("Submenu Not Found")]
         InvalidSubmenu = 600,
-        [System.ComponentModel.Description("Action Not Found")]
+        [global::System.ComponentModel.Description("Action Not Found")]
         InvalidAction = 601,
-        [System.ComponentModel.Description("Invalid Parameter(s)")]
+        [global::System.ComponentModel.Description("Invalid Parameter(s)")]
         InvalidParameter = 602,
-        [System.ComponentModel.Description("Missing Required Parameter(s)")]
+        [global::System.ComponentModel.Description("Missing Required Parameter(s)")]
         MissingRequiredParameter = 603,
-        [System.ComponentModel.Description("Invalid Input Value(s)")]
+        [global::System.ComponentModel.Description("Invalid Input Value(s)")]
         InvalidValue = 604,
-        [System.ComponentModel.Description("List Full")]
+        [global::System.ComponentModel.Description("List Full")]
         ListIsFull = 605,
-        [System.ComponentModel.Description("Duplicate Value")]
+        [global::System.ComponentModel.Description("Duplicate Value")]
         DuplicateValue = 606,
-        [System.ComponentModel.Description("Unknown Error")]
+        [global::System.ComponentModel.Description("Unknown Error")]
         UnknownError = 607,
-        [System.ComponentModel.Description("Feature(s) Not Implemented OR Not Supported")]
+        [global::System.ComponentModel.Description("Feature(s) Not Implemented OR Not Supported")]
         FeatureNotImplementedOrNotsupported = 608,
-        [System.ComponentModel.Description("Not Authorized")]
+        [global::System.ComponentModel.Description("Not Authorized")]
         NotAuthorized = 609,
-        [System.ComponentModel.Description("Cannot Access Resource")]
+        [global::System.ComponentModel.Description("Cannot Access Resource")]
         CannotAccessResource = 610,
-        [System.ComponentModel.Description("Invalid File")]
+        [global::System.ComponentModel.Description("Invalid File")]
         InvalidFile = 611,
-        [System.ComponentModel.Description("Configuration Not Found")]
+        [global::System.ComponentModel.Description("Configuration Not Found")]
         ConfigurationNotFound = 612,
-        [System.ComponentModel.Description("Tried to set values at once that can't be set simultaneously")]
+        [global::System.ComponentModel.Description("Tried to set values at once that can't be set simultaneously")]
         CannotSetSimultaneously = 613,
-        [System.ComponentModel.Description("Not Found")]
+        [global::System.ComponentModel.Description("Not Found")]
         RequestedParameterIsNotFound = 700,
-        [System.ComponentModel.Description("Invalid XML")]
+        [global::System.ComponentModel.Description("Invalid XML")]
         ErrorInXMLFile = 701,
     }
 }

@@ -7,7 +7,6 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using SSMClient;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using static RENSATO.SSM.Libraries.DataStructure.XmlUtil.Constant;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using SunapiServerWeb.datastructure;
 
@@ -253,14 +252,14 @@ namespace SunapiServerWeb
 
                                         if ((unit is Camera) && (sts.AudioOutput.ContainsKey(unit.Number)) == false)
                                         {
-                                            sts.AudioOutput.Add(unit.Number, new datastructure.EventData(false));
+                                            sts.AudioOutput.Add(unit.Number, new EventData(false));
                                         }
                                     }
                                     else if(unit.ChannelType == CHANNEL_TYPE.CHANNEL_TYPE_ALARM_IN)
                                     {
                                         if (sts.AlarmInput.ContainsKey(unit.Number) == false)
                                         {
-                                            sts.AlarmInput.Add(unit.Number, new datastructure.EventData(false));
+                                            sts.AlarmInput.Add(unit.Number, new EventData(false));
                                         }
                                     }
                                     else if (unit.ChannelType == CHANNEL_TYPE.CHANNEL_TYPE_ALARM_OUT)
@@ -268,18 +267,18 @@ namespace SunapiServerWeb
                                         EventData alarmoutEvent;
                                         if(sts.AlarmOutput.TryGetValue(unit.Number, out alarmoutEvent) == false)
                                         {
-                                            alarmoutEvent = new datastructure.EventData();
+                                            alarmoutEvent = new EventData();
                                             sts.AlarmOutput.Add(unit.Number, alarmoutEvent);
                                         }
                                         // An alarm output is active when the CBS_ON bit is set in
                                         // Status; other bits are ignored.
-                                        alarmoutEvent.Context = ((unit.Status & (long)COND_BUTTON_STATUS.CBS_ON) == (long)COND_BUTTON_STATUS.CBS_ON) ? EVENT_CONTEXT.EVENT_CONTEXT_START : EVENT_CONTEXT.EVENT_CONTEXT_END;
+                                        alarmoutEvent.Context = (((long)unit.Status & (long)COND_BUTTON_STATUS.CBS_ON) == (long)COND_BUTTON_STATUS.CBS_ON) ? EVENT_CONTEXT.EVENT_CONTEXT_START : EVENT_CONTEXT.EVENT_CONTEXT_END;
                                     }
                                     else if (unit.ChannelType == CHANNEL_TYPE.CHANNEL_TYPE_POS_IN)
                                     {
                                         if (sts.POSEvent.ContainsKey(unit.Number) == false)
                                         {
-                                            sts.POSEvent.Add(unit.Number, new datastructure.PosEvent(unit.Number, true));
+                                            sts.POSEvent.Add(unit.Number, new PosEvent(unit.Number, true));
                                         }
                                     }
                                 }
@@ -341,10 +340,10 @@ namespace SunapiServerWeb
                                 }
                                 else if (channel.ChannelType == CHANNEL_TYPE.CHANNEL_TYPE_ALARM_OUT)
                                 {
-                                    datastructure.EventData alarmoutEvent;
+                                    EventData alarmoutEvent;
                                     if (StatusManager.EventStatus.AlarmOutput.TryGetValue(channel.Number, out alarmoutEvent))
                                     {
-                                        alarmoutEvent.Context = ((channel.Status & (long)COND_BUTTON_STATUS.CBS_ON) == (long)COND_BUTTON_STATUS.CBS_ON) ? EVENT_CONTEXT.EVENT_CONTEXT_START : EVENT_CONTEXT.EVENT_CONTEXT_END;
+                                        alarmoutEvent.Context = (((long)channel.Status & (long)COND_BUTTON_STATUS.CBS_ON) == (long)COND_BUTTON_STATUS.CBS_ON) ? EVENT_CONTEXT.EVENT_CONTEXT_START : EVENT_CONTEXT.EVENT_CONTEXT_END;
                                     }
                                 }
                             }
@@ -638,7 +637,7 @@ namespace SunapiServerWeb
                     List<EventStatus> changedEvent = EventStatus.GetChangedEventStatus(oldEvent, StatusManager.EventStatus);
                     // SystemEvent is replaced with a new instance after every diff, so system
                     // events are reported once as changes and not kept as lasting state.
-                    StatusManager.EventStatus.SystemEvent = new datastructure.SystemEventInfo(true);
+                    StatusManager.EventStatus.SystemEvent = new SystemEventInfo(true);
                     if (changedEvent != null)
                     {
                         foreach (EventStatus sts in changedEvent)

@@ -1,4 +1,5 @@
 using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Control;
 using Nancy.Authentication.Digest;
 using Nancy.Security;
 using System.Collections.Generic;

@@ -13,6 +13,9 @@ namespace mediaserver.autorecoverbackup
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
     using System.Threading;
+    using Log = mediaserver.weldelor.log.Log;
+    using MediaReq = mediaserver.weldelor.objects.MediaReq;
+    using IManager = RENSATO.SSM.Libraries.DataStructure.IManager;
 
     public partial class AutoRecoveryCenter : IDisposable
     {

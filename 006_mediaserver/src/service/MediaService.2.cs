@@ -15,6 +15,8 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using Control = RENSATO.SSM.Libraries.DataStructure.Control;
+using IManager = RENSATO.SSM.Libraries.DataStructure.IManager;
 
 namespace mediaserver.service
 {
@@ -911,7 +913,7 @@ namespace mediaserver.service
             {
                 agent.removeAll();
             }
-            return agent.evtMediaEvent(evt);
+            return agent.evtMediaEvent(evt.m_nCommand);
         }
 
         /// <summary>

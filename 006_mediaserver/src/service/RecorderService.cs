@@ -11,6 +11,7 @@ using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.xml;
 using mediaserver.recorder;
+using XmlLib;
 
 namespace mediaserver.service
 {
@@ -207,7 +208,7 @@ namespace mediaserver.service
         public String Get_MediaRecordInfo()
         {
             RecordInfo recordInfo = Get_recordInfoStruct();
-            recordInfo.DbParentGuid = DataCenter.GlobalValue.RecordingServerUuid.ToString();
+            recordInfo.DbParentGuid = RENSATO.SSM.MediaServer.Library.DataCenter.GlobalValue.RecordingServerUuid.ToString();
             return XML.FROM(recordInfo);
         }
 
@@ -356,8 +357,6 @@ namespace mediaserver.service
 
         public RES_CODE Get_SearchFaceRecognition(uint seqID, SearchFaceRecognition ssmSearchBestShot, SearchCallback* callback)
         {
-            ((BestshotNodeAllocD*)callback)->hew();
-
             return RES_CODE.RES_PARAM_INVALID;
         }
 

@@ -49,6 +49,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         CONFIG_TYPE_SCHEDULE = SCHEDULE_INFO,
         CONFIG_TYPE_EVENTACTION = EVENTACTION,
         CONFIG_TYPE_ADMIN = USER,
+        // Names 017 XScreen uses (appended).
+        CONFIGURATION_TYPE_LAYOUT = LAYOUT,
+        CONFIGURATION_SITE_INFORMATION = FEDERATION_SITE,
     }
 
     public enum RECORDER_TYPE : uint
@@ -78,6 +81,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         // Recorder kinds 023 DataService uses (appended).
         VIRTUAL_MULTI_MEDIA = 0x18,
         EXTENSION_UNIT      = 0x19,
+        // Name 017 XScreen uses (appended).
+        Recorder            = RECORDING_SERVER,
     }
 
     public enum TRANSACTION_SERVER_TYPE : uint
@@ -117,6 +122,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         // Camera kinds 007 SystemService tests (appended, free camera bits).
         CHANNEL_SUB_TYPE_ELD    = 0x00002000,
         CS_IPE_THERMAL          = 0x00004000,
+        // Names 017 XScreen uses (appended): the panorama camera, PTZ protocols on free bits.
+        PANORAMA                = CAMERA_PANORAMA,
+        e_CST_PTZ_PELCO_CONT    = 0x4000000000,
+        e_CST_PTZ_VCL_CONT_V2   = 0x8000000000,
+        e_CST_PTZ_RAB_BASIC_PROTOCOL = 0x10000000000,
     }
 
     public enum UNIT_ASSIGN_OPERATION

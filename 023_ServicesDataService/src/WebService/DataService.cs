@@ -379,6 +379,9 @@ namespace Services.DataService.WebService
         public long totalRows { get; set; }
         public string name { get; set; }
         public string description { get; set; }
+        public string visualId { get; set; }
+        public string alarmText { get; set; }
+        public long displayTime { get; set; }
     }
     
     /// <summary>

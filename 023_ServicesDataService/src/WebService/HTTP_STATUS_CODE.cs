@@ -42,6 +42,9 @@ namespace Services.DataService.WebService
         /// <summary>
         /// Fallback for errors with no specific code above.
         /// </summary>
-        ERR_UNKNOWN = 9999
+        ERR_UNKNOWN = 9999,
+        // What WebServiceManager.PUT reports when the server refuses the session (HTTP 401), as
+        // DataService.HeartBeat reads it (appended).
+        HTTP_INVALID_SESSION = (int)RENSATO.SSM.Libraries.DataStructure.RES_CODE.ERR_TSM_UNAUTHORIZED,
     }
 }

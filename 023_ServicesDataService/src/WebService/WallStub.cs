@@ -57,6 +57,11 @@ namespace Services.DataService.WebService
         public long lastWallModeType;
         public string wallOsdFlag;
         public long osdEventDiscardTime;
+        public int showDecoderStatus;
+        public int showMonitorName;
+        public int showCameraOsd;
+        public int showNoVideoOsd;
+        public int showIntelOsd;
         public long osdTextSize;
         public long osdIconSize;
         public long mapTileSize;

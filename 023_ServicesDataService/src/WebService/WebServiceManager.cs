@@ -444,25 +444,25 @@ namespace Services.DataService.WebService
                         // dropped, and lstModules is never filled.
                         foreach (var item in lstChannelListStubModels)
                         {
-                            if ((uint)item.type == (uint)Channels.CHANNEL_TYPE.CHANNEL_TYPE_CAMERA)
+                            if ((uint)item.type == (uint)DataStructure.CHANNEL_TYPE.CHANNEL_TYPE_CAMERA)
                             {
                                 channel = ObjectConverter.convertCamera(item);
                                 channel.ParentUuid = recorder.Uuid;
                                 lstChannels.Add(channel);
                             }
-                            else if ((uint)item.type == (uint)Channels.CHANNEL_TYPE.CHANNEL_TYPE_SENSOR)
+                            else if ((uint)item.type == (uint)DataStructure.CHANNEL_TYPE.CHANNEL_TYPE_SENSOR)
                             {
                                 channel = ObjectConverter.convertSensor(item);
                                 channel.ParentUuid = recorder.Uuid;
                                 lstChannels.Add(channel);
                             }
-                            else if ((uint)item.type == (uint)Channels.CHANNEL_TYPE.CHANNEL_TYPE_RELAY)
+                            else if ((uint)item.type == (uint)DataStructure.CHANNEL_TYPE.CHANNEL_TYPE_RELAY)
                             {
                                 channel = ObjectConverter.convertRelay(item);
                                 channel.ParentUuid = recorder.Uuid;
                                 lstChannels.Add(channel);
                             }
-                            else if ((uint)item.type == (uint)Channels.CHANNEL_TYPE.CHANNEL_TYPE_AUDIO)
+                            else if ((uint)item.type == (uint)DataStructure.CHANNEL_TYPE.CHANNEL_TYPE_AUDIO)
                             {
                                 channel = ObjectConverter.convertEpos(item);
                                 channel.ParentUuid = recorder.Uuid;

@@ -1,5 +1,3 @@
-using Logger;
-using SSMSunapi.Media;
 using SunapiServerWeb.Utility;
 using System;
 using System.Collections.Generic;
@@ -119,7 +117,7 @@ namespace SunapiServerWeb.Datastructure
 
             var result = GetIgnoreChannelBasedResults();
             var sb = new StringBuilder();
-            var stringWriter = new System.IO.StringWriter(sb);
+            var stringWriter = new global::System.IO.StringWriter(sb);
             using (var jsonTextWriter = new Newtonsoft.Json.JsonTextWriter(stringWriter))
             {
                 jsonTextWriter.WriteStartObject();

@@ -1,4 +1,3 @@
-using Logger;
 using SunapiServerWeb.Utility;
 
 namespace SunapiServerWeb.Datastructure
@@ -12,7 +11,7 @@ namespace SunapiServerWeb.Datastructure
         /// <summary>
         /// Not initialized, so it stays null until a list is assigned.
         /// </summary>
-        public System.Collections.Generic.List<NetworkInterface> NetworkInterfaces;
+        public global::System.Collections.Generic.List<NetworkInterface> NetworkInterfaces;
 
         public class NetworkInterface
         {

@@ -1,5 +1,3 @@
-using Logger;
-using SSMSunapi.Lib;
 using System;
 
 namespace SunapiServerWeb.Datastructure

@@ -1,5 +1,3 @@
-using Logger;
-using SSMSunapi.Media;
 using SunapiServerWeb.Utility;
 using System;
 namespace SunapiServerWeb.Datastructure

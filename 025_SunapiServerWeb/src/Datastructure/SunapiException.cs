@@ -3,7 +3,6 @@ using System.Text;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
-using RENSATO.SSM.Servers.SunapiServer.Manager;
 
 namespace SunapiServerWeb.Datastructure
 {

@@ -1,4 +1,3 @@
-using RENSATO.SSM.Servers.SunapiServer.Manager;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,4 +1,3 @@
-using Logger;
 using SunapiServerWeb.Utility;
 using System;
 using System.Collections.Generic;

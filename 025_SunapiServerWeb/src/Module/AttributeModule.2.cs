@@ -3,7 +3,6 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using Nancy;
 using SunapiServerWeb.Datastructure;
 using SunapiServerWeb.Datastructure.attribute;
-using SunapiServerWeb.Datastructure.channel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,13 +1,11 @@
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using Logger;
 using Nancy;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using SunapiServerWeb.Datastructure;
 using SunapiServerWeb.Datastructure.attribute;
-using SunapiServerWeb.Handler;
 
 namespace SunapiServerWeb.Module
 {

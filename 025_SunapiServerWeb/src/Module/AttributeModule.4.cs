@@ -3,7 +3,6 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using Nancy;
 using SunapiServerWeb.Datastructure;
 using SunapiServerWeb.Datastructure.attribute;
-using SunapiServerWeb.Log.Logger;
 using SunapiServerWeb.Nic;
 using SunapiServerWeb.Utility;
 using System;

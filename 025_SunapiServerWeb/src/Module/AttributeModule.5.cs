@@ -1,18 +1,12 @@
 using Nancy;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.ANALYTICS;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using SunapiServerWeb.Datastructure;
 using SunapiServerWeb.Datastructure.attribute;
-using SunapiServerWeb.Manager;
-using SunapiServerWeb.Module.Datastructure;
-using SunapiServerWeb.Module.Datastructure.List;
 using SunapiServerWeb.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SunapiServerWeb.Module.Datastructure.AudioOut;
-using Logger;
 using Services.DataService;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -271,7 +265,7 @@ namespace SunapiServerWeb.Module
 				// Digital PTZ is read from the secondary capability field rather than PtzCap, so
 				// its enum value is widened to ulong before masking to match the type of
 				// Capability.
-				attributeInfo.Value = (camera.Capability & (ulong)CameraCapabilitySecondary.CAMERA_CAP_DIGITAL_PTZ) == (ulong)CameraCapabilitySecondary.CAMERA_CAP_DIGITAL_PTZ ? BOOLEAN.TRUE : BOOLEAN.FALSE;
+				attributeInfo.Value = ((ulong)camera.Capability & (ulong)CameraCapabilitySecondary.CAMERA_CAP_DIGITAL_PTZ) == (ulong)CameraCapabilitySecondary.CAMERA_CAP_DIGITAL_PTZ ? BOOLEAN.TRUE : BOOLEAN.FALSE;
 				attributeInfo.AccessLevel = BaseSunapiAttributeName.GetCurrentAccessLevel(PtzSupportSupportChannelAttributeName.AccessLevelList, attribute, accessLevel);
 			}
 

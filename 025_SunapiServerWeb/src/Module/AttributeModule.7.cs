@@ -7,18 +7,10 @@ using SunapiServerWeb.Utility;
 using Nancy;
 using Nancy.Extensions;
 using Nancy.ModelBinding;
-using Logger;
 using SSMClient;
 using RENSATO.SSM.Libraries.DataStructure;
-using RENSATO.SSM.Libraries.DataStructure.Boards.Entities;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using SunapiServerWeb.Model;
 using RENSATO.SSM.Libraries.DataStructure.Channels.Entities;
-using RENSATO.SSM.Libraries.DataStructure.Requests;
-using RENSATO.SSM.Services.DBHandler.Subscribes;
-using RENSATO.SSM.Libraries.DataStructure.Responses;
-using RENSATO.SSM.Libraries.DataStructure.Boards;
-using SunapiServerWeb.Datastructure.Json;
 using Newtonsoft.Json;
 using TimeZoneConverter;
 

@@ -1,20 +1,14 @@
-using RENSATO.eSSMII.Qt.ClientAPI;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
-using RENSATO.SSM.Libraries.DataStructure.Device;
-using RENSATO.SSM.Libraries.DataStructure.Event;
 using Library.Logger;
 using Nancy;
 using Nancy.ModelBinding;
 using Newtonsoft.Json.Linq;
-using ServiceLib.Common.ObjectContainer;
 using SunapiServerWeb.Datastructure;
 using SunapiServerWeb.Datastructure.attribute;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using static SunapiServerWeb.BaseModule;
 using static SunapiServerWeb.Datastructure.attribute.SunapiCapabilities;
 
 namespace SunapiServerWeb.Module

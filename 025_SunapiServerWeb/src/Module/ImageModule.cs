@@ -67,7 +67,7 @@ namespace SunapiServerWeb.Module {
         /// camera the user may access.
         /// </summary>
         private SunapiResponseMessage ControlFocus(string userName, string channel, string mode, string focus, string focusAreaCoordinate) {
-            List<RENSATO.SSM.Libraries.DataStructure.BaseUnit> assignUnitList = SunapiTypeConverter.ConvertToAssignUnitList(userName, RENSATO.SSM.Libraries.DataStructure.CHANNEL_TYPE.CAMERA_TYPE, SunapiTypeConverter.ConvertToChannelNum(channel));
+            List<BaseUnit> assignUnitList = SunapiTypeConverter.ConvertToAssignUnitList(userName, RENSATO.SSM.Libraries.DataStructure.CHANNEL_TYPE.CAMERA_TYPE, SunapiTypeConverter.ConvertToChannelNum(channel));
             // Exactly one camera must match the channel; an empty result (unknown channel or one
             // the user may not access) and an ambiguous match are both treated as a bad parameter.
             if (assignUnitList == null || assignUnitList.Count == 0 || assignUnitList.Count > 1) {
@@ -112,7 +112,7 @@ namespace SunapiServerWeb.Module {
                     throw new SunapiException(SunapiHttpStatusCode.InvalidParameter);
                 }
 
-                RENSATO.SSM.Libraries.DataStructure.RequestObj reqObj = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.CM_SET_IMAGE_FOCUS_CTRL);
+                RequestObj reqObj = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.CM_SET_IMAGE_FOCUS_CTRL);
                 RENSATO.SSM.Libraries.DataStructure.Control.ImageFocusControl focusCtrl = new RENSATO.SSM.Libraries.DataStructure.Control.ImageFocusControl();
                 reqObj.m_lstData.Add(focusCtrl);
 
@@ -135,7 +135,7 @@ namespace SunapiServerWeb.Module {
         /// Requests a one-shot autofocus, optionally limited to a rectangle given as "x1,y1,x2,y2".
         /// </summary>
         private SunapiResponseMessage ControlSimpleFocus(Guid cameraUuid, string focusAreaCoordinate) {
-            RENSATO.SSM.Libraries.DataStructure.RequestObj reqObj = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.CM_SET_AUTO_FOCUS_CTRL);
+            RequestObj reqObj = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.CM_SET_AUTO_FOCUS_CTRL);
             RENSATO.SSM.Libraries.DataStructure.Control.PtzCtrl focusCtrl = new RENSATO.SSM.Libraries.DataStructure.Control.PtzCtrl();
             reqObj.m_lstData.Add(focusCtrl);
             focusCtrl.Uuid = cameraUuid;
@@ -170,7 +170,7 @@ namespace SunapiServerWeb.Module {
         /// matching assigned camera.
         /// </summary>
         private ViewModeInfo GetViewModes(string userName, string channel = null) {
-            List<RENSATO.SSM.Libraries.DataStructure.BaseUnit> baseUnitList = new List<RENSATO.SSM.Libraries.DataStructure.BaseUnit>();
+            List<BaseUnit> baseUnitList = new List<BaseUnit>();
             if (String.IsNullOrEmpty(channel)) {
                 baseUnitList = RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().GetAssignedChannel(userName, RENSATO.SSM.Libraries.DataStructure.CHANNEL_TYPE.CAMERA_TYPE);
             } else {
@@ -179,10 +179,10 @@ namespace SunapiServerWeb.Module {
 
             ViewModeInfo viewModeInfo = new ViewModeInfo();
 
-            foreach (RENSATO.SSM.Libraries.DataStructure.BaseUnit unit in baseUnitList) {
+            foreach (BaseUnit unit in baseUnitList) {
                 // Cameras flagged CAMERA_OFF are skipped entirely, so they produce no entry rather
                 // than an empty one.
-                if ((unit.Capability & (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) != (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) {
+                if (((ulong)unit.Capability & (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) != (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) {
                     Dictionary<uint, RENSATO.SSM.Libraries.DataStructure.Control.VideoProfileInfo> viewModeList = RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().GetVideoProfile(unit.Uuid);
 
                     // A camera without profile data is left out of the result.
@@ -211,7 +211,7 @@ namespace SunapiServerWeb.Module {
         /// values are sent as empty strings.
         /// </summary>
         private FisheyeLensInfo GetFisheyeLens(string userName, string channel = null) {
-            List<RENSATO.SSM.Libraries.DataStructure.BaseUnit> baseUnitList = new List<RENSATO.SSM.Libraries.DataStructure.BaseUnit>();
+            List<BaseUnit> baseUnitList = new List<BaseUnit>();
             if (String.IsNullOrEmpty(channel)) {
                 baseUnitList = RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().GetAssignedChannel(userName, RENSATO.SSM.Libraries.DataStructure.CHANNEL_TYPE.CAMERA_TYPE);
             } else {
@@ -219,11 +219,11 @@ namespace SunapiServerWeb.Module {
             }
 
             FisheyeLensInfo fisheyeLensInfo = new FisheyeLensInfo();
-            foreach (RENSATO.SSM.Libraries.DataStructure.BaseUnit baseUnit in baseUnitList) {
+            foreach (BaseUnit baseUnit in baseUnitList) {
                 // Units that are not cameras are skipped silently, unlike focus control which
                 // rejects them.
                 RENSATO.SSM.Libraries.DataStructure.Channels.Camera camera = baseUnit as RENSATO.SSM.Libraries.DataStructure.Channels.Camera;
-                if (camera != null && (camera.Capability & (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) != (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) {
+                if (camera != null && ((ulong)camera.Capability & (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) != (int)RENSATO.SSM.Libraries.DataStructure.INTERFACE_CAPABILITY.CAMERA_OFF) {
                     OverlayInfo overlay = new OverlayInfo();
                     overlay.Channel = camera.Number;
                     switch (camera.m_nInstType) {

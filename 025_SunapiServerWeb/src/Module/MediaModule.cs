@@ -7,6 +7,7 @@ using Services.DataService;
 using SunapiServer;
 using SunapiServerWeb.XML;
 using SunapiServerWeb.Datastructure;
+using VideoProfile = SunapiServerWeb.Datastructure.VideoProfile;
 using SunapiServerWeb.Utility;
 using System;
 using System.Threading.Tasks;
@@ -184,7 +185,7 @@ namespace SunapiServerWeb.Module
 
             //When inserted into the recorder and camera channel control tree
             //When the user applies ID/PWD, the camera must be excluded.
-            cameraList = cameraList.FindAll((cam) => { return ((cam.Capability & (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE) != (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE); });
+            cameraList = cameraList.FindAll((cam) => { return (((UInt64)cam.Capability & (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE) != (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE); });
 
             foreach (BaseUnit camera in cameraList)
             {
@@ -226,7 +227,7 @@ namespace SunapiServerWeb.Module
 
                                 channelProfile.ViewModeIndex = (int)profile.m_nFisheyeViewModeIndex;
                                 channelProfile.ViewModeType = SunapiTypeConverter.ConvertViewMode(profile.m_nCameraViewMode, profile.m_nFisheyeViewModeIndex);
-                                channelProfile.IsDigitalPTZProfile = ((profile.Capability & (UInt64)CHANNEL_CAPABILITY_MASK.VIDEO_PROFILE_USED_IN_DPTZ) == (UInt64)CHANNEL_CAPABILITY_MASK.VIDEO_PROFILE_USED_IN_DPTZ);
+                                channelProfile.IsDigitalPTZProfile = (((UInt64)profile.Capability & (UInt64)CHANNEL_CAPABILITY_MASK.VIDEO_PROFILE_USED_IN_DPTZ) == (UInt64)CHANNEL_CAPABILITY_MASK.VIDEO_PROFILE_USED_IN_DPTZ);
                                 videoProfile.Profiles.Add(channelProfile);
                             }
                         }
@@ -443,17 +444,17 @@ namespace SunapiServerWeb.Module
         private string GetVideoSourceState(Camera camera)
         {
             string ret = VideoSourceResponse.VIDEO_SOURCE_STATE.Deactive.ToString(); ;
-            if ((camera.Status & (UInt64)CHANNEL_STATUS.AUTHORIZED) == (UInt64)CHANNEL_STATUS.AUTHORIZED)
+            if (((UInt64)camera.Status & (UInt64)CHANNEL_STATUS.AUTHORIZED) == (UInt64)CHANNEL_STATUS.AUTHORIZED)
             {
                 ret = VideoSourceResponse.VIDEO_SOURCE_STATE.On.ToString();
             }
 
-            if (((camera.Status & (UInt64)CHANNEL_STATUS.AUTHORIZED) != (UInt64)CHANNEL_STATUS.AUTHORIZED) || camera.Disable == true)
+            if ((((UInt64)camera.Status & (UInt64)CHANNEL_STATUS.AUTHORIZED) != (UInt64)CHANNEL_STATUS.AUTHORIZED) || camera.Disable == true)
             {
                 ret = VideoSourceResponse.VIDEO_SOURCE_STATE.VideoLoss.ToString();
             }
 
-            if((camera.Capability & (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE) == (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE)
+            if(((UInt64)camera.Capability & (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE) == (UInt64)CHANNEL_CAPABILITY_MASK.INACTIVE)
             {
                 ret = VideoSourceResponse.VIDEO_SOURCE_STATE.Deactive.ToString();
             }
@@ -546,7 +547,7 @@ namespace SunapiServerWeb.Module
                     registeredCamera.HTTPPort = camera.NetInfo.m_nConnectType == CONNECT_TYPE.DDNS_FILE ||
                                                 camera.NetInfo.m_nConnectType == CONNECT_TYPE.IP_FILE ? camera.NetInfo.GetPort(ADDRESS_TYPE.DDNS_WEB) :
                                                 camera.NetInfo.GetPort(ADDRESS_TYPE.EXTEND_PORT);
-                    registeredCamera.Status = (camera.Status & (UInt64)CHANNEL_STATUS.AUTHORIZED) == (UInt64)CHANNEL_STATUS.AUTHORIZED ? "Success" : "Disconnected";
+                    registeredCamera.Status = ((UInt64)camera.Status & (UInt64)CHANNEL_STATUS.AUTHORIZED) == (UInt64)CHANNEL_STATUS.AUTHORIZED ? "Success" : "Disconnected";
                     registeredCamera.IsBypassSupported = false;
                     response.RegisteredCameras.Add(registeredCamera);
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using SunapiServerWeb.Datastructure;
+using Nancy;
 
 namespace SunapiServerWeb.Module
 {
@@ -82,7 +83,7 @@ namespace SunapiServerWeb.Module
 
         void RequestGetPtzPresetList(string userName, out PTZChannelPresetList list, string channel = null)
         {
-            var units = new System.Collections.Generic.List<RENSATO.SSM.Libraries.DataStructure.BaseUnit>();
+            var units = new System.Collections.Generic.List<BaseUnit>();
 
             // 2018-12-03 권한이 없으면 error처리 해주자.
             if (!RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().HasAuthority(userName, RENSATO.SSM.Libraries.DataStructure.USER_CAP.CAP_SHOW_PTZ_CONTROL))
@@ -107,7 +108,7 @@ namespace SunapiServerWeb.Module
                 // entry in the list.
                 if (((long)unit.Capability & (long)RENSATO.SSM.Libraries.DataStructure.CODEC_CAP.CODEC_CAP_PTZ) == (long)RENSATO.SSM.Libraries.DataStructure.CODEC_CAP.CODEC_CAP_PTZ)
                 {
-                    var req = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.REQ_GET);
+                    var req = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.REQ_GET);
                     var ctrl_old = new RENSATO.SSM.Libraries.DataStructure.Control.PtzCtrl();
                     ctrl_old.Uuid = unit.Uuid;
                     ctrl_old.m_nCommand = RENSATO.SSM.Libraries.DataStructure.PTZ_COMMAND.PTZ_COMMAND_VIEW_PRESET;

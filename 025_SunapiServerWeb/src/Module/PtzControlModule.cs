@@ -6,7 +6,6 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using Nancy;
 using Newtonsoft.Json;
 using SunapiServerWeb.Datastructure;
-using SunapiServerWeb.Service;
 using Task = System.Threading.Tasks.Task;
 
 namespace SunapiServerWeb.Module {

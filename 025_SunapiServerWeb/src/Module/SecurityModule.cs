@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JsonArray = System.Collections.Generic.List<object>;
 using JsonObject = System.Collections.Generic.Dictionary<string, object>;
+using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using SunapiServerWeb.Datastructure;
 
@@ -329,7 +330,7 @@ namespace SunapiServerWeb.Module
                 // out.
                 userGroup.m_nPermission = userCap;
 
-                RENSATO.SSM.Libraries.DataStructure.RequestObj req = new RENSATO.SSM.Libraries.DataStructure.RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.GET, RENSATO.SSM.Libraries.DataStructure.SUB_REQ_TYPE.USER_GROUP);
+                RequestObj req = new RequestObj(RENSATO.SSM.Libraries.DataStructure.REQ_TYPE.GET, RENSATO.SSM.Libraries.DataStructure.SUB_REQ_TYPE.USER_GROUP);
 
                 req.m_lstData.Add(userGroup);
 
@@ -448,7 +449,7 @@ namespace SunapiServerWeb.Module
                         // counted. Other channel types and unresolved ids are dropped.
                         foreach (SiteTable.ChannelNode node in site.List)
                         {
-                            if (node.m_nChannelType == UNIT_TYPE.CAMERA)
+                            if (node.m_nChannelType == CHANNEL_TYPE.CAMERA)
                             {
                                 Camera camera = RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().GetChannel(node.m_Uuid) as Camera;
 

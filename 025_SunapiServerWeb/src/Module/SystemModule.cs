@@ -9,7 +9,7 @@ using TimeZoneConverter.Posix;
 using Services.DataService;
 using SunapiServerWeb.Nic;
 using SunapiServerWeb.Datastructure.System;
-using SunapiServerWeb.Datastructure.NetworkInterfaceInfo;
+using static SunapiServerWeb.Datastructure.NetworkInterfaceInfo;
 using SunapiServerWeb.Datastructure;
 
 

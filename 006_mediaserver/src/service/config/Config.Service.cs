@@ -27,7 +27,7 @@ namespace mediaserver.service.config
             // The flag is true only when the configured value is exactly 1; any other value,
             // including 2 or -1, leaves the auto logout timer off.
             _isEnabledAutoLogoutTimer = GlobalValue.AutoLogoutEnable == 1;
-            this.log.info("[INFO] ServiceConfig[AutoLogoutTimer] >> {0}", _isEnabledAutoLogoutTimer);
+            this.log.infof("[INFO] ServiceConfig[AutoLogoutTimer] >> {0}", _isEnabledAutoLogoutTimer);
         }
 
         /// <summary>

@@ -9,8 +9,6 @@ using MD = RENSATO.SSM.Libraries.DataStructure.IManager;
 using XNSHelper;
 using System.Runtime.InteropServices;
 using DEVICE_TYPE = RENSATO.SSM.Libraries.DataStructure.DEVICE_TYPE;
-using ITEM_IHV_TYPE = RENSATO.SSM.Libraries.DataStructure.ITEM_IHV_TYPE;
-using weldeLor_IPC_PROTOCOL = RENSATO.SSM.Libraries.DataStructure.weldeLor_IPC_PROTOCOL;
 using mediaserver.weldelor.log;
 using mediaserver.recorder;
 using mediaserver.weldelor.objects;
@@ -130,7 +128,7 @@ namespace mediaserver.service.device
         protected bool _isFailover = false;
 
         #region . Constructor / Destructor .
-        public DeviceSession()        
+        public unsafe DeviceSession()
         {
             // The logger is looked up by the runtime type, so each derived session logs under its
             // own type.

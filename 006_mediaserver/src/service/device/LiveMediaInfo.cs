@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using IManager = RENSATO.SSM.Libraries.DataStructure.IManager;
 
 namespace mediaserver.service.device
 {
@@ -388,7 +389,7 @@ namespace mediaserver.service.device
             return 0;
         }
     }
-    public class DeviceCommand : IDisposable
+    public partial class DeviceCommand : IDisposable
     {
         public unsafe xns_request_tag* pXnsRequest;
 
@@ -434,7 +435,7 @@ namespace mediaserver.service.device
 
         public void SetCloseAllRecordMediaCmd(ushort channelIndex, [MarshalAs(UnmanagedType.U1)] bool closeDevice, [MarshalAs(UnmanagedType.U1)] bool closeLocal)
         {
-            CmdType = CMD_TYPE.CLOSE;
+            CmdType = CMD_TYPE.CMD_CLOSE_MEDIA_RECORD;
             ChannelIndex = channelIndex;
             CloseDevice = closeDevice;
             CloseLocal = closeLocal;
@@ -463,9 +464,13 @@ namespace mediaserver.service.device
         {
             if (A_0)
             {
-                // Disposing frees the native request block, which is released with a size of 32
-                // bytes.
-                Module1.delete(pXnsRequest, 32ul);
+                // Disposing frees the native request block (a 32-byte xns_request_tag from
+                // unmanaged memory), when the command carries one.
+                if (pXnsRequest != null)
+                {
+                    Marshal.FreeHGlobal((IntPtr)pXnsRequest);
+                    pXnsRequest = null;
+                }
             }
         }
 

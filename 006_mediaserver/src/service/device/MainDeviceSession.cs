@@ -546,7 +546,7 @@ namespace mediaserver.service.device
                     current = enumerator.Current;
                     if (_isConnected != flag)
                     {
-                        current.StopRecord(closeMedia: true, deleteRecFile: false);
+                        current.StopRecord(isSkipDeleteDB: true, isDeleteRecFile: false);
                     }
                 }
                 while (enumerator.MoveNext());

@@ -41,7 +41,7 @@ namespace mediaserver.service.device
             return _mediaCheckCount;
         }
 
-        public MediaCenter(IDeviceCenter DevCen, ref MediaCheckCount mediaCheckCount)
+        public unsafe MediaCenter(IDeviceCenter DevCen, ref MediaCheckCount mediaCheckCount)
         {
             log = Logs.GET(GetType());
 
@@ -91,7 +91,7 @@ namespace mediaserver.service.device
             s.m_nMediaID = MedReq.m_nAgentMID;
             s.m_nVideoProfile = MedReq.m_nProfile;
             s.m_nStreamType = MedReq.m_nStreamType;
-            s.m_TzInfo = unit.m_TimeZone.Copy();
+            s.m_TzInfo = (unit as BaseComponent)?.m_TimeZone?.Copy();
             s.m_MediaAgent = agent;
 
             lock (m_dicMediaSess)

@@ -117,7 +117,7 @@ namespace mediaserver.service.device
         }
         public override DeviceSession AddSubDeviceSession(int channelIndex, Guid uuid, bool isLiveChannel)
         {
-            return _parent.AddSubDeviceSession(channelIndex, uuid, IsLiveChannel);
+            return _parent.AddSubDeviceSession(channelIndex, uuid, isLiveChannel);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace mediaserver.service.media
     /// One agent per camera stream and profile. It holds client tokens keyed by media ID, and on
     /// dispose frees its own agentID and disposes every token.
     /// </summary>
-    public class MediaAgent : BaseObject, IDisposable
+    public partial class MediaAgent : BaseObject, IDisposable
     {
         private Log log;
 
@@ -378,7 +378,7 @@ namespace mediaserver.service.media
         /// Sealed override of BaseObject.Dispose, so subclasses extend cleanup only through
         /// Dispose(bool).
         /// </summary>
-        public sealed override void Dispose()
+        public void Dispose()
         {
             Dispose(true);
             GC.SuppressFinalize(this);

@@ -11,11 +11,11 @@ namespace mediaserver.webserver {
             Get["/debug"] = x => {
                 string output = "";
                 string host = WebUtility.HtmlEncode(Request.Headers.Host);
-                output += "<a href=\"" + host + "/debug/channels\" target=\"_blank\" style=\"text-decoration: none;\"> channels </a> <br>";
+                output += "<a href=\"http://" + host + "/debug/channels\" target=\"_blank\" style=\"text-decoration: none;\"> channels </a> <br>";
 
-                output += "<a href=\"" + host + "/debug/mediasession\" target=\"_blank\" style=\"text-decoration: none;\"> media session </a> <br>";
+                output += "<a href=\"http://" + host + "/debug/mediasession\" target=\"_blank\" style=\"text-decoration: none;\"> media session </a> <br>";
 
-                output += "<a href=\"" + host + "/debug/agents\" target=\"_blank\" style=\"text-decoration: none;\"> agents </a> <br>";
+                output += "<a href=\"http://" + host + "/debug/agents\" target=\"_blank\" style=\"text-decoration: none;\"> agents </a> <br>";
                 
                 return Response.AsText(output, "text/html");
             };

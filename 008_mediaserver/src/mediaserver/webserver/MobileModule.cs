@@ -106,7 +106,7 @@ namespace mediaserver.webserver
                 {
                   foreach (BaseObject obj in lst)
                   {
-                    Channels.Camera camera = obj as Channels.Camera;
+                    RENSATO.SSM.Libraries.DataStructure.Channels.Camera camera = obj as RENSATO.SSM.Libraries.DataStructure.Channels.Camera;
                     if (camera != null)
                     {
                       res.Data.Add(new PlaybackInfo(camera));

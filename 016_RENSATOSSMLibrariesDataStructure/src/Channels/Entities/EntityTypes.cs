@@ -140,5 +140,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels.Entities
         AUTORUN = 0x100000000,
         EXT_AUX2 = 0x200000000,
         ABSOLUTE_ZOOM = 0x400000000,
+        // Name 017 XScreen uses (appended).
+        PT_NONE = NONE,
     }
 }

@@ -14,7 +14,7 @@ namespace ServiceClass.SSM.EventGateway
     public class EventGatewayService: BaseServiceClass
     {
         private static readonly string SERVICE_NAME = "SSM_VAGATEWAY";
-        public EventGatewayService() : base(SERVICE_NAME, RENSATO.SSM.SystemControl.EVENT_GATEWAY, string.Empty, string.Empty)
+        public EventGatewayService() : base(SERVICE_NAME, ServiceClass.SystemControl.EVENT_GATEWAY, string.Empty, string.Empty)
         {
         }
 

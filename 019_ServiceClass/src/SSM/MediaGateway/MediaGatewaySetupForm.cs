@@ -433,11 +433,11 @@ namespace ServiceClass.SSM.MediaGateway
             // typed text is handled by the branches below.
             if (m_comboBoxNIC1.SelectedIndex >= 0 && m_comboBoxNIC1.Text.Equals(m_comboBoxNIC1.Items[m_comboBoxNIC1.SelectedIndex].ToString()))
             {
-                IPPortValue.m_strMGAddress1 = m_listIP[m_comboBoxNIC1.SelectedIndex].Item1;
+                IPPortValue.m_strMGAddress1 = m_listIP[m_comboBoxNIC1.SelectedIndex].Item2;
             }
             else if (m_comboBoxNIC1.Text.Equals("Any Address"))
             {
-                IPPortValue.m_strMGAddress1 = m_listIP[0].Item1;
+                IPPortValue.m_strMGAddress1 = m_listIP[0].Item2;
             }
             else if (IsIPAddress(m_comboBoxNIC1.Text))            
             {

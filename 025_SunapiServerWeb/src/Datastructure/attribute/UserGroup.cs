@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace SunapiServerWeb.Datastructure.attribute
 {
-    public class CgiName
+    public partial class CgiName
     {
         /// <summary>
         /// Built by reflection from the field names below, so a new field here becomes a listed CGI

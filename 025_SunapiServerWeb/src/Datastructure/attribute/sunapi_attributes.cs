@@ -1,4 +1,3 @@
-using SSMClient.attributes;
 using System.Collections.Generic;
 using System.Xml.Linq;
 

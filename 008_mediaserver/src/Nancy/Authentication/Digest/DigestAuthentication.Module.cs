@@ -152,43 +152,43 @@ namespace Nancy.Authentication.Digest
                 {
                     if (value.StartsWith("Digest username", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[0] = value.Substring("Digest username".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[0] = value.Substring("Digest username".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("realm", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[1] = value.Substring("realm".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[1] = value.Substring("realm".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("nonce", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[2] = value.Substring("nonce".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[2] = value.Substring("nonce".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("uri", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[3] = value.Substring("uri".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[3] = value.Substring("uri".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("qop", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[4] = value.Substring("qop".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[4] = value.Substring("qop".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("nc", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[5] = value.Substring("nc".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[5] = value.Substring("nc".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("cnonce", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[6] = value.Substring("cnonce".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[6] = value.Substring("cnonce".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("response", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[7] = value.Substring("response".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[7] = value.Substring("response".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("opaque", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[8] = value.Substring("opaque".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[8] = value.Substring("opaque".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                     else if (value.StartsWith("algorithm", StringComparison.OrdinalIgnoreCase))
                     {
-                        credentials[9] = value.Substring("algorithm".Length).Trim(new[] { ' ', '=', '"' });
+                        credentials[9] = value.Substring("algorithm".Length).TrimStart(' ', '=').Trim(' ', '"');
                     }
                 }
 

@@ -1,6 +1,5 @@
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.IModule;
 using RENSATO.SSM.Libraries.DataStructure.Json;
 using mediaserver.weldelor.objects;
 using System;

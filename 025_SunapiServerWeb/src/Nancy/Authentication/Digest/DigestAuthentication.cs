@@ -6,6 +6,7 @@ using Nancy.IO;
 using Nancy.Responses;
 using Nancy.Security;
 using Services.DataService;
+using SunapiServerWeb;
 using SunapiServerWeb.Utility;
 using System;
 using System.IO;
@@ -176,43 +177,43 @@ namespace Nancy.Authentication.Digest
                 {
                     if (s.StartsWith("Digest username", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.userName = s.Substring("Digest username".Length).Trim(' ', '=', '"');
+                        info.userName = s.Substring("Digest username".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("realm", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.realm = s.Substring("realm".Length).Trim(' ', '=', '"');
+                        info.realm = s.Substring("realm".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("nonce", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.nonce = s.Substring("nonce".Length).Trim(' ', '=', '"');
+                        info.nonce = s.Substring("nonce".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("uri", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.uri = s.Substring("uri".Length).Trim(' ', '=', '"');
+                        info.uri = s.Substring("uri".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("qop", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.qop = s.Substring("qop".Length).Trim(' ', '=', '"');
+                        info.qop = s.Substring("qop".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("nc", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.nc = s.Substring("nc".Length).Trim(' ', '=', '"');
+                        info.nc = s.Substring("nc".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("cnonce", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.cNonce = s.Substring("cnonce".Length).Trim(' ', '=', '"');
+                        info.cNonce = s.Substring("cnonce".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("response", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.response = s.Substring("response".Length).Trim(' ', '=', '"');
+                        info.response = s.Substring("response".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("opaque", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.opaque = s.Substring("opaque".Length).Trim(' ', '=', '"');
+                        info.opaque = s.Substring("opaque".Length).TrimStart(' ', '=').Trim('"');
                     }
                     else if (s.StartsWith("algorithm", StringComparison.OrdinalIgnoreCase))
                     {
-                        info.algorithm = s.Substring("algorithm".Length).Trim(' ', '=', '"');
+                        info.algorithm = s.Substring("algorithm".Length).TrimStart(' ', '=').Trim('"');
                     }
                 }
 
@@ -239,15 +240,15 @@ namespace Nancy.Authentication.Digest
 
         static StrongPW strongPW = new StrongPW();
 
-        private static string makeNonce(LoginDigest.DIGEST_ALGORITHM algorithm, string etag = "")
+        private static string makeNonce(DIGEST_ALGORITHM algorithm, string etag = "")
         {
             MakeHashCallback makeHash = null;
             switch (algorithm)
             {
-                case LoginDigest.DIGEST_ALGORITHM.MD5:
+                case DIGEST_ALGORITHM.MD5:
                     makeHash = EncodeMD5;
                     break;
-                case LoginDigest.DIGEST_ALGORITHM.SHA_256:
+                case DIGEST_ALGORITHM.SHA_256:
                     makeHash = strongPW.Enc_Sha256;
                     break;
                 default:

@@ -1,4 +1,5 @@
 using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Control;
 using Nancy.Security;
 
 namespace Nancy.Authentication.Digest 

@@ -298,7 +298,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         GET_OBJECT_BY_UUID = 60065,
         GET_RESOLUTION = 60066,
         GET_RTSP_OVER_HTTP_SEND_SESSION = 60067,
-        GET_SEARCH_INFO = 60068,
+        GET_SEARCH_INFO = SEARCH_AUTHORITY, // 008 web playback-authority request (SearchAuthority), handled by 014 SystemMan as SEARCH_AUTHORITY
         GET_VMD_CONFIG = 60069,
         GW_CAMERA_OSD = 60070,
         GW_CONNECT = 60071,
@@ -666,7 +666,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         SEARCH_SESSION_KEY_LIST = 60392,
         SEARCH_SMP = 60393,
         SEARCH_SOD = 60394,
-        SEARCH_STATUS = 60395,
+        SEARCH_STATUS = SEARCH_OBJECT, // 008 web request, handled by 014 SystemMan as SEARCH_OBJECT
         SEARCH_STORAGE = 60396,
         SEARCH_STORAGE_TIME = 60397,
         SEARCH_TIME = 60398,
@@ -710,7 +710,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         USER_INFO = 60435,
         VALID_SOD_LICENSE = 60436,
         VIDEO_PROFILE = 60437,
-        VIDEO_PROFILE_LIST = 60438,
+        VIDEO_PROFILE_LIST = VIDEO_PROFILE, // 008 web request, handled by 014 SystemMan as VIDEO_PROFILE
         VIEWCHANNEL_CAPABILITY = 60439,
     }
 
@@ -1216,6 +1216,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         SCT_MATRIX = 0x40000,
         SETUP_TYPE = 0x80000,
         TILE_CONTROL_BIG_TILE_SIZE = 0x100000,
+        // Name 017 XScreen uses (appended).
+        SCREEN_ON_NODE = 0x200000,
     }
 
     /// <summary>

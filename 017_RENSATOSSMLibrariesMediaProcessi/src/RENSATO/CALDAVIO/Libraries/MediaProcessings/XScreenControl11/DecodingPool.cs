@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Runtime.InteropServices;
-using RENSATO.CALDAVIO.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure;
 
-using RENSATO.CALDAVIO.Libraries.MediaProcessings.XTileControl11;
+using RENSATO.SSM.Libraries.MediaProcessings.XTileControl11;
 
 
-namespace RENSATO.CALDAVIO.Libraries.MediaProcessings.XScreenControl11
+namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 {
     public class ThreadAgent : IDisposable
     {
@@ -118,7 +118,7 @@ namespace RENSATO.CALDAVIO.Libraries.MediaProcessings.XScreenControl11
 
              // A 1 ms system timer resolution makes Sleep(1) wait about 1 ms, not a full default
              // timer tick.
-             TimeBeginPeriod(1);
+             if (Environment.OSVersion.Platform == PlatformID.Win32NT) TimeBeginPeriod(1);
             try
             {
                 while (m_bThr)
@@ -245,6 +245,11 @@ namespace RENSATO.CALDAVIO.Libraries.MediaProcessings.XScreenControl11
         public DecodingPool(SCREEN_TYPE screenType)
         {
             m_nScreenType = screenType;
+        }
+        /// <summary>A pool sized for a tile count, before the screen type is known.</summary>
+        public DecodingPool(int nTileCount)
+            : this(SCREEN_TYPE.NONE)
+        {
         }
         ~DecodingPool()
         {

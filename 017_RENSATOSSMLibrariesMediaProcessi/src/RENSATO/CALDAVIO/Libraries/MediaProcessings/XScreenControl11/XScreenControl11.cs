@@ -4,12 +4,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using RENSATO.CALDAVIO.Libraries.DataStructure;
-using RENSATO.CALDAVIO.Libraries.MediaProcessings.XTileControl11;
-using XTile = RENSATO.CALDAVIO.Libraries.MediaProcessings.XTileControl11.XTileControl11;
-using RENSATO.CALDAVIO.Libraries.MediaProcessings.PlugIn;
+using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.MediaProcessings.XTileControl11;
+using RENSATO.SSM.Libraries.MediaProcessings.PlugIn;
 
-namespace RENSATO.CALDAVIO.Libraries.MediaProcessings.XScreenControl11
+namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 {
 	/// <summary>
 	/// XScreen의 개요에 대한 요약 설명입니다.

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace SSM.Tests.GatewayService
+{
+    [CollectionDefinition("MediaGateway")]
+    public class MediaGatewayCollection { }
+
+    /// <summary>Started once: System Manager stand-in + MediaGatewayService under mono-service.</summary>
+    public sealed class MediaGatewayFixture : IDisposable
+    {
+        public readonly GatewayProcess Gateway = new GatewayProcess();
+
+        public MediaGatewayFixture()
+        {
+            // SmClientMan logs in on its own thread; the hub stores what it hands over.
+            GatewayProcess.WaitFor(() => Gateway.Get("/debug/channels", null, null).Body.Contains("Camera 2"), 30);
+        }
+
+        public void Dispose() { Gateway.Dispose(); }
+    }
+
+    [Collection("MediaGateway")]
+    public class MediaGatewayServiceTests : IClassFixture<MediaGatewayFixture>
+    {
+        private const string Camera1 = "c0000000-0000-0000-0000-000000000001";
+        private readonly GatewayProcess m_Gw;
+
+        public MediaGatewayServiceTests(MediaGatewayFixture fixture) { m_Gw = fixture.Gateway; }
+
+        private JObject Cgi(string query)
+        {
+            var reply = m_Gw.Get("/cgihandle.aspx?" + query, "admin", "admin1234");
+            Assert.Equal(200, reply.Status);
+            return JObject.Parse(reply.Body);
+        }
+
+        [Fact]
+        public void SmClientManLoginFillsUsersAndChannels()
+        {
+            // Users: both accounts of the System Manager log in to the gateway's web server.
+            Assert.Equal(200, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "admin", "admin1234").Status);
+            Assert.Equal(200, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "operator", "oper1234").Status);
+
+            // Channels: the hub's unit list holds the domain, the gateway's recorder and its cameras.
+            JObject status = Cgi("msubmenu=status");
+            Assert.Equal(0, (int)status["ResCode"]);
+            var names = status["Data"].Select(d => (string)d["Name"]).ToList();
+            Assert.Contains("Local Domain", names);
+            Assert.Contains("NVR-1", names);
+            Assert.Contains("Camera 1", names);
+            Assert.Contains("Camera 2", names);
+        }
+
+        [Fact]
+        public void DebugPagesListTheChannels()
+        {
+            var debug = m_Gw.Get("/debug", null, null);
+            Assert.Equal(200, debug.Status);
+
+            // The page's channels link (an absolute URL) leads to the channel list.
+            var link = System.Text.RegularExpressions.Regex.Match(debug.Body, "href=\"([^\"]*/debug/channels)\"");
+            Assert.True(link.Success, debug.Body);
+            Uri target = new Uri(link.Groups[1].Value, UriKind.Absolute);
+            Assert.Equal("/debug/channels", target.AbsolutePath);
+            Assert.Equal(m_Gw.HttpPort, target.Port);
+
+            JObject channels = JObject.Parse(m_Gw.Get(target.AbsolutePath, null, null).Body);
+            Assert.NotNull(channels[Camera1]);
+            Assert.Equal("Camera 1", (string)channels[Camera1]["m_Unit"]["Name"]);
+            Assert.NotNull(channels[GatewayProcess.GatewayUuid]);
+        }
+
+        [Fact]
+        public void CgiRequestsAnswerFromSystemMan()
+        {
+            Assert.Equal("OK", m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "admin", "admin1234").Body);
+
+            // status: SystemMan's unit list (checked in the login test); profile: SystemMan's video
+            // profiles of the camera; presetlist: SystemMan's PTZ control answered by the device
+            // side. None may end in the web server's TIME_OUT.
+            Assert.Equal(0, (int)Cgi("msubmenu=profile&camerauuid=" + Camera1)["ResCode"]);
+            JObject presets = Cgi("msubmenu=presetlist&uuid=" + Camera1);
+            Assert.NotEqual((int)RENSATO.SSM.Libraries.DataStructure.RES_CODE.TIME_OUT, (int)presets["ResCode"]);
+            Assert.Equal(Camera1, (string)presets["Data"][0]["Uuid"]);
+        }
+
+        [Fact]
+        public void WrongDigestGives401()
+        {
+            Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", null, null).Status);
+            Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "admin", "wrong").Status);
+            Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "nobody", "admin1234").Status);
+        }
+    }
+
+    [Collection("MediaGateway")]
+    public class MediaGatewayStopTests
+    {
+        [Fact]
+        public void ServiceStartsAndStopsCleanly()
+        {
+            using (var gw = new GatewayProcess())
+            {
+                Assert.Equal(200, gw.Get("/debug", null, null).Status);
+                Assert.True(gw.StopService(30), "service did not stop");
+                string log = gw.ReadLogs();
+                Assert.Contains("Release END", log);      // SystemMan released after the managers stopped
+                Assert.Contains("stop complete", log);    // recorder stopped (Lombok.stop)
+                Assert.DoesNotContain("Exception", log);
+            }
+        }
+    }
+}
