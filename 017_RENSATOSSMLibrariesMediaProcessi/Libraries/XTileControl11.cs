@@ -1,6 +1,8 @@
 // XTileControl11: the tile library of the absent console client (a video tile and its base),
 // written from what XScreen calls on it. A Tile receives media frames, hands them to the decoder
-// stand-in and draws the decoded picture into its rectangle through the renderer stand-in.
+// stand-in and draws the decoded picture into its rectangle through the renderer stand-in
+// (Tile.cs). The other members keep what XScreen sets and hand it back; overlays (OSD, PTZ
+// panel, figures, heat map, motion grid) are not drawn.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -34,7 +36,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
         public bool bDigitalZoom { get; set; }
         public bool bEventMapLink { get; set; }
         public bool bEventMoveMapIcon { get; set; }
-        public virtual RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.REGION_TYPE FindRegion(int p0, int p1) { return default; }
+        /// <summary>The part of the tile under a screen point: the video area, or none outside the tile.</summary>
+        public virtual REGION_TYPE FindRegion(int x, int y) { return TileRect.Contains(x, y) ? REGION_TYPE.VIDEO : REGION_TYPE.NONE; }
         public float m_nAvgRcvGap { get; set; }
         public float m_nAvgReceivedFPS { get; set; }
         public float m_nAvgReceivedFPS_calc { get; set; }
@@ -64,6 +67,11 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
 
     public partial class Tile : BaseTile
     {
+        private List<Figure> figures = new List<Figure>();
+        private DRAG_HIGHLIGHT_STATUS highlight;
+        private bool controlPanel;
+        private string webPage;
+
         public RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.REGION_TYPE ArrowStatus { get; set; }
         public bool bAudioReq { get; set; }
         public bool bCameraOff { get; set; }
@@ -97,7 +105,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
         public void CheckTexture() { }
         public void ClearHeatmap() { }
         public RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.DeleControlButtonCallback ControlButtonCallback { get; set; }
-        public bool DelOveredFigure() { return default; }
+        public bool DelOveredFigure() { return false; }
         public void DelSelectedFigure() { }
         public bool EnableFisheye { get; set; }
         public RENSATO.SSM.Libraries.DataStructure.Control.EventTable EvenTable { get; set; }
@@ -108,16 +116,17 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
         public DeleFire_MediaTalk Fire_MediaTalk { get; set; }
         public DeleFire_RestoreDxSound Fire_RestoreDxSound { get; set; }
         public float fTileSizeRatio { get; set; }
-        public System.Drawing.Point Get_AutoLockPoint(int p0, int p1) { return default; }
+        /// <summary>A screen point as a point in the tile.</summary>
+        public System.Drawing.Point Get_AutoLockPoint(int x, int y) { return new Point(x - TileRect.X, y - TileRect.Y); }
         public void GetDigitalZoomCenter(ref float p0, ref float p1) { }
-        public List<RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.Figure> GetFigures() { return default; }
-        public RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.DRAG_HIGHLIGHT_STATUS GetHighlight() { return default; }
+        public List<Figure> GetFigures() { return new List<Figure>(figures); }
+        public DRAG_HIGHLIGHT_STATUS GetHighlight() { return highlight; }
         public void GetMotionGrid(ref int p0, ref int p1, ref byte[,] p2) { }
         public DeleInsertLogRecordStop InsertLogRecordStop { get; set; }
-        public bool IsOpenedWebPage() { return default; }
-        public bool IsShowControlPanel() { return default; }
+        public bool IsOpenedWebPage() { return webPage != null; }
+        public bool IsShowControlPanel() { return controlPanel; }
         public RENSATO.SSM.Libraries.DataStructure.Channels.TilePatternData LayoutPattern { get; set; }
-        public void LoadWebPage(string p0) { }
+        public void LoadWebPage(string url) { webPage = url; }
         public bool m_bForcedIFrame { get; set; }
         public bool m_bMergeEvent { get; set; }
         public bool m_bProfileChanging { get; set; }
@@ -148,7 +157,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
         public System.Drawing.Rectangle PipRect { get; set; }
         public string PosName { get; set; }
         public void ResetDxDevice(DxLibD3D11.DxDevice p0, DxLibD3D11.DxShaderManager p1, DxLibD3D11.DxCamera p2, DxLibD3D11.DxSprite p3, DxLibD3D11.DxLine p4, DxLibD3D11.DxTexture[] p5, DxLibD3D11.DxAnmatedTexture p6) { }
-        public void ResetFigure() { }
+        public void ResetFigure() { figures.Clear(); }
         public void RestoreDxSound(DxLibD3D11Sound.DxSoundDevice p0) { }
         public RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.Figure.FIGURE_EVENT_TYPE SelectedFigureEvent { get; set; }
         public RENSATO.SSM.Libraries.DataStructure.SYSTEM_TIME SelectedFigureTimeEnd { get; set; }
@@ -164,11 +173,11 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
         public void SetDigitalZoom(bool p0, bool p1, ref float p2) { }
         public void SetDigitalZoomCenter(float p0, float p1) { }
         public void SetFigureEvent(RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.Figure.FIGURE_EVENT_TYPE p0) { }
-        public void SetFigureList(List<RENSATO.SSM.Libraries.MediaProcessings.XTileControl11.Figure> p0) { }
+        public void SetFigureList(List<Figure> list) { figures = new List<Figure>(list ?? new List<Figure>()); }
         public void SetFigureTime(RENSATO.SSM.Libraries.DataStructure.SYSTEM_TIME p0, RENSATO.SSM.Libraries.DataStructure.SYSTEM_TIME p1) { }
         public void SetFullScreen(bool p0, bool p1) { }
         public void SetHeatmap(int p0, int p1, System.Drawing.Color[,] p2) { }
-        public void SetHighlight(DRAG_HIGHLIGHT_STATUS p0) { }
+        public void SetHighlight(DRAG_HIGHLIGHT_STATUS status) { highlight = status; }
         public void SetHwDeocderStatus(bool p0, bool p1) { }
         public void SetIVRuleInfo(RENSATO.SSM.Libraries.DataStructure.Control.IVRuleInfo p0) { }
         public void SetLiveEntityInfo(RENSATO.SSM.Libraries.DataStructure.CODEC_TYPE p0, RENSATO.SSM.Libraries.DataStructure.CODEC_TYPE p1) { }
@@ -180,7 +189,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
         public void SetProfileInfo(int p0, int p1, int p2, int p3, int p4, int p5, bool p6, bool p7, RENSATO.SSM.Libraries.DataStructure.ENTITY_CAPABILITY p8, RENSATO.SSM.Libraries.DataStructure.CAMERA_VIEW_MODE p9, uint p10) { }
         public void SetTalkEntityInfo(RENSATO.SSM.Libraries.DataStructure.CODEC_TYPE p0, int p1, short p2, short p3, int p4) { }
         public void SetUserCap(RENSATO.SSM.Libraries.DataStructure.USER_CAP p0) { }
-        public void ShowControlPanel(bool p0) { }
+        public void ShowControlPanel(bool show) { controlPanel = show; }
         public DeleShowMessage ShowMessage { get; set; }
         public DxVector3 vecTile3DPos { get; set; }
         public float X3D { get; set; }

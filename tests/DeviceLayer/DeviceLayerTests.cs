@@ -96,7 +96,7 @@ namespace SSM.Tests.DeviceLayer
             req.m_nSeqID = CommUtil.GetNextSeqID();
             req.funcOnResponse = res => { answer = res; done.Set(); return 0; };
             int sent = Sys.RequestEx(ref req, MAN_TYPE.DevMan);
-            Assert.Equal(0, sent);
+            Assert.True(sent == 0, "SystemMan.RequestEx(DevMan) returned " + sent + " (no device manager input on the hub?)");
             Assert.True(done.Wait(millis), "no answer to " + req.m_nCommand);
             return answer;
         }

@@ -120,6 +120,43 @@ namespace SSM.Tests.GatewayService
             }
         }
 
+        /// <summary>
+        /// GET answered with an HTTP digest (MD5-sess, qop auth) made here from the server's challenge,
+        /// with the given client nonce (e.g. a base64 one with '=' padding, as curl sends).
+        /// </summary>
+        public Reply GetWithDigest(string pathAndQuery, string user, string password, string cnonce)
+        {
+            string challenge;
+            var first = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + HttpPort + pathAndQuery);
+            try { using (first.GetResponse()) return new Reply { Status = 200 }; }
+            catch (WebException ex) when (ex.Response is HttpWebResponse r) { using (r) challenge = r.Headers["WWW-Authenticate"]; }
+
+            Func<string, string> field = name => System.Text.RegularExpressions.Regex.Match(challenge, name + "=\"([^\"]*)\"").Groups[1].Value;
+            Func<string, string> md5 = text =>
+            {
+                using (var h = System.Security.Cryptography.MD5.Create())
+                    return BitConverter.ToString(h.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
+            };
+            string realm = field("realm"), nonce = field("nonce"), opaque = field("opaque"), nc = "00000001";
+            string ha1 = md5(md5(user + ":" + realm + ":" + password) + ":" + nonce + ":" + cnonce);
+            string response = md5(ha1 + ":" + nonce + ":" + nc + ":" + cnonce + ":auth:" + md5("GET:" + pathAndQuery));
+
+            var req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + HttpPort + pathAndQuery);
+            req.Headers["Authorization"] = "Digest username=\"" + user + "\", realm=\"" + realm + "\", nonce=\"" + nonce +
+                "\", uri=\"" + pathAndQuery + "\", cnonce=\"" + cnonce + "\", nc=" + nc + ", qop=auth, response=\"" + response +
+                "\", opaque=\"" + opaque + "\", algorithm=\"MD5-sess\"";
+            try
+            {
+                using (var res = (HttpWebResponse)req.GetResponse())
+                using (var sr = new StreamReader(res.GetResponseStream(), Encoding.UTF8))
+                    return new Reply { Status = (int)res.StatusCode, Body = sr.ReadToEnd() };
+            }
+            catch (WebException ex) when (ex.Response is HttpWebResponse r)
+            {
+                using (r) return new Reply { Status = (int)r.StatusCode, Body = "" };
+            }
+        }
+
         /// <summary>Stops the service as the service control does (SIGTERM runs OnStop); true when it exited in time.</summary>
         public bool StopService(int seconds)
         {

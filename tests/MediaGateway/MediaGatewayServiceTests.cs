@@ -88,6 +88,17 @@ namespace SSM.Tests.GatewayService
         }
 
         [Fact]
+        public void DigestWithPaddedClientNonceIsAccepted()
+        {
+            // A base64 client nonce with '=' padding (curl's) must not be cut by the digest parser.
+            const string cnonce = "MTIzNDU2Nzg5MA==";
+            var ok = m_Gw.GetWithDigest("/cgihandle.aspx?msubmenu=alive", "admin", "admin1234", cnonce);
+            Assert.Equal(200, ok.Status);
+            Assert.Equal("OK", ok.Body);
+            Assert.Equal(401, m_Gw.GetWithDigest("/cgihandle.aspx?msubmenu=alive", "admin", "wrong", cnonce).Status);
+        }
+
+        [Fact]
         public void WrongDigestGives401()
         {
             Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", null, null).Status);

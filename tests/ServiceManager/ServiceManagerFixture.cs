@@ -29,6 +29,9 @@ namespace SSM.Tests.ServiceManagerProgram
 
         public ServiceManagerFixture()
         {
+            // 7997 is the executor's fixed port; another run of these tests beside this one holds it
+            // (and uses the same files beside the runner) until it is done.
+            SpinWait.SpinUntil(PortFree, 120000);
             Directory.CreateDirectory(Dir);
             UseOwnRegistry(Path.Combine(Dir, "registry"));
             string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -112,6 +115,22 @@ namespace SSM.Tests.ServiceManagerProgram
             machine.SetValue(null, store);
             use();
             m_undo.Insert(0, () => { machine.SetValue(null, old); use(); });
+        }
+
+        private static bool PortFree()
+        {
+            try
+            {
+                var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 7997);
+                listener.Start();
+                listener.Stop();
+                return true;
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                Thread.Sleep(500);
+                return false;
+            }
         }
 
         public string[] Output()
