@@ -141,12 +141,16 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         public const MAN_TYPE Type35 = (MAN_TYPE)35;
     }
 
+    /// <summary>
+    /// Unit capabilities within ENTITY_CAPABILITY: the speaker, microphone and recording ones are the
+    /// existing members; the others take high bits (every bit of ENTITY_CAPABILITY has a name already).
+    /// </summary>
     public static class UNIT_CAP_V2
     {
         public const ENTITY_CAPABILITY AccessVideoProfile = (ENTITY_CAPABILITY)(1L << 40);
-        public const ENTITY_CAPABILITY DeviceRecord = (ENTITY_CAPABILITY)(1L << 41);
-        public const ENTITY_CAPABILITY HasSpeaker = (ENTITY_CAPABILITY)(1L << 42);
-        public const ENTITY_CAPABILITY HasMic = (ENTITY_CAPABILITY)(1L << 43);
+        public const ENTITY_CAPABILITY DeviceRecord = ENTITY_CAPABILITY.emCAPABILITY_RECORDING;
+        public const ENTITY_CAPABILITY HasSpeaker = ENTITY_CAPABILITY.SPEAKER;
+        public const ENTITY_CAPABILITY HasMic = ENTITY_CAPABILITY.MIC;
         public const ENTITY_CAPABILITY AccessDeviceAlarmReset = (ENTITY_CAPABILITY)(1L << 44);
         public const ENTITY_CAPABILITY AccessCamDefog = (ENTITY_CAPABILITY)(1L << 45);
         public const ENTITY_CAPABILITY AccessSearchProfile = (ENTITY_CAPABILITY)(1L << 46);
@@ -160,9 +164,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
     public static class USER_CAP_FLAG_TYPE
     {
-        public const USER_CAP CAP_COVERT = (USER_CAP)(1 << 28);
-        public const USER_CAP CAP_CONTROL_RECORD = (USER_CAP)(1 << 29);
-        public const USER_CAP CAP_PTZ_CONTROL = (USER_CAP)(1 << 30);
+        public const USER_CAP CAP_COVERT = USER_CAP.COVERT_MONITORING;
+        public const USER_CAP CAP_CONTROL_RECORD = USER_CAP.LOCAL_REC;
+        public const USER_CAP CAP_PTZ_CONTROL = USER_CAP.PTZ;
     }
 
     public static class SCREEN_TYPE_OFFSET
@@ -224,7 +228,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
     public enum PLAYBACK_SPEED { X0 = 0, X1 = 1 }
     public static class PROFILE
     {
-        public const ENTITY_CAPABILITY Dewarpping = (ENTITY_CAPABILITY)(1L << 48);
+        public const ENTITY_CAPABILITY Dewarpping = ENTITY_CAPABILITY.SUP_DEWARPING_VIEW;
     }
     public enum SUB_DEVICE_DEFINE { DEVICE_TYPE_PANORAMA = 1, DEVICE_TYPE_DOME, DEVICE_TYPE_UMEYE }
 }

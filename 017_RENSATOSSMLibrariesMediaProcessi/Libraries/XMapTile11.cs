@@ -11,8 +11,8 @@ using DxLibD3D11;
 
 namespace RENSATO.SSM.Libraries.MediaProcessings.XMapTile11
 {
-    public delegate RENSATO.SSM.Libraries.DataStructure.USER_CAP DeleDeleGetUserCap(System.Guid UID);
-    public delegate object DeleDeleXMapOder(ref RENSATO.SSM.Libraries.DataStructure.Control.MapOrder order);
+    public delegate RENSATO.SSM.Libraries.DataStructure.USER_CAP DeleGetUserCapEvent(System.Guid UID);
+    public delegate object DeleXMapOrder(ref RENSATO.SSM.Libraries.DataStructure.Control.MapOrder order);
     /// <summary>A camera placed on a map: position, angle and size.</summary>
     public class MapEntry
     {
@@ -51,8 +51,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XMapTile11
         public bool bEnableMiniMapMode { get; set; }
         public bool bMultiSelect { get; set; }
         public bool bNowLoadRender { get; set; }
-        public DeleDeleGetUserCap DeleGetUserCap { get; set; }
-        public DeleDeleXMapOder DeleXMapOder { get; set; }
+        public DeleGetUserCapEvent DeleGetUserCap { get; set; }
+        public DeleXMapOrder DeleXMapOder { get; set; }
         public DxCamera dxCamera { get; } = new DxCamera();
 
         public float fMiniMapSizeRatio { get; set; }
@@ -68,7 +68,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XMapTile11
         public RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.MAP_TYPE nMapType { get; set; }
         public RENSATO.SSM.Libraries.DataStructure.MINIMAP_POSITION nMiniMapPosition { get; set; }
         public void OnResponse(RequestObj p0) { }
-        public object RequestMapSet(RENSATO.SSM.Libraries.DataStructure.Control.MapLayout p0) { return default; }
+        /// <summary>Takes a map layout for this map tile; gives back the layout now in force.</summary>
+        public object RequestMapSet(RENSATO.SSM.Libraries.DataStructure.Control.MapLayout mapLayout) { MapLayout = mapLayout; return MapLayout; }
+        public RENSATO.SSM.Libraries.DataStructure.Control.MapLayout MapLayout { get; private set; }
         public void RestoreMap(DxLibD3D11.DxDevice p0, DxLibD3D11.DxShaderManager p1) { m_bMapCreated = true; }
         public void Set_ObjectSelectCancel() { }
         public void Set_WindowHandle(RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.XScreen p0) { }

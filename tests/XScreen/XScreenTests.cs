@@ -20,7 +20,8 @@ namespace SSM.Tests.XScreen
     // handed back through the request's D_OnMedia, decoding and drawing through the stand-ins.
     public class XScreenTests
     {
-        static readonly Color[] Colors = { Color.FromArgb(200, 0, 0), Color.FromArgb(0, 160, 0), Color.FromArgb(0, 0, 200), Color.FromArgb(230, 140, 0) };
+        static readonly Color[] Colors = { Color.FromArgb(200, 0, 0), Color.FromArgb(0, 160, 0), Color.FromArgb(0, 0, 200), Color.FromArgb(230, 140, 0),
+            Color.FromArgb(0, 180, 180), Color.FromArgb(180, 0, 180) };
 
         sealed class Wall : IDisposable
         {
@@ -155,6 +156,34 @@ namespace SSM.Tests.XScreen
                 }
                 // A frame for a closed tile is refused.
                 Assert.NotEqual((int)RES_CODE.SUCCESS, Hand(wall.Opened[1], Jpeg(Colors[1])));
+            }
+        }
+
+        [Fact]
+        public void PatternWithASpanningCell_PlacesEachTileInItsCell()
+        {
+            // 3x3 grid: cell 0 spans 2x2 at the top left, five single cells around it.
+            var pattern = new TilePatternData { m_nTotalColums = 3, m_nTotalRows = 3, ScreenMode = SCREEN_MODE.CAMERA };
+            foreach (var c in new[] { (0, 0, 2), (2, 0, 1), (2, 1, 1), (0, 2, 1), (1, 2, 1), (2, 2, 1) })
+                pattern.m_lstTileRect.Add(new TilePatternData.TileRect { m_nX = c.Item1, m_nY = c.Item2, m_nColumnSpan = c.Item3, m_nRowSpan = c.Item3 });
+            using (var wall = new Wall(6))
+            {
+                wall.Screen.SetLayoutPattern(pattern);
+                wall.OpenCameras(6);
+                for (int i = 0; i < 6; i++)
+                    Hand(wall.Opened[i], Jpeg(Colors[i]));
+                wall.Pump(800);
+                using (Bitmap shot = wall.Capture())
+                {
+                    int w = wall.Screen.Width, h = wall.Screen.Height;
+                    AssertNear(Colors[0], shot.GetPixel(w / 3, h / 3));
+                    AssertNear(Colors[0], shot.GetPixel(w / 2 + w / 12, h / 2 + h / 12));
+                    AssertNear(Colors[1], shot.GetPixel(5 * w / 6, h / 6));
+                    AssertNear(Colors[2], shot.GetPixel(5 * w / 6, h / 2));
+                    AssertNear(Colors[3], shot.GetPixel(w / 6, 5 * h / 6));
+                    AssertNear(Colors[4], shot.GetPixel(w / 2, 5 * h / 6));
+                    AssertNear(Colors[5], shot.GetPixel(5 * w / 6, 5 * h / 6));
+                }
             }
         }
 
