@@ -12,7 +12,7 @@ using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 using WebServiceStubDll;
-using HTTP_STATUS_CODE = Services.DataService.WebService.HTTP_STATUS_CODE;
+using Services.DataService.WebService;
 using mediaserver.weldelor.log;
 
 namespace DllSmClientMan

@@ -1,5 +1,6 @@
-// The working core of the tile library: a tile's place on the screen, its media state, the
-// frames it is handed, their decoding (decoder stand-in) and drawing (renderer stand-in).
+// Stand-in for the absent console client's tile library (XTileControl11), its working core: a
+// tile's place on the screen, its media state, the frames it is handed, their decoding (decoder
+// stand-in) and drawing (renderer stand-in, stubs/XScreenDevices).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -84,6 +85,18 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XTileControl11
             dxDevice = device;
             dxSprite = sprite;
             dxLine = line;
+        }
+
+        /// <summary>The renderer was rebuilt after a lost device: the tile draws with its new device, sprite and line.</summary>
+        public void ResetDxDevice(DxDevice dx, DxShaderManager shader, DxCamera camera, DxSprite dxSprite, DxLine dxLine,
+            DxTexture[] lstTexture, DxAnmatedTexture aniTexture)
+        {
+            lock (frameLock)
+            {
+                dxDevice = dx;
+                this.dxSprite = dxSprite;
+                this.dxLine = dxLine;
+            }
         }
 
         public XParams GetParams() { return m_Params; }
