@@ -253,6 +253,13 @@ namespace Services.SystemService
                         reqNotifyPropertyChangedObj.m_lstData.AddRange(channelList);
                         RequestEx(ref reqNotifyPropertyChangedObj, MAN_TYPE.CORE);
                     }
+                    if (reqSubType == SUB_REQ_TYPE.ALL_NODE)
+                    {
+                        // The media service opens its Cs control session to each media gateway of the tree (its Req_AddObject MEDIA_SERVER).
+                        var reqAddGatewayObj = new RequestObj(REQ_TYPE.ADD_OBJECT, SUB_REQ_TYPE.MEDIA_SERVER);
+                        reqAddGatewayObj.m_lstData.AddRange(dataCenter.GetChannelList(CHANNEL_TYPE.MEDIA_GATEWAY));
+                        RequestEx(ref reqAddGatewayObj, MAN_TYPE.MEDIAGW);
+                    }
                     break;
                 case MAN_TYPE.USER:
                     if (ResObj.m_lstData.Count > 0)

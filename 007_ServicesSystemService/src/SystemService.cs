@@ -139,7 +139,10 @@ namespace Services.SystemService
                 case REQ_TYPE.DEV_RECORD:
                     return Req_DeviceRecord(ReqObj);
                 case REQ_TYPE.DEV_PTZ:
+                case REQ_TYPE.REQ_GET:      // 025 ptzconfig.cgi preset list (a PtzCtrl for the gateway)
                     return Req_PtzControl(ref ReqObj);
+                case REQ_TYPE.GET:          // 025 security.cgi authority set (SUB_REQ_TYPE.USER_GROUP)
+                    return RequestEx(ref ReqObj, MAN_TYPE.DB_MODULE);
                 case REQ_TYPE.RequestImageCameraControl:
                 case REQ_TYPE.RequestImageFocusControl:
                     return Req_ImageCameraControl(ref ReqObj);

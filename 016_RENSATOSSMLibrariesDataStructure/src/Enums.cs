@@ -25,7 +25,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         MANAGE = TCP,
         DEVICE_IPv4 = TCP,
         HTTP_ADDR = HTTP,
-        RTSP_OVER_HTTP = HTTP,
+        RTSP_OVER_HTTP = RTSP,  // 025 streamuri: the gateway's RTSP port (+1 is its RTSP-over-HTTP port)
         HTTPS_ADDR = HTTPS,
         RTSP_ADDR = RTSP,
         WAN_ADDR = WAN,

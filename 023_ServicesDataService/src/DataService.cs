@@ -804,8 +804,21 @@ namespace Services.DataService
 
                 case DataStructure.REQ_TYPE.GET_OBJECT:
                     return Req_GetObject(ReqObj);
+
+                case DataStructure.REQ_TYPE.GET:
+                    if (ReqObj.m_nSubCommand == DataStructure.SUB_REQ_TYPE.USER_GROUP)
+                        return Req_UpdateUserGroup(ReqObj);
+                    break;
             }
             return -1;
+        }
+
+        /// <summary>A user group whose rights the web server changed (025 security.cgi authority set), to the System Manager.</summary>
+        public int Req_UpdateUserGroup(RequestObj ReqObj)
+        {
+            DataStructure.Channels.UserGroup userGroup = ReqObj.m_lstData.Count > 0 ? ReqObj.m_lstData[0] as DataStructure.Channels.UserGroup : null;
+            ReqObj.m_nResCode = userGroup == null ? DataStructure.RES_CODE.ERR_INVALID_VALUE : webServiceManager.UpdateUserGroup(userGroup);
+            return OnResponse(ReqObj);
         }
 
         public override int ServiceStart()

@@ -19,7 +19,7 @@ namespace SSM.Tests.FrontServers
     public sealed class StartedGatewayFixture : IDisposable
     {
         public const string DomainUuid = "d0000000-0000-0000-0000-000000000001";
-        public const string DomainVersion = "2.10.5";
+        public const string DomainVersion = "3.5.0";
         public const string CameraUuid = "c0000000-0000-0000-0000-000000000001";
         public const string RecorderUuid = "b0000000-0000-0000-0000-000000000001";
 

@@ -21,7 +21,12 @@ namespace SSM.Tests.SunapiServer
         public readonly int HttpPort;
         private Process m_Sm;
 
-        public SunapiServerFixture()
+        public SunapiServerFixture() : this(null)
+        {
+        }
+
+        /// <summary>editData changes the System Manager stand-in's data file before it starts.</summary>
+        internal SunapiServerFixture(Action<Newtonsoft.Json.Linq.JObject> editData)
         {
             // CodeBase: the runner may shadow-copy the test assembly alone.
             string bin = Path.GetDirectoryName(new Uri(typeof(SunapiServerFixture).Assembly.CodeBase).LocalPath);
@@ -32,6 +37,14 @@ namespace SSM.Tests.SunapiServer
                 string ext = Path.GetExtension(f).ToLowerInvariant();
                 if (ext == ".dll" || ext == ".exe" || ext == ".config" || ext == ".json" || ext == ".conf")
                     File.Copy(f, Path.Combine(Folder, Path.GetFileName(f)));
+            }
+
+            if (editData != null)
+            {
+                string dataFile = Path.Combine(Folder, "SystemManager.json");
+                var data = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(dataFile));
+                editData(data);
+                File.WriteAllText(dataFile, data.ToString());
             }
 
             int smPort = FreePort(), smSslPort = FreePort(), mqPort = FreePort();

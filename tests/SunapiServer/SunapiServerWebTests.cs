@@ -83,6 +83,12 @@ namespace SSM.Tests.SunapiServer
             Assert.Equal(200, Admin("media.cgi?msubmenu=videosource&action=view").Status);
             // Without Channel the stream URI is refused with the route's error 700.
             Assert.Contains("Error Code: 700", Admin("media.cgi?msubmenu=streamuri&action=view&MediaType=live").Body);
+            // Channel 1 is Camera 2 (channelIndex 1) of the stand-in's data; the URI is its media
+            // gateway's address (no WAN address given) and RTSP port (554), +1 for RTSP over HTTP.
+            Assert.StartsWith("URI=rtsp://127.0.0.1:554/c0000000-0000-0000-0000-000000000002/",
+                Admin("media.cgi?msubmenu=streamuri&action=view&Channel=1&MediaType=live").Body);
+            Assert.StartsWith("URI=rtsp://127.0.0.1:555/",
+                Admin("media.cgi?msubmenu=streamuri&action=view&Channel=1&MediaType=live&RtspOverHTTP=True").Body);
         }
 
         [Fact]
@@ -95,12 +101,23 @@ namespace SSM.Tests.SunapiServer
             Assert.Contains("UserGroupID=Administrators", groups.Body);
             Assert.Contains("UserGroupID=Operators", groups.Body);
 
-            Assert.Equal(200, Admin("security.cgi?msubmenu=users&action=view").Status);
+            // Each user with its group (found by the login name).
+            var users = Admin("security.cgi?msubmenu=users&action=view").Body;
+            Assert.Contains("=admin/Administrator//True/Administrators/Admin", users);
+            Assert.Contains("=operator/Operator//True/Operators/User", users);
 
             // Only an administrator may change the rights: the operator is refused (609) before any change.
             var set = m_Server.Get(Cgi + "security.cgi?msubmenu=authority&action=set&LiveAccess=False", "operator", "oper1234");
             Assert.Contains("Error Code: 609", set.Body);
             Assert.Contains("LiveAccess=True", Admin("security.cgi?msubmenu=authority&action=view").Body);
+
+            // The administrator's change goes to the System Manager and is answered at once (not
+            // after the 60 s wait of an unrouted request). Every right stays granted: ADMIN is all
+            // rights together, so clearing any one would end the admin's rights for the other tests.
+            Assert.Equal(200, m_Server.Get(Cgi + "security.cgi?msubmenu=authority&action=set&LiveAccess=True&PTZAccess=True" +
+                "&RemoteAlarmOutput=True&RecordStartAccess=True&SearchAccess=True&NetworkAccess=True&BackupAccess=True",
+                "admin", "admin1234", 10000).Status);
+            Assert.Contains("BackupAccess=True", Admin("security.cgi?msubmenu=authority&action=view").Body);
         }
 
         [Fact]
@@ -137,7 +154,9 @@ namespace SSM.Tests.SunapiServer
         public void EventSourcesAlarmInput()
         {
             var view = Admin("eventsources.cgi?msubmenu=alarminput&action=view");
-            Assert.Contains("AlarmInput.1.Enable=", view.Body);
+            // Alarm input 1 is the stand-in's sensor (channelIndex 1, capability 0 = enabled); 2 has none.
+            Assert.Contains("AlarmInput.1.Enable=True", view.Body);
+            Assert.Contains("AlarmInput.2.Enable=False", view.Body);
             Assert.Contains("Error Code: 608", Admin("eventsources.cgi?msubmenu=alarminput&action=control").Body);
         }
 
@@ -146,7 +165,9 @@ namespace SSM.Tests.SunapiServer
         {
             var view = Admin("io.cgi?msubmenu=alarmoutput&action=view");
             Assert.Equal(200, view.Status);
-            Assert.Contains("AlarmOutput.1.", view.Body);
+            // Alarm output 1 is the stand-in's relay; 2 is not assigned and keeps no type.
+            Assert.Contains("AlarmOutput.1.Type=Alarmout", view.Body);
+            Assert.Contains("AlarmOutput.2.Type=\r\n", view.Body);
         }
 
         [Fact]
@@ -162,7 +183,8 @@ namespace SSM.Tests.SunapiServer
             var nic = Admin("network.cgi?msubmenu=interface&action=view");
             Assert.Contains("HostName=" + Dns.GetHostName(), nic.Body);
             Assert.Contains("MACAddress=", nic.Body);
-            Assert.Equal(200, Admin("network.cgi?msubmenu=rtsp&action=view").Status);
+            // The RTSP port of the media gateway in the stand-in's data.
+            Assert.Contains("Port=554", Admin("network.cgi?msubmenu=rtsp&action=view").Body);
         }
 
         [Fact]

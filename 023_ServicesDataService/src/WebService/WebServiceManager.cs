@@ -367,6 +367,13 @@ namespace Services.DataService.WebService
             return (RES_CODE)RES_CODE.SUCCESS;
         }
 
+        public RES_CODE UpdateUserGroup(Channels.UserGroup userGroup)
+        {
+            string strResBuffer = "";
+            byte[] body = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(ObjectConverter.convert(userGroup)));
+            return PUT(this.UrlPrefix + "/V1/Domain/UserGroup/" + userGroup.Uuid.ToString(), ref strResBuffer, body, false);
+        }
+
         public bool CheckLocalAddress(string ipAddress)
         {
             bool bLocal = false;

@@ -364,7 +364,7 @@ namespace SunapiServerWeb.Module
                 if (user != null)
                 {
                     // 기본 권한
-                    UserGroup userGroup = RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().FindUserGroup(user.m_strUserName);
+                    UserGroup userGroup = RENSATO.SSM.Libraries.DataStructure.Channels.DataCenter.GetInstance().FindUserGroup(user.Name);
 
                     if (userGroup != null)
                     {

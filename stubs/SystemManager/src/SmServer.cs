@@ -63,12 +63,21 @@ namespace SystemManagerStandIn
                 return Ok("{}");
             }
             if (Is(req, "POST", path, "/v3/users/valid")) return ValidateUser(req);
+            // A changed user group (023 UpdateUserGroup): its rights are kept for later reads.
+            if (req.Method == "PUT" && seg.Length == 4 && Is(req, "PUT", "/" + string.Join("/", seg.Take(3)), "/V1/Domain/UserGroup"))
+            {
+                JToken group = Find("userGroups", "UID", seg[3]);
+                if (group == null) return NotFound();
+                JObject changed = JObject.Parse(req.BodyText);
+                if (changed["Permission"] != null) group["Permission"] = changed["Permission"];
+                return Ok("{}");
+            }
             if (req.Method != "GET") return Error(405, "TSM-ERROR-405", "method not served by the stand-in");
 
             string a = seg.Length > 0 ? seg[0].ToLowerInvariant() : "";
             string b = seg.Length > 1 ? seg[1].ToLowerInvariant() : "";
             if (a == "v1" && b == "domain") return DomainRoutes(seg.Skip(2).ToArray());
-            if (a == "v2" && path.Equals("/v2/federation/sites", StringComparison.OrdinalIgnoreCase)) return Ok(List("federationSites"));
+            if (a == "v2" && path.Equals("/v2/federation/sites", StringComparison.OrdinalIgnoreCase)) return Ok(OutAll(List("federationSites"), true));
             if (a == "v3" && b == "servers") return ServerRoutes(req, seg.Skip(2).ToArray());
             if (a == "v3" && b == "components") return ComponentRoutes(req, seg.Skip(2).ToArray());
             if (a == "v3" && b == "channels") return ChannelRoutes(req, seg.Skip(2).ToArray());
@@ -102,7 +111,7 @@ namespace SystemManagerStandIn
             JToken copy = item.DeepClone();
             if (user)
             {
-                foreach (string f in new[] { "Name", "Password" })
+                foreach (string f in new[] { "Name", "Password", "userName", "password" })
                     if (copy[f] != null && copy[f].Type == JTokenType.String) copy[f] = SmCrypto.Encrypt((string)copy[f]);
             }
             foreach (JObject ni in copy.SelectTokens("$..networkInfo").OfType<JObject>())

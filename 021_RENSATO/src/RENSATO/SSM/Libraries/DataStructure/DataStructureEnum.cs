@@ -1605,7 +1605,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         action_query_set_preset = 104,
         action_right = 105,
         action_set_zoom_origin = 106,
-        action_stop_all = 107,
+        action_stop_all = STOP,     // 025 ptzcontrol stop / all-zero move: the stop the device layer and 025 SSMClient (waits for a stop) test
         action_tele = 108,
         action_top = 109,
         action_top_left = 110,
