@@ -231,12 +231,26 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 DisposeMapTile(mapTile);
         }
 
-        /// <summary>A tile's control-panel arrow was pressed: the tile pans like the PTZ arrows.</summary>
+        /// <summary>
+        /// A tile's control-panel arrow was pressed: the camera pans or tilts as with the tile's own
+        /// arrow regions (XScreen_MouseDown), and the tile shows the pressed arrow until mouse up.
+        /// </summary>
         private void ControlbuttonCallback(BaseTile tile, REGION_TYPE button)
         {
             Tile videoTile = tile as Tile;
-            if (videoTile != null)
-                videoTile.ArrowStatus = button;
+            if (videoTile == null)
+                return;
+            PTZ_ACTION action;
+            switch (button)
+            {
+                case REGION_TYPE.REGION_TOP: action = PTZ_ACTION.TILT_UP; break;
+                case REGION_TYPE.REGION_BOTTOM: action = PTZ_ACTION.TILT_DOWN; break;
+                case REGION_TYPE.REGION_LEFT: action = PTZ_ACTION.PAN_LEFT; break;
+                case REGION_TYPE.REGION_RIGHT: action = PTZ_ACTION.PAN_RIGHT; break;
+                default: return;
+            }
+            Req_PtzControl(videoTile, action);
+            videoTile.ArrowStatus = button;
         }
 
         /// <summary>A map tile's request goes to the manager like the screen's own.</summary>

@@ -1,6 +1,7 @@
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
+using RENSATO.SSM.MediaServer.Library.DataCenter;
 using Library.Logger;
 using Nancy.Hosting.Self;
 using Newtonsoft.Json.Serialization;
@@ -106,12 +107,12 @@ namespace SunapiServerWeb
                 Uri baseUriHttp = new Uri(string.Format("http://{0}:{1}", _sunapiServer._hostName, Config.HttpPort));
                 Uri baseUriHttps = new Uri(string.Format("https://{0}:{1}", _sunapiServer._hostName, Config.HttpsPort));
 
-                CmdProcess.Execute(string.Format("netsh http delete urlacl url=http://+:{0}/", Config.HttpPort));
-                CmdProcess.Execute(string.Format("netsh http delete urlacl url=https://+:{0}/", Config.HttpsPort));
+                Utils.CmdProcess(string.Format("netsh http delete urlacl url=http://+:{0}/", Config.HttpPort));
+                Utils.CmdProcess(string.Format("netsh http delete urlacl url=https://+:{0}/", Config.HttpsPort));
 
                 //자기 자신의 urlacl을 예약한다.
-                CmdProcess.Execute(string.Format("netsh http add urlacl url=http://+:{0}/ user=EVERYONE", Config.HttpPort));
-                CmdProcess.Execute(string.Format("netsh http add urlacl url=https://+:{0}/ user=EVERYONE", Config.HttpsPort));
+                Utils.CmdProcess(string.Format("netsh http add urlacl url=http://+:{0}/ user=EVERYONE", Config.HttpPort));
+                Utils.CmdProcess(string.Format("netsh http add urlacl url=https://+:{0}/ user=EVERYONE", Config.HttpsPort));
 
                 // SSL 인증서 등록
                 string certPath = "Cert.pfx";
@@ -124,7 +125,7 @@ namespace SunapiServerWeb
                 else
                 {
                     // ssl binding
-                    CmdProcess.Execute(string.Format("netsh http delete sslcert ipport=0.0.0.0:{0}", Config.HttpsPort));
+                    Utils.CmdProcess(string.Format("netsh http delete sslcert ipport=0.0.0.0:{0}", Config.HttpsPort));
                     Guid guid = Guid.Empty;
                     var attributes = Assembly.GetEntryAssembly().GetCustomAttributes(typeof(GuidAttribute), true);
                     if (attributes.Length > 0)
@@ -133,7 +134,7 @@ namespace SunapiServerWeb
                     }
 
                     var certHash = installedCert.Thumbprint.ToLower();
-                    CmdProcess.Execute(string.Format("netsh http add sslcert ipport=0.0.0.0:{0} certhash={1} appid={{{2}}} clientcertnegotiation=enable", Config.HttpsPort, certHash, guid.ToString()));
+                    Utils.CmdProcess(string.Format("netsh http add sslcert ipport=0.0.0.0:{0} certhash={1} appid={{{2}}} clientcertnegotiation=enable", Config.HttpsPort, certHash, guid.ToString()));
                 }
 
 

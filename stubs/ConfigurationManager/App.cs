@@ -1,5 +1,5 @@
 // Stand-in for the ConfigurationManager host (the absent configuration panel of the console
-// client) that 002's ExternalProcessForm embeds: a plain panel that keeps the account, menu,
+// client) that 002's ExternalProcessForm embeds: a plain panel that keeps the user, menu,
 // delegates and the last system info it was handed, shows them in a label, and reports
 // "loading done" through the loading delegate once its window handle exists.
 using System;
@@ -22,16 +22,12 @@ namespace ConfigurationManager
         }
 
         public string UserID { get; private set; }
-        public string UserPassword { get; private set; }
         public string Menu { get; private set; }
         public EventObj SystemInfo { get; private set; }
-        public bool XScreenRendering { get; private set; } = true;
-        public int OpenPopups { get; private set; }
 
         public void SetAccount(string id, string password, string menu)
         {
             UserID = id;
-            UserPassword = password;
             Menu = menu;
             ShowStatus();
         }
@@ -56,9 +52,11 @@ namespace ConfigurationManager
             ShowStatus();
         }
 
-        public void CloseAllPopup() { OpenPopups = 0; }
+        /// <summary>The panel opens no popups of its own, so there are none to close.</summary>
+        public void CloseAllPopup() { }
 
-        public void ChangeXScreenRenderStatus(bool render) { XScreenRendering = render; }
+        /// <summary>The panel shows no video, so there is no rendering to pause or resume.</summary>
+        public void ChangeXScreenRenderStatus(bool render) { }
 
         /// <summary>The user closes the panel: the host is told through its close delegate.</summary>
         public void RequestClose() { closeDelegate?.Invoke(); }

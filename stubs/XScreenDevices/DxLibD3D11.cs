@@ -45,7 +45,6 @@ namespace DxLibD3D11
         public IntPtr PtrOutDevice { get { return self; } }
         public IntPtr PtrOutDeviceContext { get { return self; } }
         public DxMatrix ProjectionMatrix { get; private set; }
-        public BlendStateOption BlendState { get; private set; }
 
         /// <summary>Opens the device on a window; the back buffer takes the window's size.</summary>
         public bool Initialize(IntPtr hWnd, string screenDeviceName, int screenWidth, int screenHeight, int width, int height, bool useIQS, bool checkAdapter)
@@ -125,7 +124,8 @@ namespace DxLibD3D11
             if (s != null) lock (drawLock) SetTarget(s);
         }
 
-        public void SetBlandState(BlendStateOption option) { BlendState = option; }
+        /// <summary>GDI+ draws every bitmap alpha-blended (SourceOver) whatever the option, so nothing is kept.</summary>
+        public void SetBlandState(BlendStateOption option) { }
 
         public void GetViewport(IntPtr viewport)
         {

@@ -1,5 +1,5 @@
 // Stand-in for DxLibD3D11Sound, the DirectSound wrapper: a sound device bound to a window.
-// Nothing is played here; it records the window and level it was bound with.
+// Nothing is played here (XScreen's tiles play no sound in this build), so it keeps nothing.
 using System;
 
 namespace DxLibD3D11Sound
@@ -8,15 +8,8 @@ namespace DxLibD3D11Sound
 
     public class DxSoundDevice : IDisposable
     {
-        public IntPtr Window { get; private set; }
-        public CooperativeLevel Level { get; private set; }
+        public void SetCooperativeLevel(IntPtr hWnd, CooperativeLevel level) { }
 
-        public void SetCooperativeLevel(IntPtr hWnd, CooperativeLevel level)
-        {
-            Window = hWnd;
-            Level = level;
-        }
-
-        public void Dispose() { Window = IntPtr.Zero; }
+        public void Dispose() { }
     }
 }

@@ -10,8 +10,6 @@ namespace DecoderLibrary
 {
     public class VideoDecoder : IDisposable
     {
-        public int DecodedCount { get; private set; }
-
         public Bitmap Decode(byte[] frame, int length)
         {
             if (frame == null || length <= 0) return null;
@@ -22,7 +20,6 @@ namespace DecoderLibrary
                 {
                     var bmp = new Bitmap(img.Width, img.Height, PixelFormat.Format32bppArgb);
                     using (Graphics g = Graphics.FromImage(bmp)) g.DrawImage(img, 0, 0, img.Width, img.Height);
-                    DecodedCount++;
                     return bmp;
                 }
             }

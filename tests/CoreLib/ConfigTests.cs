@@ -9,6 +9,7 @@ namespace SSM.Tests.CoreLib
     /// registry; the program's folder when none is registered), in the section of the running
     /// module type. The file is put back as it was after each test.
     /// </summary>
+    [Collection("CoreProcessState")]
     public class ConfigTests
     {
         static void WithConfigFile(System.Action<string> body)

@@ -14,6 +14,7 @@ namespace SSM.Tests.CoreLib
     /// The media gateway's unit registry (Units, a DataCenter) and its user cache (UserInfo), used
     /// as the gateway's managers use them.
     /// </summary>
+    [Collection("CoreProcessState")]
     public class MediaServerDataCenterTests
     {
         [Fact]

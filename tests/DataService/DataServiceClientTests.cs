@@ -24,6 +24,7 @@ namespace SSM.Tests.DataServiceTests
     /// SunapiServerService.OnStart does; the data service talks to the System Manager stand-in
     /// (stubs/SystemManager) started on free ports.
     /// </summary>
+    [Collection("CoreProcessState")]
     public class DataServiceClientTests : IClassFixture<DataServiceClientTests.LoggedInClient>
     {
         private const string Site2 = "e0000000-0000-0000-0000-000000000002";

@@ -203,7 +203,8 @@ namespace SSM.Tests.DeviceLayer
         public void PtzMoveAndPresetListReachTheCamera()
         {
             Camera camera = f.ConnectNewCamera();
-            PtzCtrl move = new PtzCtrl { Uuid = camera.Uuid, m_nCommand = PTZ_COMMAND.MOVE, m_nAction = PTZ_ACTION.MOVE_RIGHT, m_nSpeed = 100 };
+            // A move as 025 ptzcontrol.cgi names it (Pan > 0).
+            PtzCtrl move = new PtzCtrl { Uuid = camera.Uuid, m_nCommand = PTZ_COMMAND.cmd_center, m_nAction = PTZ_ACTION.action_right, m_nSpeed = 100 };
             Assert.Equal(RES_CODE.OK, f.Send(DeviceLayerFixture.Req(REQ_TYPE.PTZ_CONTROL, move)).m_nResCode);
             Thread.Sleep(600);
             PtzCtrl stop = new PtzCtrl { Uuid = camera.Uuid, m_nCommand = PTZ_COMMAND.MOVE, m_nAction = PTZ_ACTION.MOVE_STOP };
@@ -212,12 +213,12 @@ namespace SSM.Tests.DeviceLayer
             float pan = ((PtzCtrl)stopped.m_lstData[0]).m_fPan;
             Assert.True(pan > 0, "pan " + pan);
 
-            // Store the position as preset 3, then list the presets.
+            // Store the position as preset 3, then list the presets as 025 ptzconfig.cgi asks for them.
             PtzCtrl add = new PtzCtrl { Uuid = camera.Uuid, m_nCommand = PTZ_COMMAND.PRESET, m_nAction = PTZ_ACTION.ADD_PRESET };
             add.m_lstItem.Add(new PtzCtrl.ListItem(3, "gate", 0, 0, 0, 0));
             Assert.Equal(RES_CODE.OK, f.Send(DeviceLayerFixture.Req(REQ_TYPE.PTZ_CONTROL, add)).m_nResCode);
-            PtzCtrl list = new PtzCtrl { Uuid = camera.Uuid, m_nCommand = PTZ_COMMAND.MOVE_TO_PRESET, m_nAction = PTZ_ACTION.PRESET_LIST };
-            RequestObj listed = f.Send(DeviceLayerFixture.Req(REQ_TYPE.PTZ_CONTROL, list));
+            PtzCtrl list = new PtzCtrl { Uuid = camera.Uuid, m_nCommand = PTZ_COMMAND.PTZ_COMMAND_VIEW_PRESET, m_nAction = PTZ_ACTION.PTZ_ACTION_VIEW_LIST };
+            RequestObj listed = f.Send(DeviceLayerFixture.Req(REQ_TYPE.REQ_GET, list));
             Assert.Equal(RES_CODE.OK, listed.m_nResCode);
             PtzCtrl.ListItem item = Assert.Single(((PtzCtrl)listed.m_lstData[0]).m_lstItem, i => i.m_nIndex == 3);
             Assert.Equal("gate", item.m_strName);

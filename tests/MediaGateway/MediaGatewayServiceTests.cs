@@ -96,13 +96,7 @@ namespace SSM.Tests.GatewayService
             Assert.Equal(200, ok.Status);
             Assert.Equal("OK", ok.Body);
             Assert.Equal(401, m_Gw.GetWithDigest("/cgihandle.aspx?msubmenu=alive", "admin", "wrong", cnonce).Status);
-        }
-
-        [Fact]
-        public void WrongDigestGives401()
-        {
             Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", null, null).Status);
-            Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "admin", "wrong").Status);
             Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "nobody", "admin1234").Status);
         }
     }

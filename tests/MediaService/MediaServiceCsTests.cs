@@ -27,6 +27,7 @@ namespace SSM.Tests.MediaService
     /// does (header and JSON from the shared core-library structs, digest check by the core
     /// library's DigestAuthentication, as 010 Req_LogIn calls it).
     /// </summary>
+    [Collection("CoreProcessState")]
     public class MediaServiceCsSessionTests
     {
         const string UserName = "operator";

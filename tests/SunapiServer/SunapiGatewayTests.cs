@@ -109,12 +109,12 @@ namespace SSM.Tests.SunapiServer
         [Fact]
         public void PresetListFocusAndAlarmOutputReachTheGateway()
         {
-            // The preset list of the PTZ camera is asked of the gateway, which does not serve it:
-            // the channel is left out of the list.
+            // The preset list of the PTZ camera is asked of the gateway's device layer, which holds
+            // no session of the camera (not connected): the channel is left out of the list.
             var presets = Admin("ptzconfig.cgi?msubmenu=preset&action=view");
             Assert.Equal(200, presets.Status);
             Assert.DoesNotContain("Channel.", presets.Body);
-            AssertGatewayAnswered("REQ_GET", "NOT_SUPPORT");
+            AssertGatewayAnswered("REQ_GET", "NOT_FOUND_CHANNEL");
 
             Assert.StartsWith("NG", Admin("image.cgi?msubmenu=focus&action=control&Channel=1&Focus=10").Body);
             AssertGatewayAnswered("RequestImageFocusControl", "NOT_SUPPORT");

@@ -101,29 +101,36 @@ namespace SSM.Tests.XScreen
         }
 
         [Fact]
-        public void TwoByTwoLayout_FramesHandedToTheTiles_AreDrawnInTheirCells()
+        public void PatternWithASpanningCell_FramesHandedToTheTiles_AreDrawnInTheirCells()
         {
-            using (var wall = new Wall(4))
+            // 3x3 grid: cell 0 spans 2x2 at the top left, five single cells around it.
+            var pattern = new TilePatternData { m_nTotalColums = 3, m_nTotalRows = 3, ScreenMode = SCREEN_MODE.CAMERA };
+            foreach (var c in new[] { (0, 0, 2), (2, 0, 1), (2, 1, 1), (0, 2, 1), (1, 2, 1), (2, 2, 1) })
+                pattern.m_lstTileRect.Add(new TilePatternData.TileRect { m_nX = c.Item1, m_nY = c.Item2, m_nColumnSpan = c.Item3, m_nRowSpan = c.Item3 });
+            using (var wall = new Wall(6))
             {
-                wall.Screen.SetLayoutPattern(TilePatternData.MakeTilePatternData(2, 2));
-                wall.OpenCameras(4);
-                Assert.Equal(4, wall.Opened.Count);
-                for (int i = 0; i < 4; i++)
+                wall.Screen.SetLayoutPattern(pattern);
+                wall.OpenCameras(6);
+                Assert.Equal(6, wall.Opened.Count);
+                for (int i = 0; i < 6; i++)
                     Assert.Equal((int)RES_CODE.SUCCESS, Hand(wall.Opened[i], Jpeg(Colors[i])));
                 wall.Pump(800);
 
                 List<TileStatus> open = wall.Screen.GetMediaOpenedTilesStatus();
-                Assert.Equal(4, open.Count);
+                Assert.Equal(6, open.Count);
                 Assert.All(open, s => { Assert.Equal(320, s.m_nImgWidth); Assert.Equal(240, s.m_nImgHeight); Assert.True(s.m_bMediaRecved); });
                 Assert.Equal(wall.Opened.Select(r => r.Uuid).OrderBy(g => g), open.Select(s => s.m_CamUuid).OrderBy(g => g));
 
                 using (Bitmap shot = wall.Capture())
                 {
                     int w = wall.Screen.Width, h = wall.Screen.Height;
-                    AssertNear(Colors[0], shot.GetPixel(w / 4, h / 4));
-                    AssertNear(Colors[1], shot.GetPixel(3 * w / 4, h / 4));
-                    AssertNear(Colors[2], shot.GetPixel(w / 4, 3 * h / 4));
-                    AssertNear(Colors[3], shot.GetPixel(3 * w / 4, 3 * h / 4));
+                    AssertNear(Colors[0], shot.GetPixel(w / 3, h / 3));
+                    AssertNear(Colors[0], shot.GetPixel(w / 2 + w / 12, h / 2 + h / 12));
+                    AssertNear(Colors[1], shot.GetPixel(5 * w / 6, h / 6));
+                    AssertNear(Colors[2], shot.GetPixel(5 * w / 6, h / 2));
+                    AssertNear(Colors[3], shot.GetPixel(w / 6, 5 * h / 6));
+                    AssertNear(Colors[4], shot.GetPixel(w / 2, 5 * h / 6));
+                    AssertNear(Colors[5], shot.GetPixel(5 * w / 6, 5 * h / 6));
                 }
             }
         }
@@ -156,34 +163,6 @@ namespace SSM.Tests.XScreen
                 }
                 // A frame for a closed tile is refused.
                 Assert.NotEqual((int)RES_CODE.SUCCESS, Hand(wall.Opened[1], Jpeg(Colors[1])));
-            }
-        }
-
-        [Fact]
-        public void PatternWithASpanningCell_PlacesEachTileInItsCell()
-        {
-            // 3x3 grid: cell 0 spans 2x2 at the top left, five single cells around it.
-            var pattern = new TilePatternData { m_nTotalColums = 3, m_nTotalRows = 3, ScreenMode = SCREEN_MODE.CAMERA };
-            foreach (var c in new[] { (0, 0, 2), (2, 0, 1), (2, 1, 1), (0, 2, 1), (1, 2, 1), (2, 2, 1) })
-                pattern.m_lstTileRect.Add(new TilePatternData.TileRect { m_nX = c.Item1, m_nY = c.Item2, m_nColumnSpan = c.Item3, m_nRowSpan = c.Item3 });
-            using (var wall = new Wall(6))
-            {
-                wall.Screen.SetLayoutPattern(pattern);
-                wall.OpenCameras(6);
-                for (int i = 0; i < 6; i++)
-                    Hand(wall.Opened[i], Jpeg(Colors[i]));
-                wall.Pump(800);
-                using (Bitmap shot = wall.Capture())
-                {
-                    int w = wall.Screen.Width, h = wall.Screen.Height;
-                    AssertNear(Colors[0], shot.GetPixel(w / 3, h / 3));
-                    AssertNear(Colors[0], shot.GetPixel(w / 2 + w / 12, h / 2 + h / 12));
-                    AssertNear(Colors[1], shot.GetPixel(5 * w / 6, h / 6));
-                    AssertNear(Colors[2], shot.GetPixel(5 * w / 6, h / 2));
-                    AssertNear(Colors[3], shot.GetPixel(w / 6, 5 * h / 6));
-                    AssertNear(Colors[4], shot.GetPixel(w / 2, 5 * h / 6));
-                    AssertNear(Colors[5], shot.GetPixel(5 * w / 6, 5 * h / 6));
-                }
             }
         }
 

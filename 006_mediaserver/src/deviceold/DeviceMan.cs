@@ -10,7 +10,7 @@ namespace mediaserver.deviceold
 {
     /// <summary>
     /// The device manager of the media gateway. SystemMan sends it the device requests of its
-    /// VIEW and CONTROL inputs (camera connect/disconnect, media open/close/control, PTZ, record
+    /// VIEW and CONTROL inputs (camera connect/disconnect, media open/close/control, PTZ and preset list, record
     /// start/stop, recorder searches and their grant, session logout); it runs them on its DeviceCenter and
     /// answers through the sink of the input they came by. Device connect and disconnect reach
     /// SystemMan as EVT_DEV_CONNECT / EVT_DEV_DISCONNECT events carrying the camera.
@@ -93,6 +93,12 @@ namespace mediaserver.deviceold
                         return _deviceCenter.Req_MediaControl(ReqObj);
                     case REQ_TYPE.PTZ_CONTROL:
                         return _deviceCenter.Req_PtzControl(ReqObj);
+                    case REQ_TYPE.REQ_GET:      // the preset list of a PTZ camera (025 ptzconfig.cgi sends a PtzCtrl)
+                        if (ReqObj.m_lstData.Exists(o => o is RENSATO.SSM.Libraries.DataStructure.Control.PtzCtrl))
+                        {
+                            return _deviceCenter.Req_PtzControl(ReqObj);
+                        }
+                        goto default;
                     case REQ_TYPE.DEVICE_RECORD_START:
                         return _deviceCenter.Req_Record(ReqObj, true);
                     case REQ_TYPE.DEVICE_RECORD_STOP:

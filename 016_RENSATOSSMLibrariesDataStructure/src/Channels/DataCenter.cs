@@ -2294,9 +2294,6 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             }
         } //public void GetSubChannels(Guid uuid, ref Dictionary<string, List<BaseUnit>> channelInfoList, out int channelCount, CHANNEL_TYPE channelType = CHANNEL_TYPE.ALL)
 
-        /** @brief       하위 유닛을 지정한 리스트에 복사하여 가져온다.
-         *  @warning     주의! UUID를 해당 리스트에 포함시키지 않는다.
-         */
         /**-----------------------------------------------------------------
          *  RTSP
          * -----------------------------------------------------------------*/

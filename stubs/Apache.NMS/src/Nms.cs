@@ -45,11 +45,10 @@ namespace Apache.NMS
         /// <summary>Holds delivery until the next Start.</summary>
         void Stop();
         void Close();
-        ISession CreateSession();
         ISession CreateSession(AcknowledgementMode acknowledgementMode);
     }
 
-    public interface ISession : IDisposable
+    public interface ISession
     {
         ITopic GetTopic(string name);
         IMessageProducer CreateProducer(IDestination destination);
@@ -57,7 +56,6 @@ namespace Apache.NMS
         /// <summary>Only messages whose properties satisfy the SQL-92 style selector are delivered.</summary>
         IMessageConsumer CreateConsumer(IDestination destination, string selector);
         ITextMessage CreateTextMessage(string text);
-        void Close();
     }
 
     public interface IDestination
@@ -84,8 +82,6 @@ namespace Apache.NMS
     public interface IPrimitiveMap
     {
         ICollection Keys { get; }
-        int Count { get; }
-        bool Contains(object key);
         string GetString(string key);
         void SetString(string key, string value);
     }

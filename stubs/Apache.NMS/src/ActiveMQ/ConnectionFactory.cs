@@ -237,11 +237,6 @@ namespace Apache.NMS.ActiveMQ
             lock (held) started = false;
         }
 
-        public ISession CreateSession()
-        {
-            return new Session(this);
-        }
-
         public ISession CreateSession(AcknowledgementMode acknowledgementMode)
         {
             return new Session(this);
@@ -270,7 +265,6 @@ namespace Apache.NMS.ActiveMQ
     internal class Session : ISession
     {
         private readonly Connection connection;
-        private readonly List<MessageConsumer> consumers = new List<MessageConsumer>();
 
         public Session(Connection connection) { this.connection = connection; }
 
@@ -289,23 +283,11 @@ namespace Apache.NMS.ActiveMQ
         public IMessageConsumer CreateConsumer(IDestination destination, string selector)
         {
             MessageConsumer mc = new MessageConsumer(connection, ((ITopic)destination).TopicName, new Selector(selector));
-            lock (consumers) consumers.Add(mc);
             connection.AddConsumer(mc);
             return mc;
         }
 
         public ITextMessage CreateTextMessage(string text) { return new TextMessage(text); }
-
-        public void Close()
-        {
-            lock (consumers)
-            {
-                foreach (MessageConsumer mc in consumers) mc.Close();
-                consumers.Clear();
-            }
-        }
-
-        public void Dispose() { Close(); }
     }
 
     internal class MessageProducer : IMessageProducer
@@ -390,8 +372,6 @@ namespace Apache.NMS.ActiveMQ
         internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
 
         public ICollection Keys { get { return Values.Keys; } }
-        public int Count { get { return Values.Count; } }
-        public bool Contains(object key) { return key is string && Values.ContainsKey((string)key); }
 
         public string GetString(string key)
         {

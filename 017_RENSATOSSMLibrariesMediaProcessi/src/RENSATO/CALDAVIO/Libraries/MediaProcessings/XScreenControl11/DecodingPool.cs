@@ -246,7 +246,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         {
             m_nScreenType = screenType;
         }
-        /// <summary>A pool sized for a tile count, before the screen type is known.</summary>
+        /// <summary>
+        /// XScreen's first pool, made before Initialize tells the screen type. The pool adds threads as
+        /// tiles come (by usage), so the tile count XScreen passes sizes nothing.
+        /// </summary>
         public DecodingPool(int nTileCount)
             : this(SCREEN_TYPE.NONE)
         {
