@@ -8,6 +8,8 @@ using mediaserver.weldelor.objects;
 
 namespace RENSATO.SSM.Libraries.DataStructure.Control
 {
+	// Types that 016 also defines: the 016 copy is built (README).
+#if TWIN_OF_016
 	[Serializable]
 	public class CfgImport : BaseObject
 	{
@@ -251,6 +253,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 		{
 		}
 	}
+#endif
 
 	[Serializable]
 	public class P2PStatus : BaseObject
@@ -272,6 +275,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 		}
 	}
 
+#if TWIN_OF_016
 	[Serializable]
 	public class License : BaseObject
 	{
@@ -885,4 +889,5 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 		{
 		}
 	}
+#endif
 }

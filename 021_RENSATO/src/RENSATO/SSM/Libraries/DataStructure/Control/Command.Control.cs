@@ -10,6 +10,8 @@ using RENSATO.SSM.MediaServer.Library;
 
 namespace RENSATO.SSM.Libraries.DataStructure.Control
 {
+    // Types that 016 also defines: the 016 copy is built (README).
+#if TWIN_OF_016
     #region 로그
 
     [Serializable]
@@ -945,6 +947,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 
 
     #endregion SpotTemperature
+#endif
 
     #region JsonData
     [Serializable]
@@ -960,6 +963,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     }
     #endregion JsonData
 
+#if TWIN_OF_016
     #region ThermalColorPalette
 
     [Serializable]
@@ -983,4 +987,5 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     }
 
     #endregion ThermalColorPalette
+#endif
 }

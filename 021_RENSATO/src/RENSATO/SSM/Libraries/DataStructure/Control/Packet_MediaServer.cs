@@ -5,6 +5,8 @@ using RENSATO.SSM.Libraries.DataStructure.Json;
 
 namespace RENSATO.SSM.Libraries.DataStructure.Control
 {
+    // Types that 016 also defines: the 016 copy is built (README).
+#if TWIN_OF_016
     [System.Serializable()]
     public class BackupFileSize : BaseObject
     {
@@ -40,6 +42,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         public PTZAuthority() : base(ObjectType.COMMAND)
         { }
     }
+#endif
 
     [System.Serializable()]
     public class LicensePlateInfo : BaseObject
@@ -48,6 +51,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         public LicensePlateInfo() : base(ObjectType.COMMAND)
         { }
     }
+#if TWIN_OF_016
     public class SetNetworkInfo : BaseObject
     {
         [MessageDistributor(MessageType.Command)]
@@ -114,6 +118,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         [MessageDistributor(MessageType.FileTransfer)] public List<uint> SessionKeyList = new List<uint>();
         public RtspSessionKeyInfo() : base(ObjectType.COMMAND) { }
     }
+#endif
     public class MetaFrameCapability : BaseObject
     {
         /// <summary>

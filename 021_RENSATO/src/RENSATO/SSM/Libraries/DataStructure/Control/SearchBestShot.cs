@@ -6,6 +6,8 @@ using mediaserver.weldelor.objects;
 
 namespace RENSATO.SSM.Libraries.DataStructure.Control
 {
+    // Types that 016 also defines: the 016 copy is built (README).
+#if TWIN_OF_016
     /// <summary>
     /// Command object carrying best-shot search results; its list is written to JSON by
     /// WriteJsonData below rather than by attribute-driven serialization alone.
@@ -267,6 +269,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             public List<LibraryImage> ImageList = new List<LibraryImage>();
         }
     }
+#endif
 
     /// <summary>
     /// Status report from a mobile device: modem, position, temperatures and HDD totals.
