@@ -98,6 +98,8 @@ namespace SSM.Tests.GatewayService
             Assert.Equal(401, m_Gw.GetWithDigest("/cgihandle.aspx?msubmenu=alive", "admin", "wrong", cnonce).Status);
             Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", null, null).Status);
             Assert.Equal(401, m_Gw.Get("/cgihandle.aspx?msubmenu=alive", "nobody", "admin1234").Status);
+            // an unknown user has no password to check against: an empty one must not match it
+            Assert.Equal(401, m_Gw.GetWithDigest("/cgihandle.aspx?msubmenu=alive", "nobody", "", cnonce).Status);
         }
     }
 

@@ -32,7 +32,13 @@ namespace mediaserver.webserver
 
         IUserIdentity IUserValidator.Validate(string[] credentials)
         {
-            string ha1 = RENSATO.SSM.MediaServer.Library.DataCenter.Utils.EncodeMD5(credentials[0] + ":" + credentials[1] + ":" + RENSATO.SSM.MediaServer.Library.DataCenter.UserInfo.GetUserPassword(credentials[0]));
+            // An unknown user (or one whose password cannot be read) has no password to check against.
+            string password = RENSATO.SSM.MediaServer.Library.DataCenter.UserInfo.GetUserPassword(credentials[0]);
+            if (string.IsNullOrEmpty(password))
+            {
+                return new UserIdentityImpliment(null, new List<string>());
+            }
+            string ha1 = RENSATO.SSM.MediaServer.Library.DataCenter.Utils.EncodeMD5(credentials[0] + ":" + credentials[1] + ":" + password);
             if (!string.IsNullOrWhiteSpace(credentials[9]) && credentials[9].StartsWith("MD5-sess", StringComparison.OrdinalIgnoreCase))
             {
                 ha1 = RENSATO.SSM.MediaServer.Library.DataCenter.Utils.EncodeMD5(ha1 + ":" + credentials[2] + ":" + credentials[6]);
