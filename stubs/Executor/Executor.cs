@@ -4,9 +4,14 @@
 //   names 019's service classes look for): /start_dalbeRex, /stop_dalbeRex, /StartService,
 //   /StopService change the kept state (Running/Stopped); the start type of the watch service
 //   goes where 022 reads it (HKLM\SYSTEM\CurrentControlSet\Services\<name>\Start, 2 or 3).
-// - Settings commands keep the fields they carry (an empty field leaves a value unchanged);
-//   the System Manager ports/address and the language are written to the registry values
-//   019/020/022 read back (HKLM\SOFTWARE\Fensafen\Velnelor\TSM-2100\Mgmt\..., SSM Server\Language).
+// - Settings commands write the fields they carry where 019/020/022 and the services read them:
+//   the System Manager ports/address and the language to the registry
+//   (HKLM\SOFTWARE\Fensafen\Velnelor\TSM-2100\Mgmt\..., SSM Server\Language); the Media Gateway
+//   and Sunapi Server settings to the config.ini of that module (016 INI_VALUE: the folder of
+//   registry <module>\Path, the module's section). Each sender leaves the positions of the other
+//   senders empty: those leave a value unchanged, while a Media Gateway or Sunapi Server field the
+//   sender fills is written as sent (an empty second network card is "not used"); a System
+//   Manager field only when it is not empty.
 // - /RestoreSSM copies the media server database files and xns2_dll_settings.ini back from the
 //   backup folder; what would need a Windows program (pg_restore, licence files, certificate,
 //   setup forms, time sync) is only recorded in the log.
@@ -19,6 +24,7 @@ using System.IO;
 using System.Linq;
 using System.ServiceProcess;
 using Microsoft.Win32;
+using RENSATO.SSM.Libraries.DataStructure;
 
 namespace SSMExecutor
 {
@@ -34,22 +40,28 @@ namespace SSMExecutor
             { "ssm_server_srv", "SSM MediaServerService", "SSM Sunapi Server", "SSM_VAGATEWAY", WATCH_SERVICE };
 
         // Field positions of the settings commands, as 019/020/022 lay them out (index = position
-        // after splitting on '#'; null = a position no sender fills).
+        // after splitting on '#'), named by the key their readers read; null = a position the
+        // sender leaves empty, or a value no reader reads (subnet masks, MAC addresses).
         private static readonly string[] SM_FIELDS = { null, "SMPort", "SMSSLPort", "SMIpAddress" };
-        private static readonly string[] SUNAPI_FIELDS = { null, "IP", "HTTP_PORT", "HTTPS_PORT", "HTTPS_MODE", "MAC" };
-        // 020 MediaGatewaySetupView (17 fields) and NICSetupView1 (20 fields).
-        private static readonly string[] MG_FIELDS_020 = { null, "MGNIC1", "MGNIC2_IP", null, "Subnet2", "MGPort", null, null,
-            "MulticastStart", "MulticastEnd", "MulticastPort", "HttpPort", "RtspPort", "SSLPort", "AutoNIC",
-            "RtspOverHttpPort", "RtspOverHttpsPort", "Subnet1", "MAC1", "MAC2" };
+        // 020 SunapiServerSetupView "##http#https#mode##" and 019/022 "##http#https"; 020
+        // NICSetupView1 "#ip####mac" (the address 023 Config.Address reads).
+        private static readonly string[] SUNAPI_FIELDS = { null, null, "HTTP_PORT", "HTTPS_PORT", "HTTPS_MODE" };
+        private static readonly string[] SUNAPI_FIELDS_NIC = { null, "IP_ADDRESS" };
+        // 020 MediaGatewaySetupView (17 fields).
+        private static readonly string[] MG_FIELDS_020 = { null, null, null, null, null, "MGPort", null, null,
+            "MulticastStart", "MulticastEnd", "MulticastPort", "HttpPort", "RtspPort", "SSLPort", null,
+            "RtspOverHttpPort", "RtspOverHttpsPort" };
+        // 020 NICSetupView1 (20 fields).
+        private static readonly string[] MG_FIELDS_NIC = { null, "MGNIC1", "MGNIC2_IP", null, null, null, null, null,
+            null, null, null, null, null, null, "AutoNIC", null, null, null, null, null };
         // 019 MediaGatewaySetupForm through 022 SetMediaGatewayIPPort (16 fields).
-        private static readonly string[] MG_FIELDS_019 = { null, "MGNIC1", "MGNIC2_IP", null, null, "Subnet2", "MGPort",
+        private static readonly string[] MG_FIELDS_019 = { null, "MGNIC1", "MGNIC2_IP", null, null, null, "MGPort",
             "SMAddress", "SMPort", null, "MulticastStart", "MulticastEnd", "MulticastPort", "HttpPort", "RtspPort", "SSLPort" };
 
         private readonly object m_lock = new object();
         private readonly List<string> m_services = new List<string>();
         private readonly Dictionary<string, ServiceControllerStatus> m_status =
             new Dictionary<string, ServiceControllerStatus>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, Dictionary<string, string>> m_settings = new Dictionary<string, Dictionary<string, string>>();
 
         /// <summary>
         /// servicesFile: one installed service per line, "name" or "name=Running"; without it the
@@ -120,17 +132,16 @@ namespace SSMExecutor
                             Program.Log("failed: language number expected, got \"" + first + "\"");
                         break;
                     case "/ChnageSystemManagerIPPort":
-                        foreach (var kv in Keep("SystemManager", f, SM_FIELDS))
+                        foreach (var kv in Fields(f, SM_FIELDS).Where(kv => kv.Value.Length > 0))
                             WriteReg(REG_BASE + @"\Mgmt", kv.Key, kv.Value);
                         break;
                     case "/ChnageSunapiServerIP":
-                        Keep("SunapiServer", f, SUNAPI_FIELDS);
+                        WriteIni(MODEL_TYPE.SUNAPI_SERVER, Fields(f, first.Length > 0 ? SUNAPI_FIELDS_NIC : SUNAPI_FIELDS));
                         break;
                     case "/ChangeMediagatewayIPPort":
-                        if (f.Length == MG_FIELDS_019.Length)
-                            Keep("MediaGateway", f, MG_FIELDS_019);
-                        else if (f.Length == 17 || f.Length == MG_FIELDS_020.Length)
-                            Keep("MediaGateway", f, MG_FIELDS_020);
+                        string[] names = new[] { MG_FIELDS_019, MG_FIELDS_020, MG_FIELDS_NIC }.FirstOrDefault(n => n.Length == f.Length);
+                        if (names != null)
+                            WriteIni(MODEL_TYPE.MEDIA_SERVER, Fields(f, names));
                         else
                             Program.Log("failed: no known layout has " + f.Length + " fields");
                         break;
@@ -166,22 +177,31 @@ namespace SSMExecutor
             m_status[service] = status;
         }
 
-        /// <summary>Keeps the non-empty fields under their names; returns those that came in.</summary>
-        private Dictionary<string, string> Keep(string group, string[] f, string[] names)
+        /// <summary>The fields at the named positions, by name.</summary>
+        private static Dictionary<string, string> Fields(string[] f, string[] names)
         {
-            Dictionary<string, string> changed = new Dictionary<string, string>();
+            Dictionary<string, string> fields = new Dictionary<string, string>();
             for (int i = 1; i < f.Length && i < names.Length; i++)
             {
-                if (names[i] != null && f[i].Length > 0)
-                    changed[names[i]] = f[i];
+                if (names[i] != null)
+                    fields[names[i]] = f[i];
             }
-            if (!m_settings.ContainsKey(group))
-                m_settings[group] = new Dictionary<string, string>();
-            foreach (var kv in changed)
-                m_settings[group][kv.Key] = kv.Value;
-            Program.Log(group + " settings: " + string.Join(" ", changed.Select(kv => kv.Key + "=" + kv.Value))
-                + " (now: " + string.Join(" ", m_settings[group].Select(kv => kv.Key + "=" + kv.Value)) + ")");
-            return changed;
+            return fields;
+        }
+
+        /// <summary>
+        /// Writes the fields into the module's settings, where the module and the 019/020 views read
+        /// them: config.ini in its install folder (registry &lt;module&gt;\Path), its section.
+        /// </summary>
+        private static void WriteIni(MODEL_TYPE type, Dictionary<string, string> fields)
+        {
+            string file = Path.Combine(CommUtil.GetInstPathRegValue(type), "config.ini");
+            string section = INI_VALUE.GetModelSection(type);
+            foreach (var kv in fields)
+            {
+                bool ok = PrivateProfile.WritePrivateProfileString(section, kv.Key, kv.Value, file) != 0;
+                Program.Log((ok ? "" : "failed: ") + file + " [" + section + "] " + kv.Key + " = " + kv.Value);
+            }
         }
 
         private static void WriteReg(string subKey, string name, object value)

@@ -5,9 +5,9 @@
 // the command as raw UTF-8 without framing and close, so the command is everything read until
 // the sender closes. They read no answer: a command counts as delivered once the connection is
 // accepted, so nothing is written back (except for /QueryService, see Executor.cs).
-// Start: mono SSM_Executor.exe [services-file]  (when the first argument starts with '/', the
-// arguments are a command and are ignored, so a copy named DoExecute.exe may be started with a
-// command as 019/022 do; the command then arrives over the socket).
+// Start: mono SSM_Executor.exe [services-file]  (when the first argument is a command name, "/Name"
+// with no other '/' and no such file, the arguments are ignored, so a copy named DoExecute.exe may
+// be started with a command as 019/022 do; the command then arrives over the socket).
 using System;
 using System.IO;
 using System.Net;
@@ -25,9 +25,11 @@ namespace SSMExecutor
         public static int Main(string[] args)
         {
             m_strLogPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SSM_Executor.log");
-            // Started as DoExecute.exe <command>, the arguments are that command, which also
-            // comes over the socket; otherwise the one argument is the services file.
-            string servicesFile = args.Length > 0 && !args[0].StartsWith("/") ? args[0] : null;
+            // Started as DoExecute.exe <command>, the arguments are that command ("/Name", no
+            // other '/'), which also comes over the socket; otherwise the one argument is the
+            // services file, also by an absolute path.
+            bool command = args.Length > 0 && args[0].LastIndexOf('/') == 0 && !File.Exists(args[0]);
+            string servicesFile = args.Length > 0 && !command ? args[0] : null;
             Executor executor = new Executor(servicesFile);
 
             TcpListener listener = new TcpListener(IPAddress.Loopback, PORT);

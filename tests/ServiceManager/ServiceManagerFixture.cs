@@ -60,6 +60,7 @@ namespace SSM.Tests.ServiceManagerProgram
 
             SetReg(REG_BASE + @"\ServiceManager", "Path", Dir);
             SetReg(REG_BASE + @"\MediaServer", "Path", Dir);
+            SetReg(REG_BASE + @"\SunapiServer", "Path", Dir);
             SetReg(REG_BASE + @"\SSM Server", "Path", Dir);
             SetReg(REG_BASE + @"\SSM Server", "Language", 1);
             SetReg(REG_BASE + @"\SSM Server", "Version", "2.0.0_10");
@@ -84,6 +85,7 @@ namespace SSM.Tests.ServiceManagerProgram
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             };
+            psi.EnvironmentVariables["MONO_PATH"] = bin;   // the core library it writes the settings with
             m_executor = Process.Start(psi);
             m_executor.OutputDataReceived += (s, e) => { if (e.Data != null) lock (m_output) m_output.Add(e.Data); };
             m_executor.BeginOutputReadLine();

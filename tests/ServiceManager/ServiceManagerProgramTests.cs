@@ -138,6 +138,30 @@ namespace SSM.Tests.ServiceManagerProgram
         }
 
         [Fact]
+        public void AppliedSunapiPortIsShownAgainAfterReopening()
+        {
+            Func<SM, TextBox> port = sm => UI.Field<TextBox>(UI.Field<Panel>(sm, "m_panelNetworkSettingForm").Controls.OfType<NetworkSetting>().Single()
+                .Controls.OfType<SunapiServerSetupView>().Single(), "m_txtBoxSunapiServerPort");
+            SM first = Open();
+            try
+            {
+                UI.Field<TabControl>(first, "m_tabControl").SelectedIndex = 1;
+                UI.Call(port(first), "OnKeyPress", new KeyPressEventArgs('7'));
+                port(first).Text = "8877";
+                int mark = m_fx.Mark();
+                UI.Field<Button>(first, "m_btnApply").PerformClick();
+                Assert.True(WaitFor(mark, "/ChnageSunapiServerIP ##8877#8889#1##"));
+                Assert.True(WaitForLine(mark, "[SUNAPI_SERVER] HTTP_PORT = 8877"));
+            }
+            finally { Exit(first); }
+
+            // the program started again reads what the executor wrote for the Sunapi Server
+            SM again = Open();
+            try { Assert.Equal("8877", port(again).Text); }
+            finally { Exit(again); }
+        }
+
+        [Fact]
         public void LanguageChangeRelabelsAndApplySendsTheLanguage()
         {
             SM sm = Open();
