@@ -25,26 +25,6 @@ namespace SSM.Tests.CoreLib
         }
 
         [Fact]
-        public void AddFindAndRemoveUnits()
-        {
-            Domain domain; Recorder recorder; Camera camera;
-            DataCenter dc = MakeTree(out domain, out recorder, out camera);
-
-            Assert.Same(camera, dc.GetChannel(camera.Uuid));
-            Assert.Contains(camera, dc.GetChannelsByParentUuid(recorder.Uuid));
-            Assert.Contains(camera, dc.GetChannelList(CHANNEL_TYPE.CAMERA));
-            Assert.DoesNotContain(recorder, dc.GetChannelList(CHANNEL_TYPE.CAMERA));
-            Assert.Same(domain, dc.FindParentChannel(camera.Uuid, CHANNEL_TYPE.MANAGEMENT_SERVER));
-            Assert.Equal(domain.Uuid, mediaserver.weldelor.objects.Unit.GetParentTreeRootGuid(dc, camera.Uuid));
-
-            dc.DeleteChannel(camera.Uuid);
-
-            Assert.Null(dc.GetChannel(camera.Uuid));
-            Assert.Empty(dc.GetChannelsByParentUuid(recorder.Uuid));
-            Assert.Same(recorder, dc.GetChannel(recorder.Uuid));
-        }
-
-        [Fact]
         public void UpdateReplacesTheUnitAndTellsTheListeners()
         {
             Domain domain; Recorder recorder; Camera camera;

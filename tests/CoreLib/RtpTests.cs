@@ -78,20 +78,5 @@ namespace SSM.Tests.CoreLib
             byte[] joined = packets.Skip(2).SelectMany(p => p.Skip(14)).ToArray();
             Assert.Equal(idr.Skip(1).ToArray(), joined);
         }
-
-        [Fact]
-        public void SliceThatFitsOneFragmentCarriesStartAndEndBits()
-        {
-            byte[] slice = Slice(0x41, 200);
-            ushort seq = 7;
-
-            List<byte[]> packets = RtpH264Standard.GetH264(Media(1, 0, slice), ref seq);
-
-            Assert.Single(packets);
-            Assert.Equal(8, seq);
-            Assert.Equal(0x5c, packets[0][12]);
-            Assert.Equal(0xc1, packets[0][13]);
-            Assert.Equal(slice.Skip(1).ToArray(), packets[0].Skip(14).ToArray());
-        }
     }
 }

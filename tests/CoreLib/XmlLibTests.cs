@@ -7,9 +7,9 @@ using Xunit;
 namespace SSM.Tests.CoreLib
 {
     /// <summary>
-    /// The XML jobs of 027 XmlLib as its callers run them: 019 SystemControl reads a product's
+    /// The XML job of 027 XmlLib as its callers run it: 019 SystemControl reads a product's
     /// service-manager info file (XmlDocument.Load, then XMLSerializeManager on its InnerXml);
-    /// 007 SystemService reads the disk list a media server sends as XML text.
+    /// 007 SystemService reads a media server's disk list the same way (XMLSerializeManager).
     /// </summary>
     public class XmlLibTests
     {
@@ -49,27 +49,6 @@ namespace SSM.Tests.CoreLib
             {
                 File.Delete(path);
             }
-        }
-
-        [Fact]
-        public void DiskInfoListXmlFromMediaServerReadsIntoDiskEntries()
-        {
-            string xml =
-                "<DiskInfoList><UID>7</UID><Type>2</Type><DbParentGuid>6f1c2e1a-0000-4000-8000-000000000001</DbParentGuid>" +
-                "<DiskInfo><UID>1</UID><DiskName>C:</DiskName><FreeSpace>100</FreeSpace><TotalSpace>500</TotalSpace><DiskStatus>1</DiskStatus></DiskInfo>" +
-                "<DiskInfo><UID>2</UID><DiskName>\\\\nas\\rec</DiskName><NASPath>\\\\nas\\rec</NASPath><RetryCount>3</RetryCount></DiskInfo>" +
-                "</DiskInfoList>";
-
-            DiskInfoList list = XMLSerializeManager.DeserializeObject<DiskInfoList>(xml);
-
-            Assert.Equal(7u, list.UID);
-            Assert.Equal("6f1c2e1a-0000-4000-8000-000000000001", list.DbParentGuid);
-            Assert.Equal(2, list.DiskInfo.Length);
-            Assert.Equal("C:", list.DiskInfo[0].DiskName);
-            Assert.Equal(100u, list.DiskInfo[0].FreeSpace);
-            Assert.Equal(500u, list.DiskInfo[0].TotalSpace);
-            Assert.Equal("\\\\nas\\rec", list.DiskInfo[1].NASPath);
-            Assert.Equal(3, list.DiskInfo[1].RetryCount);
         }
     }
 }

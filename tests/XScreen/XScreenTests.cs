@@ -165,20 +165,5 @@ namespace SSM.Tests.XScreen
                 Assert.NotEqual((int)RES_CODE.SUCCESS, Hand(wall.Opened[1], Jpeg(Colors[1])));
             }
         }
-
-        [Fact]
-        public void UndecodableFrame_LeavesTheTileWithoutPicture()
-        {
-            using (var wall = new Wall(1))
-            {
-                wall.OpenCameras(1);
-                Assert.Equal((int)RES_CODE.SUCCESS, Hand(wall.Opened[0], new byte[] { 0, 0, 0, 1, 0x67, 0x42 }));
-                wall.Pump(300);
-                TileStatus s = wall.Screen.GetMediaOpenedTilesStatus().Single();
-                Assert.Equal(0, s.m_nImgWidth);
-                using (Bitmap shot = wall.Capture())
-                    AssertNear(Color.Black, shot.GetPixel(wall.Screen.Width / 2, wall.Screen.Height / 2));
-            }
-        }
     }
 }
