@@ -85,6 +85,11 @@ namespace DllSystemMan
                 // generic update code below with the same request.
                 this.RequestEx(ref ReqObj, MAN_TYPE.MAN_LICENSE);
                 this.RequestEx(ref ReqObj, MAN_TYPE.MAN_RTSP);
+                // The deleted devices and channels leave the cache, a device with its channels.
+                foreach (BaseObject oDeleted in ReqObj.m_lstData)
+                {
+                    Units.inst().DeleteChannelWithSubChannels(oDeleted.Uuid);
+                }
             }
 
 			// This check runs after the delete fan-out, so a delete with no data still reaches
@@ -271,6 +276,11 @@ namespace DllSystemMan
 						{
 							Units.inst().UpdateChannel(ReqUnit);
 						}
+					}
+					else if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DEVICE_ADD)
+					{
+						// A device or channel added at the System Manager enters the cache.
+						Units.inst().AddChannel(ReqUnit);
 					}
 				}
 			}

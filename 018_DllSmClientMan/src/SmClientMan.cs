@@ -25,7 +25,7 @@ namespace DllSmClientMan
     /// logins) and the gateway's recorders and channels (Units), keeps the session alive, and owns
     /// the DDNS registration.
     /// </summary>
-    public class SmClientMan : BaseMan
+    public partial class SmClientMan : BaseMan
     {
         private static readonly Log log = Logs.GET(typeof(SmClientMan));
 
@@ -98,7 +98,7 @@ namespace DllSmClientMan
 
         public override int OnEvent(EventObj EvtObj)
         {
-            return 0;
+            return SendEventMessage(EvtObj);
         }
 
         public void UpdateDdnsStatus(int nStatus, string strHostName)
@@ -154,6 +154,7 @@ namespace DllSmClientMan
             LoadDomain();
             LoadUsers();
             LoadChannels();
+            StartMessageQueue();
             log.infof("SmClientMan: logged in, {0} users", UserCount);
             return true;
         }

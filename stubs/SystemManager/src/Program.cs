@@ -44,6 +44,7 @@ namespace SystemManagerStandIn
             broker.Start();
 
             SmServer server = new SmServer(data, certificate, broker);
+            server.ReceiveGatewayEvents(broker.Port);
             HttpServer https = new HttpServer(IPAddress.Loopback, sslPort, certificate.Certificate, server.Handle);
             https.Start();
             server.SslPort = https.Port;

@@ -5,7 +5,8 @@
 // a user's password), later requests must carry the HMAC signature made with that secret, and a
 // session not used for sessionTimeoutSeconds is dropped (PUT /V1/Session keeps it alive).
 // POST /stub/mq/{topic} is the stand-in's own door for publishing a broker message (query
-// parameters become message properties); it is not part of the real server's interface.
+// parameters become message properties), /stub/data its door for changing the data
+// (SmServer.Door.cs); neither is part of the real server's interface.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +17,7 @@ using Newtonsoft.Json.Linq;
 
 namespace SystemManagerStandIn
 {
-    public class SmServer
+    public partial class SmServer
     {
         private class SmSession
         {
@@ -51,6 +52,7 @@ namespace SystemManagerStandIn
             if (Is(req, "POST", path, "/V1/report/component/status")) return ComponentStatus(req);
             if (Is(req, "POST", path, "/V1/Session") || Is(req, "POST", path, "/V1/Session/ForcedDisconnect")) return Login(req);
             if (req.Method == "POST" && seg.Length == 3 && seg[0] == "stub" && seg[1] == "mq") return Publish(req, seg[2]);
+            if (seg.Length >= 3 && seg[0] == "stub" && seg[1] == "data") return ChangeData(req, seg);
 
             SmSession session;
             string why = Authenticate(req, out session);
@@ -325,6 +327,8 @@ namespace SystemManagerStandIn
                 if (rest.Length == 3 && rest[2].Equals("Permission", StringComparison.OrdinalIgnoreCase))
                     return Ok(OutAll(Where("permissions", "userGroupGuid", rest[1])));
             }
+            if (kind == "schedule" && rest.Length == 1)
+                return Ok(new JObject { ["HolidaySchedule"] = data["holidaySchedule"], ["Schedule"] = OutAll(List("schedules")) });
             if (kind == "schedule" && rest.Length >= 2 && rest[1].Equals("Recording", StringComparison.OrdinalIgnoreCase))
             {
                 IEnumerable<JToken> schedules = rest.Length == 2 ? List("recordSchedules") : Where("recordSchedules", "UID", rest[2]);

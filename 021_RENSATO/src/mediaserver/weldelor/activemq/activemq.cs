@@ -21,7 +21,16 @@ namespace mediaserver.weldelor.activemq
 			int iBuff = 0;
 			IntPtr pBuff = System.Runtime.InteropServices.Marshal.AllocHGlobal(iBuff);
 
-			uint iRet = GetTcpTable(pBuff, out iBuff, true);
+			uint iRet;
+			try
+			{
+				iRet = GetTcpTable(pBuff, out iBuff, true);
+			}
+			catch (DllNotFoundException)
+			{
+				// No iphlpapi.dll (Mono off Windows): the same answer from the managed TCP table.
+				return getLocalIPManaged(remote_ip);
+			}
 			// 122 is ERROR_INSUFFICIENT_BUFFER; any other nonzero result falls through to the
 			// NO_ERROR check and returns 0.
 			if (iRet == 122/*ERROR_INSUFFICIENT_BUFFER*/)        //now we know how much we need
@@ -59,6 +68,17 @@ namespace mediaserver.weldelor.activemq
 			}
 			return 0;
 		}
+
+        private static int getLocalIPManaged(string remote_ip)
+        {
+            IPAddress remote = IPAddress.Parse(remote_ip);
+            foreach (var c in System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections())
+            {
+                if (c.State == System.Net.NetworkInformation.TcpState.Established && c.RemoteEndPoint.Address.Equals(remote))
+                    return IPAddress.NetworkToHostOrder(BitConverter.ToInt32(c.LocalEndPoint.Address.GetAddressBytes(), 0));
+            }
+            return 0;
+        }
 
         /// <summary>
         /// The field order and int sizes must match the native MIB_TCPROW layout that
