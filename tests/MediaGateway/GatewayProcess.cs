@@ -23,6 +23,7 @@ namespace SSM.Tests.GatewayService
         public readonly string Folder;
         public readonly int HttpPort;
         public readonly int SmPort;
+        public readonly int MqPort;
         private Process m_Sm;
         private Process m_Service;
         private readonly StringBuilder m_Output = new StringBuilder();
@@ -30,7 +31,8 @@ namespace SSM.Tests.GatewayService
         /// <summary>What both processes wrote to stdout/stderr (for failure messages).</summary>
         public string Output { get { lock (m_Output) return m_Output.ToString(); } }
 
-        public GatewayProcess()
+        /// <param name="startService">false: the System Manager stand-in alone (for managers joined in the test's process).</param>
+        public GatewayProcess(bool startService = true)
         {
             // CodeBase: the runner may shadow-copy the test assembly alone.
             string bin = Path.GetDirectoryName(new Uri(typeof(GatewayProcess).Assembly.CodeBase).LocalPath);
@@ -44,6 +46,7 @@ namespace SSM.Tests.GatewayService
             }
 
             SmPort = FreePort();
+            MqPort = FreePort();
             HttpPort = FreePort();
             int ctrl = FreePort();
             File.WriteAllText(Path.Combine(Folder, "config.ini"),
@@ -56,13 +59,15 @@ namespace SSM.Tests.GatewayService
                 "RtspOverHttpsPort=" + FreePort() + "\n" +
                 "SMAddress=127.0.0.1\n" +
                 "SMPort=" + SmPort + "\n" +
+                "MQPort=" + MqPort + "\n" +
                 "MediaGatewayUuid=" + GatewayUuid + "\n" +
                 "MediaGatewayPassword=" + GatewaySecret + "\n");
 
             try
             {
-                m_Sm = Start("mono", "SystemManager.exe --port " + SmPort + " --ssl-port " + FreePort() + " --mq-port " + FreePort());
+                m_Sm = Start("mono", "SystemManager.exe --port " + SmPort + " --ssl-port " + FreePort() + " --mq-port " + MqPort);
                 WaitFor(() => { using (var c = new TcpClient()) { c.Connect("127.0.0.1", SmPort); return true; } }, 20);
+                if (!startService) return;
                 // --no-daemon: the started process is the service itself (else mono-service forks it away).
                 m_Service = Start("mono-service", "--no-daemon -l:" + Path.Combine(Folder, "service.lock") + " MediaGatewayService.exe");
                 WaitFor(() => Get("/debug", null, null).Status == 200, 30);
