@@ -127,7 +127,7 @@ namespace DllSystemMan
 
         private int Req_HeartBeat(RequestObj ReqObj)
         {
-            return RequestEx(ref ReqObj, MAN_TYPE.MAN_PROTOCOL_ID);   //monitoring -> protocol
+            return RequestEx(ref ReqObj, MAN_TYPE.Management);   // a console's session heartbeat: the System Manager client answers
         }
 
         #region IWebView API

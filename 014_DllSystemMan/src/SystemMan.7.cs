@@ -395,9 +395,10 @@ namespace DllSystemMan
                 reqObjwithoutOwner.m_nParam = ReqObj.m_nParam;
                 reqObjwithoutOwner.m_lstData = ReqObj.m_lstData;
                 NotifyRequestWithoutOwner(reqObjwithoutOwner, ReqObj.PeekLastManType(), ReqObj.PeekLastManType());
-                // The original request still goes on to MediaMan, but the caller gets 0 at once
-                // instead of a response code.
-                RequestEx(ref ReqObj, MAN_TYPE.enm_MediaMan);
+                // The original request goes back to the System Manager client that handed the domain
+                // over (the device side keeps no domain), but the caller gets 0 at once instead of a
+                // response code.
+                RequestEx(ref ReqObj, MAN_TYPE.Management);
                 return 0;
             }
             else if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.CAMERA_REGIST)

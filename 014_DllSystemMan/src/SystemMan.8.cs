@@ -57,7 +57,7 @@ namespace DllSystemMan
                         if ((oComponent.NetInfo.m_bUseDdns != mediaGateway.NetInfo.m_bUseDdns) ||
                            (oComponent.NetInfo.m_strDdnsID != mediaGateway.NetInfo.m_strDdnsID))
                         {
-                            // DeviceStreaming으로 DDNS 등록 요청
+                            // DDNS 등록 요청: the System Manager client owns the DDNS registration (018 DdnsManager)
                             RequestObj DdnsReqObj = new RequestObj(REQ_TYPE.REQ_DDN_REGISTER_UPDATE);
                             DdnsRegister oDdnsRegister = new DdnsRegister();
                             oDdnsRegister.m_nActivate = (uint)(oComponent.NetInfo.m_bUseDdns ? 1 : 0);
@@ -65,7 +65,7 @@ namespace DllSystemMan
                             DdnsReqObj.m_lstData.Add(oDdnsRegister);
 
                             log.infof("[REQ] [CMD({0}/{1}) SEQ({2})]) DDNS ID({3}) Activate({4}) UseDDNS({5}))", DdnsReqObj.m_nCommand, DdnsReqObj.m_nSubCommand, DdnsReqObj.m_nSeqID, oDdnsRegister.m_strDdnsID, oDdnsRegister.m_nActivate, oComponent.NetInfo.m_bUseDdns);
-                            this.RequestEx(ref DdnsReqObj, MAN_TYPE.MAN_DEVICE_STREAMING);
+                            this.RequestEx(ref DdnsReqObj, MAN_TYPE.Management);
                         }
                     }
                 }

@@ -426,6 +426,7 @@ public void OnObjectChangedEvent(Guid uuid, DataCenter.CHANGED_OBJECT_TYPE type,
 
             if (checkLicense)
             {
+                log.infof("[REQ] [CMD({0}/{1}),SEQ({2}),ReqMan({3})] : refused, no valid licence", ReqObj.m_nCommand, ReqObj.m_nSubCommand, ReqObj.m_nSeqID, ReqObj.PeekLastManType());
                 // The refusal goes back as a normal response with NOT_SUPPORT, so the caller still
                 // receives an answer rather than a silent drop.
                 ReqObj.m_nResCode = RES_CODE.NOT_SUPPORT;
@@ -463,6 +464,12 @@ public void OnObjectChangedEvent(Guid uuid, DataCenter.CHANGED_OBJECT_TYPE type,
 
                 case REQ_TYPE.SEARCH_OBJECT:
                     return Req_GetObject(ref ReqObj);
+
+                case REQ_TYPE.GET_OBJECT:
+                    // A console's recorder list: the System Manager client loaded the recorders.
+                    if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.RECORDER)
+                        return RequestEx(ref ReqObj, MAN_TYPE.Management);
+                    return RequestEx(ref ReqObj, MAN_TYPE.VIEW);
 
                 case REQ_TYPE.DEVICE_CONNECT:
                     return Req_DeviceConnect(ReqObj);

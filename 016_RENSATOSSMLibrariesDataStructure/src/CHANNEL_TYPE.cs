@@ -26,7 +26,6 @@ namespace RENSATO.SSM.Libraries.DataStructure
         VM_GATEWAY = 1 << 13,
         EXTERNAL_COMPONENT_SERVER = 1 << 14,
         HA_SERVER = 1 << 15,
-        LOCALRECORDER = 1 << 16,
         MEDIA_DEVICE = 1 << 17,
         CHANNEL_TYPE_PROXY_MEDIA_STREAM_IN = 1 << 18,
         RENSATO_MEDIAPROXY = 1 << 19,
@@ -37,7 +36,6 @@ namespace RENSATO.SSM.Libraries.DataStructure
         BACKUP = 1 << 24,
         CHANNEL_TYPE_TREE = 1 << 25,
         VIDEO_CONTROL = 1 << 26,
-        SERVER = 1 << 27,
         SVC_PI_LOCAL_SIDE = 1 << 28,
         SVC_PI_MGR_CONN = 1 << 29,
         SVC_PI_TELEPHONE = 1 << 30,
@@ -73,6 +71,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         RECORDING_SERVER = RECORDER_SERVER,
         CHANNEL_TYPE_RECORDER = RECORDER_SERVER,
         CHANNEL_TYPE_RECORDER_PHYSICAL_SERVER = RECORDER_SERVER,
+        LOCALRECORDER = RECORDER_SERVER,   // 018: the System Manager's recorder of this gateway
+        SERVER = MANAGEMENT_SERVER,        // 018: the System Manager's domain (its management server)
         CH_SENSOR = SENSOR,
         CHANNEL_TYPE_SENSOR = SENSOR,
         ALARMINPUT = SENSOR,

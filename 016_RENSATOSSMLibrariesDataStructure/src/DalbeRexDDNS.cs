@@ -38,7 +38,9 @@ namespace RENSATO.SSM.Libraries.DataStructure
             IPHostEntry hostEntry = null;
             try
             {
-                hostEntry = Dns.GetHostEntry(DEF_VALUE.DDNS_URL);
+                // The DDNS server host as the registration reads it (018 DdnsManager): the
+                // DDNS_URL setting, else the built-in name.
+                hostEntry = Dns.GetHostEntry(SystemConfig.GetValue("DDNS_URL", DEF_VALUE.DDNS_URL));
             }
             catch
             {

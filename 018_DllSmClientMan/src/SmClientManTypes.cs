@@ -99,6 +99,17 @@ namespace DllSmClientMan
             camera.Disable = smChannel.disable;
             camera.ChannelIndex = smChannel.channelIndex;
             camera.m_lstTempParam[TEMP_PARAM_KEY.OID] = smChannel.oid ?? "";
+            // What the hub and the device layer read of a camera: its flags, its device id (the
+            // channels deleted together), and its address and account (the device connect).
+            camera.PtzCapEx = smChannel.ptzCap;
+            ulong nCapability;
+            if (!string.IsNullOrEmpty(smChannel.capability) && ulong.TryParse(smChannel.capability, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out nCapability))
+                camera.Capability = (ENTITY_CAPABILITY)nCapability;
+            camera.m_bAudioOn = smChannel.audioOn;
+            camera.m_bVideoOn = smChannel.videoOn;
+            camera.m_strDeviceID = smChannel.deviceId ?? "";
+            if (smChannel.networkInfo != null && smChannel.networkInfo.addressList != null && smChannel.networkInfo.portList != null)
+                camera.NetInfo = ConvertNetworkInformation(smChannel.networkInfo);
             if (smChannel.profile != null)
                 foreach (var profile in ConvertProfileList(smChannel.profile))
                     camera.SetVideoProfile(profile.Key, profile.Value);

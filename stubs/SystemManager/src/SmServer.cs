@@ -4,6 +4,8 @@
 // Sessions: POST /V1/Session checks the id/password against the data (a server component's oid, or
 // a user's password), later requests must carry the HMAC signature made with that secret, and a
 // session not used for sessionTimeoutSeconds is dropped (PUT /V1/Session keeps it alive).
+// The media gateway's calls that change the data (channel/component delete, component register,
+// DDNS report) change it in memory; the licence list is always empty (the stand-in grants none).
 // POST /stub/mq/{topic} is the stand-in's own door for publishing a broker message (query
 // parameters become message properties); it is not part of the real server's interface.
 using System;
@@ -72,6 +74,8 @@ namespace SystemManagerStandIn
                 if (changed["Permission"] != null) group["Permission"] = changed["Permission"];
                 return Ok("{}");
             }
+            HttpResponse gatewayCall = GatewayRoutes(req, path, seg);
+            if (gatewayCall != null) return gatewayCall;
             if (req.Method != "GET") return Error(405, "TSM-ERROR-405", "method not served by the stand-in");
 
             string a = seg.Length > 0 ? seg[0].ToLowerInvariant() : "";
@@ -103,8 +107,9 @@ namespace SystemManagerStandIn
         }
 
         /// <summary>
-        /// Copy for the wire: user names and passwords and network-info login ids go out in the
-        /// encrypted form the clients decrypt (023 ObjectConverter.ConvertUser/ConvertNetworkInfo).
+        /// Copy for the wire: user names and passwords and network-info login ids and passwords go
+        /// out in the encrypted form the clients decrypt (023 ObjectConverter.ConvertUser/
+        /// ConvertNetworkInfo, 018 JsonParser decrypt the id; 004 RtspClientMan the password).
         /// </summary>
         private static JToken Out(JToken item, bool user = false)
         {
@@ -115,7 +120,8 @@ namespace SystemManagerStandIn
                     if (copy[f] != null && copy[f].Type == JTokenType.String) copy[f] = SmCrypto.Encrypt((string)copy[f]);
             }
             foreach (JObject ni in copy.SelectTokens("$..networkInfo").OfType<JObject>())
-                if (ni["id"] != null && ni["id"].Type == JTokenType.String) ni["id"] = SmCrypto.Encrypt((string)ni["id"]);
+                foreach (string f in new[] { "id", "password" })
+                    if (ni[f] != null && ni[f].Type == JTokenType.String) ni[f] = SmCrypto.Encrypt((string)ni[f]);
             return copy;
         }
 
@@ -305,6 +311,74 @@ namespace SystemManagerStandIn
             if (!string.Equals(expected, Str(d, "response"), StringComparison.OrdinalIgnoreCase))
                 return Error(401, "TSM-ERROR-704", "Invalid id or password");
             return Ok("{}");
+        }
+
+        /// <summary>
+        /// The calls of the media gateway's System Manager client (018 SmClientMan): delete a channel
+        /// or a component, register a component under a server, report a component's DDNS state,
+        /// and the licence list. Each changes or records the data; null for any other call.
+        /// </summary>
+        private HttpResponse GatewayRoutes(HttpRequest req, string path, string[] seg)
+        {
+            // The stand-in holds no licence and makes none: the list is always empty.
+            if (Is(req, "GET", path, "/v3/license")) return Ok(new JArray());
+            if (seg.Length < 3) return null;
+            string a = seg[0].ToLowerInvariant(), b = seg[1].ToLowerInvariant();
+            lock (data)
+            {
+                if (req.Method == "DELETE" && seg.Length == 3 && a == "v3" && b == "channels")
+                {
+                    if (RemoveWhere("channels", "guid", seg[2]) == 0) return NotFound();
+                    RemoveWhere("siteChannels", "channelGuid", seg[2]);
+                    RemoveWhere("permissions", "channelGuid", seg[2]);
+                    Console.WriteLine("channel {0} deleted", seg[2]);
+                    return Ok("{}");
+                }
+                if (req.Method == "DELETE" && seg.Length == 3 && a == "v3" && b == "components")
+                {
+                    if (RemoveWhere("recorders", "guid", seg[2]) == 0) return NotFound();
+                    RemoveWhere("channels", "componentGuid", seg[2]);
+                    Console.WriteLine("component {0} deleted", seg[2]);
+                    return Ok("{}");
+                }
+                if (req.Method == "POST" && seg.Length == 4 && a == "v3" && b == "servers" && seg[3].Equals("components", StringComparison.OrdinalIgnoreCase))
+                {
+                    JToken server = Find("servers", "guid", seg[2]);
+                    if (server == null) return NotFound();
+                    JObject component = JObject.Parse(req.BodyText);
+                    string guid = Guid.NewGuid().ToString();
+                    component["guid"] = guid;
+                    component["parentGuid"] = Str(server, "guid");
+                    component["serverGuid"] = Str(server, "guid");
+                    component["domainGuid"] = Str(data["domain"], "guid");
+                    component["createTime"] = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
+                    if (data["recorders"] == null) data["recorders"] = new JArray();
+                    ((JArray)data["recorders"]).Add(component);
+                    Console.WriteLine("component {0} ({1}) registered under {2}", guid, Str(component, "oid"), seg[2]);
+                    return Ok(new JObject { ["UID"] = guid, ["guid"] = guid, ["parentGuid"] = Str(server, "guid") });
+                }
+                if (req.Method == "PUT" && seg.Length == 3 && a == "v2" && b == "components")
+                {
+                    JToken component = Find("servers", "guid", seg[2]) ?? Find("recorders", "guid", seg[2]);
+                    if (component == null) return NotFound();
+                    JObject ddns = component["ddns"] as JObject ?? new JObject();
+                    foreach (JProperty p in JObject.Parse(req.BodyText).Properties())
+                        if (p.Value.Type != JTokenType.Null) ddns[p.Name] = p.Value;
+                    string type;
+                    ddns["ddnsType"] = req.Query.TryGetValue("ddns_type", out type) ? type : "";
+                    component["ddns"] = ddns;
+                    Console.WriteLine("component {0} DDNS {1}", seg[2], ddns.ToString(Formatting.None));
+                    return Ok(ddns);
+                }
+            }
+            return null;
+        }
+
+        private int RemoveWhere(string list, string key, string value)
+        {
+            List<JToken> gone = Where(list, key, value).ToList();
+            foreach (JToken t in gone) t.Remove();
+            return gone.Count;
         }
 
         private HttpResponse DomainRoutes(string[] rest)
