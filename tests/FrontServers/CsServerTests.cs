@@ -1,20 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using mediaserver.weldelor.objects;
+using mediaserver.weldelor.units;
+using Newtonsoft.Json;
 using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
+using RENSATO.SSM.Libraries.DataStructure.Json;
 using RENSATO.SSM.Libraries.DataStructure.Network;
 using Xunit;
-using MediaReq = mediaserver.weldelor.objects.MediaReq;
 
 namespace SSM.Tests.FrontServers
 {
     /// <summary>
-    /// The Cs protocol server (010 CsServerMan) of the gateway joined in-process, for what the
-    /// started service cannot be driven to from outside: a device-layer event, the autoscan
-    /// answer (needs the MacAddress setting), the domain check and the snapshot path.
+    /// The Cs protocol server (010 CsServerMan) of the gateway joined in-process with the hub and
+    /// the System Manager client: a console's camera delete and recorder list, the autoscan answer
+    /// (needs the MacAddress setting), the domain check and the snapshot path.
     /// </summary>
     [Collection("FrontServers")]
     public class CsServerTests
@@ -47,21 +51,55 @@ namespace SSM.Tests.FrontServers
         }
 
         [Fact]
-        public void DeviceEventReachesTheLoggedInClient()
+        public void CameraDeleteReachesTheSystemManagerAndIsAnswered()
         {
             using (CsTestClient c = new CsTestClient(g.CsPort))
             {
                 Assert.Equal(RES_CODE.SUCCESS, c.Login(g.DomainUuid, FrontServersFixture.DomainVersion, FrontServersFixture.User, FrontServersFixture.Password, STREAM_TYPE.CONTROL, 0));
 
-                // The device layer reports a camera connection to the hub, which fans it out.
-                EventObj evt = new EventObj(EVENT_TYPE.CONNECTION_CAMERA);
-                evt.m_Uuid = g.CameraUuid;
-                evt.m_lstData.Add(new MediaReq { Uuid = g.CameraUuid });
-                g.Devices.OnEvent(evt);
+                // A console deletes a camera: the hub deletes it with the device side, then
+                // SmClientMan at the System Manager; the status event and the answer follow.
+                RequestObj req = new RequestObj(REQ_TYPE.DELETE_OBJECT, SUB_REQ_TYPE.CAMERA_REGIST);
+                req.m_lstData.Add(new Camera(g.Camera2Uuid, g.RecorderUuid));
+                uint seq = c.Send(req);
+                CsTestClient.Packet status = c.ReadUntil((ushort)EVENT_TYPE.Systemmon);
+                Assert.Equal(CS_PACKET_TYPE.TYPE_EVENT, status.Header.nBodyType);
+                Assert.Contains(g.Camera2Uuid.ToString(), status.Json);
+                CsTestClient.Packet answer = c.ReadUntil((ushort)REQ_TYPE.DELETE_OBJECT);
+                Assert.Equal(seq, answer.Header.nSeqID);
+                Assert.Equal(RES_CODE.SUCCESS, (RES_CODE)answer.Header.nResCode);
+                lock (g.SystemManager.Data)
+                    Assert.DoesNotContain(g.SystemManager.Data["channels"], ch => (string)ch["guid"] == g.Camera2Uuid.ToString());
+                Assert.Null(Units.inst().GetChannel(g.Camera2Uuid));
+            }
+        }
 
-                CsTestClient.Packet p = c.ReadUntil((ushort)EVENT_TYPE.CONNECTION_CAMERA);
-                Assert.Equal(CS_PACKET_TYPE.TYPE_EVENT, p.Header.nBodyType);
-                Assert.Contains(g.CameraUuid.ToString(), p.Json);
+        [Fact]
+        public void LoggedInConsoleGetsTheGatewaysRecordersAndHeartbeatAnswers()
+        {
+            using (CsTestClient c = new CsTestClient(g.CsPort))
+            {
+                Assert.Equal(RES_CODE.SUCCESS, c.Login(g.DomainUuid, FrontServersFixture.DomainVersion, FrontServersFixture.User, FrontServersFixture.Password, STREAM_TYPE.CONTROL, 0));
+
+                // 013 MediaService asks for the gateway and its recorders after its login.
+                RequestObj req = new RequestObj(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.RECORDER);
+                req.m_lstData.Add(new MediaGateway(g.GatewayUuid, g.DomainUuid));
+                uint seq = c.Send(req);
+                CsTestClient.Packet answer = c.ReadUntil((ushort)REQ_TYPE.GET_OBJECT);
+                Assert.Equal(seq, answer.Header.nSeqID);
+                Assert.Equal(RES_CODE.SUCCESS, (RES_CODE)answer.Header.nResCode);
+                List<BaseObject> units = JsonConvert.DeserializeObject<List<BaseObject>>(answer.Json, new JsonObjectConverter());
+                Assert.IsType<MediaGateway>(units[0]);
+                Assert.Contains(units, u => u is Recorder && u.Uuid == g.RecorderUuid && ((Recorder)u).ChannelType == CHANNEL_TYPE.RECORDER);
+                Assert.Contains(units, u => u.Uuid == g.CameraUuid);
+
+                // Its session heartbeat is answered too.
+                RequestObj beat = new RequestObj(REQ_TYPE.REQ_HEARTBEAT);
+                beat.m_lstData.Add(new HeartBeat { Uuid = g.GatewayUuid, m_nHeartbeatType = 1 });
+                seq = c.Send(beat);
+                answer = c.ReadUntil((ushort)REQ_TYPE.REQ_HEARTBEAT);
+                Assert.Equal(seq, answer.Header.nSeqID);
+                Assert.Equal(RES_CODE.OK, (RES_CODE)answer.Header.nResCode);
             }
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using DllCsServerMan;
+using DllSmClientMan;
 using DllSystemMan;
 using mediaserver.deviceold;
 using mediaserver.weldelor.objects;
@@ -13,6 +14,7 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
+using SSM.Tests.GatewayService;
 using Xunit;
 
 namespace SSM.Tests.FrontServers
@@ -24,10 +26,10 @@ namespace SSM.Tests.FrontServers
 
     /// <summary>
     /// The media gateway's managers joined in this process as Service1.Initialize joins them (hub
-    /// SystemMan, DeviceMan on its VIEW input, the Cs server both ways), on a free port of
-    /// 127.0.0.1 given through config.ini. What the System Manager client
-    /// (SmClientMan) hands over after its login is set here directly: the domain, the user
-    /// accounts and groups, the recorder and camera units, "management server ready".
+    /// SystemMan, DeviceMan on its VIEW input, the System Manager client SmClientMan and the Cs
+    /// server both ways), on free ports of 127.0.0.1 given through config.ini. SmClientMan logs in
+    /// to the System Manager stand-in (in this process, its data file) and hands over what the
+    /// gateway runs with: the domain, the user accounts and groups, the recorder and camera units.
     /// </summary>
     public sealed class FrontServersFixture : IDisposable
     {
@@ -36,13 +38,18 @@ namespace SSM.Tests.FrontServers
         public const string Password = "admin1234";
         public const string MacAddress = "00:11:22:33:44:55";
 
-        public readonly Guid DomainUuid = Guid.NewGuid();
-        public readonly Guid RecorderUuid = Guid.NewGuid();
-        public readonly Guid CameraUuid = Guid.NewGuid();
+        // Ids of the stand-in's data file (the gateway, its domain, recorder and cameras).
+        public readonly Guid DomainUuid = Guid.Parse("d0000000-0000-0000-0000-000000000001");
+        public readonly Guid GatewayUuid = Guid.Parse(GatewayProcess.GatewayUuid);
+        public readonly Guid RecorderUuid = Guid.Parse("b0000000-0000-0000-0000-000000000001");
+        public readonly Guid CameraUuid = Guid.Parse("c0000000-0000-0000-0000-000000000001");
+        public readonly Guid Camera2Uuid = Guid.Parse("c0000000-0000-0000-0000-000000000002");
         public readonly int CsPort;
 
+        public readonly SystemManagerInProcess SystemManager = new SystemManagerInProcess();
         public readonly SystemMan Hub;
         public readonly DeviceMan Devices;
+        public readonly SmClientMan Sm;
         public readonly CsServerMan Cs;
 
         private readonly string m_ConfigPath;
@@ -60,44 +67,39 @@ namespace SSM.Tests.FrontServers
             SystemConfig.SetValue(CONFIG_KEY.MG_CTRL_PORT, CsPort);
             SystemConfig.SetValue("MacAddress", MacAddress);
             SystemConfig.SetValue("MGNIC1", "127.0.0.1");
+            SystemConfig.SetValue("SMAddress", "127.0.0.1");
+            SystemConfig.SetValue("SMPort", SystemManager.Port);
+            SystemConfig.SetValue("MediaGatewayUuid", GatewayProcess.GatewayUuid);
+            SystemConfig.SetValue("MediaGatewayPassword", GatewayProcess.GatewaySecret);
 
-            // What SmClientMan passes on after logging in to the System Manager.
-            GlobalValue.ManagementServerVersion = DomainVersion;
-            GlobalValue.ManagementServerReady = true;
-            Guid group = Guid.NewGuid();
-            var accounts = new Dictionary<string, UserAccountInfo.UserAccount>();
-            accounts[User] = new UserAccountInfo.UserAccount { Id = User, Password = StrongPW.EncryptPassword(Password), UserType = USER_TYPE.SSM, UserGroupUuid = group };
-            UserInfo.UpdateUserAccount(accounts);
-            UserInfo.UpdateUserGroupInfo(new Dictionary<Guid, ulong> { { group, (ulong)(USER_CAP.LIVE | USER_CAP.PLAYBACK) } });
-            Recorder recorder = new Recorder(RecorderUuid, DomainUuid, RECORDER_TYPE.NONE);
-            recorder.NetInfo.SetAddress(ADDRESS_TYPE.DEVICE_IPv4, "127.0.0.1");
-            CameraEx camera = new CameraEx(CameraUuid, RecorderUuid);
-            Units.inst().AddChannel(recorder);
-            Units.inst().AddChannel(camera);
-
-            // Service1.Initialize's joins of the front servers.
+            // Service1.Initialize's joins of the hub, the device layer, the System Manager client
+            // and the Cs server.
             Hub = SystemMan.GetInstance();
             Devices = new DeviceMan();
+            Sm = new SmClientMan();
             Cs = new CsServerMan();
+            Hub.AcceptInput(Sm.GetInput(MAN_TYPE.MAN_TYPE_DATA_SERVICE));
             Hub.AcceptInput(Cs.GetInput(MAN_TYPE.MEDIA_SERVER_MAN_MAIN));
             Devices.AcceptInput(Hub.GetInput(MAN_TYPE.VIEW));
+            Sm.AcceptInput(Hub.GetInput(MAN_TYPE.CMS));
             IManInput toSessions = new DllSystemMan.ISystemInput(Hub, MAN_TYPE.SESSION);
             Hub.AddInput(toSessions);
             Cs.AcceptInput(toSessions);
 
             Hub.ServiceStart();
             Devices.ServiceStart();
+            Sm.ServiceStart();
             Cs.ServiceStart();
 
-            // The domain SmClientMan hands to the Cs server (its logins are checked against it).
-            RequestObj domain = new RequestObj(REQ_TYPE.REQ_ADD_OBJECT, SUB_REQ_TYPE.SUB_DOMAIN);
-            domain.m_lstData.Add(new Domain(DomainUuid, Guid.Empty));
-            Cs.Request(ref domain);
+            // SmClientMan logs in on its own thread; the hub stores what it hands over.
+            GatewayProcess.WaitFor(() => Sm.IsLoggedIn && Units.inst().GetChannel(Camera2Uuid) != null, 30);
         }
 
         public void Dispose()
         {
             Cs.ServiceStop();
+            Sm.ServiceStop();
+            SystemManager.Dispose();
             // The hub and the device layer stay up: SystemMan is the process's singleton and the
             // camera SDK service is shared, other test classes join them again (as Initialize
             // does once per process).
