@@ -412,9 +412,9 @@ namespace RENSATO.SSM.Libraries.DataStructure
         RES_FAIL = 12085,
         RES_REJECT = 12086,
         RQ_CALLBACK = 12087,
-        RQ_SUB_CONTROL_CAMERA_DELETE = 12088,
-        RQ_SUB_CONTROL_DEV_DISCONNECT = 12089,
-        RQ_SUB_CONTROL_NVR_DISCONNECT = 12090,
+        RQ_SUB_CONTROL_CAMERA_DELETE = CAMERA_REGIST, // 014 SystemMan.Response: the sub-commands Req_DeleteObject routes
+        RQ_SUB_CONTROL_DEV_DISCONNECT = DEVICE_CONNECT,
+        RQ_SUB_CONTROL_NVR_DISCONNECT = DEVICE_REGIST,
         SEARCH_ALL = SUPPORT_CHANNEL_LIST, // 008 status: the unit list (014 Req_GetObject)
         SEARCH_STATUS_BYUUID = 12092,
         SERVER_INFO = 12093,

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using RENSATO.SSM.Libraries.DataStructure;
 using SSM.Tests.GatewayService;
 using Xunit;
 
@@ -75,7 +76,7 @@ namespace SSM.Tests.SunapiServer
         }
 
         /// <summary>The gateway hub logged the request and its answer for the command named.</summary>
-        private void AssertGatewayAnswered(string command, string result)
+        private void AssertGatewayAnswered(REQ_TYPE command, RES_CODE result)
         {
             string answer = "[RES2] [CMD(" + command + "/NONE),";
             GatewayProcess.WaitFor(() =>
@@ -101,7 +102,7 @@ namespace SSM.Tests.SunapiServer
             // connected camera session (no licence, no connect) and 025 maps the failure to 612.
             var stop = Admin("ptzcontrol.cgi?msubmenu=stop&action=control&Channel=1&OperationType=All");
             Assert.Contains("Error Code: 612", stop.Body);
-            AssertGatewayAnswered("REQ_DATA_SYSTEM_CONTROL", "NOT_FOUND_CHANNEL");
+            AssertGatewayAnswered(REQ_TYPE.REQ_DATA_SYSTEM_CONTROL, RES_CODE.NOT_FOUND_CHANNEL);
 
             Assert.Equal("OK", Admin("ptzcontrol.cgi?msubmenu=preset&action=control&Channel=1&Preset=1").Body.Trim());
         }
@@ -114,13 +115,13 @@ namespace SSM.Tests.SunapiServer
             var presets = Admin("ptzconfig.cgi?msubmenu=preset&action=view");
             Assert.Equal(200, presets.Status);
             Assert.DoesNotContain("Channel.", presets.Body);
-            AssertGatewayAnswered("REQ_GET", "NOT_FOUND_CHANNEL");
+            AssertGatewayAnswered(REQ_TYPE.REQ_GET, RES_CODE.NOT_FOUND_CHANNEL);
 
             Assert.StartsWith("NG", Admin("image.cgi?msubmenu=focus&action=control&Channel=1&Focus=10").Body);
-            AssertGatewayAnswered("RequestImageFocusControl", "NOT_SUPPORT");
+            AssertGatewayAnswered(REQ_TYPE.RequestImageFocusControl, RES_CODE.NOT_SUPPORT);
 
             Assert.Contains("Error Code: 607", Admin("io.cgi?msubmenu=alarmoutput&action=control&AlarmOutput.1.State=On").Body);
-            AssertGatewayAnswered("MANUAL_CTRL_PIPE_ALARM", "NOT_SUPPORT");
+            AssertGatewayAnswered(REQ_TYPE.MANUAL_CTRL_PIPE_ALARM, RES_CODE.NOT_SUPPORT);
         }
     }
 }

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Concurrent;
+using DllSmClientMan;
+using DllSystemMan;
+using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
+using RENSATO.SSM.Libraries.DataStructure.IManager;
+using RENSATO.SSM.MediaServer.Library.DataCenter;
+using mediaserver.deviceold;
+using mediaserver.service;
+using mediaserver.weldelor.objects;
+using mediaserver.weldelor.units;
+using Xunit;
+
+namespace SSM.Tests.GatewayService
+{
+    /// <summary>A front manager of the hub in the RTSP server's place (a type no other in-process fixture joins): it sends requests and keeps the answers.</summary>
+    public class TestFrontMan : BaseMan
+    {
+        public readonly BlockingCollection<RequestObj> Answers = new BlockingCollection<RequestObj>();
+        public readonly IManInput Input;
+
+        public TestFrontMan()
+        {
+            m_nManType = MAN_TYPE.RTSPSERVER_MAN;
+            Input = new FrontInput(this);
+        }
+
+        /// <summary>Sends as CsServerMan.RequestEx does: this manager pushed as requestor, the hub's input called.</summary>
+        public RequestObj Send(RequestObj req, int millis = 10000)
+        {
+            req.m_nSeqID = CommUtil.GetNextSeqID();
+            req.PushRequestor(m_nManType);
+            Input.Request(ref req);
+            DateTime until = DateTime.UtcNow.AddMilliseconds(millis);
+            while (DateTime.UtcNow < until)
+            {
+                if (Answers.TryTake(out RequestObj answer, 100) && answer.m_nSeqID == req.m_nSeqID) return answer;
+            }
+            throw new TimeoutException("no answer to " + req.m_nCommand + "/" + req.m_nSubCommand);
+        }
+
+        public override int AcceptInput(IManInput Input) { return 0; }
+        public override int ServiceStart() { return 0; }
+        public override int ServiceStop() { return 0; }
+        public override int Request(ref RequestObj ReqObj) { return 0; }
+        public override int OnResponse(RequestObj ResObj) { Answers.Add(ResObj); return 0; }
+        public override int OnEvent(EventObj EvtObj) { return 0; }
+
+        private class FrontInput : IManInput
+        {
+            public FrontInput(TestFrontMan man) : base(man) { m_nManType = MAN_TYPE.RTSPSERVER_MAN; }
+            public override int OnResponse(RequestObj ResObj) { return ((TestFrontMan)m_BaseMan).OnResponse(ResObj); }
+            public override int OnEvent(EventObj EvtObj) { return ((TestFrontMan)m_BaseMan).OnEvent(EvtObj); }
+        }
+    }
+
+    /// <summary>
+    /// The hub joined as Service1.Initialize joins it: SystemMan with the device manager on its VIEW
+    /// input and the System Manager client on its CMS input, a front manager accepted as an input.
+    /// </summary>
+    public class GatewayHubFixture : IDisposable
+    {
+        public readonly SystemMan Sys = SystemMan.GetInstance();
+        public readonly DeviceMan Dev = new DeviceMan();
+        public readonly SmClientMan Sm = new SmClientMan();
+        public readonly TestFrontMan Front = new TestFrontMan();
+
+        public GatewayHubFixture()
+        {
+            Sys.AcceptInput(Front.Input);
+            Dev.AcceptInput(Sys.GetInput(MAN_TYPE.VIEW));
+            Sm.AcceptInput(Sys.GetInput(MAN_TYPE.CMS));
+            Lombok.start();
+            if (Sys.Status == SERVICE_STATUS.SERVICE_STOPPED) Sys.ServiceStart();
+            Dev.ServiceStart();
+        }
+
+        public void Dispose()
+        {
+            Dev.ServiceStop();
+            Dev.Release();
+        }
+    }
+
+    /// <summary>Answers that come back to SystemMan reach the Res_* handler of the request that went out.</summary>
+    public class EnumJoinTests : IClassFixture<GatewayHubFixture>
+    {
+        private readonly GatewayHubFixture f;
+
+        public EnumJoinTests(GatewayHubFixture fixture)
+        {
+            f = fixture;
+        }
+
+        [Fact]
+        public void CameraDeleteIsAnsweredThroughResCameraDelete()
+        {
+            if (GlobalValue.RecordingServerUuid == Guid.Empty) GlobalValue.RecordingServerUuid = Guid.NewGuid();
+            if (Units.inst().GetChannel(GlobalValue.RecordingServerUuid) == null)
+                Units.inst().AddChannel(new BaseComponent(GlobalValue.RecordingServerUuid, Guid.Empty, CHANNEL_TYPE.RECORDING_SERVER));
+            Camera camera = new Camera(Guid.NewGuid(), GlobalValue.RecordingServerUuid);
+            camera.m_strDeviceID = "delete-" + camera.Uuid;
+            Units.inst().AddChannel(camera);
+
+            RequestObj delete = new RequestObj(REQ_TYPE.DELETE_OBJECT, SUB_REQ_TYPE.CAMERA_REGIST);
+            delete.m_lstData.Add(camera);
+            RequestObj answer = f.Front.Send(delete);
+
+            // Req_CameraDelete removed the channel; Res_CameraDelete took the device layer's answer,
+            // passed it to the System Manager side (m_nParam 3) and answered the requester on its return.
+            Assert.Null(Units.inst().GetChannel(camera.Uuid));
+            Assert.Equal(REQ_TYPE.DELETE_OBJECT, answer.m_nCommand);
+            Assert.Equal(3, answer.m_nParam);
+        }
+    }
+}
