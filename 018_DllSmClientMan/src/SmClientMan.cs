@@ -99,16 +99,14 @@ namespace DllSmClientMan
             RequestObj req = ReqObj;
             switch (req.m_nCommand)
             {
-                case REQ_TYPE.DELETE_OBJECT:
+                case REQ_TYPE.DELETE_OBJECT:     // = DEVICE_DELETE
                     if (req.m_nSubCommand == SUB_REQ_TYPE.CAMERA_REGIST)
                         return Serve(req, () => DeleteChannels(req));
-                    break;
-                case REQ_TYPE.CAMERA_DISCONNECT:
-                    return OnResponseEx(req);
-                case REQ_TYPE.DEVICE_DELETE:
                     if (req.m_nSubCommand == SUB_REQ_TYPE.DEVICE_REGIST)
                         return Serve(req, () => DeleteComponent(req));
                     break;
+                case REQ_TYPE.CAMERA_DISCONNECT:
+                    return OnResponseEx(req);
                 case REQ_TYPE.ADD_OBJECT:
                     if (req.m_nSubCommand == SUB_REQ_TYPE.DEVICE_REGISTRATION)
                         return Serve(req, () => RegisterComponent(req));

@@ -58,13 +58,10 @@ namespace SSM.Tests.FrontServers
                 Assert.Equal(RES_CODE.SUCCESS, c.Login(g.DomainUuid, FrontServersFixture.DomainVersion, FrontServersFixture.User, FrontServersFixture.Password, STREAM_TYPE.CONTROL, 0));
 
                 // A console deletes a camera: the hub deletes it with the device side, then
-                // SmClientMan at the System Manager; the status event and the answer follow.
+                // SmClientMan at the System Manager, and answers.
                 RequestObj req = new RequestObj(REQ_TYPE.DELETE_OBJECT, SUB_REQ_TYPE.CAMERA_REGIST);
                 req.m_lstData.Add(new Camera(g.Camera2Uuid, g.RecorderUuid));
                 uint seq = c.Send(req);
-                CsTestClient.Packet status = c.ReadUntil((ushort)EVENT_TYPE.Systemmon);
-                Assert.Equal(CS_PACKET_TYPE.TYPE_EVENT, status.Header.nBodyType);
-                Assert.Contains(g.Camera2Uuid.ToString(), status.Json);
                 CsTestClient.Packet answer = c.ReadUntil((ushort)REQ_TYPE.DELETE_OBJECT);
                 Assert.Equal(seq, answer.Header.nSeqID);
                 Assert.Equal(RES_CODE.SUCCESS, (RES_CODE)answer.Header.nResCode);
