@@ -46,68 +46,49 @@ namespace SSM.Tests.FrontServers
         public readonly Guid Camera2Uuid = Guid.Parse("c0000000-0000-0000-0000-000000000002");
         public readonly int CsPort;
 
-        public readonly SystemManagerInProcess SystemManager = new SystemManagerInProcess();
+        /// <summary>The port the RTSP camera of RtspClientTests listens on (NVR-1's RTSP port in the data).</summary>
+        public readonly int RecorderRtspPort = FreeTcpPort();
+
+        public readonly SmClientJoin SmClient;
         public readonly SystemMan Hub;
         public readonly DeviceMan Devices;
-        public readonly SmClientMan Sm;
         public readonly CsServerMan Cs;
-
-        private readonly string m_ConfigPath;
-        private readonly string m_ConfigBefore;
-        private readonly MODEL_TYPE m_OldModelType;
 
         public FrontServersFixture()
         {
             CsPort = FreeTcpPortPair();
 
-            m_OldModelType = CommUtil.GetModelType();
-            CommUtil.SetModelType(MODEL_TYPE.MEDIA_SERVER);
-            m_ConfigPath = Path.Combine(CommUtil.GetInstPathRegValue(), "config.ini");
-            m_ConfigBefore = File.Exists(m_ConfigPath) ? File.ReadAllText(m_ConfigPath) : null;
+            // Service1.Initialize's joins of the hub, the System Manager client, the device layer
+            // and the Cs server.
+            Hub = SystemMan.GetInstance();
+            SmClient = new SmClientJoin(Hub, data => data["recorders"][0]["networkInfo"]["portList"]["rtspPort"] = RecorderRtspPort);
             SystemConfig.SetValue(CONFIG_KEY.MG_CTRL_PORT, CsPort);
             SystemConfig.SetValue("MacAddress", MacAddress);
             SystemConfig.SetValue("MGNIC1", "127.0.0.1");
-            SystemConfig.SetValue("SMAddress", "127.0.0.1");
-            SystemConfig.SetValue("SMPort", SystemManager.Port);
-            SystemConfig.SetValue("MediaGatewayUuid", GatewayProcess.GatewayUuid);
-            SystemConfig.SetValue("MediaGatewayPassword", GatewayProcess.GatewaySecret);
-
-            // Service1.Initialize's joins of the hub, the device layer, the System Manager client
-            // and the Cs server.
-            Hub = SystemMan.GetInstance();
             Devices = new DeviceMan();
-            Sm = new SmClientMan();
             Cs = new CsServerMan();
-            Hub.AcceptInput(Sm.GetInput(MAN_TYPE.MAN_TYPE_DATA_SERVICE));
             Hub.AcceptInput(Cs.GetInput(MAN_TYPE.MEDIA_SERVER_MAN_MAIN));
             Devices.AcceptInput(Hub.GetInput(MAN_TYPE.VIEW));
-            Sm.AcceptInput(Hub.GetInput(MAN_TYPE.CMS));
             IManInput toSessions = new DllSystemMan.ISystemInput(Hub, MAN_TYPE.SESSION);
             Hub.AddInput(toSessions);
             Cs.AcceptInput(toSessions);
 
             Hub.ServiceStart();
             Devices.ServiceStart();
-            Sm.ServiceStart();
             Cs.ServiceStart();
-
             // SmClientMan logs in on its own thread; the hub stores what it hands over.
-            GatewayProcess.WaitFor(() => Sm.IsLoggedIn && Units.inst().GetChannel(Camera2Uuid) != null, 30);
+            SmClient.Start(() => Units.inst().GetChannel(Camera2Uuid) != null);
         }
+
+        public SystemManagerInProcess SystemManager { get { return SmClient.SystemManager; } }
 
         public void Dispose()
         {
             Cs.ServiceStop();
-            Sm.ServiceStop();
-            SystemManager.Dispose();
+            SmClient.Dispose();
             // The hub and the device layer stay up: SystemMan is the process's singleton and the
             // camera SDK service is shared, other test classes join them again (as Initialize
             // does once per process).
-            if (m_ConfigBefore == null)
-                File.Delete(m_ConfigPath);
-            else
-                File.WriteAllText(m_ConfigPath, m_ConfigBefore);
-            CommUtil.SetModelType(m_OldModelType);
         }
 
         public static int FreeTcpPort()

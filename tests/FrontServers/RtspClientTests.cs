@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Reflection;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using DllRtspClientMan;
+using DllSystemMan;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using RENSATO.SSM.Libraries.DataStructure;
@@ -18,46 +21,38 @@ using MediaReq = mediaserver.weldelor.objects.MediaReq;
 namespace SSM.Tests.FrontServers
 {
     /// <summary>
-    /// The RTSP client manager (004) the hub hands camera media opens of RTSP protocol to: it
-    /// opens a session to the camera, runs OPTIONS..PLAY with multicast SETUP and reports the
-    /// camera's multicast group. The camera here is a loopback RTSP listener of the test.
+    /// The RTSP client manager (004) that SystemMan owns and hands camera media opens of RTSP
+    /// protocol to (SendRequest's MEDIA_OPEN case, after the licence gate): it opens a session to the
+    /// camera's device, authenticates with the device account SmClientMan loaded from the System
+    /// Manager, runs OPTIONS..PLAY with multicast SETUP and reports the camera's multicast group.
+    /// The device is the data file's NVR-1 (its RTSP port set to a loopback listener of the test).
     /// </summary>
     [Collection("FrontServers")]
     public class RtspClientTests
     {
-        // The gateway state (management server ready) of the joined managers.
+        private readonly FrontServersFixture g;
+
         public RtspClientTests(FrontServersFixture fixture)
         {
+            g = fixture;
         }
 
-        private class Hub : BaseMan
+        /// <summary>A front manager joined to the hub (the hub broadcasts this event to its fronts).</summary>
+        private class FrontInput : IManInput
         {
-            public readonly BlockingCollection<RequestObj> Responses = new BlockingCollection<RequestObj>();
             public readonly BlockingCollection<EventObj> Events = new BlockingCollection<EventObj>();
-            public override int AcceptInput(IManInput Input) { return 0; }
-            public override int ServiceStart() { return 0; }
-            public override int ServiceStop() { return 0; }
-            public override int Request(ref RequestObj ReqObj) { return 0; }
-            public override int OnResponse(RequestObj ResObj) { Responses.Add(ResObj); return 0; }
+            public FrontInput() { m_nManType = MAN_TYPE.RTSPSERVER_MAN; }
+            public override int OnResponse(RequestObj ResObj) { return 0; }
             public override int OnEvent(EventObj EvtObj) { Events.Add(EvtObj); return 0; }
         }
 
         [Fact]
-        public void MediaOpenStartsACameraSessionAndReportsItsMulticastGroup()
+        public void MediaOpenAuthenticatesWithTheLoadedAccountAndReportsTheMulticastGroup()
         {
-            TcpListener camera = new TcpListener(IPAddress.Loopback, 0);
+            TcpListener camera = new TcpListener(IPAddress.Loopback, g.RecorderRtspPort);
             camera.Start();
-            int port = ((IPEndPoint)camera.LocalEndpoint).Port;
-            Guid deviceUuid = Guid.NewGuid(), cameraUuid = Guid.NewGuid();
-            Recorder device = new Recorder(deviceUuid, Guid.Empty, RECORDER_TYPE.NONE);
-            device.NetInfo.SetAddress(ADDRESS_TYPE.DEVICE_IPv4, "127.0.0.1");
-            device.NetInfo.SetPort(ADDRESS_TYPE.RTSP, (ushort)port);
-            device.NetInfo.m_strID = "admin";
-            device.NetInfo.m_strPassword = StrongPW.EncryptPassword("cam1234");
-            Units.inst().AddChannel(device);
-            Units.inst().AddChannel(new RENSATO.SSM.MediaServer.Library.DataCenter.CameraEx(cameraUuid, deviceUuid));
-
-            string[] asked = new string[4];
+            string[] asked = new string[5];
+            string authorization = null;
             Thread cam = new Thread(() =>
             {
                 using (TcpClient c = camera.AcceptTcpClient())
@@ -68,15 +63,25 @@ namespace SSM.Tests.FrontServers
                         string req = ReadRequest(s);
                         asked[i] = req.Substring(0, req.IndexOf(' '));
                         string cseq = req.Substring(req.IndexOf("CSeq: ") + 6).Split('\r')[0];
-                        string reply = "RTSP/1.0 200 OK\r\nCSeq: " + cseq + "\r\n";
-                        if (asked[i] == "DESCRIBE")
+                        string reply;
+                        if (i == 0)
                         {
-                            string sdp = "v=0\r\nc=IN IP4 239.1.2.3/16\r\nm=video 6000 RTP/AVP 98\r\na=control:rtsp://127.0.0.1/multicast/trackID=v\r\n";
-                            reply += "Content-Type: application/sdp\r\nContent-Length: " + sdp.Length + "\r\n\r\n" + sdp;
+                            // The camera asks for its account first.
+                            reply = "RTSP/1.0 401 Unauthorized\r\nCSeq: " + cseq + "\r\nWWW-Authenticate: Digest realm=\"cam\", nonce=\"n0nce\"\r\n\r\n";
                         }
                         else
                         {
-                            reply += (asked[i] == "SETUP" ? "Session: 4711;timeout=60\r\n" : "") + "\r\n";
+                            if (i == 1) authorization = req;
+                            reply = "RTSP/1.0 200 OK\r\nCSeq: " + cseq + "\r\n";
+                            if (asked[i] == "DESCRIBE")
+                            {
+                                string sdp = "v=0\r\nc=IN IP4 239.1.2.3/16\r\nm=video 6000 RTP/AVP 98\r\na=control:rtsp://127.0.0.1/multicast/trackID=v\r\n";
+                                reply += "Content-Type: application/sdp\r\nContent-Length: " + sdp.Length + "\r\n\r\n" + sdp;
+                            }
+                            else
+                            {
+                                reply += (asked[i] == "SETUP" ? "Session: 4711;timeout=60\r\n" : "") + "\r\n";
+                            }
                         }
                         byte[] b = Encoding.ASCII.GetBytes(reply);
                         s.Write(b, 0, b.Length);
@@ -87,26 +92,41 @@ namespace SSM.Tests.FrontServers
             cam.IsBackground = true;
             cam.Start();
 
-            Hub hub = new Hub();
-            RtspClientMan man = new RtspClientMan(hub);
+            FrontInput front = new FrontInput();
+            g.Hub.AcceptInput(front);
+            // SystemMan's own RTSP client manager, entered as SendRequest enters it after the gate.
+            RtspClientMan man = (RtspClientMan)typeof(SystemMan).GetField("_rtspClientMan", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.Hub);
+            RequestObj answer = null;
+            ManualResetEventSlim answered = new ManualResetEventSlim();
             RequestObj open = new RequestObj(REQ_TYPE.MEDIA_OPEN);
-            open.m_lstData.Add(new MediaReq { Uuid = cameraUuid, m_nProfile = 2, m_nPtclType = MEDIA_PROTOCOL_TYPE.RTSP });
+            open.m_nSeqID = CommUtil.GetNextSeqID();
+            open.funcOnResponse = res => { answer = res; answered.Set(); return 0; };
+            open.m_lstData.Add(new MediaReq { Uuid = g.CameraUuid, m_nProfile = 2, m_nPtclType = MEDIA_PROTOCOL_TYPE.RTSP });
             man.Request(ref open);
 
-            RequestObj answer;
-            Assert.True(hub.Responses.TryTake(out answer, 5000));
+            Assert.True(answered.Wait(10000), "no answer to MEDIA_OPEN");
             uint mediaID = ((MediaReq)answer.m_lstData[0]).m_nMediaID;
             Assert.NotEqual(0u, mediaID);
             Assert.True(man.ContainMediaID(mediaID));
 
-            EventObj evt;
-            Assert.True(hub.Events.TryTake(out evt, 10000));
-            Assert.Equal(EVENT_TYPE.EVT_ADD_VIDEO_MULTICAST, evt.m_nCommand);
+            EventObj evt = null;
+            DateTime until = DateTime.UtcNow.AddSeconds(10);
+            while (evt == null && DateTime.UtcNow < until)
+                if (front.Events.TryTake(out EventObj e, 100) && e.m_nCommand == EVENT_TYPE.EVT_ADD_VIDEO_MULTICAST) evt = e;
+            Assert.NotNull(evt);
             MulticastInfo info = (MulticastInfo)evt.m_lstData[0];
             Assert.Equal("239.1.2.3", info.m_strMulticastIP);
             Assert.Equal(6000, info.m_nMulticastPort);
             Assert.Equal(mediaID, info.m_nMediaID);
-            Assert.Equal(new[] { "OPTIONS", "DESCRIBE", "SETUP", "PLAY" }, asked);
+            Assert.Equal(new[] { "OPTIONS", "OPTIONS", "DESCRIBE", "SETUP", "PLAY" }, asked);
+
+            // The account is the recorder's of the System Manager's data (admin/admin1234): the id
+            // as a name, the password decrypted from the form the System Manager sends it in.
+            string uri = Regex.Match(authorization, "uri=\"([^\"]*)\"").Groups[1].Value;
+            string ha1 = CsTestClient.Md5("admin:cam:admin1234");
+            string expected = CsTestClient.Md5(ha1 + ":n0nce:" + CsTestClient.Md5("OPTIONS:" + uri));
+            Assert.Contains("username=\"admin\"", authorization);
+            Assert.Contains("response=\"" + expected + "\"", authorization);
             camera.Stop();
         }
 
