@@ -14,6 +14,8 @@ using mediaserver.service;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using XNSHelper;
+using Newtonsoft.Json.Linq;
+using SSM.Tests.GatewayService;
 using Xunit;
 using MediaReq = mediaserver.weldelor.objects.MediaReq;
 
@@ -58,32 +60,70 @@ namespace SSM.Tests.DeviceLayer
 
     /// <summary>
     /// The hub and the device layer joined as Service1.Initialize joins them: SystemMan (singleton)
-    /// with DeviceMan on its VIEW (= CONTROL) input, the recorder started (Lombok.start) and both
-    /// managers started. Requests enter through SystemMan.RequestEx to the device manager, the call
-    /// SystemMan's own handlers make once a request passed its checks (its licence gate stays in
-    /// force and refuses connects and media without a licence).
+    /// with DeviceMan on its VIEW (= CONTROL) input and the System Manager client SmClientMan on its
+    /// CMS input, the recorder started (Lombok.start) and the managers started. The cameras are the
+    /// System Manager's (the stand-in in this process, its data given here: one recorder per stand-in
+    /// camera on 127.0.0.1), loaded into the hub by SmClientMan. Requests enter through
+    /// SystemMan.RequestEx to the device manager, the call SystemMan's own handlers make once a
+    /// request passed its checks (its licence gate stays in force and refuses connects and media
+    /// without a licence). The hub's device events for the System Manager client are watched by a
+    /// front joined beside it (Front).
     /// </summary>
     public class DeviceLayerFixture : IDisposable
     {
+        private const int CameraCount = 12;
         public readonly SystemMan Sys;
         public readonly DeviceMan Dev;
+        public readonly SmClientJoin SmClient;
         public readonly TestFrontInput Front = new TestFrontInput();
-        private static int _nextPort = 47000 + new Random().Next(2000);
+        private readonly int _firstPort = 47000 + new Random().Next(2000);
+        private int _nextCamera;
 
         public DeviceLayerFixture()
         {
             Sys = SystemMan.GetInstance();
             Dev = new DeviceMan();
+            SmClient = new SmClientJoin(Sys, CameraData);
             // VIEW and CONTROL name the device manager (021 MAN_TYPE), so one input serves both.
             Dev.AcceptInput(Sys.GetInput(MAN_TYPE.VIEW));
             Sys.AcceptInput(Front);
             Lombok.start();
             Sys.ServiceStart();
             Dev.ServiceStart();
+            SmClient.Start(() => Units.inst().GetChannel(CameraUuid(CameraCount - 1)) != null);
+        }
+
+        private static Guid CameraUuid(int i) { return new Guid(0x7e000000 + i, 0, 0, new byte[8]); }
+        private static Guid DeviceUuid(int i) { return new Guid(0x7d000000 + i, 0, 0, new byte[8]); }
+
+        /// <summary>The System Manager's data: the gateway's recorders, one stand-in camera each.</summary>
+        private void CameraData(JObject data)
+        {
+            JArray recorders = new JArray(), channels = new JArray();
+            for (int i = 0; i < CameraCount; i++)
+            {
+                JObject recorder = (JObject)data["recorders"][0].DeepClone();
+                recorder["guid"] = DeviceUuid(i).ToString();
+                recorder["name"] = "Device " + i;
+                recorder["recorderType"] = 0;
+                recorder["deviceId"] = "device-" + i;
+                recorders.Add(recorder);
+                JObject camera = (JObject)data["channels"][0].DeepClone();
+                camera["guid"] = CameraUuid(i).ToString();
+                camera["parentGuid"] = camera["componentGuid"] = DeviceUuid(i).ToString();
+                camera["name"] = "Stand-in camera " + i;
+                camera["deviceId"] = "device-" + i;
+                camera["networkInfo"]["portList"]["tcpPort"] = _firstPort + i;
+                camera["networkInfo"]["password"] = "";
+                channels.Add(camera);
+            }
+            data["recorders"] = recorders;
+            data["channels"] = channels;
         }
 
         public void Dispose()
         {
+            SmClient.Dispose();
             Dev.ServiceStop();
             Dev.Release();
         }
@@ -101,16 +141,12 @@ namespace SSM.Tests.DeviceLayer
             return answer;
         }
 
-        /// <summary>A stand-in camera on 127.0.0.1 (new port), its device and camera units, connected.</summary>
+        /// <summary>The next camera SmClientMan loaded, its stand-in camera on 127.0.0.1 running, connected.</summary>
         public Camera ConnectNewCamera()
         {
-            int port = Interlocked.Increment(ref _nextPort);
-            StandInCamera.Add("127.0.0.1", port, 1);
-            BaseComponent device = new BaseComponent(Guid.NewGuid(), Guid.Empty, CHANNEL_TYPE.MEDIA_DEVICE);
-            Camera camera = new Camera(Guid.NewGuid(), device.Uuid);
-            camera.NetInfo.SetAddress(ADDRESS_TYPE.MANAGE, "127.0.0.1", (ushort)port);
-            Units.inst().AddChannel(device);
-            Units.inst().AddChannel(camera);
+            int i = Interlocked.Increment(ref _nextCamera) - 1;
+            Camera camera = (Camera)Units.inst().GetChannel(CameraUuid(i));
+            StandInCamera.Add("127.0.0.1", camera.NetInfo.GetPort(ADDRESS_TYPE.MANAGE), 1);
 
             RequestObj answer = Send(Req(REQ_TYPE.CAMERA_CONNECT, camera));
             Assert.Equal(RES_CODE.OK, answer.m_nResCode);
