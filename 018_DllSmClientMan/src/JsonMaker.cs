@@ -202,7 +202,7 @@ namespace DllSmClientMan
         {
             SmComponentRegisterQuery sRegQuery = new SmComponentRegisterQuery();
 
-            sRegQuery.type = (int)type;
+            sRegQuery.type = ToUnitType(type);
             sRegQuery.oid = strOID;
 
             return JsonConvert.SerializeObject(sRegQuery, Formatting.Indented, m_JsonSerializerSettings);

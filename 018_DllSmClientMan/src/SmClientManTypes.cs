@@ -59,6 +59,18 @@ namespace DllSmClientMan
 
     partial class JsonMaker
     {
+        /// <summary>The server's UNIT_TYPE code of a gateway unit kind (the reverse of JsonParser.ToChannelType).</summary>
+        private static long ToUnitType(CHANNEL_TYPE type)
+        {
+            switch (type)
+            {
+                case CHANNEL_TYPE.MEDIAGATEWAY: return (long)UNIT_TYPE.MEDIA_GATEWAY;
+                case CHANNEL_TYPE.RECORDER: return (long)UNIT_TYPE.RECORDER;
+                case CHANNEL_TYPE.CAMERA: return (long)UNIT_TYPE.CAMERA;
+                default: return (long)type;
+            }
+        }
+
         /// <summary>The channel fields the SM channel model carries for a gateway channel.</summary>
         private SmChannel ConvertToSmChannel(BaseChannel channel)
         {

@@ -15,6 +15,7 @@ using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 using SSM.Tests.GatewayService;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace SSM.Tests.FrontServers
@@ -42,6 +43,7 @@ namespace SSM.Tests.FrontServers
         public readonly Guid DomainUuid = Guid.Parse("d0000000-0000-0000-0000-000000000001");
         public readonly Guid GatewayUuid = Guid.Parse(GatewayProcess.GatewayUuid);
         public readonly Guid RecorderUuid = Guid.Parse("b0000000-0000-0000-0000-000000000001");
+        public readonly Guid Recorder2Uuid = Guid.Parse("b0000000-0000-0000-0000-000000000002");
         public readonly Guid CameraUuid = Guid.Parse("c0000000-0000-0000-0000-000000000001");
         public readonly Guid Camera2Uuid = Guid.Parse("c0000000-0000-0000-0000-000000000002");
         public readonly int CsPort;
@@ -61,7 +63,16 @@ namespace SSM.Tests.FrontServers
             // Service1.Initialize's joins of the hub, the System Manager client, the device layer
             // and the Cs server.
             Hub = SystemMan.GetInstance();
-            SmClient = new SmClientJoin(Hub, data => data["recorders"][0]["networkInfo"]["portList"]["rtspPort"] = RecorderRtspPort);
+            SmClient = new SmClientJoin(Hub, data =>
+            {
+                data["recorders"][0]["networkInfo"]["portList"]["rtspPort"] = RecorderRtspPort;
+                // A second recorder, without cameras (the device delete test deletes it).
+                JObject second = (JObject)data["recorders"][0].DeepClone();
+                second["guid"] = Recorder2Uuid.ToString();
+                second["name"] = "NVR-2";
+                second["recorderType"] = 0;
+                ((JArray)data["recorders"]).Add(second);
+            });
             SystemConfig.SetValue(CONFIG_KEY.MG_CTRL_PORT, CsPort);
             SystemConfig.SetValue("MacAddress", MacAddress);
             SystemConfig.SetValue("MGNIC1", "127.0.0.1");
