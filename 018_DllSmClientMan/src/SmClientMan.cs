@@ -253,7 +253,7 @@ namespace DllSmClientMan
 
         private void PutDdns(DDNSStubModel ddns)
         {
-            if (!IsLoggedIn) return;
+            if (m_WebService == null) return;
             DDNSStubModel response = null;
             HTTP_STATUS_CODE res = m_WebService.PUT_COMPONENT_DDNS(GlobalValue.MediaGatewayUuid, "status", ddns, ref response);
             if (res != HTTP_STATUS_CODE.HTTP_OK) log.errorf("SmClientMan: DDNS report to the System Manager failed ({0})", res);

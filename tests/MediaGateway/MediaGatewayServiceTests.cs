@@ -26,6 +26,7 @@ namespace SSM.Tests.GatewayService
     public class MediaGatewayServiceTests : IClassFixture<MediaGatewayFixture>
     {
         private const string Camera1 = "c0000000-0000-0000-0000-000000000001";
+        private const string Recorder = "b0000000-0000-0000-0000-000000000001";
         private readonly GatewayProcess m_Gw;
 
         public MediaGatewayServiceTests(MediaGatewayFixture fixture) { m_Gw = fixture.Gateway; }
@@ -52,6 +53,32 @@ namespace SSM.Tests.GatewayService
             Assert.Contains("NVR-1", names);
             Assert.Contains("Camera 1", names);
             Assert.Contains("Camera 2", names);
+        }
+
+        [Fact]
+        public void LoginAsksTheLicenceAndTheGateRefusesTheLoadedDevice()
+        {
+            // The stand-in lists no licence; the hub takes the empty (invalid) licence, and the
+            // recorder SmClientMan hands it to connect is refused at the hub's licence gate.
+            GatewayProcess.WaitFor(() => m_Gw.ReadLogs().Contains("UUID(" + Recorder + ") RES(NOT_SUPPORT)"), 30);
+            string log = m_Gw.ReadLogs();
+            Assert.Contains("GET /v3/license -> 200", m_Gw.Output);
+            Assert.Contains("SmClientMan: licence list (HTTP_OK, 0 entries): no licence for this gateway", log);
+            Assert.Contains("UpdateLicense : CurrentLicenseFeature()", log);
+            Assert.Contains("SmClientMan: device " + Recorder + " (NVR-1) handed to the hub to connect", log);
+            Assert.Contains(": refused, no valid licence", log);
+        }
+
+        [Fact]
+        public void StatusShowsTheCamerasPtzAndAudioFlagsFromTheData()
+        {
+            JObject status = Cgi("msubmenu=status");
+            JToken camera1 = status["Data"].Single(d => (string)d["Name"] == "Camera 1");
+            JToken camera2 = status["Data"].Single(d => (string)d["Name"] == "Camera 2");
+            Assert.Equal(0, (int)camera1["PtzCap"]);
+            Assert.False((bool)camera1["AudioOn"]);
+            Assert.Equal(1, (int)camera2["PtzCap"]);
+            Assert.True((bool)camera2["AudioOn"]);
         }
 
         [Fact]
