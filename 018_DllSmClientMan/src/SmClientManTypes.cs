@@ -59,6 +59,18 @@ namespace DllSmClientMan
 
     partial class JsonMaker
     {
+        /// <summary>The server's UNIT_TYPE code of a gateway unit kind (the reverse of JsonParser.ToChannelType).</summary>
+        private static long ToUnitType(CHANNEL_TYPE type)
+        {
+            switch (type)
+            {
+                case CHANNEL_TYPE.MEDIAGATEWAY: return (long)UNIT_TYPE.MEDIA_GATEWAY;
+                case CHANNEL_TYPE.RECORDER: return (long)UNIT_TYPE.RECORDER;
+                case CHANNEL_TYPE.CAMERA: return (long)UNIT_TYPE.CAMERA;
+                default: return (long)type;
+            }
+        }
+
         /// <summary>The channel fields the SM channel model carries for a gateway channel.</summary>
         private SmChannel ConvertToSmChannel(BaseChannel channel)
         {
@@ -99,6 +111,17 @@ namespace DllSmClientMan
             camera.Disable = smChannel.disable;
             camera.ChannelIndex = smChannel.channelIndex;
             camera.m_lstTempParam[TEMP_PARAM_KEY.OID] = smChannel.oid ?? "";
+            // What the hub and the device layer read of a camera: its flags, its device id (the
+            // channels deleted together), and its address and account (the device connect).
+            camera.PtzCapEx = smChannel.ptzCap;
+            ulong nCapability;
+            if (!string.IsNullOrEmpty(smChannel.capability) && ulong.TryParse(smChannel.capability, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out nCapability))
+                camera.Capability = (ENTITY_CAPABILITY)nCapability;
+            camera.m_bAudioOn = smChannel.audioOn;
+            camera.m_bVideoOn = smChannel.videoOn;
+            camera.m_strDeviceID = smChannel.deviceId ?? "";
+            if (smChannel.networkInfo != null && smChannel.networkInfo.addressList != null && smChannel.networkInfo.portList != null)
+                camera.NetInfo = ConvertNetworkInformation(smChannel.networkInfo);
             if (smChannel.profile != null)
                 foreach (var profile in ConvertProfileList(smChannel.profile))
                     camera.SetVideoProfile(profile.Key, profile.Value);
