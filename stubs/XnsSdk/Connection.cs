@@ -83,10 +83,8 @@ namespace XNSHelper
                         job = () => Run(cmd, seq, p);
                         break;
                     }
-                case XNSCMD.XNSC_SEARCH_CALENDAR:
                 case XNSCMD.XNSC_SEARCH_TIMELINE:
                 case XNSCMD.XNSC_SEARCH_OVERLAP_TRACK:
-                case XNSCMD.XNSC_DELETE_VIDEOS:
                     {
                         if (data == null) return XNSE_ERROR.XNSE_INVALID_PARAM;
                         xns_search_tag s = *(xns_search_tag*)data;
@@ -142,7 +140,7 @@ namespace XNSHelper
                         for (int i = 0; i < list.Length; i++)
                         {
                             StandInCamera.Profile p = camera.Profiles[i];
-                            list[i] = new xns_video_profile_tag { profile = p.Number, codec = p.Codec, width = p.Width, height = p.Height, frame_rate = p.FrameRate };
+                            list[i] = new xns_video_profile_tag { profile = p.Number, codec = p.Codec, width = p.Width, height = p.Height, frame_rate = p.FrameRate, audio_codec = p.AudioCodec };
                             fixed (xns_video_profile_tag* item = &list[i])
                                 DLLImport.xns_CopyString(item->name, 32, p.Name);
                         }
@@ -197,12 +195,6 @@ namespace XNSHelper
                         Respond(cmd, seq, err, &p, (uint)sizeof(xns_ptz_tag));
                         break;
                     }
-                case XNSCMD.XNSC_DELETE_VIDEOS:
-                    {
-                        xns_search_tag s = (xns_search_tag)arg;
-                        Respond(cmd, seq, camera.DeleteVideos(s.channel, s.start_utc, s.end_utc), null, 0);
-                        break;
-                    }
                 default:
                     Search(cmd, seq, (xns_search_tag)arg);
                     break;
@@ -212,19 +204,8 @@ namespace XNSHelper
         void Search(XNSCMD cmd, uint seq, xns_search_tag s)
         {
             xns_search_result_tag reply = new xns_search_result_tag();
-            List<xns_record_range_tag> ranges = new List<xns_record_range_tag>();
-            bool valid;
-            if (cmd == XNSCMD.XNSC_SEARCH_CALENDAR)
-            {
-                uint? mask = camera.Calendar(s.channel, s.year, s.month);
-                valid = mask.HasValue;
-                reply.day_mask = mask ?? 0;
-            }
-            else
-            {
-                ranges = cmd == XNSCMD.XNSC_SEARCH_TIMELINE ? camera.Timeline(s.channel, s.start_utc, s.end_utc) : camera.OverlapTracks(s.channel, s.start_utc, s.end_utc);
-                valid = ranges != null;
-            }
+            List<xns_record_range_tag> ranges = cmd == XNSCMD.XNSC_SEARCH_TIMELINE ? camera.Timeline(s.channel, s.start_utc, s.end_utc) : camera.OverlapTracks(s.channel, s.start_utc, s.end_utc);
+            bool valid = ranges != null;
             xns_record_range_tag[] items = valid ? ranges.ToArray() : new xns_record_range_tag[0];
             fixed (xns_record_range_tag* p = items)
             {

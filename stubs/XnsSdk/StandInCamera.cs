@@ -1,6 +1,6 @@
 // Stand-in for the cameras behind the XNS camera SDK (not served): a camera of this process at a
-// loopback address and port. It keeps PTZ position and speeds, presets, video profiles and the
-// spans its own storage recorded (from when it was made, cut by XNSC_DELETE_VIDEOS), and answers
+// loopback address and port. It keeps PTZ position and speeds, presets, video profiles (with the
+// audio codec of each) and the spans its own storage recorded (from when it was made), and answers
 // the SDK commands from them. Unplug()/Plug() cut and restore its network: connections drop with a
 // disconnected event and new ones fail until Plug(); its storage keeps recording meanwhile.
 using System;
@@ -18,6 +18,7 @@ namespace XNSHelper
             public uint Number;
             public XNSE_VIDEO_CODEC_TYPE Codec;
             public uint Width, Height, FrameRate;
+            public XNSE_AUDIO_CODEC_TYPE AudioCodec;
             public string Name;
         }
 
@@ -44,7 +45,7 @@ namespace XNSHelper
         public bool Plugged { get; private set; } = true;
         public readonly List<Profile> Profiles = new List<Profile>
         {
-            new Profile { Number = 1, Codec = XNSE_VIDEO_CODEC_TYPE.XNSE_VIDEO_CODEC_TYPE_H264, Width = 1280, Height = 720, FrameRate = 15, Name = "H264_720p" },
+            new Profile { Number = 1, Codec = XNSE_VIDEO_CODEC_TYPE.XNSE_VIDEO_CODEC_TYPE_H264, Width = 1280, Height = 720, FrameRate = 15, AudioCodec = XNSE_AUDIO_CODEC_TYPE.XNSE_AUDIO_CODEC_TYPE_G711_ULAW, Name = "H264_720p" },
             new Profile { Number = 2, Codec = XNSE_VIDEO_CODEC_TYPE.XNSE_VIDEO_CODEC_TYPE_H264, Width = 640, Height = 360, FrameRate = 15, Name = "H264_360p" },
         };
         readonly Channel[] channels;
@@ -258,44 +259,6 @@ namespace XNSHelper
             {
                 new xns_record_range_tag { start_utc = spans[0].start_utc, end_utc = spans[spans.Count - 1].end_utc, track_id = TrackID }
             };
-        }
-
-        /// <summary>Bit d-1 set when day d of the month (local time of this machine) has recordings.</summary>
-        internal uint? Calendar(uint channel, uint year, uint month)
-        {
-            if (Get(channel) == null || year < 1970 || month < 1 || month > 12)
-                return null;
-            uint mask = 0;
-            for (int d = 1; d <= DateTime.DaysInMonth((int)year, (int)month); d++)
-            {
-                DateTime day = new DateTime((int)year, (int)month, d, 0, 0, 0, DateTimeKind.Local);
-                ulong s = (ulong)Math.Max(0, new DateTimeOffset(day).ToUnixTimeSeconds());
-                ulong e = (ulong)Math.Max(0, new DateTimeOffset(day.AddDays(1)).ToUnixTimeSeconds() - 1);
-                if (Timeline(channel, s, e).Count > 0)
-                    mask |= 1u << (d - 1);
-            }
-            return mask;
-        }
-
-        internal XNSE_ERROR DeleteVideos(uint channel, ulong start, ulong end)
-        {
-            lock (this)
-            {
-                Channel c = Get(channel);
-                if (c == null || end < start)
-                    return XNSE_ERROR.XNSE_INVALID_PARAM;
-                List<ulong[]> kept = new List<ulong[]>();
-                foreach (ulong[] span in c.Recorded)
-                {
-                    if (span[0] < start)
-                        kept.Add(new[] { span[0], Math.Min(span[1], start - 1) });
-                    if (span[1] > end && end != Open)
-                        kept.Add(new[] { Math.Max(span[0], end + 1), span[1] });
-                }
-                c.Recorded.Clear();
-                c.Recorded.AddRange(kept);
-                return XNSE_ERROR.XNSE_NONE;
-            }
         }
 
         /// <summary>The first recorded time at or after ms (UTC milliseconds), or Open when none.</summary>

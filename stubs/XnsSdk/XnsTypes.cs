@@ -21,10 +21,9 @@ namespace XNS
         XNSC_GET_PRESET_LIST,       // xns_preset_tag (channel); reply xns_preset_list_tag
         XNSC_SET_PRESET,            // xns_preset_tag (channel, number, name): stores the current position
         XNSC_GOTO_PRESET,           // xns_preset_tag (channel, number); reply xns_ptz_tag with position
-        XNSC_SEARCH_CALENDAR,       // xns_search_tag (channel, year, month); reply xns_search_result_tag (day_mask)
         XNSC_SEARCH_TIMELINE,       // xns_search_tag (channel, start_utc, end_utc); reply xns_search_result_tag (ranges)
         XNSC_SEARCH_OVERLAP_TRACK,  // xns_search_tag (channel, start_utc, end_utc); reply xns_search_result_tag (one range per track)
-        XNSC_DELETE_VIDEOS,         // xns_search_tag (channel, start_utc, end_utc)
+        XNSC_DELETE_VIDEOS,         // named by the media server's command hook; not sent, the stand-in answers XNSE_NOT_SUPPORTED
     }
 
     /// <summary>Kinds of xns_event_tag.event_type.</summary>
@@ -178,6 +177,7 @@ namespace XNS
         public uint width;
         public uint height;
         public uint frame_rate;
+        public XNSE_AUDIO_CODEC_TYPE audio_codec;   // NONE: the profile has no audio
         public fixed sbyte name[32];
     }
 
@@ -188,13 +188,11 @@ namespace XNS
         public xns_video_profile_tag* profiles;
     }
 
-    /// <summary>Calendar days are the machine's local days; times are UTC seconds.</summary>
+    /// <summary>Times are UTC seconds.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct xns_search_tag
     {
         public uint channel;
-        public uint year;
-        public uint month;
         public ulong start_utc;
         public ulong end_utc;
     }
@@ -210,7 +208,6 @@ namespace XNS
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct xns_search_result_tag
     {
-        public uint day_mask;       // bit d-1 set: recordings on day d
         public uint count;
         public xns_record_range_tag* ranges;
     }

@@ -27,6 +27,12 @@ namespace XnseSdk.DataStructure
         XNSE_VIDEO_CODEC_TYPE_AV1,
     }
 
+    public enum XNSE_AUDIO_CODEC_TYPE
+    {
+        XNSE_AUDIO_CODEC_TYPE_NONE = 0,
+        XNSE_AUDIO_CODEC_TYPE_G711_ULAW,
+    }
+
     public enum XNSE_IV_EVENT_TYPE
     {
         IV_EVENT_INACTIVE_ALARM,

@@ -14,6 +14,8 @@ using mediaserver.service.device;
 using mediaserver.weldelor.log;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
+using CameraEx = RENSATO.SSM.MediaServer.Library.DataCenter.CameraEx;
+using TEMP_PARAM_KEY = RENSATO.SSM.MediaServer.Library.DataCenter.TEMP_PARAM_KEY;
 
 namespace mediaserver.deviceold
 {
@@ -30,6 +32,8 @@ namespace mediaserver.deviceold
         private readonly IBaseMan _man;
         private readonly Dictionary<Guid, MainDeviceSession> _sessions = new Dictionary<Guid, MainDeviceSession>();
         private readonly Dictionary<Guid, string[]> _credentials = new Dictionary<Guid, string[]>();
+        /// <summary>Parent (device) of the unit each session was connected for.</summary>
+        private readonly Dictionary<Guid, Guid> _parents = new Dictionary<Guid, Guid>();
         private readonly HashSet<Guid> _manualDisconnect = new HashSet<Guid>();
         private readonly HashSet<Guid> _connecting = new HashSet<Guid>();
         private readonly Dele_XnsExecute _xnsExecute;
@@ -213,6 +217,7 @@ namespace mediaserver.deviceold
             {
                 _manualDisconnect.Remove(unit.Uuid);
                 _credentials[unit.Uuid] = new[] { net.m_strID, net.m_strPassword };
+                _parents[unit.Uuid] = unit.ParentUuid;
                 if (session == null)
                 {
                     session = new MainDeviceSession(Lombok.device_service.getNextCnxID(), _man, this, unit.Uuid, address, port, net.m_nDevProtocolType, ref _mediaCheckCount, _xnsExecute);
@@ -279,18 +284,133 @@ namespace mediaserver.deviceold
             }
         }
 
-        /// <summary>Disconnects a camera on request: no reconnect, no backup of the gap; the session is deleted.</summary>
+        /// <summary>
+        /// Disconnects on request (camera or device disconnect, device delete): the session of every
+        /// unit in the request, and those of the cameras under it, end for good (no reconnect, no
+        /// backup of the gap; the recordings stay).
+        /// </summary>
         public int Req_Disconnect(RequestObj reqObj, DeleOnResponse onResponse)
         {
-            Guid uuid = reqObj.m_lstData.Count > 0 ? reqObj.m_lstData[0].Uuid : Guid.Empty;
-            MainDeviceSession session = FindSession(uuid);
-            if (session == null)
+            List<MainDeviceSession> sessions = SessionsOf(reqObj);
+            foreach (MainDeviceSession session in sessions)
             {
-                reqObj.m_nResCode = RES_CODE.NOT_FOUND_CHANNEL;
-                return onResponse(reqObj);
+                DisconnectSession(session, true);
             }
-            DisconnectSession(session, true);
+            reqObj.m_nResCode = sessions.Count > 0 ? RES_CODE.OK : RES_CODE.NOT_FOUND_CHANNEL;
+            return onResponse(reqObj);
+        }
+
+        /// <summary>The sessions serving the units of a request or the cameras under them.</summary>
+        private List<MainDeviceSession> SessionsOf(RequestObj reqObj)
+        {
+            List<MainDeviceSession> found = new List<MainDeviceSession>();
+            foreach (BaseObject obj in reqObj.m_lstData)
+            {
+                foreach (MainDeviceSession session in GetSessions())
+                {
+                    bool child;
+                    lock (_sessions)
+                    {
+                        child = _parents.TryGetValue(session.m_Uuid, out Guid parent) && parent == obj.Uuid;
+                    }
+                    if (!found.Contains(session) && (child || session == FindSession(obj.Uuid)))
+                    {
+                        found.Add(session);
+                    }
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// Camera delete (DELETE_OBJECT of a camera registration, failover camera disconnect): the
+        /// recorders of each camera are deleted as its DELETE_REC_DATA ("1": with the recordings) and
+        /// SKIP_DELETE_REC_DB ("1": the recorder keeps the camera) say, then its session ends. A
+        /// camera without a session leaves the recorder the same way.
+        /// </summary>
+        public int Req_DeleteCamera(RequestObj reqObj, DeleOnResponse onResponse)
+        {
+            int done = 0;
+            foreach (BaseObject obj in reqObj.m_lstData)
+            {
+                Unit camera = obj as Unit;
+                if (camera == null || camera.ChannelType != CHANNEL_TYPE.CH_CAMERA)
+                {
+                    continue;
+                }
+                bool isDeleteRecFile = TempParam(camera, TEMP_PARAM_KEY.DELETE_REC_DATA) == "1";
+                bool isSkipDeleteDB = TempParam(camera, TEMP_PARAM_KEY.SKIP_DELETE_REC_DB) == "1";
+                log.infof("[DeleteCamera] Uuid({0}) DeleteRecFile({1}) SkipDeleteDB({2})", camera.Uuid, isDeleteRecFile, isSkipDeleteDB);
+                MainDeviceSession session = FindSession(camera.Uuid);
+                if (session != null)
+                {
+                    session.DeleteAllRecorder(isSkipDeleteDB, isDeleteRecFile);
+                    DisconnectSession(session, true);
+                }
+                else if (!isSkipDeleteDB)
+                {
+                    Lombok.recorder_service.Delete_Camera(camera.Uuid.ToString(), isDeleteRecFile);
+                }
+                done++;
+            }
+            reqObj.m_nResCode = done > 0 ? RES_CODE.OK : RES_CODE.NOT_FOUND_CHANNEL;
+            return onResponse(reqObj);
+        }
+
+        private static string TempParam(Unit unit, string key)
+        {
+            return unit.m_lstTempParam.TryGetValue(key, out string value) ? value : null;
+        }
+
+        /// <summary>
+        /// An object update (the hub's tree sync of a device or camera): a session whose unit now
+        /// names another MANAGE address, port or account is pointed at it and reconnects.
+        /// </summary>
+        public int Req_Update(RequestObj reqObj, DeleOnResponse onResponse)
+        {
+            foreach (BaseObject obj in reqObj.m_lstData)
+            {
+                Unit unit = obj as Unit;
+                NetworkInfo net = unit == null ? null : NetInfoOf(unit);
+                MainDeviceSession session = unit == null ? null : FindSession(unit.Uuid);
+                if (session == null || session.m_Uuid != unit.Uuid || net == null || !net.GetAddress(ADDRESS_TYPE.MANAGE, out string address, out ushort port))
+                {
+                    continue;
+                }
+                lock (_sessions)
+                {
+                    if (_credentials.TryGetValue(unit.Uuid, out string[] account) && account[0] == net.m_strID && account[1] == net.m_strPassword
+                        && address == session.GetAddress() && port == session.GetPort())
+                    {
+                        continue;
+                    }
+                    _credentials[unit.Uuid] = new[] { net.m_strID, net.m_strPassword };
+                }
+                log.infof("[Update] Uuid({0}) {1}:{2} -> {3}:{4}", unit.Uuid, session.GetAddress(), session.GetPort(), address, port);
+                session.SetAddress(address);
+                session.SetPortW(port);
+                // The device center's worker connects it again with the new data.
+                if (session.IsConnected())
+                {
+                    session.SendXnsCommand(XNSCMD.XNSC_DISCONNECT, null, null, null);
+                }
+            }
             reqObj.m_nResCode = RES_CODE.OK;
+            return onResponse(reqObj);
+        }
+
+        /// <summary>RTSP reconnection of cameras (asked after their connect): their live media that are not open on the device are opened again.</summary>
+        public int Req_ReopenLiveMedia(RequestObj reqObj, DeleOnResponse onResponse)
+        {
+            List<MainDeviceSession> sessions = SessionsOf(reqObj);
+            foreach (MainDeviceSession session in sessions)
+            {
+                foreach (MediaInfo live in session.GetAllLiveMediaInfo())
+                {
+                    session.ReopenMediaAsync(live);
+                }
+            }
+            reqObj.m_nResCode = sessions.Count > 0 ? RES_CODE.OK : RES_CODE.NOT_FOUND_CHANNEL;
             return onResponse(reqObj);
         }
 
@@ -309,6 +429,7 @@ namespace mediaserver.deviceold
                 lock (_sessions)
                 {
                     _sessions.Remove(session.m_Uuid);
+                    _parents.Remove(session.m_Uuid);
                 }
                 session.Dispose();
             }
@@ -345,6 +466,7 @@ namespace mediaserver.deviceold
             }
             if (connected)
             {
+                ReadVideoProfiles((MainDeviceSession)session);
                 foreach (DeviceSession channel in session.GetAllSession())
                 {
                     if (channel.IsRecordRequested)
@@ -361,6 +483,37 @@ namespace mediaserver.deviceold
             {
                 OnConnectionChanged?.Invoke(unit, connected);
             }
+        }
+
+        /// <summary>
+        /// Asks the connected device for its video profiles and keeps them on the camera units of
+        /// the session's channels (CameraEx.SetVideoProfileInfo), where the hub's profile list and
+        /// the RTSP server's DESCRIBE read them.
+        /// </summary>
+        private void ReadVideoProfiles(MainDeviceSession session)
+        {
+            session.SendXnsCommand(XNSCMD.XNSC_GET_VIDEO_PROFILES, null, null, reply =>
+            {
+                if (reply->error != XNSE_ERROR.XNSE_NONE || reply->data == null)
+                {
+                    log.infof("[VideoProfiles] Uuid({0}) -> {1}", session.m_Uuid, reply->error);
+                    return;
+                }
+                xns_video_profile_list_tag* list = (xns_video_profile_list_tag*)reply->data;
+                foreach (DeviceSession channel in session.GetAllSession())
+                {
+                    CameraEx camera = Units.inst().GetChannel(channel.m_Uuid) as CameraEx;
+                    for (uint i = 0; camera != null && i < list->count; i++)
+                    {
+                        xns_video_profile_tag* p = &list->profiles[i];
+                        VideoProfileInfo info = new VideoProfileInfo { m_nCamUuid = camera.Uuid, m_nProfile = p->profile, m_strName = new string(p->name) };
+                        info.m_nVideoCodec = MainDeviceSession.ConvertVideoCodec(p->codec);
+                        info.m_nAudioCodec = p->audio_codec == XNSE_AUDIO_CODEC_TYPE.XNSE_AUDIO_CODEC_TYPE_G711_ULAW ? CODEC_TYPE.ULAW : CODEC_TYPE.NONE;
+                        info.m_VideoResolution = new VideoProfileInfo.VideoResolution((ushort)p->width, (ushort)p->height);
+                        camera.SetVideoProfileInfo(p->profile, info);
+                    }
+                }
+            });
         }
 
         #endregion . Connect / disconnect .

@@ -11,8 +11,9 @@ namespace mediaserver.deviceold
     /// <summary>
     /// The device manager of the media gateway. SystemMan sends it the device requests of its
     /// VIEW and CONTROL inputs (camera connect/disconnect, media open/close/control, PTZ and preset list, record
-    /// start/stop, recorder searches and their grant, session logout); it runs them on its DeviceCenter and
-    /// answers through the sink of the input they came by. Device connect and disconnect reach
+    /// start/stop, recorder searches and their grant, session logout, camera and device delete, object
+    /// update, RTSP reconnection, recorder initialize/import); it runs them on its DeviceCenter and the
+    /// recorder service and answers through the sink of the input they came by. Device connect and disconnect reach
     /// SystemMan as EVT_DEV_CONNECT / EVT_DEV_DISCONNECT events carrying the camera.
     /// </summary>
     public class DeviceMan : BaseMan
@@ -115,6 +116,42 @@ namespace mediaserver.deviceold
                     case REQ_TYPE.LOG_OUT_SESSION:
                         _deviceCenter.CloseMediaByClientSession(ReqObj.m_nSessID);
                         ReqObj.m_nResCode = RES_CODE.OK;
+                        return OnResponse(ReqObj);
+                    case REQ_TYPE.DELETE_OBJECT:
+                        if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.CAMERA_REGIST)
+                        {
+                            return _deviceCenter.Req_DeleteCamera(ReqObj, OnResponse);
+                        }
+                        if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.DEVICE_CONNECT || ReqObj.m_nSubCommand == SUB_REQ_TYPE.DEVICE_REGIST)
+                        {
+                            return _deviceCenter.Req_Disconnect(ReqObj, OnResponse);
+                        }
+                        goto default;
+                    case REQ_TYPE.DEVICE_DELETE:
+                        return _deviceCenter.Req_Disconnect(ReqObj, OnResponse);
+                    case REQ_TYPE.CAMERA_REQUEST:
+                        if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_CAM_FAILOVER_DISCONNECT_REQ)
+                        {
+                            return _deviceCenter.Req_DeleteCamera(ReqObj, OnResponse);
+                        }
+                        goto default;
+                    case REQ_TYPE.UPDATE_OBJECT:
+                        if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DEVICE_ADD || ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DEVICE_UPDATE || ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DEVICE_CONFIG_SET)
+                        {
+                            return _deviceCenter.Req_Update(ReqObj, OnResponse);
+                        }
+                        if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DEVICE_DELETE)
+                        {
+                            return _deviceCenter.Req_Disconnect(ReqObj, OnResponse);
+                        }
+                        goto default;
+                    case (REQ_TYPE)(((int)REQ_TYPE.EVT << 6) | (int)SUB_EVENT_TYPE.RTSP_RECONNECTION):
+                        return _deviceCenter.Req_ReopenLiveMedia(ReqObj, OnResponse);
+                    case REQ_TYPE.CONFIG_INITIALIZE:
+                        ReqObj.m_nResCode = Lombok.recorder_service.Req_SystemConfigInitialize();
+                        return OnResponse(ReqObj);
+                    case REQ_TYPE.CONFIG_IMPORT:
+                        ReqObj.m_nResCode = Lombok.recorder_service.Req_SystemConfigImport();
                         return OnResponse(ReqObj);
                     default:
                         ReqObj.m_nResCode = RES_CODE.NOT_SUPPORT;

@@ -212,7 +212,7 @@ namespace mediaserver.service.device
             return 0;
         }
 
-        private static CODEC_TYPE ConvertVideoCodec(XNSE_VIDEO_CODEC_TYPE codec)
+        internal static CODEC_TYPE ConvertVideoCodec(XNSE_VIDEO_CODEC_TYPE codec)
         {
             switch (codec)
             {
@@ -460,11 +460,12 @@ namespace mediaserver.service.device
             }
         }
 
-        /// <summary>Opens a live media again on the device (after a reconnect), for the receivers it still has.</summary>
+        /// <summary>Opens a live media again on the device (after a reconnect or an RTSP reconnection), for the receivers it still has.</summary>
         private unsafe void ReopenMedia(MediaInfo mediaInfo)
         {
             LiveMediaInfo live = mediaInfo as LiveMediaInfo;
-            if (live == null || live.MediaReceivers.Count == 0 || !IsConnected())
+            // Still open on the device (not dropped meanwhile): nothing to open again.
+            if (live == null || live.MediaReceivers.Count == 0 || !IsConnected() || _xnsIDByDMID.ContainsKey(live.DeviceMID))
             {
                 return;
             }
