@@ -255,6 +255,11 @@ namespace SSM.Tests.DeviceLayer
                 Assert.Contains("a=rtpmap:98 H265/90000", two.Body);
                 Assert.DoesNotContain("m=audio", two.Body);
             }
+
+            // The hub's video info request of a camera reads them from the camera again.
+            stand.Profiles[0].Codec = XNSE_VIDEO_CODEC_TYPE.XNSE_VIDEO_CODEC_TYPE_JPEG;
+            Assert.Equal(RES_CODE.OK, f.Devices(DeviceManJobsFixture.Req(REQ_TYPE.GW_MGR_REQ_FRAME_INFO, SUB_REQ_TYPE.REQUEST, camera)).m_nResCode);
+            Assert.Equal(CODEC_TYPE.JPEG, camera.GetVideoProfileInfo(1).m_nVideoCodec);
         }
 
         [Fact]

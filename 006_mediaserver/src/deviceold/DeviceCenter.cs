@@ -466,7 +466,7 @@ namespace mediaserver.deviceold
             }
             if (connected)
             {
-                ReadVideoProfiles((MainDeviceSession)session);
+                ReadVideoProfiles((MainDeviceSession)session, null);
                 foreach (DeviceSession channel in session.GetAllSession())
                 {
                     if (channel.IsRecordRequested)
@@ -486,34 +486,72 @@ namespace mediaserver.deviceold
         }
 
         /// <summary>
+        /// The hub asks for the video info of cameras (or a device): the video profiles of their
+        /// devices are read again; the answer follows once every device has answered.
+        /// </summary>
+        public int Req_VideoInfo(RequestObj reqObj, DeleOnResponse onResponse)
+        {
+            List<MainDeviceSession> sessions = SessionsOf(reqObj).FindAll(s => s.IsConnected());
+            if (sessions.Count == 0)
+            {
+                reqObj.m_nResCode = RES_CODE.NOT_FOUND_CHANNEL;
+                return onResponse(reqObj);
+            }
+            int waiting = sessions.Count;
+            reqObj.m_nResCode = RES_CODE.OK;
+            foreach (MainDeviceSession session in sessions)
+            {
+                ReadVideoProfiles(session, err =>
+                {
+                    if (err != XNSE_ERROR.XNSE_NONE)
+                    {
+                        reqObj.m_nResCode = RES_CODE.COMMON_ERROR;
+                    }
+                    if (Interlocked.Decrement(ref waiting) == 0)
+                    {
+                        onResponse(reqObj);
+                    }
+                });
+            }
+            return 0;
+        }
+
+        /// <summary>
         /// Asks the connected device for its video profiles and keeps them on the camera units of
         /// the session's channels (CameraEx.SetVideoProfileInfo), where the hub's profile list and
-        /// the RTSP server's DESCRIBE read them.
+        /// the RTSP server's DESCRIBE read them. done (may be null) gets the device's answer.
         /// </summary>
-        private void ReadVideoProfiles(MainDeviceSession session)
+        private void ReadVideoProfiles(MainDeviceSession session, Action<XNSE_ERROR> done)
         {
-            session.SendXnsCommand(XNSCMD.XNSC_GET_VIDEO_PROFILES, null, null, reply =>
+            XNSE_ERROR sent = session.SendXnsCommand(XNSCMD.XNSC_GET_VIDEO_PROFILES, null, null, reply =>
             {
-                if (reply->error != XNSE_ERROR.XNSE_NONE || reply->data == null)
+                if (reply->error == XNSE_ERROR.XNSE_NONE && reply->data != null)
                 {
-                    log.infof("[VideoProfiles] Uuid({0}) -> {1}", session.m_Uuid, reply->error);
-                    return;
-                }
-                xns_video_profile_list_tag* list = (xns_video_profile_list_tag*)reply->data;
-                foreach (DeviceSession channel in session.GetAllSession())
-                {
-                    CameraEx camera = Units.inst().GetChannel(channel.m_Uuid) as CameraEx;
-                    for (uint i = 0; camera != null && i < list->count; i++)
+                    xns_video_profile_list_tag* list = (xns_video_profile_list_tag*)reply->data;
+                    foreach (DeviceSession channel in session.GetAllSession())
                     {
-                        xns_video_profile_tag* p = &list->profiles[i];
-                        VideoProfileInfo info = new VideoProfileInfo { m_nCamUuid = camera.Uuid, m_nProfile = p->profile, m_strName = new string(p->name) };
-                        info.m_nVideoCodec = MainDeviceSession.ConvertVideoCodec(p->codec);
-                        info.m_nAudioCodec = p->audio_codec == XNSE_AUDIO_CODEC_TYPE.XNSE_AUDIO_CODEC_TYPE_G711_ULAW ? CODEC_TYPE.ULAW : CODEC_TYPE.NONE;
-                        info.m_VideoResolution = new VideoProfileInfo.VideoResolution((ushort)p->width, (ushort)p->height);
-                        camera.SetVideoProfileInfo(p->profile, info);
+                        CameraEx camera = Units.inst().GetChannel(channel.m_Uuid) as CameraEx;
+                        for (uint i = 0; camera != null && i < list->count; i++)
+                        {
+                            xns_video_profile_tag* p = &list->profiles[i];
+                            VideoProfileInfo info = new VideoProfileInfo { m_nCamUuid = camera.Uuid, m_nProfile = p->profile, m_strName = new string(p->name) };
+                            info.m_nVideoCodec = MainDeviceSession.ConvertVideoCodec(p->codec);
+                            info.m_nAudioCodec = p->audio_codec == XNSE_AUDIO_CODEC_TYPE.XNSE_AUDIO_CODEC_TYPE_G711_ULAW ? CODEC_TYPE.ULAW : CODEC_TYPE.NONE;
+                            info.m_VideoResolution = new VideoProfileInfo.VideoResolution((ushort)p->width, (ushort)p->height);
+                            camera.SetVideoProfileInfo(p->profile, info);
+                        }
                     }
                 }
+                else
+                {
+                    log.infof("[VideoProfiles] Uuid({0}) -> {1}", session.m_Uuid, reply->error);
+                }
+                done?.Invoke(reply->error);
             });
+            if (sent != XNSE_ERROR.XNSE_NONE)
+            {
+                done?.Invoke(sent);
+            }
         }
 
         #endregion . Connect / disconnect .

@@ -12,7 +12,7 @@ namespace mediaserver.deviceold
     /// The device manager of the media gateway. SystemMan sends it the device requests of its
     /// VIEW and CONTROL inputs (camera connect/disconnect, media open/close/control, PTZ and preset list, record
     /// start/stop, recorder searches and their grant, session logout, camera and device delete, object
-    /// update, RTSP reconnection, recorder initialize/import); it runs them on its DeviceCenter and the
+    /// update, RTSP reconnection, camera video info, recorder initialize/import); it runs them on its DeviceCenter and the
     /// recorder service and answers through the sink of the input they came by. Device connect and disconnect reach
     /// SystemMan as EVT_DEV_CONNECT / EVT_DEV_DISCONNECT events carrying the camera.
     /// </summary>
@@ -128,6 +128,7 @@ namespace mediaserver.deviceold
                         }
                         goto default;
                     case REQ_TYPE.DEVICE_DELETE:
+                    case REQ_TYPE.DELETE_CHANNEL_ALL:
                         return _deviceCenter.Req_Disconnect(ReqObj, OnResponse);
                     case REQ_TYPE.CAMERA_REQUEST:
                         if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_CAM_FAILOVER_DISCONNECT_REQ)
@@ -147,6 +148,8 @@ namespace mediaserver.deviceold
                         goto default;
                     case (REQ_TYPE)(((int)REQ_TYPE.EVT << 6) | (int)SUB_EVENT_TYPE.RTSP_RECONNECTION):
                         return _deviceCenter.Req_ReopenLiveMedia(ReqObj, OnResponse);
+                    case REQ_TYPE.GW_MGR_REQ_FRAME_INFO:
+                        return _deviceCenter.Req_VideoInfo(ReqObj, OnResponse);
                     case REQ_TYPE.CONFIG_INITIALIZE:
                         ReqObj.m_nResCode = Lombok.recorder_service.Req_SystemConfigInitialize();
                         return OnResponse(ReqObj);
