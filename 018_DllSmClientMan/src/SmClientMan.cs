@@ -236,8 +236,8 @@ namespace DllSmClientMan
             foreach (BaseComponent component in components)
             {
                 added.Add(component);
-                // The gateway's recorder is the recording server its cameras are registered under.
-                if (component.ChannelType == CHANNEL_TYPE.LOCALRECORDER) GlobalValue.RecordingServerUuid = component.Uuid;
+                if (component is Recorder && ((Recorder)component).RecorderType == RECORDER_TYPE.BASIC_STANDALONE)
+                    GlobalValue.RecordingServerUuid = component.Uuid;
 
                 string channels = Get($"/v3/components/{component.Uuid}/channels");
                 if (channels == null) continue;

@@ -127,9 +127,6 @@ namespace mediaserver.deviceold
                             return _deviceCenter.Req_Disconnect(ReqObj, OnResponse);
                         }
                         goto default;
-                    case REQ_TYPE.DEVICE_DELETE:
-                    case REQ_TYPE.DELETE_CHANNEL_ALL:
-                        return _deviceCenter.Req_Disconnect(ReqObj, OnResponse);
                     case REQ_TYPE.CAMERA_REQUEST:
                         if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_CAM_FAILOVER_DISCONNECT_REQ)
                         {
