@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Concurrent;
+using System.Reflection;
 using DllSmClientMan;
 using DllSystemMan;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
+using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 using mediaserver.deviceold;
@@ -55,6 +57,28 @@ namespace SSM.Tests.GatewayService
         }
     }
 
+    /// <summary>The gateway's device manager, keeping a copy of each request that reaches it.</summary>
+    public class SeenDeviceMan : DeviceMan
+    {
+        public readonly BlockingCollection<RequestObj> Seen = new BlockingCollection<RequestObj>();
+
+        public override int Request(ref RequestObj ReqObj)
+        {
+            Seen.Add(ReqObj);
+            return base.Request(ref ReqObj);
+        }
+
+        public RequestObj WaitFor(REQ_TYPE command, int millis = 10000)
+        {
+            DateTime until = DateTime.UtcNow.AddMilliseconds(millis);
+            while (DateTime.UtcNow < until)
+            {
+                if (Seen.TryTake(out RequestObj req, 100) && req.m_nCommand == command) return req;
+            }
+            return null;
+        }
+    }
+
     /// <summary>
     /// The hub joined as Service1.Initialize joins it: SystemMan with the device manager on its VIEW
     /// input and the System Manager client on its CMS input, a front manager accepted as an input.
@@ -62,7 +86,7 @@ namespace SSM.Tests.GatewayService
     public class GatewayHubFixture : IDisposable
     {
         public readonly SystemMan Sys = SystemMan.GetInstance();
-        public readonly DeviceMan Dev = new DeviceMan();
+        public readonly SeenDeviceMan Dev = new SeenDeviceMan();
         public readonly SmClientMan Sm = new SmClientMan();
         public readonly TestFrontMan Front = new TestFrontMan();
 
@@ -112,6 +136,27 @@ namespace SSM.Tests.GatewayService
             Assert.Null(Units.inst().GetChannel(camera.Uuid));
             Assert.Equal(REQ_TYPE.DELETE_OBJECT, answer.m_nCommand);
             Assert.Equal(3, answer.m_nParam);
+        }
+
+        [Fact]
+        public void TalkAudioReachesTheDeviceManager()
+        {
+            // AudioCapture (which needs the native audio encoder, not on this machine) hands each
+            // encoded chunk and its final stop to the callback SystemMan gives it.
+            Del_TalkMediaData onTalkMediaData = (Del_TalkMediaData)Delegate.CreateDelegate(typeof(Del_TalkMediaData), f.Sys,
+                typeof(SystemMan).GetMethod("OnTalkMediaData", BindingFlags.NonPublic | BindingFlags.Instance));
+            Guid camera = Guid.NewGuid(), device = Guid.NewGuid();
+            byte[] chunk = { 1, 2, 3, 4 };
+
+            onTalkMediaData(camera, device, CODEC_TYPE.CODEC_G711U, chunk, REQ_TYPE.REQ_TALK_MEDIA_DATA, null, MAN_TYPE.RTSPSERVER_MAN);
+            RequestObj data = f.Dev.WaitFor(REQ_TYPE.TALK_MEDIA_DATA);
+            Assert.NotNull(data);
+            MediaTalkCtrl talk = (MediaTalkCtrl)data.m_lstData[0];
+            Assert.Equal(camera, talk.m_lstEntry[0].m_Uuid);
+            Assert.Equal(chunk, talk.m_btFrameData);
+
+            onTalkMediaData(camera, device, CODEC_TYPE.CODEC_G711U, chunk, REQ_TYPE.REQ_STOP_TALK, new TalkInfo(), MAN_TYPE.RTSPSERVER_MAN);
+            Assert.NotNull(f.Dev.WaitFor(REQ_TYPE.TALK_STOP_NOTIFY));
         }
     }
 }

@@ -694,8 +694,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         STOP_TALK = 60419,
         SYSTEM_GET_INFO_CONFIG = 60420,
         SYSTEM_REQUEST = 60421,
-        TALK_MEDIA_DATA = 60422,
-        TALK_STOP_NOTIFY = 60423,
+        TALK_MEDIA_DATA = REQ_TALK_MEDIA_DATA, // 014 SystemMan.OnTalkMediaData: the talk audio chunks AudioCapture hands it
+        TALK_STOP_NOTIFY = REQ_STOP_TALK, // 014 AudioCapture's stop after the last chunk
         TIME_SYNC = 60424,
         TREE_MAN = 60425,
         UNINIT_MEDIA = LOG_OUT,

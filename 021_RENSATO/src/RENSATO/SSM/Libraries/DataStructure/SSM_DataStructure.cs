@@ -970,7 +970,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         EXTERNAL = DB_MODULE,
         EXTERNAL_TRANSFER = 4380,
         GATEWAY = 4381,
-        GW_MANAGER = SM_MAN,
+        GW_MANAGER = DEVICE_MAN, // 014 OnTalkMediaData: talk audio goes where talk control goes (Req_TalkAction/Req_MediaTalk -> MAN_MEDIA_CONTROL)
         GW_Man = SM_MAN,
         HGW = 4384,
         ICON = 4385,
