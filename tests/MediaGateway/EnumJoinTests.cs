@@ -158,5 +158,19 @@ namespace SSM.Tests.GatewayService
             onTalkMediaData(camera, device, CODEC_TYPE.CODEC_G711U, chunk, REQ_TYPE.REQ_STOP_TALK, new TalkInfo(), MAN_TYPE.RTSPSERVER_MAN);
             Assert.NotNull(f.Dev.WaitFor(REQ_TYPE.TALK_STOP_NOTIFY));
         }
+
+        [Fact]
+        public void RtspSessionKeyListAskedByTheMediaServiceIsAnsweredByTheHub()
+        {
+            // 013 MediaService asks each gateway with GETALL_RTSPSESSIONKEY and an RtspSessionKeyInfo.
+            uint key = (uint)new Random().Next(1, int.MaxValue);
+            Units.inst().AddRtspSessionKey(key);
+            RequestObj ask = new RequestObj(REQ_TYPE.GETALL_RTSPSESSIONKEY);
+            ask.m_lstData.Add(new RtspSessionKeyInfo());
+            RequestObj answer = f.Front.Send(ask);
+            Assert.NotEqual(RES_CODE.NOT_SUPPORT, answer.m_nResCode);
+            Assert.Contains(key, ((RtspSessionKeyInfo)answer.m_lstData[0]).SessionKeyList);
+            Units.inst().DeleteRtspSessionKey(key);
+        }
     }
 }

@@ -361,7 +361,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         REQ_ARCHIVE_EXPORT_CANCEL = 60123,
         REQ_ARCHIVE_EXPORT_PAUSE = 60124,
         REQ_ASSIGN_SYSTEM_MANAGER = ASSIGN_SYSTEMMANAGER,
-        REQ_ASSIGN_SYSTEM_MGR = 60125,
+        REQ_ASSIGN_SYSTEM_MGR = REQ_ASSIGN_SYSTEM_MANAGER, // 010 CsServerMan.Req_AssignSystemManager: what ControlSession.Req_AssignSystemManager hands on
         REQ_ATMDEVICECONNECT = 60126,
         REQ_ATMDEVICEDISCONNECT = 60127,
         REQ_ATMMEDIACLOSE = 60128,
@@ -663,7 +663,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         SEARCH_OVERLAP_ITEM = 60389,
         SEARCH_RAID_INFO = 60390,
         SEARCH_RVD_EVENT = 60391,
-        SEARCH_SESSION_KEY_LIST = 60392,
+        SEARCH_SESSION_KEY_LIST = GET_ALL_RTSP_SESSION_KEY, // 014 Req_GetAllRtspSesionKey: the RtspSessionKeyInfo request 013 MediaService sends each gateway (GETALL_RTSPSESSIONKEY)
         SEARCH_SMP = 60393,
         SEARCH_SOD = 60394,
         SEARCH_STATUS = SEARCH_OBJECT, // 008 web request, handled by 014 SystemMan as SEARCH_OBJECT

@@ -1209,8 +1209,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
         CONTROL_DEVICEREC_NONE = 71,
         CONTROL_OPEN_DTALK = 72,
         CONTROL_PAUSE = 73,
-        CONTROL_START = 74,
-        CONTROL_STOP = 75,
+        CONTROL_START = TALK_START, // 014 UpdateAudioCaptureStatus: the talk start/stop of Req_TalkAction/Req_MediaTalk
+        CONTROL_STOP = TALK_STOP,
         CONTROL_TALK_DATA = 76,
         FRAMEPLAY = 77,
         MC_AUDIO_TRANS_CLOSE = 78,
