@@ -75,14 +75,14 @@ namespace SSM.Tests.SunapiServer
             return m_Fixture.Sunapi.Get(Cgi + path, "admin", "admin1234");
         }
 
-        /// <summary>The gateway hub logged the request and its answer for the command named.</summary>
+        /// <summary>The gateway hub logged the request and its answer for the command named (names as the enums print them).</summary>
         private void AssertGatewayAnswered(REQ_TYPE command, RES_CODE result)
         {
-            string answer = "[RES2] [CMD(" + command + "/NONE),";
+            string answer = "[RES2] [CMD(" + command + "/" + SUB_REQ_TYPE.NONE + "),";
             GatewayProcess.WaitFor(() =>
             {
                 foreach (string line in m_Fixture.Gateway.ReadLogs().Split('\n'))
-                    if (line.Contains(answer) && line.Contains("ReqMan(CONSOLE_MAN)") && line.Contains("RES(" + result + ")")) return true;
+                    if (line.Contains(answer) && line.Contains("ReqMan(" + MAN_TYPE.CONSOLE_MAN + ")") && line.Contains("RES(" + result + ")")) return true;
                 return false;
             }, 10);
         }
