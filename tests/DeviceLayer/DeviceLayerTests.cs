@@ -376,14 +376,14 @@ namespace SSM.Tests.DeviceLayer
             Camera camera = new Camera(Guid.NewGuid(), device.Uuid);
             camera.NetInfo.SetAddress(ADDRESS_TYPE.MANAGE, "127.0.0.1", (ushort)port);
             camera.NetInfo.m_strID = "admin";
-            camera.NetInfo.m_strPassword = "wrong";
+            camera.NetInfo.m_strPassword = StrongPW.EncryptPassword("wrong");   // stored form, as the System Manager sends it
             Units.inst().AddChannel(device);
             Units.inst().AddChannel(camera);
 
             Assert.Equal(RES_CODE.COMMON_ERROR, f.Send(DeviceLayerFixture.Req(REQ_TYPE.CAMERA_CONNECT, camera)).m_nResCode);
             Assert.False(f.Dev.Center.FindSession(camera.Uuid).IsConnected());
 
-            camera.NetInfo.m_strPassword = "cam-pass";
+            camera.NetInfo.m_strPassword = StrongPW.EncryptPassword("cam-pass");
             Assert.Equal(RES_CODE.OK, f.Send(DeviceLayerFixture.Req(REQ_TYPE.CAMERA_CONNECT, camera)).m_nResCode);
             Assert.NotNull(f.Front.WaitEvent(EVENT_TYPE.EVT_DEV_CONNECT, camera.Uuid, 10000));
 

@@ -246,7 +246,8 @@ namespace mediaserver.deviceold
             xns_connect_tag connect = new xns_connect_tag();
             XNSHelper.DLLImport.xns_CopyString(connect.address, 64, session.GetAddress());
             XNSHelper.DLLImport.xns_CopyString(connect.user, 64, account?[0] ?? "");
-            XNSHelper.DLLImport.xns_CopyString(connect.password, 64, account?[1] ?? "");
+            // The System Manager keeps the account password in StrongPW form (as 004 RtspClientMan reads it).
+            XNSHelper.DLLImport.xns_CopyString(connect.password, 64, string.IsNullOrEmpty(account?[1]) ? "" : StrongPW.DecryptUserID(account[1]));
             connect.port = session.GetPort();
             connect.on_response = session.GetResponseSinkPtr();
             connect.on_event = session.GetEventSinkPtr();
