@@ -120,6 +120,8 @@ namespace Services.SystemService
                 }
                 else
                 {
+                    // Nothing of this client is deleted; the event still goes on to the listeners.
+                    OnEventEx(EvtObj);
                     return RESULT_CODE.NOT_FOUND;
                 }
             }

@@ -414,8 +414,10 @@ namespace Services.SystemService
                         break;
                     }
 
-                // Unknown sub-commands are ignored and still report SUCCESS.
+                // Other sub-commands store nothing here; they go on to the listeners and report
+                // SUCCESS.
                 default:
+                    OnEventEx(EvtObj);
                     break;
             }
             return (int)COMMON_ERROR_CODE.SUCCESS;

@@ -19,10 +19,11 @@ namespace Services.DataService
         private static readonly Logger logger = LogConfig.GET(typeof(DataService));
         private DataStructure.IManager.IManInputSink ISystemServiceSink = null;
         /// <summary>
-        /// m_nParam of the notify events sent to the connected system service: 0, which the system
-        /// service reads as a notification to store and pass on (its RSP_CONTEXT_TYPE.NOTIFY).
+        /// m_nParam of the System Manager's object events sent to the system service: 2, which its
+        /// Evt_AddObject merges against the stored channels and its Evt_UpdateObject applies as a
+        /// System Manager change (not RSP_CONTEXT_TYPE.NOTIFY 0 / ALARM 1, the media side's reports).
         /// </summary>
-        private const int ServiceSinkConnected = 0;
+        private const int ServiceSinkConnected = 2;
 
         private string SSLCertificationName = string.Empty;
         private string SSLExpireDate = string.Empty;
