@@ -1,6 +1,7 @@
 // Stand-in for the System Manager's domain certificate: a self-signed RSA certificate for
 // 127.0.0.1 made at start (BouncyCastle; Mono has no CertificateRequest). It serves the HTTPS port,
-// and its PKCS#12 bytes answer GET /V1/Domain/certificate (saved by 023 as Cert.pfx).
+// and its PKCS#12 bytes, protected with the asking session's secret (a component's oid), answer
+// GET /V1/Domain/certificate (saved by 023 as Cert.pfx, opened by 025 with the component's secret).
 using System;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
@@ -17,8 +18,8 @@ namespace SystemManagerStandIn
 {
     public class DomainCertificate
     {
-        /// <summary>PKCS#12 with an empty password.</summary>
-        public byte[] Pfx { get; private set; }
+        private readonly AsymmetricKeyParameter privateKey;
+        private readonly Org.BouncyCastle.X509.X509Certificate cert;
         public X509Certificate2 Certificate { get; private set; }
 
         public DomainCertificate(string commonName)
@@ -36,19 +37,24 @@ namespace SystemManagerStandIn
             gen.SetNotBefore(DateTime.UtcNow.AddDays(-1));
             gen.SetNotAfter(DateTime.UtcNow.AddYears(5));
             gen.SetPublicKey(keys.Public);
-            Org.BouncyCastle.X509.X509Certificate cert = gen.Generate(new Asn1SignatureFactory("SHA256WITHRSA", keys.Private, random));
+            cert = gen.Generate(new Asn1SignatureFactory("SHA256WITHRSA", keys.Private, random));
+            privateKey = keys.Private;
+            Certificate = new X509Certificate2(Pfx(""), "", X509KeyStorageFlags.Exportable);
+        }
 
+        /// <summary>PKCS#12 of the certificate and its key, protected with the given password.</summary>
+        public byte[] Pfx(string password)
+        {
             Pkcs12Store store = new Pkcs12StoreBuilder()
                 .SetCertAlgorithm(PkcsObjectIdentifiers.PbeWithShaAnd3KeyTripleDesCbc)
                 .SetKeyAlgorithm(PkcsObjectIdentifiers.PbeWithShaAnd3KeyTripleDesCbc)
                 .Build();
-            store.SetKeyEntry("domain", new AsymmetricKeyEntry(keys.Private), new[] { new X509CertificateEntry(cert) });
+            store.SetKeyEntry("domain", new AsymmetricKeyEntry(privateKey), new[] { new X509CertificateEntry(cert) });
             using (MemoryStream ms = new MemoryStream())
             {
-                store.Save(ms, new char[0], random);
-                Pfx = ms.ToArray();
+                store.Save(ms, password.ToCharArray(), new SecureRandom());
+                return ms.ToArray();
             }
-            Certificate = new X509Certificate2(Pfx, "", X509KeyStorageFlags.Exportable);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace SystemManagerStandIn
 
             string a = seg.Length > 0 ? seg[0].ToLowerInvariant() : "";
             string b = seg.Length > 1 ? seg[1].ToLowerInvariant() : "";
-            if (a == "v1" && b == "domain") return DomainRoutes(seg.Skip(2).ToArray());
+            if (a == "v1" && b == "domain") return DomainRoutes(seg.Skip(2).ToArray(), session);
             if (a == "v2" && path.Equals("/v2/federation/sites", StringComparison.OrdinalIgnoreCase)) return Ok(OutAll(List("federationSites"), true));
             if (a == "v3" && b == "servers") return ServerRoutes(req, seg.Skip(2).ToArray());
             if (a == "v3" && b == "components") return ComponentRoutes(req, seg.Skip(2).ToArray());
@@ -307,12 +307,12 @@ namespace SystemManagerStandIn
             return Ok("{}");
         }
 
-        private HttpResponse DomainRoutes(string[] rest)
+        private HttpResponse DomainRoutes(string[] rest, SmSession session)
         {
             if (rest.Length == 0) return Ok(new JArray(data["domain"] ?? new JObject()));
             string kind = rest[0].ToLowerInvariant();
             if (kind == "certificate" && rest.Length == 1)
-                return new HttpResponse { ContentType = "application/octet-stream", Body = certificate.Pfx };
+                return new HttpResponse { ContentType = "application/octet-stream", Body = certificate.Pfx(session.Secret) };
 
             if (kind == "usergroup")
             {
