@@ -19,14 +19,21 @@ namespace SSM.Tests.SunapiServer
     {
         public readonly string Folder;
         public readonly int HttpPort;
+        public readonly int HttpsPort;
         private Process m_Sm;
+        private IDisposable m_SmHost;
 
         public SunapiServerFixture() : this(null)
         {
         }
 
-        /// <summary>editData changes the System Manager stand-in's data file before it starts.</summary>
-        internal SunapiServerFixture(Action<Newtonsoft.Json.Linq.JObject> editData)
+        /// <summary>
+        /// editData changes the System Manager stand-in's data file before it starts; httpsMode is
+        /// config.ini's HTTPS_MODE; hostSystemManager (data file, http/https/broker ports), when set,
+        /// runs the stand-in instead of `mono SystemManager.exe`.
+        /// </summary>
+        internal SunapiServerFixture(Action<Newtonsoft.Json.Linq.JObject> editData, int httpsMode = 1,
+            Func<string, int, int, int, IDisposable> hostSystemManager = null)
         {
             // CodeBase: the runner may shadow-copy the test assembly alone.
             string bin = Path.GetDirectoryName(new Uri(typeof(SunapiServerFixture).Assembly.CodeBase).LocalPath);
@@ -49,10 +56,11 @@ namespace SSM.Tests.SunapiServer
 
             int smPort = FreePort(), smSslPort = FreePort(), mqPort = FreePort();
             HttpPort = FreePort();
+            HttpsPort = FreePort();
             // [SUNAPI_SERVER]: the web server's settings; the unnamed section is what the client
             // services read through SystemConfig under ClientManager's model type (Client).
             File.WriteAllText(Path.Combine(Folder, "config.ini"),
-                "[SUNAPI_SERVER]\nHTTP_PORT=" + HttpPort + "\nHTTPS_PORT=" + FreePort() + "\nHTTPS_MODE=1\n" +
+                "[SUNAPI_SERVER]\nHTTP_PORT=" + HttpPort + "\nHTTPS_PORT=" + HttpsPort + "\nHTTPS_MODE=" + httpsMode + "\n" +
                 "[]\nSMAddress=127.0.0.1\nMQPort=" + mqPort + "\n");
             // DataService reads the System Manager ports under Wow6432Node (PROCESSOR_ARCHITECTURE is
             // not x64 here); CommUtil reads the install path without it.
@@ -65,6 +73,8 @@ namespace SSM.Tests.SunapiServer
 
             try
             {
+                if (hostSystemManager != null)
+                    m_SmHost = hostSystemManager(Path.Combine(Folder, "SystemManager.json"), smPort, smSslPort, mqPort);
                 StartProcesses(smPort, smSslPort, mqPort);
             }
             catch (Exception)
@@ -76,11 +86,44 @@ namespace SSM.Tests.SunapiServer
 
         private void StartProcesses(int smPort, int smSslPort, int mqPort)
         {
-            m_Sm = Start("mono", "SystemManager.exe --port " + smPort + " --ssl-port " + smSslPort + " --mq-port " + mqPort);
+            if (m_SmHost == null)
+                m_Sm = Start("mono", "SystemManager.exe --port " + smPort + " --ssl-port " + smSslPort + " --mq-port " + mqPort);
             WaitFor(() => { using (var c = new TcpClient()) { c.Connect("127.0.0.1", smPort); return true; } }, 20);
+            StartService();
+        }
+
+        /// <summary>`mono-service SunapiServerWeb.exe`, waiting for its web host (started 5 s after sign-in, SunapiWebServer.start).</summary>
+        public void StartService()
+        {
             Start("mono-service", "-l:" + Path.Combine(Folder, "service.lock") + " SunapiServerWeb.exe");
-            // The web host starts 5 s after sign-in (SunapiWebServer.start).
             WaitFor(() => Get("/alredor-cgi/system.cgi?msubmenu=ssmhiddenmenu", "admin", "admin1234").Status == 200, 60);
+        }
+
+        /// <summary>Stops the service as its deployment does: SIGTERM (runs OnStop) to the process in the lock file.</summary>
+        public void StopService()
+        {
+            // mono-service runs the service in a background process whose id is in the lock file.
+            string lockFile = Path.Combine(Folder, "service.lock");
+            int pid;
+            if (File.Exists(lockFile) && int.TryParse(File.ReadAllText(lockFile).Trim(), out pid))
+            {
+                try
+                {
+                    Process service = Process.GetProcessById(pid);
+                    Process.Start("kill", "-TERM " + pid).WaitForExit();
+                    for (int i = 0; i < 300 && Running(pid); i++) Thread.Sleep(100);
+                    if (Running(pid)) service.Kill();
+                }
+                catch (ArgumentException) { }
+                // Left behind by a killed service, the lock file keeps the next start from running.
+                if (File.Exists(lockFile)) File.Delete(lockFile);
+            }
+        }
+
+        private static bool Running(int pid)
+        {
+            try { return !Process.GetProcessById(pid).HasExited; }
+            catch (ArgumentException) { return false; }
         }
 
         private void WriteRegistry(string key, string values)
@@ -157,19 +200,8 @@ namespace SSM.Tests.SunapiServer
 
         public void Dispose()
         {
-            // mono-service runs the service in a background process whose id is in the lock file.
-            string lockFile = Path.Combine(Folder, "service.lock");
-            int pid;
-            if (File.Exists(lockFile) && int.TryParse(File.ReadAllText(lockFile).Trim(), out pid))
-            {
-                try
-                {
-                    Process service = Process.GetProcessById(pid);
-                    Process.Start("kill", "-TERM " + pid).WaitForExit();
-                    if (!service.WaitForExit(15000)) service.Kill();
-                }
-                catch (ArgumentException) { }
-            }
+            StopService();
+            if (m_SmHost != null) m_SmHost.Dispose();
             if (m_Sm != null && !m_Sm.HasExited)
             {
                 m_Sm.Kill();
