@@ -73,10 +73,17 @@ namespace SSM.Tests.SunapiServer
         public SystemManagerChangeFixture()
         {
             Sunapi = new SunapiServerFixture(null, 3, (file, port, sslPort, mqPort) => SystemManager = new HostedSystemManager(file, port, sslPort, mqPort));
-            Sunapi.StopService();
-            Process bind = Process.Start("httpcfg", "-add -port " + Sunapi.HttpsPort + " -p12 " + Path.Combine(Sunapi.Folder, "Cert.pfx") + " -pwd " + ComponentSecret);
-            bind.WaitForExit();
-            Sunapi.StartService();
+            try
+            {
+                Sunapi.StopService();
+                Process.Start("httpcfg", "-add -port " + Sunapi.HttpsPort + " -p12 " + Path.Combine(Sunapi.Folder, "Cert.pfx") + " -pwd " + ComponentSecret).WaitForExit();
+                Sunapi.StartService();
+            }
+            catch (Exception)
+            {
+                Dispose();
+                throw;
+            }
         }
 
         /// <summary>The oid of the SunapiServer component (type 17) in the stand-in's data.</summary>
