@@ -259,6 +259,7 @@ namespace Services.SystemService
                         var reqAddGatewayObj = new RequestObj(REQ_TYPE.ADD_OBJECT, SUB_REQ_TYPE.MEDIA_SERVER);
                         reqAddGatewayObj.m_lstData.AddRange(dataCenter.GetChannelList(CHANNEL_TYPE.MEDIA_GATEWAY));
                         RequestEx(ref reqAddGatewayObj, MAN_TYPE.MEDIAGW);
+                        OnEventEx(new EventObj(EVENT_TYPE.EVT_DATA_CHANNEL, SUB_EVENT_TYPE.EVT_CREATED_START) { m_lstData = ResObj.m_lstData }, null); // the channels of the tree, created at start, to the listeners (025 event status)
                     }
                     break;
                 case MAN_TYPE.USER:

@@ -112,8 +112,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
             switch (type)
             {
                 case MODEL_TYPE.SYSTEM_MANAGER: return "Mgmt";
-                case MODEL_TYPE.MEDIA_SERVER:       // MEDIA_GATEWAY is another name of it
-                case MODEL_TYPE.MEDIA_GATEWAY_PROCESS: return "MediaServer";
+                case MODEL_TYPE.MEDIA_SERVER: return "MediaServer"; // MEDIA_GATEWAY and MEDIA_GATEWAY_PROCESS are other names of it
                 case MODEL_TYPE.CONSOLE:
                 case MODEL_TYPE.HEALTH_CHECKER: return "Console";
                 case MODEL_TYPE.CONFIG_MANAGER: return "ConfigurationManager";

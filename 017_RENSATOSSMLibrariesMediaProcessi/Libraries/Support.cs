@@ -212,7 +212,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
     public enum CONTROLLER_EVENT_TYPE { STOP_CMD, PTZ_MOVE, ZOOM_IN, ZOOM_OUT, CONTROLLER_DOWN }
     public enum ENTITY_CHANNEL_TYPE_SUB { FISHEYE_CAMERA_BACK = 1, FISHEYE_CAMERA_CENTER, FISHEYE_CAMERA_FRONT }
     public enum ERR_SUBCODE { ERR_INVALID_MEDIAID = 1 }
-    public enum ErrorCode { IDS_CMS_SYSTEM_MEMORY_FULL = 1 }
+    public enum ErrorCode { IDS_CMS_SYSTEM_MEMORY_FULL = (int)RES_CODE.ERR_SYSTEM_MEMORY_FULL } // what Req_MediaOpen returns on memory full
     public enum EXT_TYPE { EXT_TYPE_DEVICE_DO = 1 }
     public enum FISHEYE_MODE_NDX { ORIGINAL_IMAGE, FOUR_TOP_LEFT }
     public enum GET_VIDEO_TYPE { VIDEO_CAMERA }
@@ -224,7 +224,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
     {
         public const RES_CODE WSAECONNRESET = (RES_CODE)10054;
     }
-    public enum MEDIA_REQ_ERR { MEDIA_REQ_ERR_NO, MEDIA_REQ_SYSTEM_MEMORY_FULL_ERR, MEDIA_REQ_ERR_TILE_FULL }
+    // MEDIA_REQ_ERR_NO (nothing opened) has a value of its own: 0 is the success Req_MediaOpen returns; memory full is
+    // the RES_CODE Req_MediaOpen returns for it.
+    public enum MEDIA_REQ_ERR { MEDIA_REQ_ERR_NO = -1, MEDIA_REQ_SYSTEM_MEMORY_FULL_ERR = (int)RES_CODE.ERR_SYSTEM_MEMORY_FULL, MEDIA_REQ_ERR_TILE_FULL = 2 }
     public enum PLAYBACK_SPEED { X0 = 0, X1 = 1 }
     public static class PROFILE
     {

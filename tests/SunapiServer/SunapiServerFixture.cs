@@ -19,6 +19,8 @@ namespace SSM.Tests.SunapiServer
     {
         public readonly string Folder;
         public readonly int HttpPort;
+        /// <summary>The System Manager stand-in's plain HTTP port (its /stub/mq door publishes broker messages).</summary>
+        public readonly int SmPort;
         private Process m_Sm;
 
         public SunapiServerFixture() : this(null)
@@ -47,7 +49,7 @@ namespace SSM.Tests.SunapiServer
                 File.WriteAllText(dataFile, data.ToString());
             }
 
-            int smPort = FreePort(), smSslPort = FreePort(), mqPort = FreePort();
+            int smPort = SmPort = FreePort(), smSslPort = FreePort(), mqPort = FreePort();
             HttpPort = FreePort();
             // [SUNAPI_SERVER]: the web server's settings; the unnamed section is what the client
             // services read through SystemConfig under ClientManager's model type (Client).

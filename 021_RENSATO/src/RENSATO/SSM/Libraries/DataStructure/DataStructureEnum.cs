@@ -1266,9 +1266,9 @@ namespace RENSATO.SSM.Libraries.DataStructure
         PROFILE_TYPE_LO = 18,
         PROFILE_TYPE_VMD_HI = 19,
         PROFILE_TYPE_VMD_LO = 20,
-        PT_LOCAL = 21,
-        PT_RECORD = 22,
-        PT_REMOTE = 23,
+        PT_LOCAL = HIGH, // 025 live profile = the camera's high profile (023 stores the System Manager's profiles as HIGH..RECORD_EVENT)
+        PT_RECORD = RECORD,
+        PT_REMOTE = MEDIUM, // 025 network profile = the medium profile
         VIDEO_HIGH_QUALITY = 24,
         VIDEO_LOW_QUALITY = 25,
         VIDEO_MIDDLE_QUALITY = 26,

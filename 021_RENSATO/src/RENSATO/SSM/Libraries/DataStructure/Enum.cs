@@ -495,7 +495,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 		EVENT_CONTEXT_END = END,
 		EVENT_CONTEXT_START = START,
 		EVENT_OFF = 4,
-		EVENT_ON = 5,
+		EVENT_ON = START, // 025 EventData: on = the start 023 logs and 025 itself (EVENT_CONTEXT_START) send
 		EVENT_ON_CONTINUE = 6,
 		NONE = 7,
 		OFF = 8,
@@ -1121,7 +1121,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 		EVT_LICENSE_PLATE_INFO = 0x4087,
 		EVT_LIVESTREAM_ADD = 0x4088,
 		EVT_LIVESTREAM_REMOVE = 0x4089,
-		EVT_LOG = 0x408a,
+		EVT_LOG = NOTICE_EVENT_LOG, // 025 eventstatus reads the System Manager log events 023 sends
 		EVT_LOGIN = 0x408b,
 		EVT_MACHINEGUN_TASK_VERIFY_REQUEST = 0x408c,
 		EVT_MEDIAADJUSTSPEEDMODE = 0x408d,

@@ -1415,14 +1415,14 @@ namespace RENSATO.SSM.Libraries.DataStructure
         ANPR = 4099,
         APP = 4100,
         CLOUD = 4101,
-        CONSOLE_STUDIO = 4102,
+        CONSOLE_STUDIO = CONSOLE, // 022 WATCH setting: the console's section
         Client = 4103,
         FUNCTION = 4104,
         HNP_321 = 4105,
         IOS = 4106,
         MEDIA_CONVERTER = 4107,
         MEDIA_GATEWAY = MEDIA_SERVER,
-        MEDIA_GATEWAY_PROCESS = 4108,
+        MEDIA_GATEWAY_PROCESS = MEDIA_SERVER, // 020 reads the gateway's own settings
         MODEL_ATM = 4109,
         MODEL_CCTV_MW = 4110,
         MODEL_EXTENDED_143_HD = 4111,
@@ -1431,7 +1431,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         MT_CLIENT_NEW_AIRPORT = 4114,
         MULTI_MGMT = 4115,
         ModelType_WNVR = 4116,
-        NIC_SETTING = 4117,
+        NIC_SETTING = MEDIA_SERVER, // 020 NIC choice of the gateway, beside its MGNIC1
         OPERATOR = 4118,
         PAPILLON = 4119,
         RMS = 4120,
