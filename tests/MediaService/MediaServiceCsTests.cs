@@ -28,7 +28,7 @@ namespace SSM.Tests.MediaService
     /// library's DigestAuthentication, as 010 Req_LogIn calls it).
     /// </summary>
     [Collection("CoreProcessState")]
-    public class MediaServiceCsSessionTests
+    public partial class MediaServiceCsSessionTests
     {
         const string UserName = "operator";
         const string Password = "oper1234";

@@ -18,7 +18,7 @@ namespace SSM.Tests.SystemService
     /// recording managers here; the data side answers the way 023 DataService does (LOG_IN, then
     /// GET_OBJECT/ALL_NODE with the object tree that fills the DataCenter).
     /// </summary>
-    public class SystemServiceRoutingTests : IDisposable
+    public partial class SystemServiceRoutingTests : IDisposable
     {
         class Peer : BaseMan
         {

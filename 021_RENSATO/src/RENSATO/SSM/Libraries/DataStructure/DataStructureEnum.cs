@@ -449,7 +449,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         REQ_MEDIAOPEN = MEDIA_OPEN,
         REQ_MEDIASERVER = 60194,
         REQ_MEDIASERVERCONFIG = MEDIASERVER_CONFIG,
-        REQ_MEDIATALK = 60195,
+        REQ_MEDIATALK = MEDIA_TALK, // 007: the answer to the MEDIA_TALK its MediaProvider passes to 013
         REQ_MEDIA_CLOSE = MEDIA_CLOSE,
         REQ_MEDIA_CONTROL = MEDIA_CONTROL,
         REQ_MEDIA_CTRL = 60196,
@@ -462,12 +462,12 @@ namespace RENSATO.SSM.Libraries.DataStructure
         REQ_MEDIA_PLAY = 60202,
         REQ_MEDIA_PLAY2 = 60203,
         REQ_MEDIA_POS_SEARCH = 60204,
-        REQ_MEDIA_REQ = 60205,
+        REQ_MEDIA_REQ = MEDIA_OPEN, // 013 ControlSession: the media open 007/013 MediaService send
         REQ_MEDIA_START = 60206,
-        REQ_MEDIA_STOP = 60207,
+        REQ_MEDIA_STOP = MEDIA_CLOSE, // 013 ControlSession: the media close 007/013 MediaService send
         REQ_MEDIA_TALK = 60208,
         REQ_MEDIA_TALKCTRL = 60209,
-        REQ_MEDIA_TALKDATA = 60210,
+        REQ_MEDIA_TALKDATA = MEDIA_TALK_SEND, // 013 ControlSession: the talk audio 013 Req_MediaTalkSend passes on
         REQ_MODIFY_CONFIG = 60211,
         REQ_MODIFY_VIDEO_ANALYTICS = 60212,
         REQ_MS_CONFIG_SOLUTION_INFO = 60213,
@@ -516,7 +516,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         REQ_STOP = 60248,
         REQ_STOP_JOB = 60249,
         REQ_STOP_TALK = 60250,
-        REQ_SWUPGRADE = 60251,
+        REQ_SWUPGRADE = SW_UPLOAD, // 013 ControlSession: the upgrade file 013 Req_SwUpload sends
         REQ_SW_UPDATE = 60252,
         REQ_TALK_MEDIA_DATA = 60253,
         REQ_TCP_CONNECT = 60254,
@@ -1457,9 +1457,9 @@ namespace RENSATO.SSM.Libraries.DataStructure
         PTZ_COMMAND_MENU = MENU,
         PTZ_COMMAND_PRESET = PRESET,
         PTZ_COMMAND_PRESET_GROUP_GOTO = 28,
-        PTZ_COMMAND_PTZ = 29,
+        PTZ_COMMAND_PTZ = cmd_center, // 007 PTZ history: the move 025 sends
         PTZ_COMMAND_PTZ_EXTENSION = 30,
-        PTZ_COMMAND_SCREEN = 31,
+        PTZ_COMMAND_SCREEN = cmd_set, // 007 PTZ history: the area zoom / zoom 1x 025 sends
         PTZ_COMMAND_SET = 32,
         PTZ_COMMAND_SWING = SWING,
         PTZ_COMMAND_TOUR = TOUR,
@@ -1537,10 +1537,10 @@ namespace RENSATO.SSM.Libraries.DataStructure
         MOVE_UP = 58,
         MOVE_UP_LEFT = 59,
         MOVE_UP_RIGHT = 60,
-        PAN_LEFT = 61,
-        PAN_LF = 62,
-        PAN_RG = 63,
-        PAN_RIGHT = 64,
+        PAN_LEFT = LEFT, // 017 XScreen: its keyboard/region PTZ directions = the ones its fisheye view moves by
+        PAN_LF = LEFT,
+        PAN_RG = RIGHT,
+        PAN_RIGHT = RIGHT,
         PRESET_LIST = 65,
         PTZ_ACTION_AUTO_PLAY = 66,
         PTZ_ACTION_AUTO_STOP = 67,
@@ -1550,7 +1550,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         PTZ_ACTION_DOWN_RIGHT = DOWN_RIGHT,
         PTZ_ACTION_EPTZ_ZOOM_IN = 69,
         PTZ_ACTION_EPTZ_ZOOM_OUT = 70,
-        PTZ_ACTION_EPTZ_ZOOM_OUT_1X = 71,
+        PTZ_ACTION_EPTZ_ZOOM_OUT_1X = action_set_zoom_origin, // 007 PTZ history: 025's zoom 1x
         PTZ_ACTION_FOCUS_FAR = FOCUS_FAR,
         PTZ_ACTION_FOCUS_NEAR = FOCUS_NEAR,
         PTZ_ACTION_HOME_GO = HOME_GO,
@@ -1589,9 +1589,9 @@ namespace RENSATO.SSM.Libraries.DataStructure
         RIGHT_DOWN = 88,
         RIGHT_UP = 89,
         SET_PRESET = 90,
-        TILT_DN = 91,
-        TILT_DOWN = 92,
-        TILT_UP = 93,
+        TILT_DN = DOWN,
+        TILT_DOWN = DOWN,
+        TILT_UP = UP,
         ZOOM_STOP = 94,
         action_bottom = DOWN,
         action_bottom_left = DOWN_LEFT,

@@ -1,0 +1,49 @@
+using System.Drawing;
+using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
+using RENSATO.SSM.Libraries.DataStructure.Control;
+using Xunit;
+
+namespace SSM.Tests.SystemService
+{
+    /// <summary>
+    /// Events the data service (023) and the media service (013) send under their own names reach
+    /// SystemService's handlers (same join as SystemServiceRoutingTests).
+    /// </summary>
+    public partial class SystemServiceRoutingTests
+    {
+        [Fact]
+        public void EventsOfDataAndMediaService_ReachTheirHandlers()
+        {
+            // 023 LoginTimerFunction: a login that succeeded on the retry timer.
+            SERVICE_STATUS started = system.Status;
+            data.OnEventEx(new EventObj(EVENT_TYPE.LOGIN_COMPLETE), null);
+            Assert.True(Until(() => system.Status == SERVICE_STATUS.SVR_INIT_DONE));
+            system.Status = started;
+
+            LogIn();
+            // 023 NotifyCameraMask: the camera's privacy mask as the System Manager holds it.
+            var mask = new CameraMask { Uuid = cameraUuid };
+            mask.m_ltMask.Add(new MaskRect { sizeOrg = new Size(640, 480) });
+            var maskEvt = new EventObj(EVENT_TYPE.NOTICE_PRIVACY_MASK);
+            maskEvt.m_lstData.Add(mask);
+            data.OnEventEx(maskEvt, null);
+            Assert.True(Until(() => ((Camera)dataCenter.GetChannel(cameraUuid)).m_ltMask.Count == 1));
+            Assert.Equal(640, ((Camera)dataCenter.GetChannel(cameraUuid)).m_ltMask[0].sizeOrg.Width);
+
+            // 013 Evt_DeviceDisconnect: the recorder went off-line; its channels follow.
+            dataCenter.GetChannel(cameraUuid).Status = ENTITY_STATUS.ON;
+            var offline = new EventObj(EVENT_TYPE.DISCONNECT, SUB_EVENT_TYPE.RECORDER);
+            offline.m_lstData.Add(dataCenter.GetChannel(recorderUuid));
+            media.OnEventEx(offline, null);
+            Assert.True(Until(() => dataCenter.GetChannel(cameraUuid).Status == ENTITY_STATUS.Nothing));
+        }
+
+        // SystemService takes events on its own message thread.
+        static bool Until(System.Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) System.Threading.Thread.Sleep(10);
+            return done();
+        }
+    }
+}
