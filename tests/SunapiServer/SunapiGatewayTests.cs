@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using RENSATO.SSM.Libraries.DataStructure;
 using SSM.Tests.GatewayService;
 using Xunit;
 
@@ -74,8 +75,9 @@ namespace SSM.Tests.SunapiServer
             return m_Fixture.Sunapi.Get(Cgi + path, "admin", "admin1234");
         }
 
-        /// <summary>The gateway hub logged the request and its answer for the command named.</summary>
-        private void AssertGatewayAnswered(string command, string result)
+        /// <summary>The gateway hub logged the request and its answer for the command (logged under the
+        /// name the enum gives its value, whichever of its names that is).</summary>
+        private void AssertGatewayAnswered(REQ_TYPE command, string result)
         {
             string answer = "[RES2] [CMD(" + command + "/NONE),";
             GatewayProcess.WaitFor(() =>
@@ -101,7 +103,7 @@ namespace SSM.Tests.SunapiServer
             // connected camera session (no licence, no connect) and 025 maps the failure to 612.
             var stop = Admin("ptzcontrol.cgi?msubmenu=stop&action=control&Channel=1&OperationType=All");
             Assert.Contains("Error Code: 612", stop.Body);
-            AssertGatewayAnswered("REQ_DATA_SYSTEM_CONTROL", "NOT_FOUND_CHANNEL");
+            AssertGatewayAnswered(REQ_TYPE.REQ_DATA_SYSTEM_CONTROL, "NOT_FOUND_CHANNEL");
 
             Assert.Equal("OK", Admin("ptzcontrol.cgi?msubmenu=preset&action=control&Channel=1&Preset=1").Body.Trim());
         }
@@ -114,13 +116,13 @@ namespace SSM.Tests.SunapiServer
             var presets = Admin("ptzconfig.cgi?msubmenu=preset&action=view");
             Assert.Equal(200, presets.Status);
             Assert.DoesNotContain("Channel.", presets.Body);
-            AssertGatewayAnswered("REQ_GET", "NOT_FOUND_CHANNEL");
+            AssertGatewayAnswered(REQ_TYPE.REQ_GET, "NOT_FOUND_CHANNEL");
 
             Assert.StartsWith("NG", Admin("image.cgi?msubmenu=focus&action=control&Channel=1&Focus=10").Body);
-            AssertGatewayAnswered("RequestImageFocusControl", "NOT_SUPPORT");
+            AssertGatewayAnswered(REQ_TYPE.RequestImageFocusControl, "NOT_SUPPORT");
 
             Assert.Contains("Error Code: 607", Admin("io.cgi?msubmenu=alarmoutput&action=control&AlarmOutput.1.State=On").Body);
-            AssertGatewayAnswered("MANUAL_CTRL_PIPE_ALARM", "NOT_SUPPORT");
+            AssertGatewayAnswered(REQ_TYPE.MANUAL_CTRL_PIPE_ALARM, "NOT_SUPPORT");
         }
     }
 }

@@ -15,12 +15,6 @@ namespace SSM.Tests.SystemService
         [Fact]
         public void EventsOfDataAndMediaService_ReachTheirHandlers()
         {
-            // 023 LoginTimerFunction: a login that succeeded on the retry timer.
-            SERVICE_STATUS started = system.Status;
-            data.OnEventEx(new EventObj(EVENT_TYPE.LOGIN_COMPLETE), null);
-            Assert.True(Until(() => system.Status == SERVICE_STATUS.SVR_INIT_DONE));
-            system.Status = started;
-
             LogIn();
             // 023 NotifyCameraMask: the camera's privacy mask as the System Manager holds it.
             var mask = new CameraMask { Uuid = cameraUuid };

@@ -1122,7 +1122,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 		EVT_LIVESTREAM_ADD = 0x4088,
 		EVT_LIVESTREAM_REMOVE = 0x4089,
 		EVT_LOG = NOTICE_EVENT_LOG, // 025 eventstatus reads the System Manager log events 023 sends
-		EVT_LOGIN = LOGIN_COMPLETE, // 007 Evt_Login: 023's login on its retry timer
+		EVT_LOGIN = 0x408b,
 		EVT_MACHINEGUN_TASK_VERIFY_REQUEST = 0x408c,
 		EVT_MEDIAADJUSTSPEEDMODE = 0x408d,
 		EVT_MEDIABACKWARD = 0x408e,
