@@ -20,6 +20,8 @@ namespace SSM.Tests.SunapiServer
         public readonly string Folder;
         public readonly int HttpPort;
         public readonly int HttpsPort;
+        /// <summary>The System Manager stand-in's plain HTTP port (its /stub/mq door publishes broker messages).</summary>
+        public readonly int SmPort;
         private Process m_Sm;
         private IDisposable m_SmHost;
 
@@ -54,7 +56,7 @@ namespace SSM.Tests.SunapiServer
                 File.WriteAllText(dataFile, data.ToString());
             }
 
-            int smPort = FreePort(), smSslPort = FreePort(), mqPort = FreePort();
+            int smPort = SmPort = FreePort(), smSslPort = FreePort(), mqPort = FreePort();
             HttpPort = FreePort();
             HttpsPort = FreePort();
             // [SUNAPI_SERVER]: the web server's settings; the unnamed section is what the client
