@@ -113,6 +113,7 @@ namespace SSM.Tests.FrontServers
             DateTime until = DateTime.UtcNow.AddSeconds(10);
             while (evt == null && DateTime.UtcNow < until)
                 if (front.Events.TryTake(out EventObj e, 100) && e.m_nCommand == EVENT_TYPE.EVT_ADD_VIDEO_MULTICAST) evt = e;
+            g.Hub.DeleteInputSink(MAN_TYPE.RTSPSERVER_MAN);   // the hub is the process's one SystemMan: other fixtures join this type
             Assert.NotNull(evt);
             MulticastInfo info = (MulticastInfo)evt.m_lstData[0];
             Assert.Equal("239.1.2.3", info.m_strMulticastIP);

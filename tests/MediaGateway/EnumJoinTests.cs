@@ -104,6 +104,7 @@ namespace SSM.Tests.GatewayService
         {
             Dev.ServiceStop();
             Dev.Release();
+            Sys.DeleteInputSink(MAN_TYPE.RTSPSERVER_MAN);
         }
     }
 

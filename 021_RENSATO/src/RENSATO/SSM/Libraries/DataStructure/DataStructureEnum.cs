@@ -1269,11 +1269,11 @@ namespace RENSATO.SSM.Libraries.DataStructure
         PT_LOCAL = HIGH, // 025 live profile = the camera's high profile (023 stores the System Manager's profiles as HIGH..RECORD_EVENT)
         PT_RECORD = RECORD,
         PT_REMOTE = MEDIUM, // 025 network profile = the medium profile
-        VIDEO_HIGH_QUALITY = 24,
-        VIDEO_LOW_QUALITY = 25,
-        VIDEO_MIDDLE_QUALITY = 26,
-        VIDEO_RECORD = 27,
-        VIDEO_RECORD_LOW_QUALITY = 28,
+        VIDEO_HIGH_QUALITY = HIGH, // 018 JsonParser stores the System Manager's profile numbers under the VIDEO_* names; JsonMaker and the gateway read HIGH..RECORD_LOW
+        VIDEO_LOW_QUALITY = LOW,
+        VIDEO_MIDDLE_QUALITY = MEDIUM,
+        VIDEO_RECORD = RECORD,
+        VIDEO_RECORD_LOW_QUALITY = RECORD_LOW,
         e_PRF_VIDEO_StreamProfile = 29,
         e_PRF_VIDEO_ViewProfile = 30,
     }
