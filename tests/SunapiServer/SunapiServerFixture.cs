@@ -13,7 +13,8 @@ namespace SSM.Tests.SunapiServer
     /// `mono SystemManager.exe --port ..` and `mono-service -l:lock SunapiServerWeb.exe`, in a
     /// private folder. Its own Mono registry (MONO_REGISTRY_PATH) points DataService at the stand-in
     /// (Mgmt SMPort/SMSSLPort) and the service at its config.ini (SunapiServer Path; [SUNAPI_SERVER]
-    /// HTTP_PORT/HTTPS_PORT on free ports). Dispose stops the service (SIGTERM runs OnStop) and the stand-in.
+    /// HTTP_PORT/HTTPS_PORT on free ports). Dispose stops the service (SIGTERM runs OnStop) and the stand-in
+    /// and removes the HTTPS port's binding that the service made.
     /// </summary>
     public sealed class SunapiServerFixture : IDisposable
     {
@@ -210,6 +211,11 @@ namespace SSM.Tests.SunapiServer
                 m_Sm.WaitForExit(5000);
             }
             try { Directory.Delete(Folder, true); } catch (Exception) { }
+            // The service binds its HTTPS port at start (netsh through the cmd.exe stand-in: Mono's
+            // HttpListener files) and, as on Windows, leaves the binding when it stops.
+            string binding = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener", HttpsPort.ToString());
+            File.Delete(binding + ".cer");
+            File.Delete(binding + ".pvk");
         }
     }
 }

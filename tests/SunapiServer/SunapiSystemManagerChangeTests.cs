@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -60,10 +59,9 @@ namespace SSM.Tests.SunapiServer
     }
 
     /// <summary>
-    /// SunapiServerWeb (mono-service) on the hosted stand-in, HTTPS_MODE 3 (http and https). Its
-    /// HTTPS port is bound, as Mono's HttpListener takes it, to the Cert.pfx that the service's sign-in
-    /// saved (httpcfg, protected with the component's secret, the password 025 opens it with); the
-    /// binding is read when the web host starts, so the service is started once more after it.
+    /// SunapiServerWeb (mono-service) on the hosted stand-in, HTTPS_MODE 3 (http and https). The
+    /// service binds its HTTPS port itself (025 SunapiWebServer: Cert.pfx into LocalMachine My, then
+    /// netsh through the cmd.exe stand-in) before its web host starts.
     /// </summary>
     public sealed class SystemManagerChangeFixture : IDisposable
     {
@@ -73,17 +71,6 @@ namespace SSM.Tests.SunapiServer
         public SystemManagerChangeFixture()
         {
             Sunapi = new SunapiServerFixture(null, 3, (file, port, sslPort, mqPort) => SystemManager = new HostedSystemManager(file, port, sslPort, mqPort));
-            try
-            {
-                Sunapi.StopService();
-                Process.Start("httpcfg", "-add -port " + Sunapi.HttpsPort + " -p12 " + Path.Combine(Sunapi.Folder, "Cert.pfx") + " -pwd " + ComponentSecret).WaitForExit();
-                Sunapi.StartService();
-            }
-            catch (Exception)
-            {
-                Dispose();
-                throw;
-            }
         }
 
         /// <summary>The oid of the SunapiServer component (type 17) in the stand-in's data.</summary>
@@ -95,7 +82,6 @@ namespace SSM.Tests.SunapiServer
         public void Dispose()
         {
             Sunapi.Dispose();
-            Process.Start("httpcfg", "-del -port " + Sunapi.HttpsPort).WaitForExit();
         }
     }
 
