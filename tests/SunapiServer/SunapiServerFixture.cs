@@ -21,10 +21,9 @@ namespace SSM.Tests.SunapiServer
         public readonly string Folder;
         public readonly int HttpPort;
         public readonly int HttpsPort;
-        /// <summary>The System Manager stand-in's plain HTTP port (its /stub/mq door publishes broker messages).</summary>
+        /// <summary>The System Manager stand-in's plain HTTP port (its /stub/mq door publishes broker messages, /stub/data changes its data).</summary>
         public readonly int SmPort;
         private Process m_Sm;
-        private IDisposable m_SmHost;
 
         public SunapiServerFixture() : this(null)
         {
@@ -32,11 +31,9 @@ namespace SSM.Tests.SunapiServer
 
         /// <summary>
         /// editData changes the System Manager stand-in's data file before it starts; httpsMode is
-        /// config.ini's HTTPS_MODE; hostSystemManager (data file, http/https/broker ports), when set,
-        /// runs the stand-in instead of `mono SystemManager.exe`.
+        /// config.ini's HTTPS_MODE.
         /// </summary>
-        internal SunapiServerFixture(Action<Newtonsoft.Json.Linq.JObject> editData, int httpsMode = 1,
-            Func<string, int, int, int, IDisposable> hostSystemManager = null)
+        internal SunapiServerFixture(Action<Newtonsoft.Json.Linq.JObject> editData, int httpsMode = 1)
         {
             // CodeBase: the runner may shadow-copy the test assembly alone.
             string bin = Path.GetDirectoryName(new Uri(typeof(SunapiServerFixture).Assembly.CodeBase).LocalPath);
@@ -76,8 +73,6 @@ namespace SSM.Tests.SunapiServer
 
             try
             {
-                if (hostSystemManager != null)
-                    m_SmHost = hostSystemManager(Path.Combine(Folder, "SystemManager.json"), smPort, smSslPort, mqPort);
                 StartProcesses(smPort, smSslPort, mqPort);
             }
             catch (Exception)
@@ -89,8 +84,7 @@ namespace SSM.Tests.SunapiServer
 
         private void StartProcesses(int smPort, int smSslPort, int mqPort)
         {
-            if (m_SmHost == null)
-                m_Sm = Start("mono", "SystemManager.exe --port " + smPort + " --ssl-port " + smSslPort + " --mq-port " + mqPort);
+            m_Sm = Start("mono", "SystemManager.exe --port " + smPort + " --ssl-port " + smSslPort + " --mq-port " + mqPort);
             WaitFor(() => { using (var c = new TcpClient()) { c.Connect("127.0.0.1", smPort); return true; } }, 20);
             StartService();
         }
@@ -204,7 +198,6 @@ namespace SSM.Tests.SunapiServer
         public void Dispose()
         {
             StopService();
-            if (m_SmHost != null) m_SmHost.Dispose();
             if (m_Sm != null && !m_Sm.HasExited)
             {
                 m_Sm.Kill();

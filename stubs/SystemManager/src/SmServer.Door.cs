@@ -1,12 +1,15 @@
 // Stand-in for the System Manager's data changes and its side of the gateways' event topic (not
 // part of the real server's REST interface):
 //   POST   /stub/data/{list}        body: one item of that data list (channels, recorders, servers,
-//                                   schedules, recordSchedules, userGroups, users); it replaces the
-//                                   item of the same guid/UID or is appended
-//   DELETE /stub/data/{list}/{id}   removes the item
-// Each change publishes the DB update message the gateways read (018 MqDBUpdateMessage) on
-// MGMT_TOPIC, addressed as the gateways' selector reads it: CMS_UID = the media gateway the item
-// belongs to, else CMS_GROUP_UID<domain> for the whole domain.
+//                                   schedules, recordSchedules, userGroups, users, permissions); it
+//                                   replaces the item of the same id or is appended
+//   DELETE /stub/data/{list}/{id}   removes the item; a permission's id is {userGroupGuid}/{channelGuid}
+// Each change is told to both kinds of client on MGMT_TOPIC. The gateways get the DB update message
+// they read (018 MqDBUpdateMessage; a permission as a change of its user group), addressed as their
+// selector reads it: CMS_UID = the media gateway the item belongs to, else CMS_GROUP_UID<domain> for
+// the whole domain. The client services (023 MessageQueueManager) get {"mesgType", "message"}:
+// DBUpdateMsg for a unit, DBUpdateChannelAssign for a permission, to CMS_GROUP_UID<domain>. Each
+// client drops the other's shape (no object_type; no mesgType).
 // The gateways' event messages (MG_EVENT_TOPIC) are kept in the data list "gatewayEvents" and
 // printed one per line.
 using System;
@@ -24,7 +27,7 @@ namespace SystemManagerStandIn
         /// <summary>Object type of a list's items in a DB update (UNIT_TYPE numbers); channels, recorders and servers carry theirs in "type".</summary>
         private static readonly Dictionary<string, int> ObjectTypes = new Dictionary<string, int>
         {
-            { "schedules", 0x10 }, { "recordSchedules", 0x10E }, { "userGroups", 3 }, { "users", 4 },
+            { "schedules", 0x10 }, { "recordSchedules", 0x10E }, { "userGroups", 3 }, { "users", 4 }, { "permissions", 3 },
         };
 
         private IConnection eventConnection;
@@ -40,9 +43,10 @@ namespace SystemManagerStandIn
             int operation;
             lock (data)
             {
-                if (req.Method == "DELETE" && seg.Length == 4)
+                if (req.Method == "DELETE" && seg.Length >= 4)
                 {
-                    item = items.FirstOrDefault(i => Key(i) == seg[3].ToLowerInvariant());
+                    string id = string.Join("/", seg.Skip(3)).ToLowerInvariant();
+                    item = items.FirstOrDefault(i => Key(i) == id);
                     if (item == null) return NotFound();
                     item.Remove();
                     operation = 4;      // DB_DELETE
@@ -53,28 +57,49 @@ namespace SystemManagerStandIn
                     catch (JsonException) { return Error(400, "TSM-ERROR-400", "body is not JSON"); }
                     JToken old = items.FirstOrDefault(i => Key(i) == Key(item));
                     if (old != null) old.Replace(item); else items.Add(item);
-                    operation = old != null ? 3 : 1;      // DB_UPDATE, DB_CREATE
+                    operation = old != null ? 2 : 1;      // DB_PATCH (023's DB_UPDATE is a site's hierarchy), DB_CREATE
                 }
                 else return Error(405, "TSM-ERROR-405", "method not served by the stand-in");
             }
 
             int type;
             if (!ObjectTypes.TryGetValue(list, out type)) type = (int?)item["type"] ?? 0;
+            bool assign = list == "permissions";
+            string unit = assign ? Str(item, "userGroupGuid") : Key(item);
             string parent = Str(item, "componentGuid") ?? Str(item, "serverGuid") ?? Str(item, "ParentUID") ?? "";
             JObject msg = new JObject
             {
-                ["uuid"] = Key(item), ["parentUuid"] = parent, ["object_type"] = type, ["operation"] = operation,
-                ["lstUuid"] = new JArray(Key(item)), ["lstType"] = new JArray(type),
+                ["uuid"] = unit, ["parentUuid"] = parent, ["object_type"] = type, ["operation"] = operation,
+                ["lstUuid"] = new JArray(unit), ["lstType"] = new JArray(type),
             };
+            string domain = "CMS_GROUP_UID" + (Str(data["domain"], "guid") ?? "").Replace("-", "");
             string gateway = list == "servers" ? Key(item) : Str(item, "serverGuid");
             Dictionary<string, string> props = new Dictionary<string, string>();
             if (gateway != null) props["CMS_UID"] = gateway;
-            else props["CMS_GROUP_UID" + (Str(data["domain"], "guid") ?? "").Replace("-", "")] = "1";
+            else props[domain] = "1";
             broker.Publish("MGMT_TOPIC", msg.ToString(Formatting.None), props);
+
+            // 023 acts on the unit types its NotifyDb* switches name and on assignments created (1) or deleted (4).
+            JObject message = assign
+                ? new JObject
+                {
+                    ["crudOperation"] = operation == 4 ? 4 : 1,
+                    ["assignMessageList"] = new JArray(new JObject
+                    {
+                        ["channelGuid"] = Str(item, "channelGuid"), ["parentGuid"] = Str(item, "componentGuid"),
+                        ["siteGuid"] = Str(item, "siteGuid"), ["userGroupGuid"] = Str(item, "userGroupGuid"),
+                    }),
+                }
+                : new JObject { ["UpdatedUnit"] = unit, ["ParentUID"] = parent, ["Type"] = type, ["CRUDOperation"] = operation, ["FromWhere"] = "" };
+            JObject clientMsg = new JObject { ["mesgType"] = assign ? "DBUpdateChannelAssign" : "DBUpdateMsg", ["message"] = message };
+            broker.Publish("MGMT_TOPIC", clientMsg.ToString(Formatting.None), new Dictionary<string, string> { { domain, "1" } });
             return Ok(msg);
         }
 
-        private static string Key(JToken item) { return ((string)item["guid"] ?? (string)item["UID"] ?? "").ToLowerInvariant(); }
+        private static string Key(JToken item)
+        {
+            return ((string)item["guid"] ?? (string)item["UID"] ?? (string)item["userGroupGuid"] + "/" + (string)item["channelGuid"]).ToLowerInvariant();
+        }
 
         /// <summary>Subscribes to the gateways' event topic on the broker at this port.</summary>
         public void ReceiveGatewayEvents(int brokerPort)
