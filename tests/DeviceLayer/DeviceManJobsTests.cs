@@ -287,6 +287,29 @@ namespace SSM.Tests.DeviceLayer
             Assert.Equal(RES_CODE.NOT_SUPPORT, f.Hub(DeviceManJobsFixture.Req(REQ_TYPE.DEVICE_IP_ADDR_ASSIGN, SUB_REQ_TYPE.NONE, new DeviceIpInstall())).m_nResCode);
         }
 
+        [Fact]
+        public void RecordProfileChangedThroughTheHubReopensTheRecordStreamWithIt()
+        {
+            StandInCamera stand;
+            CameraEx camera = f.NewCamera(f.RecorderUuid, out stand);
+            camera.SetVideoProfile(PROFILE_TYPE.RECORD, 2);
+            f.Connect(camera);
+            Assert.Equal(RES_CODE.OK, f.Devices(DeviceManJobsFixture.Req(REQ_TYPE.DEVICE_RECORD_START, SUB_REQ_TYPE.NONE, camera)).m_nResCode);
+            MediaReceiver receiver = Lombok.recorder_service.GetMediaReceiver(camera.Uuid.ToString());
+            DeviceManJobsFixture.WaitFor(() => receiver.GetNormalMediaProfileNo() == 2, "record stream of profile 2");
+
+            // The System Manager gives the camera record profile 3: the hub's tree sync reopens the
+            // record stream with it (the camera refuses a profile it lacks, and none is left then).
+            stand.Profiles.Add(new StandInCamera.Profile { Number = 3, Codec = XNSE_VIDEO_CODEC_TYPE.XNSE_VIDEO_CODEC_TYPE_H264, Width = 320, Height = 180, FrameRate = 15, Name = "H264_180p" });
+            CameraEx update = new CameraEx(camera);
+            update.SetVideoProfile(PROFILE_TYPE.RECORD, 3);
+            Assert.Equal(RES_CODE.OK, f.Hub(DeviceManJobsFixture.Req(REQ_TYPE.UPDATE_OBJECT, SUB_REQ_TYPE.SUB_REQ_DEVICE_UPDATE, update)).m_nResCode);
+            DeviceManJobsFixture.WaitFor(() => receiver.GetNormalMediaProfileNo() == 3, "record stream of profile 3");
+            mediaserver.service.device.MainDeviceSession session = f.Dev.Center.FindSession(camera.Uuid);
+            Assert.NotNull(session.GetLiveMediaInfo(camera.Uuid, 3));
+            Assert.Null(session.GetLiveMediaInfo(camera.Uuid, 2));
+        }
+
         private void MainDeviceSessionOf(Camera camera, Func<mediaserver.service.device.MainDeviceSession, bool> condition)
         {
             DeviceManJobsFixture.WaitFor(() => { var s = f.Dev.Center.FindSession(camera.Uuid); return s != null && condition(s); }, "session of " + camera.Uuid);

@@ -364,8 +364,9 @@ namespace mediaserver.deviceold
         }
 
         /// <summary>
-        /// An object update (the hub's tree sync of a device or camera): a session whose unit now
-        /// names another MANAGE address, port or account is pointed at it and reconnects.
+        /// An object update (the hub's tree sync of a device or camera): a recording camera whose
+        /// record profiles changed records with the new ones; a session whose unit now names
+        /// another MANAGE address, port or account is pointed at it and reconnects.
         /// </summary>
         public int Req_Update(RequestObj reqObj, DeleOnResponse onResponse)
         {
@@ -374,6 +375,11 @@ namespace mediaserver.deviceold
                 Unit unit = obj as Unit;
                 NetworkInfo net = unit == null ? null : NetInfoOf(unit);
                 MainDeviceSession session = unit == null ? null : FindSession(unit.Uuid);
+                DeviceSession channel = session?.GetSession(unit.Uuid);
+                if (channel != null && channel.IsRecordRequested)
+                {
+                    channel.SetVideoProfile(channel.RecordProfile(PROFILE_TYPE.RECORD), channel.RecordProfile(PROFILE_TYPE.RECORD_LOW));
+                }
                 if (session == null || session.m_Uuid != unit.Uuid || net == null || !net.GetAddress(ADDRESS_TYPE.MANAGE, out string address, out ushort port))
                 {
                     continue;

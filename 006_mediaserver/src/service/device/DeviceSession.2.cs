@@ -1,6 +1,8 @@
 using System;
 using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
 using mediaserver.recorder;
+using mediaserver.weldelor.units;
 
 namespace mediaserver.service.device
 {
@@ -11,6 +13,8 @@ namespace mediaserver.service.device
         /// survives a disconnect, so the device center restarts recording on reconnect.
         /// </summary>
         public bool IsRecordRequested;
+
+        private readonly object _recorderLock = new object();
 
         private medis_record_status_e _recordStatus = medis_record_status_e.MEDIS_RECORD_STOPPED;
 
@@ -30,9 +34,21 @@ namespace mediaserver.service.device
         }
 
         /// <summary>
+        /// The camera's record profile number (RECORD or RECORD_LOW, as the System Manager gives
+        /// it); where the camera has none, the one recording uses (1 and 2 before it starts).
+        /// </summary>
+        public ushort RecordProfile(PROFILE_TYPE type)
+        {
+            Camera camera = Units.inst().GetChannel(m_Uuid) as Camera;
+            ushort profile = camera == null ? (ushort)0 : camera.GetVideoProfile(type);
+            RecordProfileInfo info = type == PROFILE_TYPE.RECORD_LOW ? _recLowInfo : _recHighInfo;
+            return profile != 0 ? profile : info != null ? info.Profile : (ushort)(type == PROFILE_TYPE.RECORD_LOW ? 2 : 1);
+        }
+
+        /// <summary>
         /// Creates the channel's recorder (once), starts recording into it and opens the record
-        /// stream of the normal profile (and of the low profile with dual recording), whose frames
-        /// the camera's MediaReceiver writes into the recorder.
+        /// stream of the camera's record profile (and of its low record profile with dual
+        /// recording), whose frames the camera's MediaReceiver writes into the recorder.
         /// </summary>
         public unsafe void StartRecord()
         {
@@ -44,11 +60,11 @@ namespace mediaserver.service.device
             receiver.SetRecordInst(_recorder);
             if (_recHighInfo == null)
             {
-                _recHighInfo = new RecordProfileInfo(receiver.SetNormalMediaID, true) { Profile = 1 };
+                _recHighInfo = new RecordProfileInfo(receiver.SetNormalMediaID, true) { Profile = RecordProfile(PROFILE_TYPE.RECORD) };
             }
             if (_recLowInfo == null)
             {
-                _recLowInfo = new RecordProfileInfo(receiver.SetLowMediaID, false) { Profile = 2 };
+                _recLowInfo = new RecordProfileInfo(receiver.SetLowMediaID, false) { Profile = RecordProfile(PROFILE_TYPE.RECORD_LOW) };
             }
             IsRecordRequested = true;
             ChangeRecordStatus(isSearchCheck: true);
@@ -64,7 +80,10 @@ namespace mediaserver.service.device
             }
         }
 
-        /// <summary>Reopens the record stream of one profile (its profile number changed).</summary>
+        /// <summary>
+        /// Reopens the record stream of one profile (its profile number changed) with the camera's
+        /// record profile number; the low one opens only with dual recording, as in StartRecord.
+        /// </summary>
         public void RestartRecord(PROFILE_TYPE profileType)
         {
             RecordProfileInfo info = profileType == PROFILE_TYPE.LOW ? _recLowInfo : _recHighInfo;
@@ -72,12 +91,16 @@ namespace mediaserver.service.device
             {
                 return;
             }
+            info.Profile = RecordProfile(profileType == PROFILE_TYPE.LOW ? PROFILE_TYPE.RECORD_LOW : PROFILE_TYPE.RECORD);
             log.infof("[RestartRecord] Uuid({0}) ProfileType({1}) Profile({2})", m_Uuid, profileType, info.Profile);
             if (info.CMID != 0)
             {
                 CloseMediaForRecordAsync(info, (ushort)_channelIndex);
             }
-            OpenMediaForRecordAsync(info, GetOrAddRecordReceiver(), (ushort)_channelIndex, 0, false);
+            if (info.IsHighRecordProfile || Lombok.recorder_service.GetUseDualRecord())
+            {
+                OpenMediaForRecordAsync(info, GetOrAddRecordReceiver(), (ushort)_channelIndex, 0, false);
+            }
         }
 
         /// <summary>
@@ -110,10 +133,14 @@ namespace mediaserver.service.device
                 receiver.SetRecordInst(null);
                 receiver.ResetNormalAndLowID();
             }
-            if (_recorder != null)
+            // The device's disconnect event and the session's dispose may both get here at once.
+            lock (_recorderLock)
             {
-                Lombok.recorder_service.GetEngine().DeleteRecorder(_recorder);
-                _recorder = null;
+                if (_recorder != null)
+                {
+                    Lombok.recorder_service.GetEngine().DeleteRecorder(_recorder);
+                    _recorder = null;
+                }
             }
             if (_recHighInfo != null) _recHighInfo.WasOpenRequested = false;
             if (_recLowInfo != null) _recLowInfo.WasOpenRequested = false;
