@@ -88,6 +88,7 @@ namespace SSM.Tests.DeviceLayer
             m_Rtsp.ServiceStop();
             Dev.ServiceStop();
             Dev.Release();
+            Sys.DeleteInputSink(MAN_TYPE.RTSPSERVER_MAN);
             if (m_ConfigBefore == null)
                 File.Delete(m_ConfigPath);
             else
