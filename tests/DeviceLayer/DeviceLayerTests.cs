@@ -78,10 +78,12 @@ namespace SSM.Tests.DeviceLayer
         public readonly TestFrontInput Front = new TestFrontInput();
         private readonly int _firstPort = 47000 + new Random().Next(2000);
         private int _nextCamera;
+        private readonly HubState m_Hub;
 
         public DeviceLayerFixture()
         {
             Sys = SystemMan.GetInstance();
+            m_Hub = new HubState(Sys);
             Dev = new DeviceMan();
             SmClient = new SmClientJoin(Sys, CameraData);
             // VIEW and CONTROL name the device manager (021 MAN_TYPE), so one input serves both.
@@ -126,6 +128,7 @@ namespace SSM.Tests.DeviceLayer
             SmClient.Dispose();
             Dev.ServiceStop();
             Dev.Release();
+            m_Hub.Dispose();
         }
 
         /// <summary>Sends a request to the device manager through the hub and waits for its answer.</summary>

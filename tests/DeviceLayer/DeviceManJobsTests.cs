@@ -18,6 +18,7 @@ using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.MediaServer.Library.DataCenter;
 using SSM.Tests.FrontServers;
+using SSM.Tests.GatewayService;
 using XNSHelper;
 using XnseSdk.DataStructure;
 using Xunit;
@@ -46,6 +47,7 @@ namespace SSM.Tests.DeviceLayer
         private readonly string m_ConfigPath;
         private readonly string m_ConfigBefore;
         private readonly MODEL_TYPE m_OldModelType;
+        private readonly HubState m_Hub;
         private static int s_NextPort = 49000 + new Random().Next(1500);
 
         public DeviceManJobsFixture()
@@ -68,6 +70,7 @@ namespace SSM.Tests.DeviceLayer
             GlobalValue.ManagementServerReady = true;
 
             Sys = SystemMan.GetInstance();
+            m_Hub = new HubState(Sys);
             Dev = new DeviceMan();
             m_Rtsp = new RtspServerMan();
             m_Web = new WebServerMan(new RequestCallback(Sys.Request));
@@ -88,6 +91,7 @@ namespace SSM.Tests.DeviceLayer
             m_Rtsp.ServiceStop();
             Dev.ServiceStop();
             Dev.Release();
+            m_Hub.Dispose();
             if (m_ConfigBefore == null)
                 File.Delete(m_ConfigPath);
             else

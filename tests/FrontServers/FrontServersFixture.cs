@@ -55,6 +55,7 @@ namespace SSM.Tests.FrontServers
         public readonly SystemMan Hub;
         public readonly DeviceMan Devices;
         public readonly CsServerMan Cs;
+        private readonly HubState m_HubState;
 
         public FrontServersFixture()
         {
@@ -63,6 +64,7 @@ namespace SSM.Tests.FrontServers
             // Service1.Initialize's joins of the hub, the System Manager client, the device layer
             // and the Cs server.
             Hub = SystemMan.GetInstance();
+            m_HubState = new HubState(Hub);
             SmClient = new SmClientJoin(Hub, data =>
             {
                 data["recorders"][0]["networkInfo"]["portList"]["rtspPort"] = RecorderRtspPort;
@@ -97,9 +99,11 @@ namespace SSM.Tests.FrontServers
         {
             Cs.ServiceStop();
             SmClient.Dispose();
-            // The hub and the device layer stay up: SystemMan is the process's singleton and the
-            // camera SDK service is shared, other test classes join them again (as Initialize
-            // does once per process).
+            Devices.ServiceStop();
+            Devices.Release();
+            // The hub stays up (SystemMan is the process's singleton, other test classes join it
+            // again); the managers joined here leave it.
+            m_HubState.Dispose();
         }
 
         public static int FreeTcpPort()

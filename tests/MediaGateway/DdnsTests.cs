@@ -21,9 +21,11 @@ namespace SSM.Tests.GatewayService
         public readonly SystemMan Hub = SystemMan.GetInstance();
         public readonly DdnsServer Ddns;
         public readonly SmClientJoin SmClient;
+        private readonly HubState m_Hub;
 
         public DdnsFixture()
         {
+            m_Hub = new HubState(Hub);
             string address = "127.0.0." + new Random().Next(2, 250);
             Ddns = new DdnsServer(IPAddress.Parse(address), 7016);
             Ddns.Start();
@@ -42,6 +44,7 @@ namespace SSM.Tests.GatewayService
         {
             SmClient.Dispose();
             Ddns.Stop();
+            m_Hub.Dispose();
         }
     }
 

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace SSM.Tests.GatewayService
 {
-    /// <summary>A front manager of the hub in the RTSP server's place (a type no other in-process fixture joins): it sends requests and keeps the answers.</summary>
+    /// <summary>A front manager of the hub in the RTSP server's place: it sends requests and keeps the answers.</summary>
     public class TestFrontMan : BaseMan
     {
         public readonly BlockingCollection<RequestObj> Answers = new BlockingCollection<RequestObj>();
@@ -89,9 +89,11 @@ namespace SSM.Tests.GatewayService
         public readonly SeenDeviceMan Dev = new SeenDeviceMan();
         public readonly SmClientMan Sm = new SmClientMan();
         public readonly TestFrontMan Front = new TestFrontMan();
+        private readonly HubState m_Hub;
 
         public GatewayHubFixture()
         {
+            m_Hub = new HubState(Sys);
             Sys.AcceptInput(Front.Input);
             Dev.AcceptInput(Sys.GetInput(MAN_TYPE.VIEW));
             Sm.AcceptInput(Sys.GetInput(MAN_TYPE.CMS));
@@ -104,7 +106,7 @@ namespace SSM.Tests.GatewayService
         {
             Dev.ServiceStop();
             Dev.Release();
-            Sys.DeleteInputSink(MAN_TYPE.RTSPSERVER_MAN);
+            m_Hub.Dispose();
         }
     }
 

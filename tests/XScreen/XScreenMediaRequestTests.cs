@@ -44,6 +44,8 @@ namespace SSM.Tests.XScreen
                 finally
                 {
                     screen.MediaClose_AllTiles();
+                    // Closing (not only disposing) the form stops XScreen's render thread.
+                    form.Close();
                 }
             }
         }
