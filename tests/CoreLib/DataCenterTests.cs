@@ -55,6 +55,23 @@ namespace SSM.Tests.CoreLib
         }
 
         [Fact]
+        public void UnLockFreesTheStoreForAReaderThatWaitedWhileUnitsWereUpdated()
+        {
+            // SystemService holds the store with Lock() while it updates units (each update sorts
+            // the units); a reader that came meanwhile goes on at UnLock.
+            Domain domain; Recorder recorder; Camera camera;
+            DataCenter dc = MakeTree(out domain, out recorder, out camera);
+            dc.Lock();
+            Thread reader = new Thread(() => dc.GetChannel(camera.Uuid)) { IsBackground = true };
+            reader.Start();
+            for (int i = 0; i < 100 && reader.ThreadState != ThreadState.WaitSleepJoin; i++)
+                Thread.Sleep(20);
+            dc.UpdateChannel(new Camera(camera) { Name = "Lobby" });
+            dc.UnLock();
+            Assert.True(reader.Join(5000), "the reader still waits after UnLock");
+        }
+
+        [Fact]
         public void UserPermissionComesFromTheUsersGroup()
         {
             Domain domain; Recorder recorder; Camera camera;

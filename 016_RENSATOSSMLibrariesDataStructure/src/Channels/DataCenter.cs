@@ -156,9 +156,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         }
 
         /// <summary>
-        /// Exits only when the calling thread holds the monitor of the dictionary m_lstChannel
-        /// refers to now, so a call without a matching Lock does nothing. Monitor counts nested
-        /// entries, so each Lock needs its own UnLock.
+        /// Exits only when the calling thread holds the monitor of m_lstChannel, so a call
+        /// without a matching Lock does nothing. Monitor counts nested entries, so each Lock
+        /// needs its own UnLock.
         /// </summary>
         public void UnLock()
         {
@@ -1054,11 +1054,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
         }
 
         /// <summary>
-        /// The sorted copy replaces the field, so m_lstChannel refers to a new dictionary after
-        /// every AddChannel and UpdateChannel, including calls that returned early or threw.
+        /// The dictionary is refilled in sorted order after every AddChannel and UpdateChannel,
+        /// including calls that returned early or threw; it stays the same instance, so Lock,
+        /// UnLock and every lock on m_lstChannel use one monitor.
         /// Entries go in by ascending Number, and OrderBy is stable, so equal Numbers keep their
-        /// previous relative order. For example, Numbers 3, 1, 2 are reinserted as 1, 2, 3. A lock
-        /// taken on m_lstChannel locks whichever instance the field holds at that moment.
+        /// previous relative order. For example, Numbers 3, 1, 2 are reinserted as 1, 2, 3.
         /// </summary>
         private void SortChannels()
         {
@@ -1066,7 +1066,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             {
                 lock (m_lstChannel)
                 {
-                    m_lstChannel = m_lstChannel.OrderBy(x => x.Value.m_Unit.Number).ToDictionary(x => x.Key, x => x.Value);
+                    List<KeyValuePair<Guid, UnitNode>> sorted = m_lstChannel.OrderBy(x => x.Value.m_Unit.Number).ToList();
+                    m_lstChannel.Clear();
+                    sorted.ForEach(x => m_lstChannel.Add(x.Key, x.Value));
                 }
             }
             catch (Exception ex)
