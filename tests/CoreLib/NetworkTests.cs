@@ -103,18 +103,24 @@ namespace SSM.Tests.CoreLib
                 Assert.Equal(0, client.Connect("127.0.0.1", port, null));
                 Assert.True(client.Connected.Wait(5000));
 
-                Assert.True(client.Send("hello"));
-                Assert.True(client.Send(new string('x', 5000)));
+                // Packets sent back to back: the second is queued while the first is still
+                // being sent, and goes out when that send ends (or at once if it ended meanwhile).
+                for (int round = 0; round < 200; round++)
+                {
+                    Assert.True(client.Send("hello"));
+                    Assert.True(client.Send(new string('x', 5000)));
 
-                string reply;
-                Assert.True(client.Received.TryTake(out reply, 5000));
-                Assert.Equal("echo:hello", reply);
-                Assert.True(client.Received.TryTake(out reply, 5000));
-                Assert.Equal("echo:" + new string('x', 5000), reply);
+                    string reply;
+                    Assert.True(client.Received.TryTake(out reply, 5000), "no echo in round " + round);
+                    Assert.Equal("echo:hello", reply);
+                    Assert.True(client.Received.TryTake(out reply, 5000), "no second echo in round " + round);
+                    Assert.Equal("echo:" + new string('x', 5000), reply);
+                }
 
                 Assert.NotNull(acceptor.Accepted);
                 Assert.Same(acceptor.Accepted, server.GetSession(acceptor.Accepted.nSessID));
                 Assert.Equal("hello", acceptor.Accepted.Received.Take());
+                Assert.Equal(new string('x', 5000), acceptor.Accepted.Received.Take());
             }
             finally
             {

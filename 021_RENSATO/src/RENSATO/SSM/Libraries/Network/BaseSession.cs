@@ -704,7 +704,7 @@ namespace RENSATO.SSM.Libraries.Network
 						}
 					}
 
-					m_SendEvent.Set();
+					ReleaseSendSlot();
 				}
 			}
 			catch( NotSupportedException ex )
@@ -793,6 +793,10 @@ namespace RENSATO.SSM.Libraries.Network
 
 					PushSendQueue( packet );
 				}
+
+				// The send that held the slot may have ended meanwhile and found the queue empty.
+				if( m_SendEvent.WaitOne( 0 ) && BeginSend( 0 ) != 0 )
+					ReleaseSendSlot();
 			}
 			catch( SocketException ex )
 			{
@@ -808,6 +812,18 @@ namespace RENSATO.SSM.Libraries.Network
 			}
 
 			return true;
+		}
+
+		/// <summary>Frees the send slot; a packet that BeginSend queued while the slot was taken goes out now.</summary>
+		private void ReleaseSendSlot()
+		{
+			m_SendEvent.Set();
+			int ret = (int)SocketError.NoData;
+			while( ret == (int)SocketError.NoData && !m_SendQueue.IsEmpty && m_SendEvent.WaitOne( 0 ) )
+			{
+				if( ( ret = BeginSend( 0 ) ) != 0 )
+					m_SendEvent.Set();
+			}
 		}
 
 		private int BeginSend( int nTimeOut )
@@ -955,7 +971,7 @@ namespace RENSATO.SSM.Libraries.Network
 						}
 
 						if( ret != 0 )
-							m_SendEvent.Set();
+							ReleaseSendSlot();
 					}
 					else
 					{
@@ -1008,7 +1024,7 @@ namespace RENSATO.SSM.Libraries.Network
 						}
 
 						if( ret != 0 )
-							m_SendEvent.Set();
+							ReleaseSendSlot();
 					}
 				}
 			}
