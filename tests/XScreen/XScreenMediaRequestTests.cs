@@ -45,7 +45,7 @@ namespace SSM.Tests.XScreen
                 {
                     screen.MediaClose_AllTiles();
                     // Closing (not only disposing) the form stops XScreen's render thread.
-                    form.Close();
+                    XScreenTests.Close(form, screen);
                 }
             }
         }

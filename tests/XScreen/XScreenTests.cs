@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using RENSATO.SSM.Libraries.DataStructure;
@@ -70,9 +71,22 @@ namespace SSM.Tests.XScreen
             public void Dispose()
             {
                 Screen.MediaClose_AllTiles();
-                Form.Close();
+                Close(Form, Screen);
                 Form.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Closes the form of an XScreen: its FormClosing handler stops the render thread, which
+        /// is let finish its last frame before the form's windows go (a frame drawn into a gone
+        /// window is an X error).
+        /// </summary>
+        internal static void Close(Form form, RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.XScreen screen)
+        {
+            Thread render = (Thread)typeof(RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.XScreen)
+                .GetField("m_hRenderThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            form.FormClosing += (s, e) => render?.Join(5000);
+            form.Close();
         }
 
         static byte[] Jpeg(Color c)
