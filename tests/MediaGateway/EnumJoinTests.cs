@@ -16,15 +16,15 @@ using Xunit;
 
 namespace SSM.Tests.GatewayService
 {
-    /// <summary>A front manager of the hub in the RTSP server's place: it sends requests and keeps the answers.</summary>
+    /// <summary>A front manager of the hub in the place of the type given (the RTSP server's by default): it sends requests and keeps the answers.</summary>
     public class TestFrontMan : BaseMan
     {
         public readonly BlockingCollection<RequestObj> Answers = new BlockingCollection<RequestObj>();
         public readonly IManInput Input;
 
-        public TestFrontMan()
+        public TestFrontMan(MAN_TYPE type = MAN_TYPE.RTSPSERVER_MAN)
         {
-            m_nManType = MAN_TYPE.RTSPSERVER_MAN;
+            m_nManType = type;
             Input = new FrontInput(this);
         }
 
@@ -51,7 +51,7 @@ namespace SSM.Tests.GatewayService
 
         private class FrontInput : IManInput
         {
-            public FrontInput(TestFrontMan man) : base(man) { m_nManType = MAN_TYPE.RTSPSERVER_MAN; }
+            public FrontInput(TestFrontMan man) : base(man) { m_nManType = man.m_nManType; }
             public override int OnResponse(RequestObj ResObj) { return ((TestFrontMan)m_BaseMan).OnResponse(ResObj); }
             public override int OnEvent(EventObj EvtObj) { return ((TestFrontMan)m_BaseMan).OnEvent(EvtObj); }
         }

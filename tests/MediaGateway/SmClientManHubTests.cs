@@ -21,53 +21,15 @@ namespace SSM.Tests.GatewayService
     public class SmClientManHubTests
     {
         private readonly FrontServersFixture g;
-        private static HubFront s_Front;
+        private static TestFrontMan s_Front;
 
         public SmClientManHubTests(FrontServersFixture fixture)
         {
             g = fixture;
             if (s_Front == null)
             {
-                s_Front = new HubFront();
+                s_Front = new TestFrontMan(MAN_TYPE.WEBSERVER_MAN);
                 g.Hub.AcceptInput(s_Front.Input);
-            }
-        }
-
-        /// <summary>Sends as a front manager does (itself pushed as requestor) and keeps the answers.</summary>
-        public class HubFront : BaseMan
-        {
-            private readonly BlockingCollection<RequestObj> m_Answers = new BlockingCollection<RequestObj>();
-            public readonly IManInput Input;
-
-            public HubFront()
-            {
-                m_nManType = MAN_TYPE.WEBSERVER_MAN;
-                Input = new FrontInput(this);
-            }
-
-            public RequestObj Send(RequestObj req, int millis = 10000)
-            {
-                req.m_nSeqID = CommUtil.GetNextSeqID();
-                req.PushRequestor(m_nManType);
-                Input.Request(ref req);
-                DateTime until = DateTime.UtcNow.AddMilliseconds(millis);
-                while (DateTime.UtcNow < until)
-                    if (m_Answers.TryTake(out RequestObj answer, 100) && answer.m_nSeqID == req.m_nSeqID) return answer;
-                throw new TimeoutException("no answer to " + req.m_nCommand + "/" + req.m_nSubCommand);
-            }
-
-            public override int AcceptInput(IManInput Input) { return 0; }
-            public override int ServiceStart() { return 0; }
-            public override int ServiceStop() { return 0; }
-            public override int Request(ref RequestObj ReqObj) { return 0; }
-            public override int OnResponse(RequestObj ResObj) { m_Answers.Add(ResObj); return 0; }
-            public override int OnEvent(EventObj EvtObj) { return 0; }
-
-            private class FrontInput : IManInput
-            {
-                public FrontInput(HubFront man) : base(man) { m_nManType = MAN_TYPE.WEBSERVER_MAN; }
-                public override int OnResponse(RequestObj ResObj) { return ((HubFront)m_BaseMan).OnResponse(ResObj); }
-                public override int OnEvent(EventObj EvtObj) { return ((HubFront)m_BaseMan).OnEvent(EvtObj); }
             }
         }
 
