@@ -91,9 +91,17 @@ namespace RENSATO.SSM.ServiceManager.Views.NetworkSetting
             }
         }
 
+        /// <summary>
+        /// Reloads the views from the stored settings (window shown, Cancel) and forgets the edits
+        /// not applied.
+        /// </summary>
         public void InitNetworkCard()
         {
             m_NICSetupView.InitNetworkCard();
+            m_SystemManagerSetupView.InitUI();
+            m_MediaGatewaySetupView.InitUI();
+            m_SunapiServerSetupView.InitUI();
+            m_lstChanged.Clear();
         }
 
         /// <summary>

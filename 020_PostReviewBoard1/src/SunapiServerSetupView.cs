@@ -75,7 +75,7 @@ namespace PostReviewBoard1
             this.btnCallback = d;
         }
 
-        private void InitUI()
+        public void InitUI()
         {
             string file = CommUtil.GetInstPathRegValue(MODEL_TYPE.SUNAPISERVER) + @"\config.ini";
             StringBuilder retVal = new StringBuilder();

@@ -63,7 +63,7 @@ namespace PostReviewBoard1
             this.btnCallback = d;
         }
 
-        private void InitUI()
+        public void InitUI()
         {
             string strData = "";
             CommUtil.GetRegValue("Mgmt\\SMPort", ref strData);

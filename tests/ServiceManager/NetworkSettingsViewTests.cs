@@ -51,5 +51,34 @@ namespace SSM.Tests.ServiceManagerProgram
                 File.WriteAllText(ini, before);
             }
         }
+
+        [Fact]
+        public void CancelledEditIsShownNoMoreAndALaterApplySendsItNot()
+        {
+            SM sm = ServiceManagerProgramTests.Open();
+            try
+            {
+                UI.Field<TabControl>(sm, "m_tabControl").SelectedIndex = 1;
+                NetworkSetting page = UI.Field<Panel>(sm, "m_panelNetworkSettingForm").Controls.OfType<NetworkSetting>().Single();
+                TextBox port = UI.Field<TextBox>(page.Controls.OfType<MediaGatewaySetupView>().Single(), "m_txtBoxMediaGatewayPort");
+                Assert.Equal("4510", port.Text);
+                UI.Call(port, "OnKeyPress", new KeyPressEventArgs('0'));
+                port.Text = "4850";
+                UI.Field<Button>(sm, "m_btnCancel").PerformClick();
+
+                // reopened, the view shows the stored port again
+                UI.Field<ToolStripMenuItem>(sm, "viewPrToolStripMenuItem").PerformClick();
+                Assert.Equal("4510", port.Text);
+
+                // an unrelated change (the start type) goes out alone
+                int mark = m_fx.Mark();
+                UI.Field<CheckBox>(sm, "m_chkBoxWatchServiceStartType").Checked = true;
+                UI.Field<Button>(sm, "m_btnApply").PerformClick();
+                Assert.True(UI.Pump(() => m_fx.Output().Skip(mark).Any(l => l.Contains(@"SSM Watch Services Manager\Start = 2")), 8000));
+                UI.Pump(() => false, 500);
+                Assert.Equal(new[] { "/service:auto_dalbeRex" }, m_fx.Received(mark));
+            }
+            finally { ServiceManagerProgramTests.Exit(sm); }
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace SSM.Tests.ServiceManagerProgram
         }
 
         /// <summary>Starts the program as Main does, then opens the window from the tray menu.</summary>
-        private static SM Open()
+        internal static SM Open()
         {
             SM sm = new SM();
             sm.Show();
@@ -35,7 +35,7 @@ namespace SSM.Tests.ServiceManagerProgram
             return sm;
         }
 
-        private static void Exit(SM sm)
+        internal static void Exit(SM sm)
         {
             if (!sm.IsDisposed)
                 UI.Field<ToolStripMenuItem>(sm, "exitToolStripMenuItem").PerformClick();
