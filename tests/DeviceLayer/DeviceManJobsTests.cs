@@ -314,6 +314,39 @@ namespace SSM.Tests.DeviceLayer
             Assert.Null(session.GetLiveMediaInfo(camera.Uuid, 2));
         }
 
+        [Fact]
+        public void ConsoleTalkStartAndStopReachTheCameraAgentAndItsDropEndsTheTalk()
+        {
+            StandInCamera stand;
+            CameraEx camera = f.NewCamera(f.RecorderUuid, out stand);
+            f.Connect(camera);
+
+            // A console's talk start without an open stream (media ID 0): the camera's agent holds a talk token.
+            Assert.Equal(RES_CODE.COMPLETE, f.Hub(Talk(camera, MEDIA_CONTROL.TALK_START)).m_nResCode);
+            Assert.True(TalkToken(camera)?.isTalk);
+            // The stop removes it.
+            Assert.Equal(RES_CODE.COMPLETE, f.Hub(Talk(camera, MEDIA_CONTROL.TALK_STOP)).m_nResCode);
+            Assert.Null(TalkToken(camera));
+
+            // Talking again, the camera drops: its talk ends.
+            Assert.Equal(RES_CODE.COMPLETE, f.Hub(Talk(camera, MEDIA_CONTROL.TALK_START)).m_nResCode);
+            Assert.NotNull(TalkToken(camera));
+            stand.Unplug();
+            DeviceManJobsFixture.WaitFor(() => TalkToken(camera) == null, "talk token of " + camera.Uuid + " after the drop");
+        }
+
+        private static RequestObj Talk(Camera camera, MEDIA_CONTROL control)
+        {
+            MediaTalkCtrl talk = new MediaTalkCtrl { Uuid = camera.Uuid, m_nControl = control };
+            talk.AddTalkEntry(camera.Uuid, 1, 0, camera.ParentUuid);
+            return DeviceManJobsFixture.Req(REQ_TYPE.MEDIA_TALK, SUB_REQ_TYPE.NONE, talk);
+        }
+
+        private static mediaserver.service.media.MediaToken TalkToken(Camera camera)
+        {
+            return Lombok.media_service.findByDeviceID(camera.ParentUuid).Find(a => a.channelID == camera.Uuid)?.findByMediaID(0);
+        }
+
         private void MainDeviceSessionOf(Camera camera, Func<mediaserver.service.device.MainDeviceSession, bool> condition)
         {
             DeviceManJobsFixture.WaitFor(() => { var s = f.Dev.Center.FindSession(camera.Uuid); return s != null && condition(s); }, "session of " + camera.Uuid);

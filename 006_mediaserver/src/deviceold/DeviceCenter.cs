@@ -445,7 +445,7 @@ namespace mediaserver.deviceold
         /// <summary>
         /// Device connected or dropped (its event, on the SDK thread). A drop of a recording camera
         /// opens an auto recovery backup row; the reconnect closes it (and the backup starts), and
-        /// recording and live media are resumed.
+        /// recording and live media are resumed. A drop or disconnect ends the device's talk.
         /// </summary>
         public void OnDeviceConnection(DeviceSession session, bool connected)
         {
@@ -485,6 +485,11 @@ namespace mediaserver.deviceold
                 {
                     session.ReopenMediaAsync(live);
                 }
+            }
+            if (!connected && unit != null && (unit as BaseComponent ?? Units.inst().GetChannel(unit.ParentUuid)) is BaseComponent device)
+            {
+                // The device's talk ends with it: its talk-only tokens go.
+                Lombok.media_service.clearTalkStatus(device);
             }
             if (unit != null && !manual)
             {

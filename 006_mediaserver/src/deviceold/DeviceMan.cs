@@ -10,7 +10,7 @@ namespace mediaserver.deviceold
 {
     /// <summary>
     /// The device manager of the media gateway. SystemMan sends it the device requests of its
-    /// VIEW and CONTROL inputs (camera connect/disconnect, media open/close/control, PTZ and preset list, record
+    /// VIEW and CONTROL inputs (camera connect/disconnect, media open/close/control, talk start/stop, PTZ and preset list, record
     /// start/stop, recorder searches and their grant, session logout, camera and device delete, object
     /// update, RTSP reconnection, camera video info, recorder initialize/import); it runs them on its DeviceCenter and the
     /// recorder service and answers through the sink of the input they came by. Device connect and disconnect reach
@@ -147,6 +147,15 @@ namespace mediaserver.deviceold
                         return _deviceCenter.Req_ReopenLiveMedia(ReqObj, OnResponse);
                     case REQ_TYPE.GW_MGR_REQ_FRAME_INFO:
                         return _deviceCenter.Req_VideoInfo(ReqObj, OnResponse);
+                    case REQ_TYPE.MEDIA_TALK:
+                    case REQ_TYPE.MEDIASERVER_TALK:
+                    case REQ_TYPE.REQ_MEDIA:    // a console's talk start/stop, and the talk stop of a session's logout
+                        if (ReqObj.m_lstData.Count > 0 && ReqObj.m_lstData[0] is RENSATO.SSM.Libraries.DataStructure.Control.MediaTalkCtrl talk && talk.m_nControl != MEDIA_CONTROL.TALK_SEND)
+                        {
+                            ReqObj.m_nResCode = Lombok.media_service.changeTalkStatus(ReqObj) == 0 ? RES_CODE.COMPLETE : RES_CODE.COMMON_ERROR;
+                            return OnResponse(ReqObj);
+                        }
+                        goto default;   // the talk audio: the device layer has no code that sends it to a camera
                     case REQ_TYPE.CONFIG_INITIALIZE:
                         ReqObj.m_nResCode = Lombok.recorder_service.Req_SystemConfigInitialize();
                         return OnResponse(ReqObj);

@@ -15,6 +15,12 @@ namespace mediaserver.service {
             }
         }
 
+        public static MediaService media_service {
+            get {
+                return _lombok._ms;
+            }
+        }
+
         public Log log {
             get {
                 return _log;
@@ -23,7 +29,7 @@ namespace mediaserver.service {
 
         /// <summary>
         /// Created once by the static initializer, so the static accessors, start and stop all
-        /// share the same two services.
+        /// share the same services.
         /// </summary>
         private static readonly Lombok _lombok = new Lombok();
 
@@ -31,12 +37,14 @@ namespace mediaserver.service {
 
         readonly DeviceService _ds;
         readonly RecorderService _rs; 
+        readonly MediaService _ms;
 
         private Lombok() {
             _log = Logs.GET(this.GetType());
 
             _ds = new DeviceService();
             _rs = new RecorderService(); 
+            _ms = new MediaService();
         }
 
         public static void start() {

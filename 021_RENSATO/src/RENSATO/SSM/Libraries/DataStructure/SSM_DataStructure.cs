@@ -1239,7 +1239,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         PLAY_SLOW = 100,
         SKIP_TIME = 101,
         SKIP_TIME_SYNC = 102,
-        START_TALK = 103,
+        START_TALK = TALK_START, // 006 MediaService.changeTalkStatus: the talk start of Req_MediaTalk (SystemMan -> MAN_MEDIA_CONTROL)
         STOP_SPEAK = 104,
         STOP_TALK = 105,
         TALK = 106,
