@@ -554,7 +554,7 @@ namespace DllRtspClientMan
 
             ushort port = device.NetInfo.GetPort(ADDRESS_TYPE.RTSP);
             RtspClientSession session = new RtspClientSession(D_OnEvent, mediaReq.Uuid, (ushort)mediaReq.m_nProfile, MediaUtil.getNextMediaID(),
-                                                              ReqObj.m_nSessID, device.NetInfo.m_strID, device.NetInfo.m_strPassword);
+                                                              ReqObj.m_nSessID, StrongPW.DecryptUserID(device.NetInfo.m_strID), device.NetInfo.m_strPassword);
             mediaReq.m_nMediaID = session.nMediaID;
             AddSession(session);
             session.Connect(device.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE_IPv4), port != 0 ? port : 554, null);

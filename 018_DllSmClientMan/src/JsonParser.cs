@@ -892,9 +892,7 @@ namespace DllSmClientMan
                 networkInfo.m_nConnectType = (CONNECT_TYPE)smNetInfo.addressType;
                 networkInfo.m_strDdnsID = smNetInfo.ddnsID;
                 networkInfo.m_nDevProtocolType = (DEVICE_PROTOCOL_TYPE)smNetInfo.devProtocolType;
-                // The login id comes in the StrongPW form, as user names do (023 reads it so too);
-                // the password stays in that form (the device and RTSP clients decrypt it).
-                networkInfo.m_strID = string.IsNullOrEmpty(smNetInfo.id) ? "" : StrongPW.DecryptUserID(smNetInfo.id);
+                networkInfo.m_strID = smNetInfo.id;
                 networkInfo.m_strMacAddress = smNetInfo.macAddress;
                 networkInfo.m_nMedProtocolType = (MEDIA_PROTOCOL_TYPE)smNetInfo.medProtocolType;
                 networkInfo.m_strModelName = smNetInfo.modelName;

@@ -378,8 +378,8 @@ namespace SSM.Tests.DeviceLayer
             BaseComponent device = new BaseComponent(Guid.NewGuid(), Guid.Empty, CHANNEL_TYPE.MEDIA_DEVICE);
             Camera camera = new Camera(Guid.NewGuid(), device.Uuid);
             camera.NetInfo.SetAddress(ADDRESS_TYPE.MANAGE, "127.0.0.1", (ushort)port);
-            camera.NetInfo.m_strID = "admin";
-            camera.NetInfo.m_strPassword = StrongPW.EncryptPassword("wrong");   // stored form, as the System Manager sends it
+            camera.NetInfo.m_strID = StrongPW.EncryptUserID("admin");           // stored forms, as the System Manager sends them
+            camera.NetInfo.m_strPassword = StrongPW.EncryptPassword("wrong");
             Units.inst().AddChannel(device);
             Units.inst().AddChannel(camera);
 

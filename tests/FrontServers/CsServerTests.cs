@@ -1,24 +1,27 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
-using Newtonsoft.Json;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
-using RENSATO.SSM.Libraries.DataStructure.Json;
+using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.Libraries.DataStructure.Network;
 using Xunit;
+using MediaServiceMan = Services.MediaService.MediaService;
 
 namespace SSM.Tests.FrontServers
 {
     /// <summary>
     /// The Cs protocol server (010 CsServerMan) of the gateway joined in-process with the hub and
-    /// the System Manager client: a console's camera delete and recorder list, the autoscan answer
-    /// (needs the MacAddress setting), the domain check and the snapshot path.
+    /// the System Manager client: a console's camera delete and recorder list (through 013's own
+    /// ControlSession), its heartbeat, the autoscan answer (needs the MacAddress setting), the domain
+    /// check and the snapshot path.
     /// </summary>
     [Collection("FrontServers")]
     public class CsServerTests
@@ -53,18 +56,20 @@ namespace SSM.Tests.FrontServers
         [Fact]
         public void CameraDeleteReachesTheSystemManagerAndIsAnswered()
         {
-            using (CsTestClient c = new CsTestClient(g.CsPort))
+            using (CsConsole c = new CsConsole(g))
             {
-                Assert.Equal(RES_CODE.SUCCESS, c.Login(g.DomainUuid, FrontServersFixture.DomainVersion, FrontServersFixture.User, FrontServersFixture.Password, STREAM_TYPE.CONTROL, 0));
+                Assert.True(c.LoggedIn(), "console login");
 
-                // A console deletes a camera: the hub deletes it with the device side, then
-                // SmClientMan at the System Manager, and answers.
+                // A console deletes a camera on its control session: the hub deletes it with the
+                // device side, then SmClientMan at the System Manager, and answers.
                 RequestObj req = new RequestObj(REQ_TYPE.DELETE_OBJECT, SUB_REQ_TYPE.CAMERA_REGIST);
-                req.m_lstData.Add(new Camera(g.Camera2Uuid, g.RecorderUuid));
-                uint seq = c.Send(req);
-                CsTestClient.Packet answer = c.ReadUntil((ushort)REQ_TYPE.DELETE_OBJECT);
-                Assert.Equal(seq, answer.Header.nSeqID);
-                Assert.Equal(RES_CODE.SUCCESS, (RES_CODE)answer.Header.nResCode);
+                req.m_nSeqID = 501;
+                req.m_lstData.Add(c.Data.GetChannel(g.Camera2Uuid));
+                req.PushRequestor(MAN_TYPE.SCR);
+                c.SendOnControlSession(req);
+                RequestObj answer = c.WaitResponse(REQ_TYPE.DELETE_OBJECT);
+                Assert.NotNull(answer);
+                Assert.Equal(RES_CODE.SUCCESS, answer.m_nResCode);
                 lock (g.SystemManager.Data)
                     Assert.DoesNotContain(g.SystemManager.Data["channels"], ch => (string)ch["guid"] == g.Camera2Uuid.ToString());
                 Assert.Null(Units.inst().GetChannel(g.Camera2Uuid));
@@ -72,29 +77,31 @@ namespace SSM.Tests.FrontServers
         }
 
         [Fact]
-        public void LoggedInConsoleGetsTheGatewaysRecordersAndHeartbeatAnswers()
+        public void LoggedInConsoleGetsTheGatewaysRecordersAndCameras()
+        {
+            using (CsConsole c = new CsConsole(g))
+            {
+                // 013 MediaService asks for the gateway and its recorders after its login and
+                // tells the system service what came.
+                EventObj list = c.WaitEvent(e => e.m_nCommand == EVENT_TYPE.CONFIGURATION_CHANGED_NOTIFICATION && e.m_nSubCommand == SUB_EVENT_TYPE.RECORDER);
+                Assert.NotNull(list);
+                Assert.Equal(g.GatewayUuid, Assert.IsType<MediaGateway>(list.m_lstData[0]).Uuid);
+                Assert.Contains(list.m_lstData, u => u is Recorder && u.Uuid == g.RecorderUuid);
+                Assert.Contains(list.m_lstData, u => u is Camera && u.Uuid == g.CameraUuid);
+            }
+        }
+
+        [Fact]
+        public void LoggedInConsolesHeartbeatIsAnswered()
         {
             using (CsTestClient c = new CsTestClient(g.CsPort))
             {
                 Assert.Equal(RES_CODE.SUCCESS, c.Login(g.DomainUuid, FrontServersFixture.DomainVersion, FrontServersFixture.User, FrontServersFixture.Password, STREAM_TYPE.CONTROL, 0));
 
-                // 013 MediaService asks for the gateway and its recorders after its login.
-                RequestObj req = new RequestObj(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.RECORDER);
-                req.m_lstData.Add(new MediaGateway(g.GatewayUuid, g.DomainUuid));
-                uint seq = c.Send(req);
-                CsTestClient.Packet answer = c.ReadUntil((ushort)REQ_TYPE.GET_OBJECT);
-                Assert.Equal(seq, answer.Header.nSeqID);
-                Assert.Equal(RES_CODE.SUCCESS, (RES_CODE)answer.Header.nResCode);
-                List<BaseObject> units = JsonConvert.DeserializeObject<List<BaseObject>>(answer.Json, new JsonObjectConverter());
-                Assert.IsType<MediaGateway>(units[0]);
-                Assert.Contains(units, u => u is Recorder && u.Uuid == g.RecorderUuid && ((Recorder)u).ChannelType == CHANNEL_TYPE.RECORDER);
-                Assert.Contains(units, u => u.Uuid == g.CameraUuid);
-
-                // Its session heartbeat is answered too.
                 RequestObj beat = new RequestObj(REQ_TYPE.REQ_HEARTBEAT);
                 beat.m_lstData.Add(new HeartBeat { Uuid = g.GatewayUuid, m_nHeartbeatType = 1 });
-                seq = c.Send(beat);
-                answer = c.ReadUntil((ushort)REQ_TYPE.REQ_HEARTBEAT);
+                uint seq = c.Send(beat);
+                CsTestClient.Packet answer = c.ReadUntil((ushort)REQ_TYPE.REQ_HEARTBEAT);
                 Assert.Equal(seq, answer.Header.nSeqID);
                 Assert.Equal(RES_CODE.OK, (RES_CODE)answer.Header.nResCode);
             }
@@ -149,6 +156,111 @@ namespace SSM.Tests.FrontServers
                 Assert.Equal(FrontServersFixture.MacAddress, got.m_strMACAddress);
                 Assert.Equal("127.0.0.1", got.m_strIPAddress);
                 Assert.Equal(g.CsPort, got.m_nPort);
+            }
+        }
+
+        /// <summary>
+        /// A console built on the project's Cs client, 013 MediaService (its ControlSession), with
+        /// what a console has from the System Manager: the domain's site, its user, this gateway at
+        /// the Cs port, NVR-1 with its cameras. It is the system service's end of the link.
+        /// </summary>
+        private sealed class CsConsole : IManInput, IDisposable
+        {
+            public readonly DataCenter Data = new DataCenter();
+            private readonly MediaServiceMan m_Service;
+            private readonly MediaGateway m_Gateway;
+            private readonly BlockingCollection<EventObj> m_Events = new BlockingCollection<EventObj>();
+            private readonly BlockingCollection<RequestObj> m_Responses = new BlockingCollection<RequestObj>();
+
+            public CsConsole(FrontServersFixture g)
+            {
+                m_nManType = MAN_TYPE.SCR;
+                m_nDestManType = MAN_TYPE.MAN_DATABASE;
+                Guid system = Guid.NewGuid(), userUuid = Guid.NewGuid();
+                Data.ModelType = MODEL_TYPE.Client;
+                Data.AddConfig(new SystemInfo());
+                FederationSiteInfo site = new FederationSiteInfo(system, Guid.Empty);
+                site.m_MgmtUuid = g.DomainUuid;
+                site.domainVersion = FrontServersFixture.DomainVersion;
+                Data.AddConfig(site);
+                User user = new User(userUuid, Guid.Empty);
+                user.Name = FrontServersFixture.User;
+                user.m_strPassword = StrongPW.EncryptPassword(FrontServersFixture.Password);
+                user.m_bEncryption = true;
+                Data.AddConfig(user);
+                Data.UserUuid = userUuid;
+
+                m_Gateway = new MediaGateway(g.GatewayUuid, Guid.Empty);
+                m_Gateway.SystemUuid = system;
+                m_Gateway.NetInfo = new NetworkInfo();
+                m_Gateway.NetInfo.SetAddress(ADDRESS_TYPE.PRIMARY, "127.0.0.1", (ushort)g.CsPort);
+                Data.AddChannel(m_Gateway);
+                Data.AddChannel(new Recorder(g.RecorderUuid, g.GatewayUuid, RECORDER_TYPE.BASIC_STANDALONE));
+                Data.AddChannel(new Camera(g.CameraUuid, g.RecorderUuid));
+                Data.AddChannel(new Camera(g.Camera2Uuid, g.RecorderUuid));
+
+                m_Service = new MediaServiceMan(Data);
+                m_Service.AcceptInput(this);
+                m_Service.ServiceStart();
+                RequestObj add = new RequestObj(REQ_TYPE.ADD_OBJECT, SUB_REQ_TYPE.MEDIA_SERVER);
+                add.m_lstData.Add(m_Gateway);
+                Request(ref add);
+            }
+
+            /// <summary>
+            /// Sends on the control session MediaService keeps to the gateway (ControlSession.Request;
+            /// MediaService itself answers a DELETE_OBJECT without the gateway).
+            /// </summary>
+            public void SendOnControlSession(RequestObj req)
+            {
+                object sessions = typeof(MediaServiceMan).GetField("sessionCenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_Service);
+                MethodInfo getSession = sessions.GetType().GetMethod("GetSession");
+                object control = Enum.Parse(getSession.GetParameters()[1].ParameterType, "CONTROL");
+                object session = getSession.Invoke(sessions, new object[] { m_Gateway.Uuid, control });
+                session.GetType().GetMethod("Request", new[] { typeof(RequestObj) }).Invoke(session, new object[] { req });
+            }
+
+            /// <summary>True once the control session's login was granted (within 10 s).</summary>
+            public bool LoggedIn()
+            {
+                for (int i = 0; i < 100 && (m_Gateway.Status & ENTITY_STATUS.ON) != ENTITY_STATUS.ON; i++)
+                    Thread.Sleep(100);
+                return (m_Gateway.Status & ENTITY_STATUS.ON) == ENTITY_STATUS.ON;
+            }
+
+            public override int OnResponse(RequestObj ResObj)
+            {
+                m_Responses.Add(ResObj);
+                return 0;
+            }
+
+            public override int OnEvent(EventObj EvtObj)
+            {
+                m_Events.Add(EvtObj);
+                return 0;
+            }
+
+            public RequestObj WaitResponse(REQ_TYPE command)
+            {
+                RequestObj res;
+                while (m_Responses.TryTake(out res, 10000))
+                    if (res.m_nCommand == command) return res;
+                return null;
+            }
+
+            public EventObj WaitEvent(Func<EventObj, bool> match)
+            {
+                EventObj evt;
+                while (m_Events.TryTake(out evt, 10000))
+                    if (match(evt)) return evt;
+                return null;
+            }
+
+            public void Dispose()
+            {
+                RequestObj logout = new RequestObj(REQ_TYPE.LOGOUT);
+                Request(ref logout);
+                m_Service.Release();
             }
         }
     }

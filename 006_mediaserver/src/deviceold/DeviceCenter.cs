@@ -245,8 +245,8 @@ namespace mediaserver.deviceold
             session.SetCnxID(Lombok.device_service.getNextCnxID());
             xns_connect_tag connect = new xns_connect_tag();
             XNSHelper.DLLImport.xns_CopyString(connect.address, 64, session.GetAddress());
-            XNSHelper.DLLImport.xns_CopyString(connect.user, 64, account?[0] ?? "");
-            // The System Manager keeps the account password in StrongPW form (as 004 RtspClientMan reads it).
+            // The System Manager keeps the account id and password in StrongPW form (as 004 RtspClientMan reads them).
+            XNSHelper.DLLImport.xns_CopyString(connect.user, 64, string.IsNullOrEmpty(account?[0]) ? "" : StrongPW.DecryptUserID(account[0]));
             XNSHelper.DLLImport.xns_CopyString(connect.password, 64, string.IsNullOrEmpty(account?[1]) ? "" : StrongPW.DecryptUserID(account[1]));
             connect.port = session.GetPort();
             connect.on_response = session.GetResponseSinkPtr();

@@ -111,7 +111,8 @@ namespace SystemManagerStandIn
         /// <summary>
         /// Copy for the wire: user names and passwords and network-info login ids and passwords go
         /// out in the encrypted form the clients decrypt (023 ObjectConverter.ConvertUser/
-        /// ConvertNetworkInfo, 018 JsonParser decrypt the id; 004 RtspClientMan the password).
+        /// ConvertNetworkInfo and 013 decrypt the id; the gateway keeps both and decrypts them where it
+        /// logs in to a device: 004 RtspClientMan, 006 DeviceCenter).
         /// </summary>
         private static JToken Out(JToken item, bool user = false)
         {
