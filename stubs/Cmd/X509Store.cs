@@ -27,7 +27,8 @@ namespace System.Security.Cryptography.X509Certificates
             m_Store = stores.Open(m_Name.ToString(), (flags & OpenFlags.OpenExistingOnly) == 0);
         }
 
-        /// <summary>The store's certificates (as Mono's X509Store gives them: without their keys).</summary>
+        /// <summary>The store's certificates, read back without their keys: the callers only find, compare
+        /// and remove them. This class is for Add, which keeps the key Mono's X509Store.Add drops.</summary>
         public X509Certificate2Collection Certificates
         {
             get

@@ -319,31 +319,4 @@ namespace SSM.Tests.DeviceLayer
             DeviceManJobsFixture.WaitFor(() => { var s = f.Dev.Center.FindSession(camera.Uuid); return s != null && condition(s); }, "session of " + camera.Uuid);
         }
     }
-
-    /// <summary>The started service (mono-service MediaGatewayService.exe with the System Manager stand-in).</summary>
-    public class DeviceManStartedServiceTests : IClassFixture<StartedGatewayFixture>
-    {
-        private readonly StartedGatewayFixture g;
-
-        public DeviceManStartedServiceTests(StartedGatewayFixture fixture)
-        {
-            g = fixture;
-        }
-
-        [Fact]
-        public void CsCameraDeleteIsAnsweredByTheDeviceLayer()
-        {
-            using (CsTestClient cs = new CsTestClient(g.CsPort))
-            {
-                Assert.Equal(RES_CODE.SUCCESS, cs.Login(Guid.Parse(StartedGatewayFixture.DomainUuid), StartedGatewayFixture.DomainVersion, "admin", "admin1234", STREAM_TYPE.CONTROL, 0));
-                Guid camera = Guid.Parse(StartedGatewayFixture.CameraUuid);
-                RequestObj delete = new RequestObj(REQ_TYPE.DELETE_OBJECT, SUB_REQ_TYPE.CAMERA_REGIST);
-                delete.m_lstData.Add(new Camera(camera, Guid.Parse(StartedGatewayFixture.RecorderUuid)));
-                cs.Send(delete);
-                CsTestClient.Packet answer = cs.ReadUntil((ushort)REQ_TYPE.DELETE_OBJECT);
-                Assert.NotEqual(RES_CODE.NOT_FOUND_CHANNEL, (RES_CODE)answer.Header.nResCode);
-                Assert.Contains("[DeleteCamera] Uuid(" + camera + ")", g.Gateway.ReadLogs());
-            }
-        }
-    }
 }

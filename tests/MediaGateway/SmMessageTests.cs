@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using DllSmClientMan;
 using mediaserver.weldelor.units;
 using Newtonsoft.Json.Linq;
 using RENSATO.SSM.Libraries.DataStructure;
@@ -108,13 +107,13 @@ namespace SSM.Tests.GatewayService
 
     /// <summary>
     /// SmClientMan, the hub and the device layer joined in this process as Service1.Initialize joins
-    /// them, SmClientMan logged in to the System Manager stand-in (a process, its broker included).
+    /// them (DeviceLayerFixture: its one SmClientMan logged in to the System Manager stand-in in this
+    /// process); the broker SmClientMan sends its messages to (MQPort) is the stand-in process's.
     /// </summary>
     public sealed class SmClientManInProcessFixture : IDisposable
     {
         public readonly GatewayProcess StandIn = new GatewayProcess(false);
         public readonly DeviceLayerFixture Devices;
-        public readonly SmClientMan Sm = new SmClientMan();
         private readonly string m_ConfigPath;
         private readonly string m_ConfigBefore;
         private readonly MODEL_TYPE m_OldModelType;
@@ -125,22 +124,12 @@ namespace SSM.Tests.GatewayService
             CommUtil.SetModelType(MODEL_TYPE.MEDIA_SERVER);
             m_ConfigPath = Path.Combine(CommUtil.GetInstPathRegValue(), "config.ini");
             m_ConfigBefore = File.Exists(m_ConfigPath) ? File.ReadAllText(m_ConfigPath) : null;
-            SystemConfig.SetValue("SMAddress", "127.0.0.1");
-            SystemConfig.SetValue("SMPort", StandIn.SmPort);
             SystemConfig.SetValue("MQPort", StandIn.MqPort);
-            SystemConfig.SetValue("MediaGatewayUuid", GatewayProcess.GatewayUuid);
-            SystemConfig.SetValue("MediaGatewayPassword", GatewayProcess.GatewaySecret);
-
             Devices = new DeviceLayerFixture();
-            Devices.Sys.AcceptInput(Sm.GetInput(MAN_TYPE.MAN_TYPE_DATA_SERVICE));
-            Sm.AcceptInput(Devices.Sys.GetInput(MAN_TYPE.CMS));
-            Sm.ServiceStart();
-            GatewayProcess.WaitFor(() => Sm.IsLoggedIn, 30);
         }
 
         public void Dispose()
         {
-            Sm.Release();
             Devices.Dispose();
             StandIn.Dispose();
             if (m_ConfigBefore == null) File.Delete(m_ConfigPath); else File.WriteAllText(m_ConfigPath, m_ConfigBefore);

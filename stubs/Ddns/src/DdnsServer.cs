@@ -22,12 +22,9 @@ namespace DdnsStandIn
         public class Registration
         {
             public string Id;
-            public string LocalIp;
             public string WanIp;
             public string HttpPort;
             public string StreamPort;
-            public string Mac;
-            public int Alive;
 
             public Registration Copy() { return (Registration)MemberwiseClone(); }
         }
@@ -137,18 +134,14 @@ namespace DdnsStandIn
                     case "DIRREGISTER":
                         r = r ?? new Registration { Id = id };
                         r.WanIp = wan;
-                        r.LocalIp = Field(fields, "IP", r.LocalIp);
                         r.HttpPort = Field(fields, "HTTP_PORT", r.HttpPort);
                         r.StreamPort = Field(fields, "STREAM_PORT", r.StreamPort);
-                        r.Mac = Field(fields, "MAC", r.Mac);
                         registrations[id] = r;
                         return "BMSP/0.3 200 OK\r\n\r\n";
                     case "DIRALIVE":
                         if (r == null) return NoId;
                         r.WanIp = wan;
-                        r.LocalIp = Field(fields, "IP", r.LocalIp);
                         r.HttpPort = Field(fields, "HTTP_PORT", r.HttpPort);
-                        r.Alive++;
                         return "BMSP/0.3 200 OK\r\n\r\n";
                     case "DIRGETSVRINFO":
                         if (r == null) return NoId;

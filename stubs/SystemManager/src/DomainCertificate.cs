@@ -9,6 +9,7 @@ using Org.BouncyCastle.Asn1.Pkcs;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
@@ -27,7 +28,16 @@ namespace SystemManagerStandIn
             SecureRandom random = new SecureRandom();
             RsaKeyPairGenerator keyGen = new RsaKeyPairGenerator();
             keyGen.Init(new KeyGenerationParameters(random, 2048));
-            AsymmetricCipherKeyPair keys = keyGen.GenerateKeyPair();
+            // Mono's HttpListener resets every connection with a key whose private exponent (or DP, DQ,
+            // QInv) is a byte shorter than the modulus (or its half): such a key is made again.
+            AsymmetricCipherKeyPair keys;
+            RsaPrivateCrtKeyParameters key;
+            do
+            {
+                keys = keyGen.GenerateKeyPair();
+                key = (RsaPrivateCrtKeyParameters)keys.Private;
+            }
+            while (key.Exponent.BitLength <= 2040 || key.DP.BitLength <= 1016 || key.DQ.BitLength <= 1016 || key.QInv.BitLength <= 1016);
 
             X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
             Org.BouncyCastle.Asn1.X509.X509Name name = new Org.BouncyCastle.Asn1.X509.X509Name("CN=" + commonName);
