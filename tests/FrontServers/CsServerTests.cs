@@ -166,7 +166,7 @@ namespace SSM.Tests.FrontServers
         /// </summary>
         private sealed class CsConsole : IManInput, IDisposable
         {
-            public readonly DataCenter Data = new DataCenter();
+            public readonly DataCenter Data;
             private readonly MediaServiceMan m_Service;
             private readonly MediaGateway m_Gateway;
             private readonly BlockingCollection<EventObj> m_Events = new BlockingCollection<EventObj>();
@@ -176,25 +176,9 @@ namespace SSM.Tests.FrontServers
             {
                 m_nManType = MAN_TYPE.SCR;
                 m_nDestManType = MAN_TYPE.MAN_DATABASE;
-                Guid system = Guid.NewGuid(), userUuid = Guid.NewGuid();
-                Data.ModelType = MODEL_TYPE.Client;
-                Data.AddConfig(new SystemInfo());
-                FederationSiteInfo site = new FederationSiteInfo(system, Guid.Empty);
-                site.m_MgmtUuid = g.DomainUuid;
-                site.domainVersion = FrontServersFixture.DomainVersion;
-                Data.AddConfig(site);
-                User user = new User(userUuid, Guid.Empty);
-                user.Name = FrontServersFixture.User;
-                user.m_strPassword = StrongPW.EncryptPassword(FrontServersFixture.Password);
-                user.m_bEncryption = true;
-                Data.AddConfig(user);
-                Data.UserUuid = userUuid;
-
                 m_Gateway = new MediaGateway(g.GatewayUuid, Guid.Empty);
-                m_Gateway.SystemUuid = system;
-                m_Gateway.NetInfo = new NetworkInfo();
-                m_Gateway.NetInfo.SetAddress(ADDRESS_TYPE.PRIMARY, "127.0.0.1", (ushort)g.CsPort);
-                Data.AddChannel(m_Gateway);
+                Data = SSM.Tests.MediaService.MediaServiceCsSessionTests.ConsoleData(g.DomainUuid, FrontServersFixture.DomainVersion,
+                    FrontServersFixture.User, FrontServersFixture.Password, m_Gateway, g.CsPort);
                 Data.AddChannel(new Recorder(g.RecorderUuid, g.GatewayUuid, RECORDER_TYPE.BASIC_STANDALONE));
                 Data.AddChannel(new Camera(g.CameraUuid, g.RecorderUuid));
                 Data.AddChannel(new Camera(g.Camera2Uuid, g.RecorderUuid));

@@ -115,6 +115,34 @@ namespace SSM.Tests.MediaService
             }
         }
 
+        /// <summary>
+        /// What a console has from the System Manager: the domain's site, the logged-in user and the
+        /// gateway at its Cs port on 127.0.0.1.
+        /// </summary>
+        internal static DataCenter ConsoleData(Guid domain, string domainVersion, string userName, string password, MediaGateway mg, int port)
+        {
+            Guid system = Guid.NewGuid(), userUuid = Guid.NewGuid();
+            DataCenter dc = new DataCenter();
+            dc.ModelType = MODEL_TYPE.Client;
+            dc.AddConfig(new SystemInfo());
+            FederationSiteInfo site = new FederationSiteInfo(system, Guid.Empty);
+            site.m_MgmtUuid = domain;
+            site.domainVersion = domainVersion;
+            dc.AddConfig(site);
+            User user = new User(userUuid, Guid.Empty);
+            user.Name = userName;
+            user.m_strPassword = StrongPW.EncryptPassword(password);
+            user.m_bEncryption = true;
+            dc.AddConfig(user);
+            dc.UserUuid = userUuid;
+
+            mg.SystemUuid = system;
+            mg.NetInfo = new NetworkInfo();
+            mg.NetInfo.SetAddress(ADDRESS_TYPE.PRIMARY, "127.0.0.1", (ushort)port);
+            dc.AddChannel(mg);
+            return dc;
+        }
+
         /// <summary>DataCenter with one gateway (listener port), its domain and the logged-in user.</summary>
         class Rig : IDisposable
         {
@@ -126,28 +154,11 @@ namespace SSM.Tests.MediaService
 
             public Rig(string clientPassword)
             {
-                Guid domain = Guid.NewGuid(), system = Guid.NewGuid(), userUuid = Guid.NewGuid();
+                Guid domain = Guid.NewGuid();
                 Gateway = new Gateway(domain, Password);
 
-                DataCenter dc = new DataCenter();
-                dc.ModelType = MODEL_TYPE.Client;
-                dc.AddConfig(new SystemInfo());
-                FederationSiteInfo site = new FederationSiteInfo(system, Guid.Empty);
-                site.m_MgmtUuid = domain;
-                site.domainVersion = DomainVersion;
-                dc.AddConfig(site);
-                User user = new User(userUuid, Guid.Empty);
-                user.Name = UserName;
-                user.m_strPassword = StrongPW.EncryptPassword(clientPassword);
-                user.m_bEncryption = true;
-                dc.AddConfig(user);
-                dc.UserUuid = userUuid;
-
                 Mg = new MediaGateway(Guid.NewGuid(), Guid.Empty);
-                Mg.SystemUuid = system;
-                Mg.NetInfo = new NetworkInfo();
-                Mg.NetInfo.SetAddress(ADDRESS_TYPE.PRIMARY, "127.0.0.1", (ushort)Gateway.Port);
-                dc.AddChannel(Mg);
+                DataCenter dc = ConsoleData(domain, DomainVersion, UserName, clientPassword, Mg, Gateway.Port);
                 Camera = new Camera(Guid.NewGuid(), Mg.Uuid);
                 dc.AddChannel(Camera);
 
