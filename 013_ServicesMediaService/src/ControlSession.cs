@@ -1563,7 +1563,7 @@ namespace Services.MediaService
             
             try
             {
-                var list = JsonConvert.DeserializeObject<List<BaseObj>>(strJson, new JsonObjectConverter());
+                var list = JsonConvert.DeserializeObject<List<BaseObj>>(strJson, new ConsoleObjectConverter());
                 if( list == null ) return;
 
                 if (bAppend == false)
@@ -1717,7 +1717,7 @@ namespace Services.MediaService
                         list = DeserializeDeviceIpInstlall(strJson);
                         break;
                     default:
-                        list = JsonConvert.DeserializeObject<List<BaseObj>>(strJson, new JsonObjectConverter());
+                        list = JsonConvert.DeserializeObject<List<BaseObj>>(strJson, new ConsoleObjectConverter());
                         break;
                 }
                 if (list != null && list.Count > 0)

@@ -12,6 +12,7 @@ using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
 using RENSATO.SSM.Libraries.DataStructure.Network;
+using XNSHelper;
 using Xunit;
 using MediaServiceMan = Services.MediaService.MediaService;
 
@@ -19,8 +20,8 @@ namespace SSM.Tests.FrontServers
 {
     /// <summary>
     /// The Cs protocol server (010 CsServerMan) of the gateway joined in-process with the hub and
-    /// the System Manager client: a console's camera delete and recorder list (through 013's own
-    /// ControlSession), its heartbeat, the autoscan answer (needs the MacAddress setting), the domain
+    /// the System Manager client: a console's camera delete, recorder list and live view (through
+    /// 013's own ControlSession), its heartbeat, the autoscan answer (needs the MacAddress setting), the domain
     /// check and the snapshot path.
     /// </summary>
     [Collection("FrontServers")]
@@ -88,6 +89,34 @@ namespace SSM.Tests.FrontServers
                 Assert.Equal(g.GatewayUuid, Assert.IsType<MediaGateway>(list.m_lstData[0]).Uuid);
                 Assert.Contains(list.m_lstData, u => u is Recorder && u.Uuid == g.RecorderUuid);
                 Assert.Contains(list.m_lstData, u => u is Camera && u.Uuid == g.CameraUuid);
+            }
+        }
+
+        [Fact]
+        public void ConsolesLiveViewIsAnsweredAndItsFramesReachTheConsole()
+        {
+            // Camera 1's stand-in camera, connected as the hub connects it after its licence check.
+            StandInCamera.Add("127.0.0.1", g.CameraPort, 1);
+            RequestObj connect = new RequestObj(REQ_TYPE.CAMERA_CONNECT);
+            connect.m_lstData.Add(Units.inst().GetChannel(g.CameraUuid));
+            g.Hub.RequestEx(ref connect, MAN_TYPE.VIEW);
+            for (int i = 0; i < 100 && g.Devices.Center.FindSession(g.CameraUuid)?.IsConnected() != true; i++)
+                Thread.Sleep(100);
+
+            using (CsConsole c = new CsConsole(g))
+            {
+                Assert.True(c.LoggedIn(), "console login");
+                RequestObj open = new RequestObj(REQ_TYPE.MEDIA_OPEN);
+                open.m_nSeqID = 502;
+                open.PushRequestor(MAN_TYPE.SCR);
+                open.m_lstData.Add(new RENSATO.SSM.Libraries.DataStructure.Control.MediaReq { Uuid = g.CameraUuid, ParentUuid = g.RecorderUuid, m_nStreamType = STREAM_TYPE.LIVE, m_nProfile = 1 });
+                c.Request(ref open);
+                RequestObj answer = c.WaitResponse(REQ_TYPE.MEDIA_OPEN);
+                Assert.NotNull(answer);
+                Assert.Equal(RES_CODE.SUCCESS, answer.m_nResCode);
+                for (int i = 0; i < 100 && c.Frames < 10; i++)
+                    Thread.Sleep(100);
+                Assert.True(c.Frames >= 10, "frames at the console: " + c.Frames);
             }
         }
 
@@ -171,6 +200,7 @@ namespace SSM.Tests.FrontServers
             private readonly MediaGateway m_Gateway;
             private readonly BlockingCollection<EventObj> m_Events = new BlockingCollection<EventObj>();
             private readonly BlockingCollection<RequestObj> m_Responses = new BlockingCollection<RequestObj>();
+            public int Frames;
 
             public CsConsole(FrontServersFixture g)
             {
@@ -221,6 +251,12 @@ namespace SSM.Tests.FrontServers
             public override int OnEvent(EventObj EvtObj)
             {
                 m_Events.Add(EvtObj);
+                return 0;
+            }
+
+            public override int OnMedia(MEDIA MedObj)
+            {
+                Interlocked.Increment(ref Frames);
                 return 0;
             }
 

@@ -51,6 +51,9 @@ namespace SSM.Tests.FrontServers
         /// <summary>The port the RTSP camera of RtspClientTests listens on (NVR-1's RTSP port in the data).</summary>
         public readonly int RecorderRtspPort = FreeTcpPort();
 
+        /// <summary>The port of camera 1's stand-in camera (its address in the data).</summary>
+        public readonly int CameraPort = FreeTcpPort();
+
         public readonly SmClientJoin SmClient;
         public readonly SystemMan Hub;
         public readonly DeviceMan Devices;
@@ -68,6 +71,7 @@ namespace SSM.Tests.FrontServers
             SmClient = new SmClientJoin(Hub, data =>
             {
                 data["recorders"][0]["networkInfo"]["portList"]["rtspPort"] = RecorderRtspPort;
+                data["channels"][0]["networkInfo"]["portList"]["tcpPort"] = CameraPort;
                 // A second recorder, without cameras (the device delete test deletes it).
                 JObject second = (JObject)data["recorders"][0].DeepClone();
                 second["guid"] = Recorder2Uuid.ToString();
@@ -80,7 +84,12 @@ namespace SSM.Tests.FrontServers
             SystemConfig.SetValue("MGNIC1", "127.0.0.1");
             Devices = new DeviceMan();
             Cs = new CsServerMan();
-            Hub.AcceptInput(Cs.GetInput(MAN_TYPE.MEDIA_SERVER_MAN_MAIN));
+            IManInput toHub = Cs.GetInput(MAN_TYPE.MEDIA_SERVER_MAN_MAIN);
+            Hub.AcceptInput(toHub);
+            // The Cs server's media opens enter the hub behind its licence gate, as SystemMan
+            // hands them on after its checks; every other request takes the hub's own way.
+            DeleRequest checkedRequest = toHub.Request;
+            toHub.Request = (ref RequestObj req) => req.m_nCommand == REQ_TYPE.MEDIA_OPEN ? Hub.RequestEx(ref req, MAN_TYPE.VIEW) : checkedRequest(ref req);
             Devices.AcceptInput(Hub.GetInput(MAN_TYPE.VIEW));
             IManInput toSessions = new DllSystemMan.ISystemInput(Hub, MAN_TYPE.SESSION);
             Hub.AddInput(toSessions);
