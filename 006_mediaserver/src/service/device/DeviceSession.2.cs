@@ -109,18 +109,22 @@ namespace mediaserver.service.device
         /// </summary>
         public unsafe void ChangeRecordStatus(bool isSearchCheck)
         {
-            if (_recorder == null)
+            // DeleteRecorder frees the block on another thread; read and use it under the same lock.
+            lock (_recorderLock)
             {
-                return;
-            }
-            CameraRecorder recorder = MediaRecorderEngine.Recorder(_recorder);
-            if (isSearchCheck && IsRecordRequested && IsConnected())
-            {
-                recorder.StartRecord();
-            }
-            else
-            {
-                recorder.StopRecord();
+                if (_recorder == null)
+                {
+                    return;
+                }
+                CameraRecorder recorder = MediaRecorderEngine.Recorder(_recorder);
+                if (isSearchCheck && IsRecordRequested && IsConnected())
+                {
+                    recorder.StartRecord();
+                }
+                else
+                {
+                    recorder.StopRecord();
+                }
             }
         }
 
