@@ -83,13 +83,12 @@ namespace RENSATO.SSM.Libraries.DataStructure
             return nPos < 0 ? ReadReg("", strPath) : ReadReg(strPath.Substring(0, nPos), strPath.Substring(nPos + 1));
         }
 
-        /// <summary>Reads "SubKey\Value"; false when it is missing.</summary>
+        /// <summary>Reads "SubKey\Value"; false and "No Value" (the setup views' check) when it is missing.</summary>
         public static bool GetRegValue(string strPath, ref string strValue)
         {
             object value = ReadReg(strPath);
-            if (value == null) return false;
-            strValue = value.ToString();
-            return true;
+            strValue = value == null ? "No Value" : value.ToString();
+            return value != null;
         }
 
         /// <summary>Reads "SubKey\Value" as a number; false when missing or not a number.</summary>

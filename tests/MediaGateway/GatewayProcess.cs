@@ -197,11 +197,7 @@ namespace SSM.Tests.GatewayService
 
         private static int FreePort()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
+            return SunapiServer.SunapiServerFixture.FreePort();
         }
 
         public void Dispose()

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using PostReviewBoard1;
 using RENSATO.SSM.ServiceManager.Views.NetworkSetting;
 using Xunit;
@@ -79,6 +80,31 @@ namespace SSM.Tests.ServiceManagerProgram
                 Assert.Equal(new[] { "/service:auto_dalbeRex" }, m_fx.Received(mark));
             }
             finally { ServiceManagerProgramTests.Exit(sm); }
+        }
+
+        [Fact]
+        public void SystemManagerPortWithNoneStoredGoesBackToEmpty()
+        {
+            // a machine without the System Manager's port: the view reads "No Value" for it
+            const string MGMT = @"SOFTWARE\Fensafen\Velnelor\TSM-2100\Mgmt";
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(MGMT, true))
+                key.DeleteValue("SMPort");
+            SM sm = ServiceManagerProgramTests.Open();
+            try
+            {
+                UI.Field<TabControl>(sm, "m_tabControl").SelectedIndex = 1;
+                TextBox port = UI.Field<TextBox>(UI.Field<Panel>(sm, "m_panelNetworkSettingForm").Controls.OfType<NetworkSetting>().Single()
+                    .Controls.OfType<SystemManagerSetupView>().Single(), "m_txtBoxSystemManagerPort");
+                Assert.Equal("", port.Text);
+                port.Text = "0";   // port 0 is put back to the stored one, here none
+                Assert.Equal("", port.Text);
+            }
+            finally
+            {
+                ServiceManagerProgramTests.Exit(sm);
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(MGMT, true))
+                    key.SetValue("SMPort", "9999");
+            }
         }
     }
 }

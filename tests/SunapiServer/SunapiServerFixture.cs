@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -174,13 +175,27 @@ namespace SSM.Tests.SunapiServer
             }
         }
 
+        private static readonly HashSet<int> s_GivenPorts = new HashSet<int>();
+
+        /// <summary>
+        /// A free port not handed out before in this run: Mono's TcpListener sets SO_REUSEADDR, with
+        /// which the system may give the same port to two calls in a row (one fixture's two servers).
+        /// </summary>
         public static int FreePort()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
+            lock (s_GivenPorts)
+            {
+                int port;
+                do
+                {
+                    var l = new TcpListener(IPAddress.Loopback, 0);
+                    l.Start();
+                    port = ((IPEndPoint)l.LocalEndpoint).Port;
+                    l.Stop();
+                }
+                while (!s_GivenPorts.Add(port));
+                return port;
+            }
         }
 
         public static void WaitFor(Func<bool> condition, int seconds)
