@@ -281,7 +281,9 @@ namespace SSM.Tests.DeviceLayer
             RequestObj cal = f.Send(DeviceLayerFixture.Req(REQ_TYPE.SEARCH_CALENDAR, calendar));
             Assert.Equal(RES_CODE.OK, cal.m_nResCode);
             Assert.Equal(1, calendar.m_aCalendar[today.Day - 1]);
-            Assert.Equal(1, calendar.m_aCalendar.Count(b => b != 0));
+            // Only today has recordings, and the day the recording began when it ran over midnight.
+            int began = before.AddSeconds(1).ToLocalTime().Day;
+            Assert.All(Enumerable.Range(1, 31).Where(d => calendar.m_aCalendar[d - 1] != 0), d => Assert.True(d == today.Day || d == began, "day " + d));
 
             SearchOverlapTrack overlap = new SearchOverlapTrack { Uuid = camera.Uuid, m_tStart = new SYSTEM_TIME(before.AddMinutes(-5)), m_tEnd = new SYSTEM_TIME(after.AddMinutes(5)) };
             Assert.Equal(RES_CODE.OK, f.Send(DeviceLayerFixture.Req(REQ_TYPE.OVERLAP_TRACK_INFO, overlap)).m_nResCode);
