@@ -171,7 +171,7 @@ namespace AccessDB
 
                 //tableName Camera
                 command.CommandText = "select * from Camera";
-                OleDbDataReader reader = command.ExecuteReader();
+                using (OleDbDataReader reader = command.ExecuteReader())
 
                 while (reader.Read())
                 {
@@ -270,7 +270,7 @@ namespace AccessDB
 
                 //tableName ScheduleRecord
                 command.CommandText = "select * from ScheduleRecord";
-                OleDbDataReader reader = command.ExecuteReader();
+                using (OleDbDataReader reader = command.ExecuteReader())
 
                 while (reader.Read())
                 {
@@ -313,9 +313,8 @@ namespace AccessDB
 
                 //tableName Device
                 command.CommandText = "select * from Device";
-                OleDbDataReader reader = command.ExecuteReader();
-
                 string macIp = "";
+                using (OleDbDataReader reader = command.ExecuteReader())
                 while (reader.Read())
                 {
                     foreach (MEDIA_CHANNEL media in lstCamera)
@@ -373,7 +372,7 @@ namespace AccessDB
 
                 //tableName StorageServer
                 command.CommandText = "select * from StorageServer";
-                OleDbDataReader reader = command.ExecuteReader();
+                using (OleDbDataReader reader = command.ExecuteReader())
 
                 while (reader.Read())
                 {
@@ -406,7 +405,7 @@ namespace AccessDB
 
                 //tableName StorageDisk
                 command.CommandText = "select * from StorageDisk";
-                OleDbDataReader reader = command.ExecuteReader();
+                using (OleDbDataReader reader = command.ExecuteReader())
 
                 while (reader.Read())
                 {

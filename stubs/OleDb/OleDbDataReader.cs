@@ -6,7 +6,7 @@ using System.Data.Odbc;
 
 namespace System.Data.OleDb
 {
-    internal sealed class OleDbDataReader
+    internal sealed class OleDbDataReader : IDisposable
     {
         readonly OdbcDataReader _odbc;
         object[] _row;
@@ -28,6 +28,11 @@ namespace System.Data.OleDb
         public object GetValue(int ordinal)
         {
             return _row[ordinal];
+        }
+
+        public void Dispose()
+        {
+            _odbc.Dispose();
         }
     }
 }
