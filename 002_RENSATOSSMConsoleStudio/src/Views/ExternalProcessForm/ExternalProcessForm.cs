@@ -183,6 +183,9 @@ namespace RENSATO.SSM.ConsoleStudio.Views.ExternalProcessForm
             {
                 components.Dispose();
             }
+            if (disposing && configurationManagerHost != null)
+                this.Controls.Remove(configurationManagerHost);
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
