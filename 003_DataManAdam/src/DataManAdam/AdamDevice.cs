@@ -72,6 +72,8 @@ namespace DataManAdam
         {
             EndTimer();
             EndThread();
+            if (connectionSensorThread != null && connectionSensorThread != Thread.CurrentThread)
+                connectionSensorThread.Join();
 
             if (deviceSocket != null)
             {
@@ -311,6 +313,7 @@ namespace DataManAdam
                         connectionSensorThread.Join();
                     }
             }
+            EndTimer();
             
             deviceSocket.Disconnect();
         }
