@@ -158,7 +158,7 @@ namespace DataManAdam
                                 deviceEvent.Command = (uint)ADAM_COMMAND.ALARM_TRIGGER;              // command
                                 // Channels are reported 1-based, so coil index 0 is channel 1.
                                 deviceEvent.Data = i + 1;
-                                Event(connectionID, deviceEvent);
+                                Event?.Invoke(connectionID, deviceEvent);
                             }
                         }                       
                     }
@@ -172,7 +172,7 @@ namespace DataManAdam
 
                     EventArgs.DeviceEventArgs deviceEvent = new EventArgs.DeviceEventArgs();
                     deviceEvent.Command = (uint)ADAM_COMMAND.DEVICE_DISCONNECT;   // command
-                    Event(connectionID, deviceEvent);
+                    Event?.Invoke(connectionID, deviceEvent);
 
                     StartTimer();
                     break;
@@ -195,7 +195,7 @@ namespace DataManAdam
                             alarmOutControl.Channel = (Int32)(i + 1);
                             alarmOutControl.Action = AlarmOut[i];
                             deviceEvent.Data = alarmOutControl;
-                            Event(connectionID, deviceEvent);
+                            Event?.Invoke(connectionID, deviceEvent);
 
                             adamInfo.alarmOutStatus[i] = AlarmOut[i];
                         }
@@ -447,7 +447,7 @@ namespace DataManAdam
 
                     EventArgs.DeviceEventArgs deviceEvent = new EventArgs.DeviceEventArgs();
                     deviceEvent.Command = (uint)ADAM_COMMAND.DEVICE_CONNECT;
-                    Event(connectionID, deviceEvent);
+                    Event?.Invoke(connectionID, deviceEvent);
 
                     // Infinite due time stops the timer without disposing it, so StartTimer will
                     // not create a new one until EndTimer clears it.

@@ -47,9 +47,10 @@ namespace DataManLibAdam
         /// <param name="e">event data class</param>
         private static void dm_Response(int serverGroupID, DataManAdam.EventArgs.DeviceEventArgs e)
         {
-            // Raises without a null check, so a response arriving before the host subscribes
-            // throws here, on the device thread or timer thread that raised it.
-            Response(serverGroupID, e);
+            // Raises only when a host handler is attached, on the device thread or timer thread
+            // that raised it.
+            DeviceEventSink handler = Response;
+            if (handler != null) handler(serverGroupID, e);
         }
 
         /// <summary>
@@ -58,8 +59,9 @@ namespace DataManLibAdam
         /// <param name="e">event data class</param>
         private static void dm_Event(int serverGroupID, DataManAdam.EventArgs.DeviceEventArgs e)
         {
-            // Like Response, throws if no host handler is attached when a device event arrives.
-            Event(serverGroupID, e);
+            // Like Response, raises only when a host handler is attached.
+            DeviceEventSink handler = Event;
+            if (handler != null) handler(serverGroupID, e);
         }
     }
 }
