@@ -124,7 +124,12 @@ namespace DllRtspClientMan
                     if (tokens.Length < 2 || !UInt32.TryParse(tokens[1], out code))
                         continue;
                     this.resCode = code;
-                    // Only a 200 moves the state machine. Any other code, such as 401, leaves
+                    if (this.resCode == 401 && this.bAuthorization && Command != RTSP_COMMAND.GET_PARAMETER)
+                    {
+                        setTeardown();
+                        continue;
+                    }
+                    // Only a 200 moves the state machine. Any other code, such as a first 401, leaves
                     // Command unchanged, so the same command is sent again with the next CSeq.
                     if( this.resCode == 200 )
                     { //200 OK
@@ -133,6 +138,8 @@ namespace DllRtspClientMan
                         if (Command == RTSP_COMMAND.DESCRIBE)
                         {
                             SdpParse(rtspRes);
+                            if (channelList.Count == 0)
+                                setTeardown();
                         }
                         if (Command == RTSP_COMMAND.SETUP)
                         {
@@ -369,7 +376,7 @@ namespace DllRtspClientMan
         {
             string strRes = "";
             // setupedChannelIndex must be below channelList.Count. An SDP with no usable m= line
-            // leaves the list empty, and indexing it would throw here.
+            // leaves the list empty, and the DESCRIBE reply then tears down instead of coming here.
             strRes += Command.ToString() + " " + channelList[setupedChannelIndex].uri + " RTSP/1.0\r\n";
             strRes += "CSeq: " + Convert.ToString(nSeq) + "\r\n";
 
@@ -675,9 +682,10 @@ namespace DllRtspClientMan
         }
         
         /// <summary>
-        /// A reply is treated as complete when the received bytes end in CRLF. This also catches
-        /// CRLFCRLF, which the second test alone already covers. Data that is split across reads at
-        /// a CRLF boundary counts as complete at that point.
+        /// A reply is treated as complete when the received bytes end in CRLF and any body announced
+        /// by Content-Length has arrived. This also catches CRLFCRLF, which the second test alone
+        /// already covers. Headers that are split across reads at a CRLF boundary count as complete
+        /// at that point.
         /// </summary>
         protected override bool IsDoneRecvPacket(RecvPacket packet)
         {
@@ -693,6 +701,20 @@ namespace DllRtspClientMan
                 packet.Buffer[packet.RecvLength - 2].Equals((byte)'\r') &&
                 packet.Buffer[packet.RecvLength - 1].Equals((byte)'\n'))
             {
+                string text = System.Text.ASCIIEncoding.ASCII.GetString(packet.Buffer, 0, (int)packet.RecvLength);
+                int headerEnd = text.IndexOf("\r\n\r\n");
+                if (headerEnd >= 0)
+                {
+                    int lenPos = text.IndexOf("Content-Length:", 0, headerEnd, StringComparison.OrdinalIgnoreCase);
+                    if (lenPos >= 0)
+                    {
+                        int lineEnd = text.IndexOf("\r\n", lenPos);
+                        int contentLength;
+                        if (Int32.TryParse(text.Substring(lenPos + 15, lineEnd - lenPos - 15).Trim(), out contentLength)
+                            && (int)packet.RecvLength < headerEnd + 4 + contentLength)
+                            return false;
+                    }
+                }
                 packet.PacketLength = (int)packet.RecvLength;
                 return true;
             }
