@@ -28,7 +28,7 @@ namespace DllRtspServerMan
 
         private X509Certificate2 m_sslCertificate = null;
         private string m_strSSLHostName = "";
-        private StoreName m_storeName = StoreName.Root;
+        private StoreName m_storeName = StoreName.My;
         private StoreLocation m_storeLocation = StoreLocation.LocalMachine;
 
         public RtspServerMan()

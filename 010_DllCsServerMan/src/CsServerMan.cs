@@ -33,7 +33,7 @@ namespace DllCsServerMan
         private UInt16 m_nSSLPort;
         private X509Certificate2 m_sslCertificate = null;
         private string m_strSSLHostName = "";
-        private StoreName m_storeName = StoreName.Root;
+        private StoreName m_storeName = StoreName.My;
         private StoreLocation m_storeLocation = StoreLocation.LocalMachine;
 
         /// <summary>
