@@ -260,13 +260,17 @@ namespace mediaserver.autorecoverbackup
                     int num2 = channel._reConnectTime;
                     // An entry is dropped when it has no reconnect time yet, or when clamping
                     // moved its start past its end, leaving no gap to recover. Such an entry is
-                    // removed from both the database row and the in-memory schedule.
+                    // removed from the in-memory schedule, and its database row is removed only
+                    // when it has a reconnect time, so an open row stays for the reconnect.
                     if ((num2 == 0) || (channel._disConntectTime > num2))
                     {
                         object[] args = new object[] { channel._cameraGuid };
                         this.log.infof("OnAutoRecoveryBackupRetentionCheck _channelList->Remove, channel=({0})", args);
                         delList.Add(channel);
-                        this.RemoveTAutoRecoveryBackupToDB(channel);
+                        if (num2 != 0)
+                        {
+                            this.RemoveTAutoRecoveryBackupToDB(channel);
+                        }
                         // The schedule lock is already held here. ARBScheduleStatus re-enters it,
                         // which Monitor allows for the owning thread.
                         this.ARBScheduleStatus(AUTORECOVERYBACKUP_STATUS.AUTORECOVERYBACKUP_IDLE);
