@@ -272,11 +272,11 @@ namespace mediaserver.service
                                 n_talk_on = 0;
                             token.isTalk = (n_talk_on == 1 ? true : false);
                         }
-                        else
+                        else if (agent.channelID == talkCtrl.m_lstEntry[0].m_Uuid)
                         {
                             this.log.error($"[ERROR] changeTalkStatus : Media Token Talk Status(OFF) Change Failed - token Is null, CamUuid({talkCtrl.m_lstEntry[0].m_Uuid}) MID({talkCtrl.m_lstEntry[0].m_nMediaID}) - Try Delete Token (MID : 0)");
-                            // Every agent without the token loses its media ID 0 token, so one
-                            // request can clear talk-only tokens on unrelated agents.
+                            // An agent of the same camera without the token loses its media ID 0
+                            // token.
                             agent.removeByMediaID(0);
                         }
                     }
