@@ -147,11 +147,11 @@ namespace mediaserver.service
 
         /// <summary>
         /// If the camera already has a receiver, that one stays stored. The result of GetOrAdd is
-        /// not written back, so mediaReceiver keeps the caller's instance.
+        /// written back, so mediaReceiver refers to the stored instance.
         /// </summary>
         public void GetOrAddMediaReceiver(string cameraUuid, ref MediaReceiver mediaReceiver)
         {
-            lstMediaRecv.GetOrAdd(cameraUuid, mediaReceiver);
+            mediaReceiver = lstMediaRecv.GetOrAdd(cameraUuid, mediaReceiver);
         }
 
         public MediaRecorder* GetMediaRecorder()
