@@ -24,6 +24,8 @@ namespace mediaserver.service.media
         public bool isListen = false;
         public bool isTalk = false;
 
+        private bool mediaIDDeleted = false;
+
         public IBaseMan _systemMan = null;//2018.09.25 방송을 내보내기위한 인스턴스
 
         //2018.09.26 방송을 위한 값들
@@ -59,6 +61,7 @@ namespace mediaserver.service.media
         public void set(uint session, MediaReq req, MAN_TYPE man)
         {
             mediaID = req.m_nMediaID;
+            mediaIDDeleted = false;
             sessionID = session;
             streamType = req.m_nStreamType;
             protocolType = req.m_nPtclType;
@@ -114,7 +117,7 @@ namespace mediaserver.service.media
                     _systemMan.RequestEx(ref req, MAN_TYPE.MEDIATALK);
 
                     // Clearing the flag keeps a repeated Dispose from sending STOP_SPEAK twice.
-                    // The media ID deletion still runs each time.
+                    // The media ID deletion runs once per assigned media ID.
                     isTalk = false;
 
                 }
@@ -124,7 +127,11 @@ namespace mediaserver.service.media
             }
 
             //여기까지 방송 내 보내는 루틴
-            MediaUtil.deleteMediaID((ushort)mediaID);
+            if (!mediaIDDeleted)
+            {
+                MediaUtil.deleteMediaID((ushort)mediaID);
+                mediaIDDeleted = true;
+            }
         }
         #region IDisposable Support
         /// <summary>
