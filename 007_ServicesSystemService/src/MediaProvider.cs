@@ -75,6 +75,16 @@ namespace Services.SystemService
                             break;
                         }
                     }
+                    if (bExist)
+                        continue;
+                    foreach (MediaAgent agent in this.waitAgentList)
+                    {
+                        if ((agent.agentMID == this.nextMediaID) || (agent.GetMediaToken(this.nextMediaID) != null))
+                        {
+                            bExist = true;
+                            break;
+                        }
+                    }
                 }
                 return this.nextMediaID;
             }
@@ -1505,11 +1515,11 @@ namespace Services.SystemService
         public void DeleteMediaAgentAll()
         {
             List<KeyValuePair<string, MediaAgent>> list = null;
+            List<MediaAgent> waitList = null;
             lock (this.agentList)
             {
-                this.waitAgentList.Clear();
+                waitList = this.waitAgentList.ToList();
                 list = this.agentList.ToList();
-                this.agentList.Clear();
             }
             foreach (KeyValuePair<string, MediaAgent> kv in list)
             {
@@ -1518,6 +1528,18 @@ namespace Services.SystemService
                 {
                     this.DeleteMediaAgent(agent.cameraUuid, agent.agentMID, agent.streamType, false);
                 }
+            }
+            foreach (MediaAgent agent in waitList)
+            {
+                if (agent != null)
+                {
+                    this.DeleteMediaAgent(agent.cameraUuid, agent.agentMID, agent.streamType, false);
+                }
+            }
+            lock (this.agentList)
+            {
+                this.waitAgentList.Clear();
+                this.agentList.Clear();
             }
         }
         #endregion << Inner Implements >>
