@@ -36,6 +36,8 @@ namespace Services.SystemService
                 case SUB_EVENT_TYPE.EVT_SUB_DEL_UDP_CLIENT:
                 case SUB_EVENT_TYPE.MAX_SUB_TCP_PROXY:
                 case SUB_EVENT_TYPE.MAX_SUB_UDP_CLIENT:
+                case SUB_EVENT_TYPE.EVT_SUB_DEL_DIRECT_CAMEARA:
+                case SUB_EVENT_TYPE.MAX_SUB_TCP_CLIENT_BY_SERVER:
                     {
                         // An event that arrives without data is filled from the data center, so
                         // both the config and the channel registered under the event's UUID are
