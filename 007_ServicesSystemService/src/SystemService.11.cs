@@ -22,8 +22,8 @@ namespace Services.SystemService
             EvtObj.m_lstData.Clear();
 
             // The data center stays locked for the whole loop so no other thread sees a channel
-            // with failover fields updated but status not yet adjusted; UnLock is reached only if
-            // every lookup succeeds, because an exception inside the loop leaves the lock held.
+            // with failover fields updated but status not yet adjusted; units with no cached
+            // channel are skipped so UnLock is always reached.
             dataCenter.Lock();
 
             foreach (BaseObj baseData in orgData)
@@ -31,9 +31,9 @@ namespace Services.SystemService
                 if (baseData is BaseUnit)
                 {
                     BaseUnit baseUnit = baseData as BaseUnit;
-                    // GetChannel must return a channel for every received unit; a null here throws
-                    // and the data center stays locked.
+                    // A received unit with no cached channel is skipped.
                     BaseUnit channel = dataCenter.GetChannel(baseUnit.Uuid);
+                    if (channel == null) continue;
                     channel.FailOverParentGuid = baseUnit.FailOverParentGuid;
                     channel.FailoverStatus = baseUnit.FailoverStatus;
                     if (baseUnit is MediaGateway)
@@ -46,13 +46,13 @@ namespace Services.SystemService
                         BaseUnit parent = dataCenter.GetChannel(baseUnit.ParentUuid);
                         // A recorder or camera whose parent is not connected is shown as having no
                         // status, so it does not keep showing connected after failback.
-                        if ((parent.Status & ENTITY_STATUS.ES_CONNECT) != ENTITY_STATUS.ES_CONNECT) channel.Status = ENTITY_STATUS.ES_NULL;
+                        if (parent == null || (parent.Status & ENTITY_STATUS.ES_CONNECT) != ENTITY_STATUS.ES_CONNECT) channel.Status = ENTITY_STATUS.ES_NULL;
                     }
                     else if (baseUnit is Camera)
                     {
                         //레코더일때, 카메라도...
                         BaseUnit parent = dataCenter.GetChannel(baseUnit.ParentUuid);
-                        if ((parent.Status & ENTITY_STATUS.ES_CONNECT) != ENTITY_STATUS.ES_CONNECT) channel.Status = ENTITY_STATUS.ES_NULL;
+                        if (parent == null || (parent.Status & ENTITY_STATUS.ES_CONNECT) != ENTITY_STATUS.ES_CONNECT) channel.Status = ENTITY_STATUS.ES_NULL;
 
                     }
                     dataCenter.UpdateChannel(channel);
