@@ -358,7 +358,7 @@ namespace Services.SystemService
                 {
                     // The timer is re-armed for one run ten seconds later, and only while
                     // IsCheckStatus is still true. If an exception is thrown before this line, the
-                    // catch does not re-arm it, so the timer stays stopped.
+                    // catch re-arms it in the same way.
                     mediaCheckTimer.Change(10 * 1000, 0);
                 }
             }
@@ -367,6 +367,10 @@ namespace Services.SystemService
                 // Any failure in the check or the history write is only logged at error level with
                 // its message. The stack trace is not recorded.
                 logger.Error("[EXCEPTION] SystemMan.OnTimer_CheckStatus() : " + e.Message);
+                if (IsCheckStatus == true && !(e is ObjectDisposedException))
+                {
+                    mediaCheckTimer.Change(10 * 1000, 0);
+                }
             }
         }
         private void DisplayRequestLog(RequestObj ReqObj)
