@@ -545,9 +545,9 @@ namespace Services.SystemService
       // iv1674 장비 연결 상태시 PTZ Reset 처리 되기 때문에 DEVICE 연결은 감시, PTZ만 적용하도록
       if (evtObj.m_nCommand == EVENT_TYPE.DEV_CONN_SUCCESS)
         evtObj.m_nSubCommand = SUB_EVENT_TYPE.DEV_CONN_SUCCESS;
-      // Index 0 is read without a count check; if every unit was dropped above, the list is empty
-      // and this throws.
-      evtObj.m_Uuid = (ResObj.m_lstData[0] as BaseUnit).Uuid;
+      // The uuid is taken from index 0 only when at least one unit remains in the list.
+      if (ResObj.m_lstData.Count > 0)
+        evtObj.m_Uuid = (ResObj.m_lstData[0] as BaseUnit).Uuid;
       evtObj.m_lstData.AddRange(ResObj.m_lstData);
       // The connection event skips only the manager that sent the response.
       NotifyEventWithoutOwner(evtObj, lastMan, MAN_TYPE.MAN_NONE);
