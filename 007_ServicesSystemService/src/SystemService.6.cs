@@ -69,20 +69,18 @@ namespace Services.SystemService
                 if (channel is Recorder)
                 {
                     disconnectedRsList.Add(channel);
-                    // The auth agent is deleted before the lookup, so the authority search below
-                    // only runs if GetAuthAgent still returns an agent with Authority greater than
-                    // zero after the deletion.
-                    deviceAuthStatus.DeleteAuthAgent(channel.Uuid);
+                    // The auth agent is looked up before it is deleted, so the authority search
+                    // below runs when that agent held Authority greater than zero.
                     var auth = deviceAuthStatus.GetAuthAgent(channel.Uuid);
+                    deviceAuthStatus.DeleteAuthAgent(channel.Uuid);
                     if (auth != null && auth.Authority > 0)
                     {
                         var requestObj = new RequestObj(REQ_TYPE.TREE_MAN, SUB_REQ_TYPE.TREE_SEARCH_AUTHORITY);
                         var searchAuthActObj = new SearchAuthority();
                         searchAuthActObj.Uuid = channel.Uuid;
-                        // EvtObj.m_lstData was cleared above, so index 0 here is the first channel
-                        // added by an earlier iteration, not the disconnected device. When no
-                        // channel has been added yet, this index throws.
-                        searchAuthActObj.ParentUuid = ((BaseUnit)EvtObj.m_lstData[0]).ParentUuid;
+                        // EvtObj.m_lstData was cleared above, so the parent is taken from the
+                        // disconnected device itself.
+                        searchAuthActObj.ParentUuid = baseUnit.ParentUuid;
                         requestObj.m_lstData.Add(searchAuthActObj);
                         Req_SearchAuthority(ref requestObj);
                     }
@@ -300,7 +298,9 @@ namespace Services.SystemService
                     break;
                 case MAN_TYPE.ANALYTIC_ENGINE:
                     // Only a VideoInfo first item is forwarded. Any other type returns 0 without
-                    // calling OnResponseEx, and an empty list throws at this index.
+                    // calling OnResponseEx, while an empty list breaks out normally.
+                    if (ResObj.m_lstData.Count <= 0)
+                        break;
                     if(ResObj.m_lstData[0].GetType() != typeof(VideoInfo))
                     {
                         return 0;
