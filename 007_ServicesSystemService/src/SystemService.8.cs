@@ -202,11 +202,11 @@ namespace Services.SystemService
                         AuthAgent agentBase = deviceAuthStatus.GetAuthAgent(recGuid);
                         if (agentBase == null)
                         {
-                            // This log line reads recorderObj.FailoverStatus, so it needs
-                            // recorderObj to be non-null here as well.
+                            // This log line reads recorderObj.FailoverStatus when recorderObj is
+                            // non-null, and logs "null" otherwise.
                             logger.Error(
                                 String.Format("Req_GetObject({0}) agentBase is null, recorderObj.FailoverStatus={1}",
-                                recGuid, recorderObj.FailoverStatus)
+                                recGuid, recorderObj != null ? recorderObj.FailoverStatus.ToString() : "null")
                             );
                             ReqObj.m_nResCode = RES_CODE.ERR_EMPTY;
                             return OnResponseEx(ReqObj);
