@@ -124,7 +124,8 @@ namespace Services.SystemService
 
                         // The ParentUuid of the first item decides for the whole batch. A
                         // top-level channel with an empty parent triggers no refresh.
-                        if (((BaseUnit)EvtObj.m_lstData[0]).ParentUuid != Guid.Empty)
+                        if (EvtObj.m_lstData.Count > 0 && EvtObj.m_lstData[0] is BaseUnit &&
+                            ((BaseUnit)EvtObj.m_lstData[0]).ParentUuid != Guid.Empty)
                         {
                             RequestObj reqRefresh = new RequestObj(
                                 REQ_TYPE.CHANNEL,
@@ -212,6 +213,8 @@ namespace Services.SystemService
                             // released before OnEventEx, so event handlers never run while the
                             // lock is held.
                             dataCenter.Lock();
+                            try
+                            {
                             for (int index = 0; index < lstChannel.Count; index++)
                             {
                                 BaseUnit _channel = (BaseUnit)lstChannel[index];
@@ -238,11 +241,16 @@ namespace Services.SystemService
                                     if (null == lstRec.Find(obj => obj.Uuid == _channel.ParentUuid))
                                     {
                                         BaseObj parent = dataCenter.GetChannel(_channel.ParentUuid);
-                                        lstRec.Add(parent);
+                                        if (null != parent)
+                                            lstRec.Add(parent);
                                     }
                                 }
                             }
-                            dataCenter.UnLock();
+                            }
+                            finally
+                            {
+                                dataCenter.UnLock();
+                            }
 
                             OnEventEx(EvtObj);
 
