@@ -153,7 +153,7 @@ namespace Services.SystemService
 						continue;
 
 					// An ALARM update copies only capability, status and peer address. The event
-					// list was cleared and is not refilled here, so the forwarded event carries no
+					// list is refilled with the registry instances, so listeners receive the stored
 					// objects.
 					objOld.Capability = (objNew.Capability);
 					objOld.Capability2 = (objNew.Capability2);
@@ -161,6 +161,7 @@ namespace Services.SystemService
 					objOld.PeerAddress = (objNew.PeerAddress);
 
 					dataCenter.UpdateChannel(objOld);
+					EvtObj.m_lstData.Add(objOld);
 				}
 				dataCenter.UnLock();
 				ret = OnEventEx(EvtObj);
@@ -574,9 +575,11 @@ namespace Services.SystemService
 					case Enum.SUB_EVENT_TYPE.MODIFY_CHANNEL_MEDIA_GW_INFO:
                         // Media gateway info updates are forwarded with HGW as the extra manager
                         // target.
-                        return OnEventEx(EvtObj, new List<Enum.MAN_TYPE> { Enum.MAN_TYPE.HGW });
+                        ret = OnEventEx(EvtObj, new List<Enum.MAN_TYPE> { Enum.MAN_TYPE.HGW });
+                        break;
 					default:
-                        return OnEventEx(EvtObj);
+                        ret = OnEventEx(EvtObj);
+                        break;
 				}
 			}
 
@@ -584,8 +587,8 @@ namespace Services.SystemService
 			// Broadcast 카메라들에 대한 QUERYURI 요청 -> 스냅샷&맵아웃풋 캡쳐용 IP 획득
 			if (lstCameras.Count > 0)
 			{
-				// This point is reached only after the NOTIFY and ALARM branches, because every
-				// other branch returns earlier. The lists hold cameras that became live-capable
+				// This point is reached after the NOTIFY, ALARM and general update branches,
+				// because every other branch returns earlier. The lists hold cameras that became live-capable
 				// and cameras that lost live access or negotiation.
 				mediaProvider.ChangeMediaStatus(lstCameras, Enum.EVENT_TYPE.LPR_DEVICE_STATUS_CHANGE);
 			}
