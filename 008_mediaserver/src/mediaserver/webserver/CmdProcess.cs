@@ -25,6 +25,8 @@ namespace mediaserver.webserver
                     CreateNoWindow = true
                 });
                 p.StandardInput.WriteLine(strCMD);
+                p.StandardInput.WriteLine("exit");
+                p.StandardInput.Close();
                 p.WaitForExit(5000);
                 p.Close();
 

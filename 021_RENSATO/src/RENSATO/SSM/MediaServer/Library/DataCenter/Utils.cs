@@ -384,6 +384,8 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
 					CreateNoWindow = true
 				});
 				process.StandardInput.WriteLine(strCMD);
+				process.StandardInput.WriteLine("exit");
+				process.StandardInput.Close();
 				process.WaitForExit(5000);
 				process.Close();
 				bResult = true;
