@@ -492,6 +492,11 @@ namespace mediaserver.webserver
               req.m_lstData.Add(authInfo);
 
               WebServer.inst().SendRequest(ref req, _responseTimeout);
+              if (req.m_nResCode != RES_CODE.OK)
+              {
+                Response res = makeResponse(req.m_nResCode);
+                return Response.AsText(JSON.FROM(res));
+              }
             }
 
             {
