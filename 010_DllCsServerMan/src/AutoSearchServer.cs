@@ -105,6 +105,18 @@ namespace DllCsServerMan
                 {
                     m_RecvSock.Close();
                 }
+                else
+                {
+                    try
+                    {
+                        byte[] abRetry = new byte[DATA_PACKET_SIZE];
+                        m_RecvSock.BeginReceiveFrom(abRetry, 0, DATA_PACKET_SIZE, SocketFlags.None, ref ep, new AsyncCallback(ReceiveDataPacket), abRetry);
+                    }
+                    catch (Exception e)
+                    {
+                        log.exception(e);
+                    }
+                }
             }
             catch (Exception)
             {
