@@ -146,7 +146,7 @@ namespace DllRtspServerMan
                 StopSslServer();
             }
 
-            if (useSSL)
+            if (useSSL && m_ServerMan.GetAcceptor(typeof(RtspOverHttpSession), PROTOCOL_TYPE.TCPS, PORT) == null)
             {
                 RtspAcceptor acceptor = new RtspAcceptor(typeof(RtspOverHttpSession), PROTOCOL_TYPE.TCPS, PORT,
                                                          this.Request, FileName, password, this);

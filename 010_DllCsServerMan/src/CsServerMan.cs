@@ -187,7 +187,7 @@ namespace DllCsServerMan
             // The SSL port is read again on every call. Control uses this port and media uses the
             // port after it, which StopSslServer depends on.
             m_nSSLPort = (UInt16)remotePort;
-            if (useSSL == true)
+            if (useSSL == true && m_ServerMan.GetAcceptor(typeof(ControlSession), PROTOCOL_TYPE.SSL, remotePort) == null)
             {
                 ConsoleAcceptor controlAcceptor = new ConsoleAcceptor(typeof(ControlSession), PROTOCOL_TYPE.SSL, remotePort, new DeleRequest(Request), FileName, password);
                 m_ServerMan.AddAcceptor(controlAcceptor);
@@ -576,9 +576,9 @@ namespace DllCsServerMan
             GetEventDataPacket(EvtObj, out byJson, out byExtData);
 
             // An event is sent to clients only when GetEventDataPacket produced JSON. Event types
-            // with no packet, including the default case, are dropped here, even
-            // MANAGEMENT_SERVER_DISCONNECT unless it has a packet case.
-            if (byJson == null || byJson.Length == 0)
+            // with no packet, including the default case, are dropped here, except
+            // MANAGEMENT_SERVER_DISCONNECT, which needs no packet.
+            if ((byJson == null || byJson.Length == 0) && EvtObj.m_nCommand != EVENT_TYPE.MANAGEMENT_SERVER_DISCONNECT)
             {
                 return (int)RES_CODE.SUCCESS;
             }
