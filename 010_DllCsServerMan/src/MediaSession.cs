@@ -381,6 +381,7 @@ namespace DllCsServerMan
 
                         SendPacket pkt = new SendPacket(Client, buff);
                         BeginSend(pkt, true);
+                        buff = null;
                     }
                     else if (ResObj.m_nCommand == REQ_TYPE.UNINIT_MEDIA) // UnInit 응답
                     {
