@@ -99,6 +99,7 @@ namespace DllCsServerMan
                     // A TTL of 127 lets packets cross routers; a TTL of 1 would keep them on the
                     // local subnet.
                     m_Sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 127);
+                    m_Sock.Bind(new IPEndPoint(IPAddress.Any, 0));
                     // IPAddress.Parse throws on a malformed address. The catch logs it, and
                     // m_bConnected then stays unset.
                     m_Sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(IPAddress.Parse(m_strMulticastIP)));

@@ -95,6 +95,7 @@ namespace DllSystemMan
                     // TTL bounds how many router hops the multicast packets may cross; 127 by
                     // default.
                     m_Sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, m_nTTL);
+                    m_Sock.Bind(new IPEndPoint(IPAddress.Any, 0));
                     // IPAddress.Parse throws on a malformed address; the catch below logs it and
                     // leaves m_Sock set but possibly half-configured.
                     m_Sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(IPAddress.Parse(m_strMulticastIP)));
