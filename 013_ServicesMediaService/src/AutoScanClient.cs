@@ -116,13 +116,20 @@ namespace Services.MediaService
                     // intervals: a limit of 10000 ms gives 5 repeats after the first send, 6
                     // packets in all. A limit under 2000 ms sends only once.
                     int uLoopCount = receiveTimeOut / uInterval;
-                    if (sendCount < uLoopCount)
+                    try
                     {
-                        sendCount++;
-                        sendTimer.Change(uInterval, Timeout.Infinite);
+                        if (sendCount < uLoopCount)
+                        {
+                            sendCount++;
+                            sendTimer.Change(uInterval, Timeout.Infinite);
+                        }
+                        else
+                            sendTimer.Change(-1, Timeout.Infinite);
                     }
-                    else
-                        sendTimer.Change(-1, Timeout.Infinite);
+                    catch (ObjectDisposedException)
+                    {
+                        // Stop disposed the timer while this callback was running.
+                    }
                 }
             }
         }

@@ -141,16 +141,23 @@ namespace RENSATO.SSM.Libraries.DataStructure
                     // sends once.
                     int nMaxCount = this.m_nRecvTimeOut / nInterval;
 
-                    if (m_nSendCount < nMaxCount)
+                    try
                     {
-                        m_nSendCount++;
-                        m_SendTimer.Change(nInterval, 0);
+                        if (m_nSendCount < nMaxCount)
+                        {
+                            m_nSendCount++;
+                            m_SendTimer.Change(nInterval, 0);
+                        }
+                        else
+                        {
+                            // Infinite due time parks the timer; it stays allocated until Stop or the
+                            // next Start.
+                            m_SendTimer.Change(Timeout.Infinite, 0);
+                        }
                     }
-                    else
+                    catch (ObjectDisposedException)
                     {
-                        // Infinite due time parks the timer; it stays allocated until Stop or the
-                        // next Start.
-                        m_SendTimer.Change(Timeout.Infinite, 0);
+                        // Stop disposed the timer while this callback was running.
                     }
                 }
             }
