@@ -1254,6 +1254,13 @@ namespace Services.MediaService
                     }
                 }
 
+                if (reqObj == null)
+                {
+                    ReqObj.m_nResCode = RES_CODE.ERR_NO_OBJECT; //Media Gateway is null
+                    OnResponseEx(ReqObj);
+                    return (int)RES_CODE.ERR_NO_OBJECT;
+                }
+
                 return RequestEx(ref reqObj, prevMgUUID); //request to media
             }
 
