@@ -506,8 +506,8 @@ namespace Services.MediaService
 
 							MediaObj.m_MetaInfo.m_btMetaData = m_MetaData;
 
-							if (baseFrame != null && (buffer.Length - (nHeadetLen + nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)) > 0) {
-								baseFrame.m_btFrame = new Byte[buffer.Length - (nHeadetLen + nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)];
+							if (baseFrame != null && (header.nBodySize - (nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)) > 0) {
+								baseFrame.m_btFrame = new Byte[header.nBodySize - (nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)];
 								System.Buffer.BlockCopy(buffer, nHeadetLen + nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length, baseFrame.m_btFrame, 0, baseFrame.m_btFrame.Length);
 							}
 						}
@@ -668,8 +668,8 @@ namespace Services.MediaService
 
 							MediaObj.m_MetaInfo.m_btMetaData = m_MetaData;
 
-							if (baseFrame != null && (buffer.Length - (nHeadetLen + nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)) > 0) {
-								baseFrame.m_btFrame = new Byte[buffer.Length - (nHeadetLen + nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)];
+							if (baseFrame != null && (header.nBodySize - (nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)) > 0) {
+								baseFrame.m_btFrame = new Byte[header.nBodySize - (nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length)];
 								System.Buffer.BlockCopy(buffer, nHeadetLen + nMediaHeaderPacketLen + bLength.Length + m_MetaData.Length, baseFrame.m_btFrame, 0, baseFrame.m_btFrame.Length);
 							}
 						}
