@@ -137,7 +137,7 @@ namespace Services.MediaService
         public FRAME_TYPE ExtractFrameType(byte[] payload)
         {
             int t_Version = (payload[0] & 0x00);
-            int t_Codec = (payload[1] & 0x1F);
+            int t_Codec = ((payload[0] & 0x1F) == H264_FRAGMENT_A_UNIT) ? (payload[1] & 0x1F) : (payload[0] & 0x1F);
             if (t_Codec == 5)   // H264 IDR
             {
                 return FRAME_TYPE.I_FRAME;
@@ -747,6 +747,11 @@ namespace Services.MediaService
                     }
                 }
 
+                if (FRAME_BUFFER_SIZE > nFrameBufferOffset)
+                {
+                    Array.Resize(ref nFrameBuffer, nFrameBufferOffset);
+                }
+
                 if (!isMarker)
                 {
                     isFrameDrop = false;
@@ -1043,7 +1048,7 @@ namespace Services.MediaService
                     }
                     else if (nCurSeq != nextExpectedSequenceNumber)
                     {
-                        if (nCurSeq > nextExpectedSequenceNumber)
+                        if ((short)(nCurSeq - nextExpectedSequenceNumber) > 0 || isMarker)
                         {
                             lock (m_lstReorderingBuffer)
                             {
@@ -1086,8 +1091,10 @@ namespace Services.MediaService
                         {
                             if (m_lstReorderingBuffer.Count != 0)
                             {
+                                bool found;
                                 do
                                 {
+                                    found = false;
                                     for (int i = 0; i < m_lstReorderingBuffer.Count; i++)
                                     {
                                         RecvPacket reorderedPacket = m_lstReorderingBuffer[i];
@@ -1095,7 +1102,7 @@ namespace Services.MediaService
 
                                         if (reorderedSeq == expect)
                                         {
-                                            if (ExtractMarkerBit(packet.Buffer))
+                                            if (ExtractMarkerBit(reorderedPacket.Buffer))
                                             {
                                                 isMarker = true;
                                             }
@@ -1108,10 +1115,11 @@ namespace Services.MediaService
                                             m_lstReorderingBuffer.RemoveAt(i);
                                             expect = (ushort)(reorderedSeq + 1);
                                             done = true;
+                                            found = true;
                                             break;
                                         }
                                     }
-                                } while (m_lstReorderingBuffer.Count != 0 && done != false);
+                                } while (m_lstReorderingBuffer.Count != 0 && found != false);
                             }
                             if (!done)
                             {
