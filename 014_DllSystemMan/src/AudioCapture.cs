@@ -254,12 +254,14 @@ namespace DllSystemMan
 				// Must be true before the reader starts, because the reader stops queuing as soon
 				// as it sees false.
 				m_bCapturing = true;
+				// Set before the encoder starts so it waits for the reader's first chunk.
+				m_bLoading = true;
 
-				Thread hCaptureThread = new Thread(AudioCaptureThread);
-				hCaptureThread.Start();
+				m_hCaptureThread = new Thread(AudioCaptureThread);
+				m_hCaptureThread.Start();
 
-				Thread hEncodeThread = new Thread(AudioEncodeThread);
-				hEncodeThread.Start();
+				m_hEncodeThread = new Thread(AudioEncodeThread);
+				m_hEncodeThread.Start();
 			}
 			catch (Exception e)
 			{
@@ -382,6 +384,7 @@ namespace DllSystemMan
 			}
 			catch (Exception e)
 			{
+				m_bLoading = false;
 				log.exception(e);
 			}
 		}
@@ -438,6 +441,12 @@ namespace DllSystemMan
 							// gives no pass, so a file's trailing partial chunk is never encoded.
 							Array.Copy(btReadBuf, btEncodeBuf.Length * nCount, btEncodeBuf, 0, btEncodeBuf.Length);
 
+							// Restores the full output capacity before each encode.
+							if (m_btAudioBuf.Length != 20000)
+							{
+								m_btAudioBuf = new byte[20000];
+							}
+
 							unsafe
 							{
 								fixed (byte* b1 = btEncodeBuf)
@@ -482,11 +491,8 @@ namespace DllSystemMan
 								// 전송 비트 레이트에 맞춰 대기한다
 								long lNowTime = DateTime.Now.Ticks;
 								// One chunk's playing time in ms, in integer division. For 16000
-								// bytes a second and 2048-byte chunks: 16000/2048=7, 1000/7=142
-								// ms. m_nAvgBytesPerSec must be at least m_nWaveLength, or the
-								// divisor is 0 and the exception ends this thread without the stop
-								// request.
-								int nWaitTime = 1000/ (m_nAvgBytesPerSec / m_nWaveLength);		// 1 사이클 소요 시간
+								// bytes a second and 2048-byte chunks: 1000*2048/16000=128 ms.
+								int nWaitTime = (int)(1000L * m_nWaveLength / m_nAvgBytesPerSec);		// 1 사이클 소요 시간
 								// DateTime ticks are 100 ns, so dividing by 10000 gives ms since
 								// the last delivery.
 								int nProcWaitTime = (int)(lNowTime - m_nOnTalkMediaDataTime) / 10000;
