@@ -97,6 +97,11 @@ namespace DllSystemMan
 			lock (m_dicPresetGroupCtrl)
 			{
 				// Remove 한다.
+                PresetGroupController pctrl;
+                if (m_dicPresetGroupCtrl.TryGetValue(camUuid, out pctrl))
+                {
+                    pctrl.Dispose();
+                }
                 m_dicPresetGroupCtrl.Remove(camUuid);
 			}
 		}
