@@ -24,8 +24,8 @@ namespace DllSystemMan
     {
         /// <summary>
         /// This merges the requested devices into the ignore file and pushes the full merged list
-        /// to DevMan. It is async void, so the caller is not awaited, and any exception from the
-        /// file I/O is not returned to it.
+        /// to DevMan. It is async void, so the caller is not awaited, and a failure in the file
+        /// I/O is reported through the response.
         /// </summary>
         private async void MakeAddAutoDiscoveryIgnoreList(RequestObj ReqObj)
         {
@@ -42,6 +42,8 @@ namespace DllSystemMan
             Dictionary<string, AutoDiscoveryIgnoreList.DeviceInfo> lstIgnoreDevice = new Dictionary<string, AutoDiscoveryIgnoreList.DeviceInfo>();
             string[] strDelimiter = { "|" };
 
+            try
+            {
             if (File.Exists(strFileName))
             {
                 using (StreamReader reader = File.OpenText(strFileName))
@@ -58,8 +60,8 @@ namespace DllSystemMan
                             info.m_strMACAddress = ar[0];
                             info.m_strIPAddress = ar[1];
                             info.m_strModelName = ar[2];
-                            // Add throws if the file holds the same MAC address twice.
-                            lstIgnoreDevice.Add(info.m_strMACAddress, info);
+                            // A later line with the same MAC address replaces the earlier one.
+                            lstIgnoreDevice[info.m_strMACAddress] = info;
                         }
                     }
                 }
@@ -88,6 +90,14 @@ namespace DllSystemMan
 
                     await writer.WriteLineAsync(str);
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                log.errorf("[REQ] Ignore list file error : {0}", ex.Message);
+                ReqObj.m_nResCode = RES_CODE.INVALID_DATA;
+                OnResponseEx(ReqObj);
+                return;
             }
 
             // DevMan receives the whole merged list, not just the new entries.
@@ -258,9 +268,8 @@ namespace DllSystemMan
             List<Unit> channelList = new List<Unit>();
             Units.inst().GetSubChannels(GlobalValue.RecordingServerUuid, ref channelList);
             // All recording-server channels with the same device ID are deleted together with the
-            // camera. If the device ID is empty, this matches every channel whose ID is also
-            // empty.
-            List<Unit> searchDelChannelList = channelList.FindAll(obj => obj.m_strDeviceID == camChannel.m_strDeviceID);
+            // camera. If the device ID is empty, only the camera itself matches.
+            List<Unit> searchDelChannelList = channelList.FindAll(obj => String.IsNullOrEmpty(camChannel.m_strDeviceID) ? obj.Uuid == camChannel.Uuid : obj.m_strDeviceID == camChannel.m_strDeviceID);
             // searchDelChannelList can be empty even when the recording server has channels. That
             // is also reported as NOT_FOUND_CHANNEL.
             if (channelList == null || channelList.Count == 0 || searchDelChannelList == null || searchDelChannelList.Count == 0)
@@ -296,9 +305,8 @@ namespace DllSystemMan
                 }
             }
 
-            // The flags are written on camChannel, the object looked up from the request, and not
-            // on each loop item. With several cameras per device, the same object is therefore set
-            // more than once.
+            // The flags are written on each camera in the list, so every camera of the device
+            // receives them.
             foreach (Unit info in searchDelChannelList)
             {
                 if (info.ChannelType == CHANNEL_TYPE.CH_CAMERA)
@@ -309,30 +317,30 @@ namespace DllSystemMan
                         // too ("1"). Any other command keeps it ("0").
                         if (mediaServerConfig.m_nMsCommand == (uint)(REQ_TYPE)(((int)REQ_TYPE.DEL << 6) | (int)CONFIG_TYPE.CHANNEL))
                         {
-                            if (camChannel.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
-                                camChannel.m_lstTempParam[TEMP_PARAM_KEY.DELETE_REC_DATA] = "1";
+                            if (info.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
+                                info.m_lstTempParam[TEMP_PARAM_KEY.DELETE_REC_DATA] = "1";
                             else
-                                camChannel.m_lstTempParam.Add(TEMP_PARAM_KEY.DELETE_REC_DATA, "1");
+                                info.m_lstTempParam.Add(TEMP_PARAM_KEY.DELETE_REC_DATA, "1");
                         }
                         else
                         {
-                            if (camChannel.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
-                                camChannel.m_lstTempParam[TEMP_PARAM_KEY.DELETE_REC_DATA] = "0";
+                            if (info.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
+                                info.m_lstTempParam[TEMP_PARAM_KEY.DELETE_REC_DATA] = "0";
                             else
-                                camChannel.m_lstTempParam.Add(TEMP_PARAM_KEY.DELETE_REC_DATA, "0");
+                                info.m_lstTempParam.Add(TEMP_PARAM_KEY.DELETE_REC_DATA, "0");
                         }
 
-                        if (camChannel.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.SKIP_DELETE_REC_DB))
-                            camChannel.m_lstTempParam[TEMP_PARAM_KEY.SKIP_DELETE_REC_DB] = "0";    //통합 관리 서버에서 온 경우 DB 삭제 처리
+                        if (info.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.SKIP_DELETE_REC_DB))
+                            info.m_lstTempParam[TEMP_PARAM_KEY.SKIP_DELETE_REC_DB] = "0";    //통합 관리 서버에서 온 경우 DB 삭제 처리
                         else
-                            camChannel.m_lstTempParam.Add(TEMP_PARAM_KEY.SKIP_DELETE_REC_DB, "0"); //통합 관리 서버에서 온 경우 DB 삭제 처리
+                            info.m_lstTempParam.Add(TEMP_PARAM_KEY.SKIP_DELETE_REC_DB, "0"); //통합 관리 서버에서 온 경우 DB 삭제 처리
                     }
                     else
                     {
                         // If there is no config, an existing DELETE_REC_DATA value is left as it
                         // is, and a missing one defaults to "0".
-                        if (!camChannel.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
-                            camChannel.m_lstTempParam.Add(TEMP_PARAM_KEY.DELETE_REC_DATA, "0");
+                        if (!info.m_lstTempParam.ContainsKey(TEMP_PARAM_KEY.DELETE_REC_DATA))
+                            info.m_lstTempParam.Add(TEMP_PARAM_KEY.DELETE_REC_DATA, "0");
                     }
                 }
             }
