@@ -313,9 +313,8 @@ namespace DllSystemMan
             {
                 if (EvtObj.m_nCommand == EVENT_TYPE.DEVICE_RECORD_START)
                 {
-                    // Start sets RECORDING and VIDEO_LOSS together. Stop clears only RECORDING, so
-                    // VIDEO_LOSS stays set after recording ends.
-                    unit.Status |= ENTITY_STATUS.RECORDING | ENTITY_STATUS.VIDEO_LOSS;
+                    // Start sets RECORDING. Stop clears only RECORDING.
+                    unit.Status |= ENTITY_STATUS.RECORDING;
                 }
                 else
                 {
