@@ -301,9 +301,10 @@ namespace DllSystemMan
             DriveGroupInfo DriveGroupInfo = new DriveGroupInfo();
             DriveGroupInfo.m_lstPhysicalDiskInfo = new List<PhysicalDiskInfo>();
             DriveGroupInfo.m_lstVirtualDiskInfo = new List<VirtualDiskInfo>();
-            // The RAID state is filled into a local object only; the response is built from the
-            // original request, which does not reference it.
+            // The RAID state is filled into a local object, which is added to the request
+            // before the response is built from it.
             mediaserver.service.Lombok.recorder_service.getRaidMonitoring(DriveGroupInfo);
+            ReqObj.m_lstData.Add(DriveGroupInfo);
             return this.OnResponse(ReqObj);
         }
 
