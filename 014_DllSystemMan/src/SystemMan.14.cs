@@ -77,7 +77,12 @@ namespace DllSystemMan
                             case ServiceControllerStatus.Paused:
                                 // Start is not accepted until the service has reached Stopped, so
                                 // the wait must finish before Start is called.
-                                pController.Stop(); pController.WaitForStatus(ServiceControllerStatus.Stopped, _secondsToWait);
+                                // A continue or pause transition is allowed to finish first, and a
+                                // service already stopping is not sent another stop control.
+                                if (pController.Status == ServiceControllerStatus.ContinuePending) pController.WaitForStatus(ServiceControllerStatus.Running, _secondsToWait);
+                                else if (pController.Status == ServiceControllerStatus.PausePending) pController.WaitForStatus(ServiceControllerStatus.Paused, _secondsToWait);
+                                if (pController.Status != ServiceControllerStatus.StopPending) pController.Stop();
+                                pController.WaitForStatus(ServiceControllerStatus.Stopped, _secondsToWait);
                                 pController.Start(); pController.WaitForStatus(ServiceControllerStatus.Running, _secondsToWait);
                                 return 0;
                             case ServiceControllerStatus.Stopped:
@@ -151,9 +156,10 @@ namespace DllSystemMan
             // offset sends no update request.
             if (_curTimezoneInfo.BaseUtcOffset.Ticks != _newTimezoneInfo.BaseUtcOffset.Ticks)
             {
-                // _curTimezoneInfo is not reassigned here, so each later time change is still
-                // compared against the zone read at startup.
+                // _curTimezoneInfo is reassigned here, so each later time change is compared
+                // against the last zone that was reported.
                 _sysMan.RequestUpdateTimezoneInfo();
+                _curTimezoneInfo = _newTimezoneInfo;
             }
         }
     }
