@@ -225,9 +225,10 @@ namespace DllSystemMan
                     ResObj.m_lstData.RemoveAt(nCamCount);
                     ResObj.m_lstData.Add(regLowRec);
                 }
-                // On the success path this response is always sent. When bDeleteCamera is true,
-                // the branch above has already sent it once before this second send.
-                OnResponseEx(ResObj);
+                // On the success path this response is sent here unless bDeleteCamera is true,
+                // in which case the branch above has already sent it.
+                if (!bDeleteCamera)
+                    OnResponseEx(ResObj);
 
                 //RtspClientMan Start Recording, Videoanalytics Start
                 foreach (Unit obj in lstOldCamera)
