@@ -209,7 +209,7 @@ namespace DllSystemMan
         }
 
         /// <summary>
-        /// On success, copies the first three additional passwords into the stored device and sends
+        /// On success, copies up to the first three additional passwords into the stored device and sends
         /// a DEVICE_UPDATE event to DBMan. It always responds.
         /// </summary>
         private int Res_SetMultiPassword(RequestObj ResObj)
@@ -220,9 +220,10 @@ namespace DllSystemMan
                 BaseComponent deviceInfo = (BaseComponent)((DataCenter)Units.inst()).GetChannel(passwordInfo.Uuid);
                 if (deviceInfo != null && passwordInfo.AdditionalPasswordList.Count > 0)
                 {
-                    deviceInfo.NetInfo.m_arrAdditionalPassword[0] = passwordInfo.AdditionalPasswordList[0];
-                    deviceInfo.NetInfo.m_arrAdditionalPassword[1] = passwordInfo.AdditionalPasswordList[1];
-                    deviceInfo.NetInfo.m_arrAdditionalPassword[2] = passwordInfo.AdditionalPasswordList[2];
+                    for (int k = 0; k < 3 && k < passwordInfo.AdditionalPasswordList.Count; k++)
+                    {
+                        deviceInfo.NetInfo.m_arrAdditionalPassword[k] = passwordInfo.AdditionalPasswordList[k];
+                    }
 
                     EventObj evtObj = new EventObj(EVENT_TYPE.DEVICE_UPDATE);
                     evtObj.m_lstData.Add(deviceInfo);
