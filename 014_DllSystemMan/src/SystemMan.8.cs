@@ -342,9 +342,8 @@ namespace DllSystemMan
 
 			if (ResObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DDN_REGISTER || ResObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_DDN_GETSTATUS)
 			{
-				// DDNS responses are answered here but do not return, so they fall through into
-				// the checks below.
-				OnResponseEx(ResObj);
+				// DDNS responses are answered here and return without reaching the checks below.
+				return OnResponseEx(ResObj);
 			}
 
 			// Any response with an empty data list is dropped without replying to the requester.
