@@ -336,7 +336,7 @@ namespace DllSystemMan
             {
                 // The unit found by UUID replaces the request data in place. Returning 0 sends no
                 // response, so the caller reads the changed request.
-                var analyzer = (CameraEx)Units.inst().GetChannel(ReqObj.m_lstData[0].Uuid);
+                var analyzer = Units.inst().GetChannel(ReqObj.m_lstData[0].Uuid) as CameraEx;
                 if (analyzer != null)
                     ReqObj.m_lstData[0] = analyzer;
 
