@@ -329,6 +329,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
                 Marshal.Copy(packet, 0, p, nPacketSize);
 
                 CS_AUTOSCAN_PACKET recv_packet = (CS_AUTOSCAN_PACKET)Marshal.PtrToStructure(p, typeof(CS_AUTOSCAN_PACKET));
+                Marshal.FreeHGlobal(p);
                 recv_scan = new DeviceIpScan();
 
                 recv_scan.m_nUnitType = recv_packet.m_nUnitType;
