@@ -193,6 +193,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 				}
 				else if( fccType == FOURCC('L', 'I', 'S', 'T') && dwType == FOURCC('s', 't', 'r', 'l') )		// AVI 확장자 파일의 Strem-List정보
 				{								// AVI 확장자 파일의 Strem-List정보임.
+					Int64 nStrlPosition = m_nCurPosition;
 					UInt32 fccStreamHeader = ReadFOURCC();													// 4: 'strh'
 					int strhSize = ReadInt32();
 					UInt32 fccStreamType = ReadFOURCC();
@@ -209,6 +210,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 					{																					// 오디오 Stream
 						ReadAudioStreamHeader();
 					}
+
+					if( m_nCurPosition == nStrlPosition ) m_nCurPosition++;
 				}
 				else if( fccType == FOURCC('L', 'I', 'S', 'T') && dwType == FOURCC('I', 'N', 'F', 'O') )		// AVI 확장자 파일의 INFO정보
 				{								// AVI 확장자 파일의 INFO정보
@@ -548,7 +551,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 			nChuckSize = ReadInt32();
 			
 			Byte[] waveBuffer = new Byte[Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))];
-			m_fsReader.Read( waveBuffer, 0, waveBuffer.Length );
+			m_fsReader.Read( waveBuffer, 0, Math.Max( Math.Min( waveBuffer.Length, nChuckSize ), 0 ) );
 			AVI_WAVE_FORMAT aviWaveFormat = new AVI_WAVE_FORMAT();
 			IntPtr ipWaveFormat = Marshal.AllocHGlobal( Marshal.SizeOf(typeof(AVI_WAVE_FORMAT)) ); 
 			
@@ -747,7 +750,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 						((VideoFrame)pFrame).m_nHeight = (ushort)m_nHeight;
 						((VideoFrame)pFrame).m_nCodecType = m_nVideoCodec;
 
-						if( m_lstChunk.Count > 0 )
+						if( m_nlstChunkVideoIdx < m_lstChunk.Count )
 						{
 							AVI_CHUNK srcChunk = m_lstChunk[m_nlstChunkVideoIdx];
 							((VideoFrame)pFrame).m_nFrameType = srcChunk.bKeyFrame ? FRAME_TYPE.I_FRAME : FRAME_TYPE.P_FRAME;
@@ -869,7 +872,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 		/// <summary>
 		/// If no duration is known yet, the headers are reread from the start of the file. This
 		/// expects hdrl's first strl list to be the video stream. The reported range runs from 0 to
-		/// m_dwDuration.
+		/// m_dwDuration frames at an assumed 30 frames per second.
 		/// </summary>
 		public RENSATO.SSM.Libraries.DataStructure.Control.SearchTime GetTimeIndexInfo()
 		{
@@ -878,6 +881,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 				m_bFirstFrame = false;
 
 				m_fsReader.Seek( 0, SeekOrigin.Begin );
+				m_nCurPosition = 0;
 				
 				ReadRIFF();																				// AVI 파일 Header = "RIFF"를 읽고,
 				ReadMainHeader();																		// 그에 해당하는 ChunkInfo에 대한 정보를 읽어 들인다.
@@ -889,12 +893,12 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 			pTimeIndex.m_nStreamType = STREAM_TYPE.PLAYBACK_FILE;
 			pTimeIndex.m_nRecType = RECORD_TYPE.MANUAL;
 			pTimeIndex.m_tStart = CommUtil.ConvertLocalTimeTToSystemTime(0);
-			pTimeIndex.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration);
+			pTimeIndex.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration / 30u);
 
 			RENSATO.SSM.Libraries.DataStructure.Control.SearchTime.Record record = new RENSATO.SSM.Libraries.DataStructure.Control.SearchTime.Record();
 			record.m_CamUuid = m_nCamUuid;
 			record.m_tStart = CommUtil.ConvertLocalTimeTToSystemTime(0);
-			record.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration);
+			record.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration / 30u);
 			record.m_nRecType = RECORD_TYPE.MANUAL;
 			pTimeIndex.m_lstRecData.Add( record );
 
