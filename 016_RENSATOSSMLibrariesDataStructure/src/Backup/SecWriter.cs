@@ -773,7 +773,10 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 
                     lock (m_objLock)
                     {
-                        m_bArrayThreadID[m_Sec.thread_id] = false;
+                        if (m_nMultiChBackup == MULTI_BACKUP_TYPE.NONE)
+                        {
+                            m_bArrayThreadID[m_Sec.thread_id] = false;
+                        }
                         // In multi mode the counter is rewound to this slot, so the next GetNextID
                         // scan starts there.
                         if (m_nMultiChBackup != MULTI_BACKUP_TYPE.NONE)
