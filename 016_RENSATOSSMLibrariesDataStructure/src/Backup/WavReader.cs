@@ -150,7 +150,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 				audioFrame.m_nBits = (ushort)this.bitDepth;
 				// Each frame is 1/20 second of audio. For example, 8000 Hz mono 16-bit is 16000
 				// bytes/s, giving 800 bytes or 50 ms.
-				audioFrame.m_btFrame = m_binReader.ReadBytes( (sampleRate * channels * bitDepth / 8) / 20 );	// WAV File의 경우 Header로부터 FPS를 추출할 바에 정해진 것을 하도록 하자.
+				int nFrameBytes = (sampleRate * channels * bitDepth / 8) / 20;
+				nFrameBytes -= nFrameBytes % Math.Max( 1, channels * bitDepth / 8 );
+				audioFrame.m_btFrame = m_binReader.ReadBytes( nFrameBytes );	// WAV File의 경우 Header로부터 FPS를 추출할 바에 정해진 것을 하도록 하자.
 
 				return	audioFrame;
 			}
@@ -181,30 +183,33 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
 			{
 				if( this.fmtCode == 1 && this.bitDepth == 16 && nTargetBitRate == 16 )							// PCM 16bit Resampling
 				{
-					byte[] srcByteData = m_binReader.ReadBytes( (sampleRate * channels * bitDepth / 8) / ( 1000 / nTargetDurationMilSec ) );
+					int nSrcBytes = (sampleRate * channels * bitDepth / 8) / ( 1000 / nTargetDurationMilSec );
+					nSrcBytes -= nSrcBytes % ( channels * bitDepth / 8 );
+					byte[] srcByteData = m_binReader.ReadBytes( nSrcBytes );
 					
 					short[] srcShortData = new short[srcByteData.Length / 2];
-					System.Buffer.BlockCopy(srcByteData, 0, srcShortData, 0, srcByteData.Length);
+					System.Buffer.BlockCopy(srcByteData, 0, srcShortData, 0, srcShortData.Length * 2);
 
-					short[] tempShortData = new short[nTargetSampleRate / ( 1000 / nTargetDurationMilSec )];
+					short[] tempShortData = new short[nTargetSampleRate / ( 1000 / nTargetDurationMilSec ) * channels];
 					
 					// The fixed-point step is scaled by 10000. For example, 16000 Hz to 8000 Hz
 					// gives 20000, which picks every second source sample with no interpolation.
 					// sampleRate * 10000 overflows an int above about 214748 Hz.
 					int nSample = sampleRate * 10000 / nTargetSampleRate;										// 소숫점을 표현하기 위해서 10000을 곱해 준다.
 					int nDstIdx = 0;
-					for( nDstIdx = 0; nDstIdx < tempShortData.Length; nDstIdx++ )
+					for( nDstIdx = 0; nDstIdx < tempShortData.Length / channels; nDstIdx++ )
 					{
 						int nSrcIdx = ( nDstIdx * nSample ) / 10000;
 
 						// Near end of file the source can run short. The output is then cut at
-						// nDstIdx samples, so the last frame may be shorter.
-						if( nSrcIdx >= srcShortData.Length ) break;
+						// nDstIdx sample frames, so the last frame may be shorter.
+						if( ( nSrcIdx + 1 ) * channels > srcShortData.Length ) break;
 
-						tempShortData[nDstIdx] = srcShortData[nSrcIdx];
+						for( int nCh = 0; nCh < channels; nCh++ )
+							tempShortData[nDstIdx * channels + nCh] = srcShortData[nSrcIdx * channels + nCh];
 					}
 					
-					byte[] dstByteData = new byte[nDstIdx * 2];
+					byte[] dstByteData = new byte[nDstIdx * channels * 2];
 					System.Buffer.BlockCopy(tempShortData, 0, dstByteData, 0, dstByteData.Length);
 
 					AudioFrame audioFrame = new AudioFrame();
