@@ -81,6 +81,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.FEDERATION_REQUEST)
         { }
     }
+    [Serializable]
     public class SyncConfigurationDetails
     {
         public string jobName;
