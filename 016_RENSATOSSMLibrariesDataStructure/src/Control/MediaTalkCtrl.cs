@@ -34,6 +34,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         [JsonProperty("EntryList")]
         public List<TalkEntry> m_lstEntry = new List<TalkEntry>();
 
+        [Serializable]
         public class TalkEntry
         {
             [MessageDistributor(MessageType.Command)]
