@@ -895,7 +895,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         TYPE_GIS_LAYER  = 0x0400,
         TYPE_GIS_OBJECT  = 0x0800,
 
-        ALL = 0xFF,
+        ALL = 0xDFF,
     }
 
     /// <summary>
