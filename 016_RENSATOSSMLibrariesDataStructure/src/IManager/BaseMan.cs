@@ -49,8 +49,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.IManager
 
         #region Destructor
         /// <summary>
-        /// Only the finalizer clears the lists. Dispose just suppresses finalization, so after
-        /// Dispose the lists stay filled.
+        /// Only the finalizer clears the lists. Dispose stops the message threads and suppresses
+        /// finalization, so after Dispose the lists stay filled.
         /// </summary>
         ~BaseMan()
         {
@@ -60,6 +60,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.IManager
 
         public void Dispose()
         {
+            StopMsgThread();
             GC.SuppressFinalize(this);
         }
         #endregion
