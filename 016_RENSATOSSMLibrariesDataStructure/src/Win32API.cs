@@ -125,7 +125,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         /// Passing false turns file system redirection off for the calling thread only, until it is
         /// turned back on.
         /// </summary>
-        [DllImport("kernel32.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "Wow64EnableWow64FsRedirection")]
+        [DllImport("kernel32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "Wow64EnableWow64FsRedirection")]
         public static extern bool Wow64EnableWow64FsRedirection(bool Wow64FsEnableRedirection);
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
@@ -180,7 +180,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         /// </summary>
         public const int LVM_SETITEM = (LVM_FIRST + 76);
 
-        public const int LVM_GETITEM = (LVM_FIRST + 5);
+        public const int LVM_GETITEM = (LVM_FIRST + 75);
 
         public const int LVIF_TEXT = 0x00000001;
         public const int LVIF_IMAGE = 0x00000002;
@@ -316,7 +316,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
             public int iSubItem;
             public int state;
             public int stateMask;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.LPWStr)]
             public string pszText;
             public int cchTextMax;
             public int iImage;
