@@ -923,7 +923,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
                 rtnLayout.m_nScreenMode = (SCREEN_MODE)this.ConvertInt32(this.GetTextFromNode(ref setNode, "ScreenMode", rtnLayout.m_nScreenMode));
                 for (int i = 0; i < rtnLayout.m_lstCamGUID.Length; i++)
                 {
-                    rtnLayout.m_lstCamGUID[i] = new System.Guid(string.Format("{0:D32}", int.Parse(this.GetTextFromNode(ref setNode, "CamUID" + (i + 1).ToString(), 0))));
+                    rtnLayout.m_lstCamGUID[i] = this.ConvertGuid(this.GetTextFromNode(ref setNode, "CamUID" + (i + 1).ToString(), 0));
                 }
 
                 return rtnLayout;
@@ -1178,7 +1178,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
                                 {
                                     // Keys missing from the matched entry are appended, so an
                                     // entry written by an older layout of keys gains the new ones.
-                                    XmlElement ele = this.m_XMLDoc.CreateElement("element", tkeyValue.Key.ToString(), "");
+                                    XmlElement ele = this.m_XMLDoc.CreateElement(tkeyValue.Key.ToString());
                                     ele.InnerText = tkeyValue.Value.ToString();
                                     setNode.AppendChild(ele);
                                 }
