@@ -165,7 +165,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         {
             
             XmlElement ReturnValue = XmlDocumentFile.CreateElement(key);
-            ReturnValue.InnerText = SecurityElement.Escape(value);
+            ReturnValue.InnerText = value;
             return ReturnValue;
         }
 
