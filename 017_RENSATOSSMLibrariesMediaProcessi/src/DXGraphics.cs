@@ -333,6 +333,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             // TileRect.
             m_texMiniMapTileRenderTarget = new DxRenderTargetTexture(dxDevice.PtrOutDevice, m_DxDevice.PtrOutDeviceContext, (int)m_RectMiniMapTile.Width, (int)m_RectMiniMapTile.Height);
             m_minimapProjectionMatrix = new DxMatrix();
+            m_texMiniMapTileRenderTarget.CreateDepthStencilBuffer();
+            m_minimapProjectionMatrix.PerspectiveFovLH(m_RectMiniMapTile.Width, m_RectMiniMapTile.Height);
 
             m_minimapRectangle = new Rectangle(0, 0, (int)m_RectMiniMapTile.Width, (int)m_RectMiniMapTile.Height);
             m_minimapSize = new SizeF((float)m_RectMiniMapTile.Width, (float)m_RectMiniMapTile.Height);
@@ -340,6 +342,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
             m_texMapTileRenderTarget = new DxRenderTargetTexture(dxDevice.PtrOutDevice, m_DxDevice.PtrOutDeviceContext, (int)m_RectMapTile.Width, (int)m_RectMapTile.Height);
             m_mapProjectionMatrix = new DxMatrix();
+            m_texMapTileRenderTarget.CreateDepthStencilBuffer();
+            m_mapProjectionMatrix.PerspectiveFovLH(m_RectMapTile.Width, m_RectMapTile.Height);
             m_mapRectangle = new Rectangle(0, 0, (int)m_RectMapTile.Width, (int)m_RectMapTile.Height);
             m_mapSize = new SizeF((float)m_RectMapTile.Width, (float)m_RectMapTile.Height);
             m_mapPoint = new PointF(m_RectMapTile.X, m_RectMapTile.Y);
@@ -465,8 +469,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     // The device's projection is swapped for the map's own projection while the
                     // map renders. The old matrix pointer is kept here and put back right after,
                     // so the tiles keep their projection.
-                    DxMatrix buf3DProjectionMatrix = new DxMatrix();
-                    buf3DProjectionMatrix.PtrOutMatrix = dxDevice.ProjectionMatrix.PtrOutMatrix;
+                    var buf3DProjectionMatrix = dxDevice.ProjectionMatrix.PtrOutMatrix;
 
                     dxDevice.ProjectionMatrix.PtrOutMatrix = m_mapProjectionMatrix.PtrOutMatrix;
                     // The map renders into its own texture at the map tile's size. The texture is
@@ -478,7 +481,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                     m_texMapTileRenderTarget.ClearRenderTarget(f_backColor, f_backColor, f_backColor, 1);
                     mapTile.Render(drawSelectLine);
-                    dxDevice.ProjectionMatrix.PtrOutMatrix = buf3DProjectionMatrix.PtrOutMatrix;
+                    dxDevice.ProjectionMatrix.PtrOutMatrix = buf3DProjectionMatrix;
 
                     // Drawing goes back to whichever target the rest of the scene uses, so the map
                     // sprite lands in the same image as the tiles.
@@ -513,8 +516,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 m_minimapSize = new SizeF((float)m_RectMiniMapTile.Width, (float)m_RectMiniMapTile.Height);
                 m_minimapPoint = new PointF(m_RectMiniMapTile.X, m_RectMiniMapTile.Y);
 
-                DxMatrix buf3DProjectionMatrix = new DxMatrix();
-                buf3DProjectionMatrix.PtrOutMatrix = dxDevice.ProjectionMatrix.PtrOutMatrix;
+                var buf3DProjectionMatrix = dxDevice.ProjectionMatrix.PtrOutMatrix;
 
                 dxDevice.ProjectionMatrix.PtrOutMatrix = m_minimapProjectionMatrix.PtrOutMatrix;
                 dxDevice.SetRenderTarget(m_texMiniMapTileRenderTarget.PtrOutRenderTarget, m_texMiniMapTileRenderTarget.PtrOutDepthStencilView, (int)m_RectMiniMapTile.Width, (int)m_RectMiniMapTile.Height);
@@ -522,7 +524,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 // The minimap target is cleared to opaque white, unlike the grey used for the map.
                 m_texMiniMapTileRenderTarget.ClearRenderTarget(1, 1, 1, 1);
                 m_rTileCenter.RenderMiniMapTile(drawSelectLine);
-                dxDevice.ProjectionMatrix.PtrOutMatrix = buf3DProjectionMatrix.PtrOutMatrix;
+                dxDevice.ProjectionMatrix.PtrOutMatrix = buf3DProjectionMatrix;
 
                 if (bVMDmergeMode && m_vmdTileRenderTarget != null)
                     dxDevice.SetRenderTarget(m_vmdTileRenderTarget.PtrOutRenderTarget, m_vmdTileRenderTarget.PtrOutDepthStencilView, m_vmdTileRenderTarget.nWidth, m_vmdTileRenderTarget.nHeight);
