@@ -136,8 +136,11 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                                     break;
                                 }
 
-                                UnregisterDecodingThread(tile);
-                                RegisterDecodingThread(tile);
+                                if (m_lstTile.Contains(tile))
+                                {
+                                    UnregisterDecodingThread(tile);
+                                    RegisterDecodingThread(tile);
+                                }
 
                             }
                             m_lstReassignTile.Clear();
