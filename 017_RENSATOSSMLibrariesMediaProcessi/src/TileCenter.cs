@@ -1255,7 +1255,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                 if (m_Timer == null)
                 {
-                    m_Timer = new Timer(OnTimer, this, 0, 0);
+                    m_Timer = new Timer(OnTimer, this, Timeout.Infinite, Timeout.Infinite);
                 }
 
                 // The timer runs once after m_Params.EventSingleMode seconds, not after nTimeOut;
