@@ -107,11 +107,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                                 return;
                             }
 
-                            // While a wheel zoom is running on this tile, further notches only
-                            // refresh nothing here. The running command keeps going until the
-                            // timer sees no new notch, so a direction change on the same tile is
-                            // ignored until that zoom has stopped.
-                            if (WheelTile != null && WheelTile.nTileID == Tile.nTileID) return;
+                            // While a wheel zoom is running on another tile, notches here are
+                            // ignored. The running command keeps going until the timer sees no
+                            // new notch, so this tile cannot zoom until that zoom has stopped.
+                            if (WheelTile != null && WheelTile.nTileID != Tile.nTileID) return;
 
                             if (e.Delta > 0)//Zoom In
                             {
