@@ -520,9 +520,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 // reports the currently selected tile. A null message means no tile is selected.
                 if (tile.bSelected || tile.Status.m_bRecordStopNotify)
                 {
-                    // User capability is fetched lazily on first report. The cast assumes the tile
-                    // is a Tile.
-                    if (tile.Status.m_nUserCap == USER_CAP.NONE)
+                    // User capability is fetched lazily on first report, and only for a Tile.
+                    if (tile.Status.m_nUserCap == USER_CAP.NONE && tile is Tile)
                         ((Tile)tile).SetUserCap(GetUserCap(tile.Status.m_CamUuid));
 
                     sendMsg = new TileEventArgs(m_nScreenID, tile.Status);
@@ -532,7 +531,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     BaseTile selected = m_TileCenter.GetSelectedTile();
                     if (selected != null)
                     {
-                        if (selected.Status.m_nUserCap == USER_CAP.NONE)
+                        if (selected.Status.m_nUserCap == USER_CAP.NONE && selected is Tile)
                             ((Tile)selected).SetUserCap(GetUserCap(selected.Status.m_CamUuid));
 
                         sendMsg = new TileEventArgs(m_nScreenID, selected.Status);
