@@ -291,7 +291,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 {
                     tile.MediaClose();
                 }
-                return (int)pReqObj.m_nResCode;
+                return (int)RES_CODE.ERR_NO_OBJECT;
             }
             else if(pReqObj.m_nResCode == RES_CODE.ERR_EXCEED_MAX_MEDIA_COUNT)
             {
