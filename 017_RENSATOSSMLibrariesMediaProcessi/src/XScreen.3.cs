@@ -66,11 +66,12 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     }
                     else
                     {
-                        if (((Tile)bTile).bSpeaker)
+                        if (bActive && ((Tile)bTile).bSpeaker)
                         {
-                            if (((Tile)tile).bAudioReq && !((Tile)tile).bRecord)
+                            ((Tile)bTile).bSpeaker = false;
+                            if (((Tile)bTile).bAudioReq && !((Tile)bTile).bRecord)
                             {
-                                Req_MediaListen((Tile)tile, bActive);
+                                Req_MediaListen((Tile)bTile, false);
                             }
                         }
                     }
@@ -111,6 +112,11 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 // A camera already shown is not opened a second time. The caller's list shrinks
                 // accordingly, because it is passed by ref.
                 lstMedReq.RemoveAll(req => lstMediaOpenTile.Find(tile => { return tile.m_CamUuid == req.Uuid; }) != null);
+            }
+
+            if (lstMedReq.Count == 0)
+            {
+                return nResult;
             }
 
             // nLayoutSize is the number of free slots in the current pattern. For example, with 4
