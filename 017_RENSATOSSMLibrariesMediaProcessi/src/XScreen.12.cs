@@ -513,10 +513,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                                     Rectangle newTileRect = new Rectangle(point.X, point.Y, Tile.TileRect.Width, Tile.TileRect.Height);
                                     if (((int)m_Params.ScreenType & (int)SCREEN_TYPE_OFFSET.MAP_SCREEN) == (int)SCREEN_TYPE_OFFSET.MAP_SCREEN)
                                     {
-                                        // The ratio is cast to int before multiplying, so a ratio
-                                        // of 1.5 sizes the tile at 1x the base size.
-                                        newTileRect.Width = m_TileCenter.BaseSizeTileInMap.Width * (int)((Tile)Tile).fTileSizeRatio;
-                                        newTileRect.Height = m_TileCenter.BaseSizeTileInMap.Height * (int)((Tile)Tile).fTileSizeRatio;
+                                        // The base size is scaled by the ratio, and the product
+                                        // is truncated to int.
+                                        newTileRect.Width = (int)(m_TileCenter.BaseSizeTileInMap.Width * ((Tile)Tile).fTileSizeRatio);
+                                        newTileRect.Height = (int)(m_TileCenter.BaseSizeTileInMap.Height * ((Tile)Tile).fTileSizeRatio);
                                     }
                                     else
                                     {

@@ -194,10 +194,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                 if ((m_Params.ScreenType & SCREEN_OPTION.IGNORE_USER_TILE_SIZE) == SCREEN_OPTION.IGNORE_USER_TILE_SIZE)
                 {
-                    // The ratio is truncated to int before scaling, so a ratio of 1.5 gives the
-                    // same size as 1; a ratio below 1 gives a zero-sized tile.
-                    tileRect.Width = this.m_TileCenter.BaseSizeTileInMap.Width * (int)panoTile.fTileSizeRatio;
-                    tileRect.Height = this.m_TileCenter.BaseSizeTileInMap.Height * (int)panoTile.fTileSizeRatio;
+                    // The base size is scaled by the ratio, and the product is truncated to int.
+                    tileRect.Width = (int)(this.m_TileCenter.BaseSizeTileInMap.Width * panoTile.fTileSizeRatio);
+                    tileRect.Height = (int)(this.m_TileCenter.BaseSizeTileInMap.Height * panoTile.fTileSizeRatio);
                 }
                 else
                 {
@@ -254,10 +253,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                         tileRect.X = tilePosion.X;
                         tileRect.Y = tilePosion.Y;
-                        // The size ratio is truncated to int, e.g. a ratio of 2.7 with a 160-pixel
-                        // base width gives 320.
-                        tileRect.Width = this.m_TileCenter.BaseSizeTileInMap.Width * (int)targetTile.fTileSizeRatio;
-                        tileRect.Height = this.m_TileCenter.BaseSizeTileInMap.Height * (int)targetTile.fTileSizeRatio;
+                        // The scaled size is truncated to int, e.g. a ratio of 2.7 with a 160-pixel
+                        // base width gives 432.
+                        tileRect.Width = (int)(this.m_TileCenter.BaseSizeTileInMap.Width * targetTile.fTileSizeRatio);
+                        tileRect.Height = (int)(this.m_TileCenter.BaseSizeTileInMap.Height * targetTile.fTileSizeRatio);
 
                         // The left edge is clamped to 1 and the top to 0 before the right and
                         // bottom checks, so a tile larger than the screen ends up shifted to a
