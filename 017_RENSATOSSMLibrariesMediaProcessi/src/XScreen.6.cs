@@ -43,12 +43,13 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
 
                 // Invoke blocks until the UI-thread call finishes. That call's return value is
-                // dropped and null is returned, so a CHANGE_ICON_NAME arriving off the UI thread
-                // gives its caller null.
+                // passed back, and the ref order is copied back from the argument array.
                 DeleReq_MapOrderToXScreen process = new DeleReq_MapOrderToXScreen(Req_MapOrderToXScreen);
-                base.Invoke(process, new object[] { order });
+                object[] args = new object[] { order };
+                object result = base.Invoke(process, args);
+                order = (MapOrder)args[0];
 
-                return null;
+                return result;
             }
 
 			switch(order.MapTile_Cmd)
@@ -505,10 +506,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                             // size does not change.
                             tileRect.X = pt.X - (tileRect.Width / 2);
                             tileRect.Y = pt.Y - (tileRect.Height / 2);
-                            // The size ratio is truncated to int before multiplying, so 1.5
-                            // behaves as 1 and 0.5 gives a zero size.
-                            tileRect.Width = m_TileCenter.BaseSizeTileInMap.Width * (int)((Tile)tile).fTileSizeRatio;
-                            tileRect.Height = m_TileCenter.BaseSizeTileInMap.Height * (int)((Tile)tile).fTileSizeRatio;
+                            // The base size is multiplied by the size ratio, and the product is
+                            // truncated to int.
+                            tileRect.Width = (int)(m_TileCenter.BaseSizeTileInMap.Width * ((Tile)tile).fTileSizeRatio);
+                            tileRect.Height = (int)(m_TileCenter.BaseSizeTileInMap.Height * ((Tile)tile).fTileSizeRatio);
                             // The tile is clamped inside the screen: left edge at least 1, top at
                             // least 0. At the right and bottom it is pulled back so one pixel is
                             // left free.
