@@ -161,10 +161,10 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 						{
 							Req_GetVideoInfo(tl);
 
-							// bCameraOff is first true when the LIVE capability bit is set, then
+							// bCameraOff is first true when the LIVE capability bit is not set, then
 							// also true when video is off. For example, LIVE set and m_bVideoOn
-							// true gives true.
-							tl.bCameraOff = (((Camera)obj).Capability & ENTITY_CAPABILITY.LIVE) == ENTITY_CAPABILITY.LIVE;
+							// true gives false.
+							tl.bCameraOff = (((Camera)obj).Capability & ENTITY_CAPABILITY.LIVE) != ENTITY_CAPABILITY.LIVE;
 
 							tl.bCameraOff = !((Camera)obj).m_bVideoOn || tl.bCameraOff;
 
