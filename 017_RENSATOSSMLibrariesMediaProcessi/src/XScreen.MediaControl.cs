@@ -184,7 +184,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                             }
                             // p may be replaced by the camera's mapped 2D position; the tile is
                             // then centered on p.
-                            mapTile.GetCamera2DPosition(lstMedReq[0].Uuid, ref p, size);
+                            mapTile.GetCamera2DPosition(lstRemainingMedReq[0].Uuid, ref p, size);
 
                             Rectangle tileRect = new Rectangle(p.X - size.Width / 2, p.Y - size.Height / 2, targetTile.TileRect.Width, targetTile.TileRect.Height);
                             tileRect.Width = size.Width;
@@ -613,8 +613,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     }
                 }
             }
-            // Runs even when m_TileCenter is null, so that case throws here.
-            m_TileCenter.RefreshAutoLayoutPattern(GetMediaOpenedTilesStatus().Count);
+            // Skipped when m_TileCenter is null.
+            if (m_TileCenter != null)
+                m_TileCenter.RefreshAutoLayoutPattern(GetMediaOpenedTilesStatus().Count);
         }
 
         // SelectedTile에서의 미디어 클로즈 처리
