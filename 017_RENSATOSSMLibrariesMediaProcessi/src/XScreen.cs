@@ -590,6 +590,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             base.OnCreateControl();
             if (this.ParentForm != null)
                 ParentForm.FormClosing += ParentForm_FormClosing;
+            if (m_TileCenter == null)
+                return;
             m_TileCenter.SetScreenSize(this.Size.Width, this.Size.Height);
             m_TileCenter.SetLayoutPattern(m_Params.ScreenMode, m_TileCenter.nLayoutPattern, false);
         }
