@@ -304,7 +304,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                             else
                             {
                                 var dataList = innerField.GetValue(innerData) as System.Windows.DataObject;
-                                RequestData = dataList.GetData(typeof(RequestObj)) as RequestObj;
+                                RequestData = dataList == null ? null : dataList.GetData(typeof(RequestObj)) as RequestObj;
                             }
                         }
                     }
@@ -346,7 +346,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     else
                     {
                         var dataList = innerField.GetValue(innerData) as System.Windows.DataObject;
-                        req = dataList.GetData(typeof(RequestObj)) as RequestObj;
+                        req = dataList == null ? null : dataList.GetData(typeof(RequestObj)) as RequestObj;
                     }
                 }
             }

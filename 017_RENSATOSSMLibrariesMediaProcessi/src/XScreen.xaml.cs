@@ -45,7 +45,12 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
                     // In the web path the request must be at index 1 of the List<object> payload.
                     // A shorter list, or a non-RequestObj at that index, throws here.
-                    request = (RequestObj)((fi.GetValue(o) as System.Windows.DataObject).GetData(typeof(List<object>)) as List<object>)[1];
+                    System.Windows.DataObject dataObj = fi == null ? null : fi.GetValue(o) as System.Windows.DataObject;
+                    List<object> list = dataObj == null ? null : dataObj.GetData(typeof(List<object>)) as List<object>;
+                    if (list != null)
+                    {
+                        request = (RequestObj)list[1];
+                    }
                 }
             }
             else
@@ -79,7 +84,8 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     {    
                         // With a second wrapper level, the WPF DataObject holds the RequestObj.
                         // The "as" casts yield null if the type differs.
-                        request = ((fi.GetValue(o) as System.Windows.DataObject).GetData(typeof(RequestObj)) as RequestObj);
+                        System.Windows.DataObject dataObj = fi.GetValue(o) as System.Windows.DataObject;
+                        request = dataObj == null ? null : (dataObj.GetData(typeof(RequestObj)) as RequestObj);
                     }
                 }
             }
