@@ -87,13 +87,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 // leaves the flags untouched.
                 switch (resObj.m_nResCode)
                 {
-                    // A success code here closes the tile's media and returns at once, so nothing
-                    // below runs and no selected-tile notice goes out.
+                    // A success code sets no flag, and the camera details below are applied.
                     case RES_CODE.SRES_SUCCESS:
-                        {
-                            ((Tile)aTile).MediaClose();
-                            return 0;
-                        }
+                        break;
                     case RES_CODE.MEDIAOPEN_NO_RIGHT:
                         {
                             ((Tile)aTile).bNoRight = true;
