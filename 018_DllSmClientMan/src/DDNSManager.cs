@@ -177,6 +177,7 @@ namespace DllSmClientMan
                                 + "PUBLICOPEN:YES\r\nNETTYPE:NET\r\nHTTP_PORT:{4}\r\nSTREAM_PORT:{5}\r\nPLATFORM:SSM-MediaGateway\r\n"
                                 + "MAC:{6}\r\nDEVNAME:SSM-MediaGateway\r\n\r\n\r\n";
             String strSend = string.Format(strFormat, MajorParamList);
+            data = new byte[Math.Max(data.Length, System.Text.Encoding.Default.GetByteCount(strSend))];
 
             object[] LogParamList = (object[])MajorParamList.Clone();
             LogParamList[1] = "****";
