@@ -821,7 +821,7 @@ namespace DllSmClientMan
                         }
                         else if (exceptionInfo.code.Contains("705")) // USER_PASSWORD_MAX_LENGTH
                         {
-                            errorCode = RES_CODE.USER_PASSWORD_MIN_LENGTH;
+                            errorCode = RES_CODE.USER_PASSWORD_MAX_LENGTH;
                         }
                         else
                         {
