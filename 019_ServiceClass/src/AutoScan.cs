@@ -22,6 +22,7 @@ namespace ServiceClass
         public void StartUDPThread()
         {
             th_UDP = new Thread(RunUDPThread);
+            th_UDP.IsBackground = true;
             th_UDP.Start();
         }
         public virtual void Release()
