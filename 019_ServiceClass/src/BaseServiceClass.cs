@@ -28,12 +28,15 @@ namespace ServiceClass
             finally
             {
   
-                // Release may have set the timer to null meanwhile; the check keeps the restart
-                // from throwing then.
-                if (m_watchTimer != null)
+                // StopWatchService or Release may have run meanwhile; the checks keep the restart
+                // from undoing the stop or throwing then.
+                lock (m_timerLock)
                 {
-                    m_watchTimer.Interval = 5000;
-                    m_watchTimer.Start();
+                    if (m_bWatching && m_watchTimer != null)
+                    {
+                        m_watchTimer.Interval = 5000;
+                        m_watchTimer.Start();
+                    }
                 }
             }
         }
@@ -72,11 +75,19 @@ namespace ServiceClass
         /// </summary>
         public void StartWatchService()
         {
-            m_watchTimer.Start();
+            lock (m_timerLock)
+            {
+                m_bWatching = true;
+                m_watchTimer.Start();
+            }
         }
         public void StopWatchService()
         {
-            m_watchTimer.Stop();
+            lock (m_timerLock)
+            {
+                m_bWatching = false;
+                m_watchTimer.Stop();
+            }
         }
         /// <summary>
         /// Disposes the timer before ReleaseService, so no watchdog tick overlaps the subclass
@@ -84,11 +95,15 @@ namespace ServiceClass
         /// </summary>
         public void Release()
         {
-            if (m_watchTimer != null)
+            lock (m_timerLock)
             {
-                m_watchTimer.Stop();
-                m_watchTimer.Dispose();
-                m_watchTimer = null;
+                m_bWatching = false;
+                if (m_watchTimer != null)
+                {
+                    m_watchTimer.Stop();
+                    m_watchTimer.Dispose();
+                    m_watchTimer = null;
+                }
             }
             ReleaseService();
         }
@@ -106,6 +121,8 @@ namespace ServiceClass
         protected string m_StrServiceFileName = "";
         protected string m_strServiceSetupFormPath = "";
         protected System.Timers.Timer m_watchTimer;
+        private readonly object m_timerLock = new object();
+        private bool m_bWatching = false;
         protected bool m_bShow = true;
         public bool m_bEnable = true;
         #endregion
