@@ -79,7 +79,7 @@ namespace ServiceClass.SSM.SunapiServer
                 strMgmtSMSSLPort = "";
 
                 // From the constructor this does nothing, because no callback is registered yet.
-                // It only reaches the callback when InitUI runs again, as on Cancel.
+                // It only reaches the callback when InitUI runs again while a callback is registered.
                 this.Callback();
             }
 
@@ -171,7 +171,16 @@ namespace ServiceClass.SSM.SunapiServer
         {
             // Reloading from the registry discards unsaved edits, so the boxes show stored values
             // if the form is shown again.
-            this.InitUI();
+            Callback_Apply savedCallback = D_CallbackFunc;
+            D_CallbackFunc = null;
+            try
+            {
+                this.InitUI();
+            }
+            finally
+            {
+                D_CallbackFunc = savedCallback;
+            }
             this.DialogResult = DialogResult.Cancel;
             this.Close();
         }
