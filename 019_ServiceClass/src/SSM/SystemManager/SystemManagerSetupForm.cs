@@ -61,7 +61,7 @@ namespace ServiceClass.SSM.SystemManager
             {
                 strPortTemp = "";
                 // During construction no callback is registered yet, so this only has an effect
-                // when InitUI runs again later, for example from Cancel.
+                // when InitUI runs again later while a callback is registered.
                 Callback();
             }
 
@@ -152,7 +152,16 @@ namespace ServiceClass.SSM.SystemManager
         private void m_btnCancel_Click(object sender, EventArgs e)
         {
             // Reloads the stored values so unsaved edits are dropped.
-            InitUI();
+            Callback_Apply savedCallback = D_CallbackFunc;
+            D_CallbackFunc = null;
+            try
+            {
+                InitUI();
+            }
+            finally
+            {
+                D_CallbackFunc = savedCallback;
+            }
 
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.Close();
