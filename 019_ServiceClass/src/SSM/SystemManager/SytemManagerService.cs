@@ -133,6 +133,11 @@ namespace ServiceClass.SSM.SystemManager
                 SystemControl.StartWin32Service(m_strPostgresql); // Postgresql service
             }         
 
+            if (m_strPostgresqlDeviceLog != "" && SystemControl.GetStatusWin32Service(m_strPostgresqlDeviceLog) != ServiceControllerStatus.Running)
+            {
+                SystemControl.StartWin32Service(m_strPostgresqlDeviceLog); // Postgresql device log service
+            }
+
             if (SystemControl.GetStatusWin32Service(m_strMQ) != ServiceControllerStatus.Running)
             {
                 SystemControl.StartWin32Service(m_strMQ); // MQ service
