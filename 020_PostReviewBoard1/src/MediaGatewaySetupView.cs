@@ -173,6 +173,8 @@ namespace PostReviewBoard1
                 + this.m_txtBoxRTSPPort.Text + "#" + this.m_txtBoxSSLPort.Text + "##"
                 + (rtspOverHttpPort + 1) + "#" + (rtspOverHttpPort + 2));
 
+            CommUtil.SetModelType(MODEL_TYPE.SSM);
+
             return true;
         }
 
@@ -268,6 +270,9 @@ namespace PostReviewBoard1
             }
             catch
             {
+                MessageBox.Show(MediaGatewayFormLanguage.m_strMulticastIPDClass);
+                this.InitUI();
+                return null;
                 
             }
 
