@@ -178,7 +178,7 @@ namespace PostReviewBoard1
                         for (int i = m_comboBoxNIC1.Items.Count - 1; i >= 0; i--)
                         {
                             m_comboBoxNIC1.SelectedIndex = i;
-                            if (m_comboBoxNIC1.SelectedItem.ToString().Contains(curNic1.Item2))
+                            if (m_comboBoxNIC1.SelectedItem.ToString().Contains("(" + curNic1.Item2 + ")"))
                             {
                                 isDiffNic1 = false;
                                 break;
@@ -196,7 +196,7 @@ namespace PostReviewBoard1
                         for (int i = m_comboBoxNIC2.Items.Count - 1; i >= 0; i--)
                         {
                             m_comboBoxNIC2.SelectedIndex = i;
-                            if (m_comboBoxNIC2.SelectedItem.ToString().Contains(curNic2.Item2))
+                            if (m_comboBoxNIC2.SelectedItem.ToString().Contains("(" + curNic2.Item2 + ")"))
                             {
                                 isDiffNic2 = false;
                                 break;
@@ -508,11 +508,11 @@ namespace PostReviewBoard1
                 }
                 else
                 {
-                    // There is no break, so if several entries' IPs occur in the item text, the
-                    // last one is written.
+                    // The IP is matched with the brackets of "Name (IP)", so an IP that is only part
+                    // of the item's IP (10.0.0.1 in 10.0.0.10) does not match.
                     for (int idx = 0; idx < m_listMacIpSubnet.Count; idx++)
                     {
-                        if (m_comboBoxNIC1.SelectedItem.ToString().Contains(m_listMacIpSubnet[idx].Item2))
+                        if (m_comboBoxNIC1.SelectedItem.ToString().Contains("(" + m_listMacIpSubnet[idx].Item2 + ")"))
                         {
                             RENSATO.SSM.Libraries.DataStructure.SystemConfig.SetValue2(m_strRegIP1, m_listMacIpSubnet[idx].Item2);
                         }
@@ -540,7 +540,7 @@ namespace PostReviewBoard1
                 {
                     for (int idx = 0; idx < m_listMacIpSubnet.Count; idx++)
                     {
-                        if (m_comboBoxNIC2.SelectedItem.ToString().Contains(m_listMacIpSubnet[idx].Item2))
+                        if (m_comboBoxNIC2.SelectedItem.ToString().Contains("(" + m_listMacIpSubnet[idx].Item2 + ")"))
                         {
                             RENSATO.SSM.Libraries.DataStructure.SystemConfig.SetValue2(m_strRegIP2, m_listMacIpSubnet[idx].Item2);
                         }
@@ -802,6 +802,7 @@ namespace PostReviewBoard1
                 }
                 else if (m_comboBoxNIC2.SelectedIndex >= 1)
                 {
+                    tempVal.m_strMGMac2 = m_listMacIpSubnet[m_comboBoxNIC2.SelectedIndex - 1].Item1;
                     tempVal.m_strMGAddress2 = m_listMacIpSubnet[m_comboBoxNIC2.SelectedIndex - 1].Item2;
                     tempVal.m_strSubnet2 = m_listMacIpSubnet[m_comboBoxNIC2.SelectedIndex - 1].Item3;
                 }
