@@ -1585,6 +1585,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
             if (m_fsReader == null)
                 return null;
 
+            if (m_lstIFrameIndex.Count <= 0)
+                return null;
+
             m_fsReader.Seek(m_nCurPosition, SeekOrigin.Begin);
             // The search starts from the first indexed I-frame at or after the current byte
             // position, and steps are measured from the entry before it.
@@ -1604,7 +1607,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
             else if (index == -1 && nSpeed < 0)
             {
                 // Past the last I-frame and moving backward, playback goes to the second-to-last
-                // entry. This path assumes the list is not empty.
+                // entry.
                 if (m_lstIFrameIndex[m_lstIFrameIndex.Count - 1].Position <= m_nCurPosition)
                 {
                     if (m_lstIFrameIndex.Count >= 2)
