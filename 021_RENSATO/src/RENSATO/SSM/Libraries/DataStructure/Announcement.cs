@@ -25,7 +25,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         private AnnouncementGroup announcementGroupField;
 
-        private IList<AnnouncementObject> announcementObjectField;
+        private List<AnnouncementObject> announcementObjectField;
 
         /// <remarks/>
         public string AnnouncementID {
@@ -100,7 +100,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("AnnouncementObject")]
-        public IList<AnnouncementObject> AnnouncementObject {
+        public List<AnnouncementObject> AnnouncementObject {
             get {
                 return this.announcementObjectField;
             }

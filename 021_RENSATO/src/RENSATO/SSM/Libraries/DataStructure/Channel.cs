@@ -221,10 +221,29 @@ namespace RENSATO.SSM.Libraries.DataStructure
             }
         }
 
-        [System.Xml.Serialization.XmlElementAttribute("Meta")]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Collections.Generic.IList<Meta> Meta {
             get;
             set;
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("Meta")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        public System.Collections.Generic.List<Meta> MetaItems {
+            get
+            {
+                System.Collections.Generic.List<Meta> list = this.Meta as System.Collections.Generic.List<Meta>;
+                if (list == null && this.Meta != null)
+                {
+                    list = new System.Collections.Generic.List<Meta>(this.Meta);
+                }
+                return list;
+            }
+            set
+            {
+                this.Meta = value;
+            }
         }
 
     }

@@ -88,11 +88,11 @@ namespace RENSATO.SSM.Libraries.DataStructure
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
     public partial class MEDIAGATEWAYLIST {
         
-        private System.Collections.Generic.IList<MEDIAGATEWAY> mEDIAGATEWAYField;
+        private System.Collections.Generic.List<MEDIAGATEWAY> mEDIAGATEWAYField;
 
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("MEDIAGATEWAY")]
-        public IList<MEDIAGATEWAY> MEDIAGATEWAY {
+        public List<MEDIAGATEWAY> MEDIAGATEWAY {
             get {
                 return this.mEDIAGATEWAYField;
             }
@@ -153,7 +153,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         
         private long ddnsStatusField;
       
-        private System.Collections.Generic.IList<DEVICEINFO> dEVICEINFOLISTField;
+        private System.Collections.Generic.List<DEVICEINFO> dEVICEINFOLISTField;
         
         private long systemUidField;
         
@@ -382,7 +382,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("DEVICEINFO", IsNullable=false)]
-        public IList<DEVICEINFO> DEVICEINFOLIST {
+        public List<DEVICEINFO> DEVICEINFOLIST {
             get {
                 return this.dEVICEINFOLISTField;
             }
@@ -405,13 +405,13 @@ namespace RENSATO.SSM.Libraries.DataStructure
         
         private DEVICE_JSON dEVICEField;
         
-        private System.Collections.Generic.IList<CAMERA> cAMERAField;
+        private System.Collections.Generic.List<CAMERA> cAMERAField;
         
-        private System.Collections.Generic.IList<ALARMIN> aLARMINField;
+        private System.Collections.Generic.List<ALARMIN> aLARMINField;
 
-        private System.Collections.Generic.IList<ALARMOUT> aLARMOUTField;
+        private System.Collections.Generic.List<ALARMOUT> aLARMOUTField;
 
-        private System.Collections.Generic.IList<EPOS> eposField;
+        private System.Collections.Generic.List<EPOS> eposField;
 
         /// <remarks/>
 		public long BROADCASTTYPE
@@ -437,7 +437,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("CAMERA")]
-        public IList<CAMERA> CAMERA {
+        public List<CAMERA> CAMERA {
             get {
                 return this.cAMERAField;
             }
@@ -448,7 +448,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("ALARMIN")]
-        public IList<ALARMIN> ALARMIN {
+        public List<ALARMIN> ALARMIN {
             get {
                 return this.aLARMINField;
             }
@@ -459,7 +459,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("ALARMOUT")]
-        public IList<ALARMOUT> ALARMOUT {
+        public List<ALARMOUT> ALARMOUT {
             get {
                 return this.aLARMOUTField;
             }
@@ -470,7 +470,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("EPOS")]
-        public IList<EPOS> EPOS
+        public List<EPOS> EPOS
         {
             get
             {
