@@ -157,8 +157,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             SetVideoProfile(PROFILE_TYPE.RECORD_EVENT, camera.GetVideoProfile(PROFILE_TYPE.RECORD_EVENT));
 
             // Only these fields, the profiles and the sub-type are copied here. The mask list,
-            // codec, playback and SSL fields, the ANPR fields and the audio output info keep their
-            // initial values.
+            // playback and SSL fields and the ANPR fields keep their initial values.
             m_nPtclType         = camera.m_nPtclType;
             m_bVideoOn          = camera.m_bVideoOn;
             m_bAudioOn          = camera.m_bAudioOn;
@@ -168,6 +167,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             m_strShortCut       = camera.m_strShortCut;
             m_nLensType         = camera.m_nLensType;
             m_strRPLNumber      = camera.m_strRPLNumber;
+            m_nVideoCodecCap    = camera.m_nVideoCodecCap;
+            m_nAudioCodecCap    = camera.m_nAudioCodecCap;
+            m_AudioOutInfo      = camera.m_AudioOutInfo;
             // The value is copied through the enum property, so it passes through an enum cast.
             // PtzCapEx is the path that reads and writes m_nPtzCap with no cast.
             PtzCap              = camera.PtzCap;

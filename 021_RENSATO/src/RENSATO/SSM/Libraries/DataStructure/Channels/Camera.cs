@@ -58,6 +58,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
 			ParkedVehicleCount = camera.ParkedVehicleCount;
 			ParkedVehicleMax = camera.ParkedVehicleMax;
             ChannelIndex = camera.ChannelIndex;
+            m_nVideoCodecCap = camera.m_nVideoCodecCap;
+            m_nAudioCodecCap = camera.m_nAudioCodecCap;
+            m_AudioOutInfo = camera.m_AudioOutInfo;
+            MetaShareMode = camera.MetaShareMode;
+            m_strRPLNumber = camera.m_strRPLNumber;
 		}
 
 		/// <summary>
