@@ -371,6 +371,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
                     UnitNode parentNode = GetChannelNode(node.m_Unit.ParentUuid);
                     if (parentNode != null)
                         parentNode.m_lstChild.Remove(node);
+                    else if (m_dicMissingParentUnitNode.ContainsKey(node.m_Unit.ParentUuid))
+                        m_dicMissingParentUnitNode[node.m_Unit.ParentUuid].Remove(node);
 
                     m_lstChannel.Remove(uuid);
 
@@ -2366,9 +2368,18 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
 
             await Task.Run(() =>
             {
-                if (_objectChangedEventHandler != null)
+                try
                 {
-                    _objectChangedEventHandler(uuid, type, changedObject);
+                    if (_objectChangedEventHandler != null)
+                    {
+                        _objectChangedEventHandler(uuid, type, changedObject);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(string.Format("[EXCEPTION] DataCenter.ObjectChangedEvent(uuid({0})) : {1}",
+                        uuid.ToString(),
+                        ex.Message));
                 }
             });
         }

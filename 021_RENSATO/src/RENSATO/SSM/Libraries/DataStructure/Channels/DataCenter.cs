@@ -372,6 +372,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
                     UnitNode parentNode = GetChannelNode(node.m_Unit.ParentUuid);
                     if (parentNode != null)
                         parentNode.m_lstChild.Remove(node);
+                    else if (this.m_dicMissingParentUnitNode.ContainsKey(node.m_Unit.ParentUuid))
+                        this.m_dicMissingParentUnitNode[node.m_Unit.ParentUuid].Remove(node);
 
                     this.m_lstChannel.Remove(uuid);
 
@@ -1167,9 +1169,17 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
 
             await Task.Run(() =>
             {
-                if (_objectChangedEventHandler != null)
+                try
                 {
-                    _objectChangedEventHandler(uuid, type, changedObject);
+                    if (_objectChangedEventHandler != null)
+                    {
+                        _objectChangedEventHandler(uuid, type, changedObject);
+                    }
+                }
+                catch (Exception e)
+                {
+                    log.error(string.Format("[EXCEPTION] DataCenter.ObjectChangedEvent(uuid({0})) : {1}",
+                        uuid.ToString(), e.Message));
                 }
             });
         }
