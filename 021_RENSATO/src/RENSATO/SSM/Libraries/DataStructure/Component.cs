@@ -296,8 +296,22 @@ namespace RENSATO.SSM.Libraries.DataStructure
             }
         }
 
-        [System.Xml.Serialization.XmlElementAttribute("Meta")]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Collections.Generic.IList<Meta> Meta { get; set; }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("Meta")]
+        public Meta[] MetaItems
+        {
+            get
+            {
+                return this.Meta == null ? null : new System.Collections.Generic.List<Meta>(this.Meta).ToArray();
+            }
+            set
+            {
+                this.Meta = value == null ? null : new System.Collections.Generic.List<Meta>(value);
+            }
+        }
 
         public Component_DeviceList Component_DeviceList { get; set; }
 

@@ -282,12 +282,12 @@ namespace RENSATO.SSM.Libraries.DataStructure
         }
 
         [System.Xml.Serialization.XmlElementAttribute("Meta")]
-        public System.Collections.Generic.IList<Meta> Meta { get; set; }
+        public System.Collections.Generic.List<Meta> Meta { get; set; }
 
         public TimeZone TimeZone { get; set; }
 
         [System.Xml.Serialization.XmlArrayItemAttribute("Channel", IsNullable=false)]
-        public System.Collections.Generic.IList<Channel> ChannelList { get; set; }
+        public System.Collections.Generic.List<Channel> ChannelList { get; set; }
 
 
     }

@@ -15,7 +15,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("Device")]
-        public System.Collections.Generic.IList<Component_Device> Device { get; set; }
+        public System.Collections.Generic.List<Component_Device> Device { get; set; }
 
         /// <remarks/>
         public Pagenation Pagenation
