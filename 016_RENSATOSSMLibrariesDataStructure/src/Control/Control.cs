@@ -178,10 +178,11 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             get
             {
                 if ((m_strFileName == null) || (m_strFileName.Length == 0)) return 0;
-                // The file is opened on every read of FileSize, so the getter never returns the
-                // value passed to the setter, which is kept only in m_nFileSize. A missing or
-                // locked file makes the FileStream constructor throw. The length is cast
-                // unchecked, so a file of 4 GiB or more wraps to a smaller value.
+                // The file is opened on every read of FileSize when it exists; otherwise the value
+                // passed to the setter, kept in m_nFileSize, is returned. A locked file makes the
+                // FileStream constructor throw. The length is cast unchecked, so a file of 4 GiB
+                // or more wraps to a smaller value.
+                if (!File.Exists(m_strFileName)) return m_nFileSize;
                 FileStream fs = new FileStream(m_strFileName, FileMode.Open, FileAccess.Read);
                 UInt32 nSize = (UInt32)fs.Length;
                 fs.Close(); return nSize;
@@ -266,8 +267,9 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
             get
             {
                 if ((m_strFileName == null) || (m_strFileName.Length == 0)) return 0;
-                // As in CfgImport, every read opens the file and measures it. The set value stays
-                // in m_nFileSize only, and a missing file throws.
+                // As in CfgImport, every read opens the file and measures it when it exists, and
+                // the set value in m_nFileSize is returned when the file is missing.
+                if (!File.Exists(m_strFileName)) return m_nFileSize;
                 FileStream fs = new FileStream(m_strFileName, FileMode.Open, FileAccess.Read);
                 UInt32 nSize = (UInt32)fs.Length;
                 fs.Close(); return nSize;

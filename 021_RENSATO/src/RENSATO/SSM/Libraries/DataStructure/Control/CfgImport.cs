@@ -29,7 +29,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 		public bool IsLocalServer = false;
 
 		/// <summary>
-		/// Backing value for the FileSize setter only; the getter reads the file instead.
+		/// Backing value for the FileSize setter; the getter reads the file when it exists and
+		/// returns this value otherwise.
 		/// </summary>
 		public uint m_nFileSize;
 
@@ -71,10 +72,12 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 			{	
 				if (m_strFileName == null || m_strFileName.Length == 0)
 					return 0;
-				// Opens the file on every read of FileSize, so the size is always the file's
-				// current size and the value stored by the setter is never returned. Throws if the
-				// path does not exist or cannot be opened, including while the object is being
+				// Opens the file on every read of FileSize when it exists, so the size is then the
+				// file's current size; otherwise the value stored by the setter is returned. Throws
+				// if an existing file cannot be opened, including while the object is being
 				// serialized.
+				if (!File.Exists(m_strFileName))
+					return m_nFileSize;
 				FileStream file = new FileStream(m_strFileName, FileMode.Open, FileAccess.Read);
 				// The cast to uint truncates files of 4 GB or more; a 5 GB file reports 1 GB.
 				uint nFileSize = (uint)file.Length;
@@ -211,8 +214,10 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
 			{	
 				if (m_strFileName == null || m_strFileName.Length == 0)
 					return 0;
-				// Same rule as CfgImport: the size comes from the file on disk when a path is set,
-				// the setter's value is only stored, and a missing file makes the getter throw.
+				// Same rule as CfgImport: the size comes from the file on disk when it exists,
+				// and the setter's value is returned when the file is missing.
+				if (!File.Exists(m_strFileName))
+					return m_nFileSize;
 				FileStream file = new FileStream(m_strFileName, FileMode.Open, FileAccess.Read);
 				// Sizes of 4 GB or more wrap around in the uint cast.
 				uint nFileSize = (uint)file.Length;
