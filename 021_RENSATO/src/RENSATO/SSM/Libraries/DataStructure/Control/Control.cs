@@ -160,6 +160,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     [Serializable]
     public class MediaTalkCtrl : BaseObject
     {
+        [Serializable]
         public class TalkEntry
         {
             [MessageDistributor(MessageType.Command)]
