@@ -13,6 +13,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
     public class FileManageCtrl : BaseObject
     {
         #region Public Member Variables
+        [Serializable]
         public class FileItem
         {
             public uint m_nIndex = 0;
