@@ -61,7 +61,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("AdditionalInfo")]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public IList<AdditionalInfo> AdditionalInfo
         {
             get
@@ -71,6 +71,20 @@ namespace RENSATO.SSM.Libraries.DataStructure
             set
             {
                 this.metaField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("AdditionalInfo")]
+        public AdditionalInfo[] AdditionalInfoItems
+        {
+            get
+            {
+                return this.metaField == null ? null : new List<AdditionalInfo>(this.metaField).ToArray();
+            }
+            set
+            {
+                this.metaField = value == null ? null : new List<AdditionalInfo>(value);
             }
         }
 
