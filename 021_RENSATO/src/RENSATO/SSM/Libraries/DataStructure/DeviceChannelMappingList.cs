@@ -26,13 +26,25 @@ namespace RENSATO.SSM.Libraries.DataStructure {
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("DeviceChannelMapping")]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public IList<DeviceChannelMapping> DeviceChannelMapping {
             get {
                 return this.deviceChannelMappingField;
             }
             set {
                 this.deviceChannelMappingField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("DeviceChannelMapping")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        public DeviceChannelMapping[] DeviceChannelMappingItems {
+            get {
+                return this.deviceChannelMappingField == null ? null : new List<DeviceChannelMapping>(this.deviceChannelMappingField).ToArray();
+            }
+            set {
+                this.deviceChannelMappingField = value == null ? null : new List<DeviceChannelMapping>(value);
             }
         }
     }
