@@ -332,6 +332,10 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public List<string> GetLanguageTypes()
         {
             List<string> tList = new List<string>();
+            if (null == m_xmlNodeList)
+            {
+                return tList;
+            }
             XmlElement xmlNode = null;
             lock (m_xmlNodeList)
             {
@@ -357,6 +361,10 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public List<string> GetLanguageValues()
         {
             List<string> tList = new List<string>();
+            if (null == m_xmlNodeList)
+            {
+                return tList;
+            }
             XmlElement xmlNode = null;
             lock (m_xmlNodeList)
             {
