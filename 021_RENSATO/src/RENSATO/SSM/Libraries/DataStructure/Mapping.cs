@@ -76,12 +76,31 @@ namespace RENSATO.SSM.Libraries.DataStructure
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("AdditionalInfo")]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public IList<AdditionalInfo> AdditionalInfo
         {
             get
             {
                 return this.additionalInfoField;
+            }
+            set
+            {
+                this.additionalInfoField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("AdditionalInfo")]
+        public List<AdditionalInfo> AdditionalInfoItems
+        {
+            get
+            {
+                List<AdditionalInfo> list = this.additionalInfoField as List<AdditionalInfo>;
+                if (list == null && this.additionalInfoField != null)
+                {
+                    list = new List<AdditionalInfo>(this.additionalInfoField);
+                }
+                return list;
             }
             set
             {
