@@ -31,12 +31,31 @@ namespace RENSATO.SSM.Libraries.DataStructure
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("Mapping")]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public IList<Mapping> Mapping
         {
             get
             {
                 return this.mappingField;
+            }
+            set
+            {
+                this.mappingField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("Mapping")]
+        public List<Mapping> MappingItems
+        {
+            get
+            {
+                if (this.mappingField == null)
+                {
+                    return null;
+                }
+                List<Mapping> items = this.mappingField as List<Mapping>;
+                return items ?? new List<Mapping>(this.mappingField);
             }
             set
             {
