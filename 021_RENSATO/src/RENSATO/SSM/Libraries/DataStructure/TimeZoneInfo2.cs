@@ -175,7 +175,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
             // The UTC instant is rebuilt here so that the daylight test is made on an unambiguous
             // UTC value rather than on the converted local time.
             var baseDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            baseDateTime = baseDateTime.AddTicks(tTime * 10000000);
+            baseDateTime = baseDateTime.AddTicks((long)tTime * 10000000);
 
             sTime.bDST = (IsDaylightSavingTime(baseDateTime)) ? (byte)1 : (byte)0;
 
@@ -202,7 +202,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public DateTime ConvertTimeTToDateTime(uint tTime)
         {
             DateTime baseDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            baseDateTime = baseDateTime.AddTicks(tTime * 10000000);
+            baseDateTime = baseDateTime.AddTicks((long)tTime * 10000000);
             if (m_TzInfo == null)
             {
                 return baseDateTime;
