@@ -21,6 +21,6 @@ namespace RENSATO.SSM.Libraries.DataStructure
         /// </summary>
         TYPE_GIS_LAYER = 0x0400,
         TYPE_GIS_OBJECT = 0x0800,
-        ALL = 0xFF
+        ALL = 0xFF | TYPE_MONITOR_SPOT | TYPE_GIS_LAYER | TYPE_GIS_OBJECT
     }
 }
