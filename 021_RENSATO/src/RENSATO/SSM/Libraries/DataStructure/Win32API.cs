@@ -30,7 +30,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
         public const int LVM_FIRST = 0x1000;
         public const int LVM_SCROLL = LVM_FIRST + 20;
-        public const int LVM_SETITEM = LVM_FIRST + 76;
+        public const int LVM_SETITEM = LVM_FIRST + 6;
         public const int LVM_GETITEM = LVM_FIRST + 5;
         public const int LVIF_TEXT = 0x00000001;
         public const int LVIF_IMAGE = 0x00000002;
@@ -291,7 +291,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern int SystemParametersInfo(int uAction, int uParam, ref int lpvParam, int fuWinIni);
 
-        [DllImport("kernel32.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("kernel32.dll")]
         public static extern bool Wow64EnableWow64FsRedirection(bool Wow64FsEnableRedirection);
 
         [DllImport("kernel32.dll")]
