@@ -105,7 +105,7 @@ namespace RENSATO.SSM.Libraries.Network
 				}
 			}
 
-			Random rand = new Random();
+			Random rand = new Random( Guid.NewGuid().GetHashCode() );
 
 			m_nSessID = (uint)rand.Next( int.MaxValue );
 
@@ -1257,6 +1257,11 @@ namespace RENSATO.SSM.Libraries.Network
 			}
 			catch( SocketException ex )
 			{
+				if( IsReplacedSocket( ar ) )
+				{
+					return;
+				}
+
 				if( m_bConnected && ex.ErrorCode == 10040 && m_nPtclType == PROTOCOL_TYPE.UDP_MULTICAST )
 				{
 					Util.OutputDebugString( string.Format( "[EXCEPTION] BaseSession::AC_BeginReceive[SID({0}),IP({1}:{2}),PtclType({3}),ErrCode({4})] : MessageSize Over on Multicast",
@@ -1278,7 +1283,7 @@ namespace RENSATO.SSM.Libraries.Network
 			}
 			catch( Exception ex )
 			{
-				if( ex.Message == "SocketError.OperationAborted" )
+				if( IsReplacedSocket( ar ) )
 				{
 					return;
 				}
@@ -1289,6 +1294,15 @@ namespace RENSATO.SSM.Libraries.Network
 				// Error
 				this.OnDisConnected( -1 );
 			}
+		}
+
+		// A receive still pending on a socket that Connect has since replaced ends aborted; the new
+		// socket is left alone. A receive on a socket that Close alone ended still runs the
+		// disconnect handling, which deletes the session.
+		private bool IsReplacedSocket( IAsyncResult ar )
+		{
+			RecvPacket packet = ar.AsyncState as RecvPacket;
+			return packet != null && m_Sock != null && packet.ClientSock != m_Sock && packet.ClientSock != m_SslStream;
 		}
 
 		public void DispatchPacket( RecvPacket packet )
