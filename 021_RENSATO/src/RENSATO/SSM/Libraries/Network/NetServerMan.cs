@@ -162,7 +162,7 @@ namespace RENSATO.SSM.Libraries.Network
 		{
 
 			// Copies the values so callers can enumerate without holding the lock.
-			return new List<BaseSession>(m_SessCenter.dicSession.Values); ;
+			return m_SessCenter.lstSession;
 		}
 
 		// 根据会话ID查找会话.
