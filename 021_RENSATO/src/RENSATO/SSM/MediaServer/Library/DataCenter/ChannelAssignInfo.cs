@@ -39,13 +39,13 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
 
 
         /// <summary>
-        /// Replaces the group's channel set as a whole, but tree entries from the old set stay and
-        /// are only added to.
+        /// Replaces the group's channel set as a whole, and its tree is rebuilt from the new set.
         /// </summary>
         public static void setChannelAssignInfo(Guid userGroupUuid, List<Tuple<Guid, Guid, Guid>> channelSiteComponentUuidList)
         {
             lock (_lockObj)
             {
+                _userGroupChannelTreeInfo.Remove(userGroupUuid);
                 Dictionary<Guid, Guid> tempDic = new Dictionary<Guid, Guid>();
                 foreach (Tuple<Guid, Guid, Guid> tmp in channelSiteComponentUuidList)
                 {
@@ -164,8 +164,8 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
             }
         }
         /// <summary>
-        /// Only the group recorded as last owner loses the channel in the group map; the tree entry
-        /// is removed from every group.
+        /// Every group loses the channel in the group map; the tree entry is removed from every
+        /// group.
         /// </summary>
         public static void deleteChannelAssignByChannelUuid(Guid channelUuid)
         {
@@ -191,6 +191,11 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
                             }
                         }
                     }
+                }
+
+                foreach (Dictionary<Guid, Guid> groupChannelInfo in _userGroupChannelUuidInfo.Values)
+                {
+                    groupChannelInfo.Remove(channelUuid);
                 }
 
                 deleteChannelTreeInfoByChannelUuid(channelUuid);
@@ -223,6 +228,11 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
                     if (_userGroupChannelUuidInfo.TryGetValue(tmpChannelInfoUuid.Item2, out userGroupChannelUuidInfo))
                     {
                         userGroupChannelUuidInfo.Remove(tmpChannelInfoUuid.Item1);
+                    }
+
+                    foreach (Dictionary<Guid, Guid> groupChannelInfo in _userGroupChannelUuidInfo.Values)
+                    {
+                        groupChannelInfo.Remove(tmpChannelInfoUuid.Item1);
                     }
 
                     deleteChannelTreeInfoByChannelUuid(tmpChannelInfoUuid.Item1);
