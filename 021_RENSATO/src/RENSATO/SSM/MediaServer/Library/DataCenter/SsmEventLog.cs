@@ -31,7 +31,7 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
         public string sourceGroupName { get; set; }
 
         /// <summary>
-        /// Not initialised by either constructor, so WriteJsonData throws on the parameter loop
+        /// Not initialised by either constructor; WriteJsonData writes an empty object for it
         /// unless a caller assigns it first.
         /// </summary>
         public Dictionary<string, string> parameter { get; set; }
@@ -130,7 +130,7 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
             // cannot occur because the source is a dictionary.
             writer.WritePropertyName("parameter");
             writer.WriteStartObject();
-            foreach (KeyValuePair<string, string> pair in parameter)
+            foreach (KeyValuePair<string, string> pair in parameter ?? new Dictionary<string, string>())
             {
                 writer.WritePropertyName(pair.Key);
                 writer.WriteValue(pair.Value);
