@@ -232,8 +232,8 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
 				{
 					try
 					{
-						File.Delete(old_file);
 						File.Replace(fileName, old_file, $"{fileName}_backup_{DateTime.Now.ToString("yyyyMMdd_HHmmss")}");
+						fileName = old_file;
 					}
 					catch (Exception ex)
 					{
