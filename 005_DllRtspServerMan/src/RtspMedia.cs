@@ -451,7 +451,8 @@ namespace DllRtspServerMan
                     RtspBaseSession.DEC_Release(session.m_pADecID);
                     session.m_pADecID = IntPtr.Zero;
                     session._tempDecodedFrame = null;
-                    RtspBaseSession.DEC_Release(session.m_pAEncID);
+                    if (session.m_pAEncID != IntPtr.Zero)
+                        RtspBaseSession.DEC_Release(session.m_pAEncID);
                     session.m_pAEncID = IntPtr.Zero;
                     session._tempEncodedFrame = null;
 
@@ -472,13 +473,9 @@ namespace DllRtspServerMan
                     session._audioBitrate = (medObj.m_nBits * medObj.m_nSampling * medObj.m_nChannel);
                 }
 
-                if (session._tempDecodedFrame == null)
-                {
-                    // The initial decode buffer holds 20,000 bytes. ADPCM narrows it to 2048, and
-                    // after each decode it is trimmed to the decoded size, so later frames reuse
-                    // the trimmed buffer.
-                    session._tempDecodedFrame = new byte[1000 * 20 * 1];
-                }
+                // The decode buffer holds 20,000 bytes for every frame, and ADPCM narrows it to
+                // 2048, so the decoder never writes into a trimmed or caller's earlier array.
+                session._tempDecodedFrame = new byte[1000 * 20 * 1];
                 if (medObj.m_nCodecType == CODEC_TYPE.AUDIO_ADPCM)
                 {
                     Array.Resize(ref session._tempDecodedFrame, 2048);
@@ -518,6 +515,7 @@ namespace DllRtspServerMan
                                 Array.Resize(ref session._tempDecodedFrame, pcm_outSize);
 
                             }
+                            return -1;
                         }
                     }
                 }
@@ -569,7 +567,7 @@ namespace DllRtspServerMan
                 // once and reused.
                 session.m_pAEncID = RtspBaseSession.DEC_CreateAudio(4099);
             }
-            if (session._tempEncodedFrame == null)
+            if (session._tempEncodedFrame == null || session._tempEncodedFrame.Length < pcm_out.Length / 2)
             {
                 // The encoded buffer is sized at half the PCM input, since the encoding turns
                 // two-byte samples into one byte. For example, 320 bytes of PCM give 160 bytes.
@@ -595,6 +593,7 @@ namespace DllRtspServerMan
                     {
                         if (session._tempEncodedFrame.Length != pcm_outSize)
                             session._tempEncodedFrame = new byte[pcm_outSize];
+                        return -1;
                     }
                 }
             }

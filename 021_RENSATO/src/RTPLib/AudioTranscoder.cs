@@ -106,7 +106,10 @@ namespace RTPLib
                     m_btTmpDecFrame = null;
                     // The encoder is reset as well because its output buffer was sized from the
                     // previous input length.
-                    DEC_Release(m_pAEncID);
+                    if (m_pAEncID != IntPtr.Zero)
+                    {
+                        DEC_Release(m_pAEncID);
+                    }
                     m_pAEncID = IntPtr.Zero;
                     m_btTmpEncFrame = null;
                 }
@@ -127,13 +130,9 @@ namespace RTPLib
                     m_DecCodecAudio = medObj.m_nCodecType;
                     m_nBitrate = medObj.m_nBits * medObj.m_nSampling * medObj.m_nChannel;
                 }
-                if (m_btTmpDecFrame == null)
-                {
-                    // The decode buffer outlives the call. Its current length is the capacity
-                    // passed to the decoder, so a later frame sees whatever size the previous call
-                    // left behind.
-                    m_btTmpDecFrame = new byte[20000];
-                }
+                // The decode buffer is allocated for every call, so the decoder always gets the
+                // full capacity and never writes into an array kept from an earlier frame.
+                m_btTmpDecFrame = new byte[20000];
                 if (medObj.m_nCodecType == CODEC_TYPE.AAC)
                 {
                     // AAC always decodes into a 2048-byte buffer, whatever size was kept from
@@ -171,12 +170,13 @@ namespace RTPLib
                         }
                         else
                         {
-                            // On failure the buffer takes whatever length the decoder reported.
-                            // That may be zero, and the encode step then works on an empty input.
+                            // On failure the buffer takes whatever length the decoder reported,
+                            // and the frame is rejected.
                             if (m_btTmpDecFrame.Length != nOutLength)
                             {
                                 Array.Resize(ref m_btTmpDecFrame, nOutLength);
                             }
+                            return -1;
                         }
                     }
                 }
@@ -235,11 +235,10 @@ namespace RTPLib
                 // G711LITE type.
                 m_pAEncID = AudioTranscoder.DEC_CreateAudio(DL_AUDIO_G711LITE);
             }
-            if (m_btTmpEncFrame == null)
+            if ((m_btTmpEncFrame == null) || (m_btTmpEncFrame.Length < inByteArray.Length / 2))
             {
                 // The encode buffer is half the input: 16-bit samples become 8-bit G.711 bytes, so
-                // 320 bytes give 160. It is sized only when first created, and only a format reset
-                // clears it.
+                // 320 bytes give 160. It is sized again whenever it is smaller than that.
                 m_btTmpEncFrame = new byte[inByteArray.Length / 2];
             }
 
@@ -268,6 +267,7 @@ namespace RTPLib
                         {
                             m_btTmpEncFrame = new byte[nOutLength];
                         }
+                        return -1;
                     }
                 }
             }
@@ -277,6 +277,18 @@ namespace RTPLib
             // that buffer, so callers should finish with the bytes first.
             medObj.raw = m_btTmpEncFrame;
             return 0;
+        }
+
+        ~AudioTranscoder()
+        {
+            if (m_pADecID != IntPtr.Zero)
+            {
+                DEC_Release(m_pADecID);
+            }
+            if (m_pAEncID != IntPtr.Zero)
+            {
+                DEC_Release(m_pAEncID);
+            }
         }
 
         /// <summary>
