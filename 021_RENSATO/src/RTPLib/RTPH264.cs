@@ -8,11 +8,13 @@ using RENSATO.SSM.Libraries.DataStructure.Network;
 namespace RTPLib {
     /// <summary>
     /// Packs H.264 frames with a 32-byte header and a 'Y''J' extension that carries the picture
-    /// size, codec and record time. The sequence counter is static, so every stream of this class
-    /// shares it and it is not thread-safe.
+    /// size, codec and record time. Each stream, keyed by its SSRC, keeps its own sequence counter,
+    /// which is updated under a lock.
     /// </summary>
     public class RTPH264 {
         private static ushort s_seqNum = 0;
+        private static readonly object s_seqLock = new object();
+        private static readonly Dictionary<uint, ushort> s_seqNums = new Dictionary<uint, ushort>();
         private static readonly int nUdpPackSize = 1490;
         private static readonly int nRtpHeaderSize = 32;
         /// <summary>
@@ -160,14 +162,19 @@ namespace RTPLib {
         }
 
         /// <summary>
-        /// Increments the shared counter before it marshals the header, so the first packet ever
-        /// sent carries 1, not 0.
+        /// Increments the stream's own counter before it marshals the header, so the first packet
+        /// of each stream carries 1, not 0.
         /// </summary>
         static void RtpHeaderCopy(CS_RTP_HEADER_PACKET rtpHeader, ref Byte[] src) {
             byte[] rtpbuf = new byte[RTPH264.nRtpHeaderSize];
 
-            RTPH264.s_seqNum++;
-            rtpHeader.nSeqNumber = RTPH264.s_seqNum;
+            lock (RTPH264.s_seqLock) {
+                ushort seq;
+                RTPH264.s_seqNums.TryGetValue((uint)rtpHeader.nSyncSrcID, out seq);
+                seq++;
+                RTPH264.s_seqNums[(uint)rtpHeader.nSyncSrcID] = seq;
+                rtpHeader.nSeqNumber = seq;
+            }
 
             int size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(RENSATO.SSM.Libraries.DataStructure.Network.CS_RTP_HEADER_PACKET));
             IntPtr structPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(size);
