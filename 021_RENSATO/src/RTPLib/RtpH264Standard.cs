@@ -84,8 +84,8 @@ namespace RTPLib
         }
 
         /// <summary>
-        /// FU-A fragmentation. A NAL unit that fits in one fragment gets both the start and end
-        /// bits (0xc0). Otherwise the first fragment gets 0x80, middle fragments get 0, and the
+        /// FU-A fragmentation. A NAL unit that fits in one fragment is sent whole in a single
+        /// packet instead. Otherwise the first fragment gets 0x80, middle fragments get 0, and the
         /// last gets 0x40.
         /// </summary>
         static void MakeSliceRtpPkt(ref List<byte[]> MediaList, RENSATO.SSM.Libraries.DataStructure.VideoFrame frame, H264NALUnit nal, ref RTP_STANDARD_HEADER rtpHeader)
@@ -106,9 +106,8 @@ namespace RTPLib
 
                     if (bStart)
                     {
-                        bFU[0] = (byte)((frame.raw[nal.Start]) & 0xe0 | 28);
-                        bFU[1] = (byte)((frame.raw[nal.Start]) & 0x1f | 0xc0);
-                        bStart = false;
+                        MakeSpsRtpPkt(ref MediaList, frame, nal, ref rtpHeader);
+                        return;
                     }
                     else
                     {
