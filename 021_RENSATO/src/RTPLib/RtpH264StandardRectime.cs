@@ -112,6 +112,12 @@ namespace RTPLib
                 // payload.
                 if (nal_size < nFuPayloadSize)
                 {
+                    if (bStart)
+                    {
+                        MakeSpsRtpPkt(ref MediaList, frame, nal, ref rtpHeader);
+                        return;
+                    }
+
                     byte[] nGetData = new byte[nRtpHeaderSize + nFuIndicatorSize + nal_size];
 
                     if (bStart)
