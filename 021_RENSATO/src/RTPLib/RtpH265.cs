@@ -205,9 +205,9 @@ namespace RTPLib
                 nOffset++;
             }
 
-            // The final group is stored only when its total is below 1400. If it is not, a warning
+            // The final group is stored only when its total is at most 1400. If it is not, a warning
             // is logged and those trailing units are not sent.
-            if (nPktSize < nFuPayloadSize)
+            if (nPktSize <= nFuPayloadSize)
             {
                 packetList.Add(key, new KeyValuePair<uint, uint>((uint)nOffset, (uint)nPktSize));
                 key++;
@@ -281,7 +281,8 @@ namespace RTPLib
         }
 
         /// <summary>
-        /// Splits one large unit into FU packets of 1400 bytes each, plus a final shorter one. The
+        /// Splits one large unit into FU packets of 1400 bytes each, plus a final shorter one; a
+        /// unit that would fit in one FU is split into two halves instead. The
         /// unit's own 2-byte header is not copied into the payload; it is carried in the payload
         /// header and the FU type.
         /// </summary>
@@ -317,10 +318,10 @@ namespace RTPLib
             // 마지막 FU packet cycel
             while (true)
             {
-                // Data shorter than 1400 bytes goes into the final packet. A remainder of exactly
+                // After the first fragment, data shorter than 1400 bytes goes into the final packet. A remainder of exactly
                 // 1400 is sent as a full middle packet, which leaves 0 bytes, so the last packet
                 // then has an empty payload.
-                if (remainingNalUnitData < nFuPayloadSize)
+                if (remainingNalUnitData < nFuPayloadSize && !bStart)
                 {
                     byte[] last_data = new byte[nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize + remainingNalUnitData];
 
@@ -365,7 +366,8 @@ namespace RTPLib
                 }
                 else   // FU(Fragmentaiton Unit) 처리
                 {
-                    byte[] data = new byte[nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize + nFuPayloadSize];
+                    int nFragSize = (bStart && remainingNalUnitData < nFuPayloadSize) ? (int)(remainingNalUnitData / 2) : nFuPayloadSize;
+                    byte[] data = new byte[nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize + nFragSize];
 
                     // S=1, E=0
                     if (bStart)
@@ -399,14 +401,14 @@ namespace RTPLib
                                             (int)offsetNalUnitData,
                                             data,
                                             nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize,
-                                            nFuPayloadSize);
+                                            nFragSize);
 
                     RtpHeaderCopy(ref rtpHeader, ref data);
 
                     MediaList.Add(data);
 
-                    remainingNalUnitData -= (uint)nFuPayloadSize;
-                    offsetNalUnitData += (uint)nFuPayloadSize;
+                    remainingNalUnitData -= (uint)nFragSize;
+                    offsetNalUnitData += (uint)nFragSize;
                 }
             }
         }
@@ -630,7 +632,7 @@ namespace RTPLib
                 nOffset++;
             }
 
-            if (nPktSize < nFuPayloadSize)
+            if (nPktSize <= nFuPayloadSize)
             {
                 packetList.Add(key, new KeyValuePair<uint, uint>((uint)nOffset, (uint)nPktSize));
                 key++;
@@ -722,7 +724,7 @@ namespace RTPLib
             // 마지막 FU packet cycel
             while (true)
             {
-                if (remainingNalUnitData < nFuPayloadSize)
+                if (remainingNalUnitData < nFuPayloadSize && !bStart)
                 {
                     byte[] last_data = new byte[nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize + remainingNalUnitData];
 
@@ -766,7 +768,8 @@ namespace RTPLib
                 }
                 else   // FU(Fragmentaiton Unit) 처리
                 {
-                    byte[] data = new byte[nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize + nFuPayloadSize];
+                    int nFragSize = (bStart && remainingNalUnitData < nFuPayloadSize) ? (int)(remainingNalUnitData / 2) : nFuPayloadSize;
+                    byte[] data = new byte[nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize + nFragSize];
 
                     // S=1, E=0
                     if (bStart)
@@ -797,14 +800,14 @@ namespace RTPLib
                                             (int)offsetNalUnitData,
                                             data,
                                             nRtpHeaderSize + nPayloadHeaderSize + nFuHeaderSize,
-                                            nFuPayloadSize);
+                                            nFragSize);
 
                     RtpHeaderCopy(ref exHeader, ref data);
 
                     MediaList.Add(data);
 
-                    remainingNalUnitData -= (uint)nFuPayloadSize;
-                    offsetNalUnitData += (uint)nFuPayloadSize;
+                    remainingNalUnitData -= (uint)nFragSize;
+                    offsetNalUnitData += (uint)nFragSize;
                 }
             }
         }
