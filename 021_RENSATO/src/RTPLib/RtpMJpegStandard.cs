@@ -126,7 +126,7 @@ namespace RTPLib
                 {
                     jpegRestartMakerHeader.nRestartInterval = 0;
                     jpegRestartMakerHeader.nRestartInterval = ((UInt16)frame.raw[i + 4]);
-                    jpegRestartMakerHeader.nRestartInterval = (UInt16)(jpegRestartMakerHeader.nRestartInterval << 4);
+                    jpegRestartMakerHeader.nRestartInterval = (UInt16)(jpegRestartMakerHeader.nRestartInterval << 8);
                     jpegRestartMakerHeader.nRestartInterval = (UInt16)(jpegRestartMakerHeader.nRestartInterval | frame.raw[i + 5]);
                 }
 
@@ -385,12 +385,13 @@ namespace RTPLib
                 //첫번째 패킷은 Quantization Table이 있는 곳.....
                 if (bIsFirst)
                 {
-                    src = new byte[nRtpPackSize];
+                    int nFirstSize = Math.Min(nRtpPackSize - nRtpHeaderSize - nJPEGHeaderSize - 132, frame.raw.Length - nStart);
+                    src = new byte[nRtpHeaderSize + nJPEGHeaderSize + 132 + nFirstSize];
                     RtpHeaderCopy(ref rtpHeader, ref src);
                     JpegMainHeaderCopy(jpegMainHeader, ref src, nFragOffset);
                     JpegRestartMarkerHeaderCopy(jpegRestartMarkerHeader, ref src, 20);
                     JpegQuantizationTableCopy(jpegQuantizationTable, ref src, 24);
-                    Buffer.BlockCopy(frame.raw, nStart, src, (nRtpHeaderSize + nJPEGHeaderSize + 132), (nRtpPackSize - nRtpHeaderSize - nJPEGHeaderSize - 132));
+                    Buffer.BlockCopy(frame.raw, nStart, src, (nRtpHeaderSize + nJPEGHeaderSize + 132), nFirstSize);
                     nStart += (nRtpPackSize - nRtpHeaderSize - nJPEGHeaderSize - 132);
                     nPayload -= (nRtpPackSize - nRtpHeaderSize - nJPEGHeaderSize - 132);
                     nFragOffset += (nRtpPackSize - nRtpHeaderSize - nJPEGHeaderSize - 132);
@@ -447,11 +448,12 @@ namespace RTPLib
                 //첫번째 패킷은 Quantization Table이 있는 곳.....
                 if (bIsFirst)
                 {
-                    src = new byte[nRtpPackSize];
+                    int nFirstSize = Math.Min(nBufferSize - 132, frame.raw.Length - nStart);
+                    src = new byte[nRtpHeaderSize + nRsvByteSize + 132 + nFirstSize];
                     RtpHeaderCopy(ref rtpHeader, ref src);
                     JpegMainHeaderCopy(jpegMainHeader, ref src, nFragOffset);
                     JpegQuantizationTableCopy(jpegQuantizationTable, ref src, 20);
-                    Buffer.BlockCopy(frame.raw, nStart, src, (nRtpHeaderSize + nRsvByteSize + 132), nBufferSize - 132);
+                    Buffer.BlockCopy(frame.raw, nStart, src, (nRtpHeaderSize + nRsvByteSize + 132), nFirstSize);
                     nStart += nBufferSize - 132;
                     nPayload -= (nBufferSize - 132);
                     nFragOffset += (nBufferSize - 132);
