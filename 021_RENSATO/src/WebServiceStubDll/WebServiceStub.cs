@@ -547,6 +547,7 @@ namespace WebServiceStubDll
                 {
                     nHttpResCode = (int)((HttpWebResponse)loWebEx.Response).StatusCode;
                     WebServiceStubUtil.OutputDebugString(Mode.INFO, this, $"[V2 EXCEPTION] POST URL({strURL}) {loWebEx.Message}");
+                    loWebEx.Response.Close();
                 }
             }
             finally
@@ -637,6 +638,7 @@ namespace WebServiceStubDll
                 {
                     nHttpResCode = (int)((HttpWebResponse)loWebEx.Response).StatusCode;
                     WebServiceStubUtil.OutputDebugString(Mode.INFO, this, $"[V2 EXCEPTION] PUT URL({strURL}) {loWebEx.Message}");
+                    loWebEx.Response.Close();
                 }
             }
             finally
@@ -795,6 +797,7 @@ namespace WebServiceStubDll
                 {
                     nHttpResCode = (int)((HttpWebResponse)loWebEx.Response).StatusCode;
                     WebServiceStubUtil.OutputDebugString(Mode.INFO, this, $"[V2 EXCEPTION] DELETE URL({strURL}) {loWebEx.Message}");
+                    loWebEx.Response.Close();
                 }
             }
             finally
