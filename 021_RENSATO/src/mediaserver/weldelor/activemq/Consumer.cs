@@ -14,8 +14,7 @@ namespace mediaserver.weldelor.activemq
         private StubMessageListener _listener;
 
         /// <summary>
-        /// Failures are logged and swallowed, so on error the consumer stays null and no messages
-        /// arrive.
+        /// Failures are logged and rethrown to the caller.
         /// </summary>
         public void create(IConnection connection, string topicname, StubMessageListener listener)
         {
@@ -34,6 +33,7 @@ namespace mediaserver.weldelor.activemq
             catch (Exception e)
             {
                 log.exception(e);
+                throw;
             }
         }
 
@@ -54,6 +54,7 @@ namespace mediaserver.weldelor.activemq
             catch (Exception e)
             {
                 log.exception(e);
+                throw;
             }
         }
 
