@@ -351,8 +351,8 @@ namespace mediaserver.weldelor.activemq
         {
             try
             {
-                // If create failed, session is null and the exception is logged and swallowed, so
-                // the caller still gets true.
+                // If create failed, session is null and the exception is logged and rethrown, so
+                // the caller gets false.
                 ITextMessage message = session.CreateTextMessage(text);
                 this.producer.Send(message);
                 log.debug("message send: "+text);
@@ -360,6 +360,7 @@ namespace mediaserver.weldelor.activemq
             catch (Exception e)
             {
                 log.exception(e);
+                throw;
             }
         }
 
