@@ -119,7 +119,7 @@ namespace mediaserver.weldelor.units
         // end with both flags set.
         if (newUnit.DataType == BaseObject.ObjectType.CHANNEL || newUnit.DataType == BaseObject.ObjectType.COMPONENT) {
           bAttributeChanged = true;
-          base.AddChannel(newUnit);
+          AddChannel(newUnit);
           return;
         }
       }
@@ -131,7 +131,12 @@ namespace mediaserver.weldelor.units
         return;
       }
       if (oldUnit != null) {
-        IsChannelChanged(oldUnit, newUnit, out bAttributeChanged, out bStatusChanged);
+        if (oldUnit.TypeName != newUnit.TypeName) {
+          bAttributeChanged = true;
+          bStatusChanged = true;
+        } else {
+          IsChannelChanged(oldUnit, newUnit, out bAttributeChanged, out bStatusChanged);
+        }
         UpdateChannel(newUnit);
         return;
       }
