@@ -870,7 +870,7 @@ namespace PostReviewBoard1
                 if (int.TryParse(strVals[i], out tp) == false)
                     return false;
 
-                if (tp < 0 || tp >= 255)
+                if (tp < 0 || tp > 255)
                     return false;
             }
 

@@ -288,7 +288,7 @@ namespace RENSATO.SSM.ServiceManager
             }
 
             // nTimeOutCount = 10 일때 (time out)
-            if (nTimeOutCount <= 10)
+            if (nTimeOutCount < 10)
             {
                 return true;
             }
@@ -343,7 +343,7 @@ namespace RENSATO.SSM.ServiceManager
             }
 
             // nTimeOutCount = 10 일때 (time out)
-            if (nTimeOutCount <= 10)
+            if (nTimeOutCount < 10)
             {
                 return true;
             }
@@ -509,7 +509,7 @@ namespace RENSATO.SSM.ServiceManager
                     return false;
                 }
 
-                if (tmp_i < 0 || tmp_i >= 255)
+                if (tmp_i < 0 || tmp_i > 255)
                 {
                     return false;
                 }
@@ -741,11 +741,14 @@ namespace RENSATO.SSM.ServiceManager
             processStartInfo.RedirectStandardOutput = true;
 
             Process process = Process.Start(processStartInfo);
-            process.WaitForExit();
+            StringBuilder errorBuilder = new StringBuilder();
+            process.ErrorDataReceived += (sender, e) => { if (e.Data != null) errorBuilder.AppendLine(e.Data); };
+            process.BeginErrorReadLine();
 
             string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
 
-            string error = process.StandardError.ReadToEnd();
+            string error = errorBuilder.ToString();
             int exitCode = process.ExitCode;
 
             LogUtil.WriteLog("ExecuteCommand:: output:" + (string.IsNullOrEmpty(output) ? "(none)" : output) + ", error:" + (string.IsNullOrEmpty(error) ? "(none)" : error) + ", ExitCode:" + exitCode);

@@ -806,7 +806,7 @@ namespace ServiceClass.SSM.MediaGateway
                     return false;
                 }
 
-                if (num < 0 || num >= 255)
+                if (num < 0 || num > 255)
                 {
                     return false;
                 }
