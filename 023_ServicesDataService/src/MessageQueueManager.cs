@@ -173,7 +173,10 @@ namespace Services.DataService
                 string code = 0x00000901.ToString();
                 LogEvent logEvent = new LogEvent();
                 logEvent.Set(code, null);
-                eventDataQueue.Enqueue(logEvent);
+                lock (eventDataQueue)
+                {
+                    eventDataQueue.Enqueue(logEvent);
+                }
             }
         }
         ~MessageQueueManager()
