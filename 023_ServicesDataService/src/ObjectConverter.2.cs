@@ -316,9 +316,10 @@ namespace Services.DataService
 			mapData.m_fMapAngX = mapDataModel.AngleX;
 			mapData.m_fMapAngY = mapDataModel.AngleY;
 
-			// This overwrites the ParentMapID value set above with UID. On send, UID is filled
+			// UID is used only when no ParentMapID was given. On send, UID is filled
 			// from the layout's Uuid.
-			mapData.m_nParentMapGUID = !String.IsNullOrEmpty(mapDataModel.UID) ? new Guid(mapDataModel.UID) : Guid.Empty;
+			if (String.IsNullOrEmpty(mapDataModel.ParentMapID))
+				mapData.m_nParentMapGUID = !String.IsNullOrEmpty(mapDataModel.UID) ? new Guid(mapDataModel.UID) : Guid.Empty;
 
 			mapData.m_nMapImageWidth = (int)mapDataModel.ImageWidth;
 			mapData.m_nMapImageHeight = (int)mapDataModel.ImageHeight;
