@@ -516,7 +516,7 @@ namespace Services.DataService
             federationsiteStubModel.port = federationSiteInfo.m_nPortNum.ToString();
             federationsiteStubModel.siteName = federationSiteInfo.Name;
             federationsiteStubModel.description = federationSiteInfo.Description;
-            federationsiteStubModel.mqInfo = federationSiteInfo.Name;
+            federationsiteStubModel.mqInfo = federationSiteInfo.m_strmqInfo;
             federationsiteStubModel.userName = RENSATO.SSM.Libraries.DataStructure.StrongPW.EncryptUserID(federationSiteInfo.m_strUsername);
             federationsiteStubModel.password = RENSATO.SSM.Libraries.DataStructure.StrongPW.EncryptPassword(federationSiteInfo.m_strPassword);
             if (federationSiteInfo.syncObj != null)
