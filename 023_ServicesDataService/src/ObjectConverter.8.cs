@@ -287,7 +287,7 @@ namespace Services.DataService
             vehicleHis.status = vehicleHistoryInfo.status;
             vehicleHis.editDate = vehicleHistoryInfo.editDate;
             vehicleHis.plateNumber = vehicleHistoryInfo.plateNumber;
-            vehicleHis.digit = vehicleHis.digit;
+            vehicleHis.digit = vehicleHistoryInfo.digit;
             vehicleHis.name = vehicleHistoryInfo.name;
             vehicleHis.address1 = vehicleHistoryInfo.address1;
             vehicleHis.address2 = vehicleHistoryInfo.address2;
