@@ -319,6 +319,7 @@ namespace Services.DataService.WebService
             {
                 if (ex != null && ex.Response != null)
                 {
+                    httpWebResponse = (HttpWebResponse)ex.Response;
                     responseCode = (int)((HttpWebResponse)ex.Response).StatusCode;
                     // 601 is a status code specific to this server. It is mapped to the
                     // too-many-channels error.
@@ -337,14 +338,14 @@ namespace Services.DataService.WebService
                         return (RES_CODE)RES_CODE.ERR_TSM_INVALID_METHOD;
                     }
 
-                    // This check runs only when the exception carries a response, so a connection
-                    // failure that has no response falls through. Any error status that is not
-                    // mapped here ends in SUCCESS.
-                    if (ex.Status == WebExceptionStatus.ConnectFailure ||
-                        ex.Status == WebExceptionStatus.Timeout)
-                    {
-                        return (RES_CODE)RES_CODE.ERR_CONNECT_SERVER;
-                    }
+                    // Any error status that is not mapped here ends in SUCCESS.
+                }
+
+                // A connection failure or timeout comes without a response.
+                if (ex.Status == WebExceptionStatus.ConnectFailure ||
+                    ex.Status == WebExceptionStatus.Timeout)
+                {
+                    return (RES_CODE)RES_CODE.ERR_CONNECT_SERVER;
                 }
             }
             finally
