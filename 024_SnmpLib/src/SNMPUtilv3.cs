@@ -101,7 +101,7 @@ namespace SnmpLib
                     privacyProvider = new DESPrivacyProvider(new OctetString(privSecret), authenticationProvider);
                 }
 
-                ReportMessage report = Messenger.GetNextDiscovery(SnmpType.GetRequestPdu).GetResponse(60000, new IPEndPoint(IPAddress.Parse(ipAddress), port));
+                ReportMessage report = Messenger.GetNextDiscovery(SnmpType.GetRequestPdu).GetResponse(timeoutMilliseconds, new IPEndPoint(IPAddress.Parse(ipAddress), port));
                 Messenger.BulkWalk(VersionCode.V3, new IPEndPoint(IPAddress.Parse(ipAddress), port), new OctetString(securityName), new OctetString(""), new ObjectIdentifier(oid), vList, timeoutMilliseconds, 1, WalkMode.WithinSubtree, privacyProvider, report);
 
                 if (vList != null && vList.Count > 0)
