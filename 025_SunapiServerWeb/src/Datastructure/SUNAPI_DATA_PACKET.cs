@@ -16,6 +16,7 @@ namespace SunapiServerWeb.Datastructure
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
         public byte[] Reserved;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 18)]
         public byte[] PacketID;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 18)]
         public byte[] MacAddress;
