@@ -32,7 +32,7 @@ namespace SunapiServerWeb.Datastructure
             {
                 foreach(FieldInfo field in user.GetType().GetFields())
                 {
-                    // A null string field throws here when ToString is called on it.
+                    // A null string field is written as an empty value.
                     var value = field.GetValue(user);
                     if (field.Name == "Index")
                     {
@@ -42,7 +42,7 @@ namespace SunapiServerWeb.Datastructure
                     {
                         // Values are not escaped, so a "/" inside a value makes the line ambiguous
                         // to parse. The Password field is written out too.
-                        sb.AppendFormat("{0}/", value.ToString());
+                        sb.AppendFormat("{0}/", Convert.ToString(value));
                     }
                 }
                 // Drops the trailing "/" left by the last value.
