@@ -75,6 +75,10 @@ namespace SunapiServerWeb.module
                                     }
                                     Process.GetCurrentProcess().Kill();
                                 }
+                                else
+                                {
+                                    return HttpStatusCode.OK;
+                                }
                             }
 
                             if (result != null)
