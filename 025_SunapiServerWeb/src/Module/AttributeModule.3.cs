@@ -231,7 +231,7 @@ namespace SunapiServerWeb.Module
             var channels = DataCenter.GetInstance().GetAssignedChannel(userGroup, CHANNEL_TYPE.ENCODER);
             foreach (var unit in channels)
             {
-                var childrenAttributes = GetMediaSupportChannelAttributeList(userGroup, unit);
+                var childrenAttributes = GetSecuritySupportChannelAttributeList(userGroup, unit);
 
                 // Channels yielding no attributes are omitted.
                 if (childrenAttributes != null && childrenAttributes.Count > 0)
