@@ -140,13 +140,13 @@ namespace SunapiServerWeb.Module
                     // trailing separator.
                     if ( i + 1 < speedSet.Count)
                     {
-                        // string.Format with no culture argument uses the current culture, so the
-                        // decimal separator in values such as 0.5 follows the host culture.
-                        returnVal.Value += string.Format("{0}x,", item);
+                        // string.Format uses the invariant culture, so the decimal separator in
+                        // values such as 0.5 is always a period.
+                        returnVal.Value += string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}x,", item);
                     }
                     else
                     {
-                        returnVal.Value += string.Format("{0}x", item);
+                        returnVal.Value += string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}x", item);
                     }
                     i++;
                 }
