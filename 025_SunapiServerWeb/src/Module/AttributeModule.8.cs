@@ -36,15 +36,14 @@ namespace SunapiServerWeb.Module
             // the constructor defaults and is returned as they leave it.
             if (attribute == EventSourceLimitAttributeName.MAX_ALARM_INPUT)
             {
-                sunapiAttribute.Type = SunapiAttribute.ValueType.BOOL;
-                // The value is the configured count as text, e.g. a MaxAlarmIn of 8 gives "8",
-                // even though the type is set to BOOL.
+                sunapiAttribute.Type = SunapiAttribute.ValueType.INT;
+                // The value is the configured count as text, e.g. a MaxAlarmIn of 8 gives "8".
                 sunapiAttribute.Value = Config.MaxAlarmIn.ToString();
                 sunapiAttribute.AccessLevel = BaseSunapiAttributeName.GetCurrentAccessLevel(EventSourceLimitAttributeName.AccessLevelList, attribute, userAccessLevelType);
             }
             else if (attribute == EventSourceLimitAttributeName.MAX_NETWORK_ALARM_INPUT)
             {
-                sunapiAttribute.Type = SunapiAttribute.ValueType.BOOL;
+                sunapiAttribute.Type = SunapiAttribute.ValueType.INT;
                 sunapiAttribute.Value = Config.MaxNetworkAlarmIn.ToString();
                 sunapiAttribute.AccessLevel = BaseSunapiAttributeName.GetCurrentAccessLevel(EventSourceLimitAttributeName.AccessLevelList, attribute, userAccessLevelType);
             }
