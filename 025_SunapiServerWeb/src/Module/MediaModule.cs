@@ -309,6 +309,8 @@ namespace SunapiServerWeb.Module
 
             StreamUriResponse response = new StreamUriResponse();
             Camera camera = SunapiTypeConverter.GetUnitByChannelNumber(CHANNEL_TYPE.VIDEO_PROFILE, channel) as Camera;
+            if (camera != null && DataCenter.GetInstance().IsAssign(Context.CurrentUser.UserName, camera.ChannelType, camera.Uuid) == false)
+                throw new SunapiException(SunapiHttpStatusCode.InvalidParameter);
             MediaGateway mg;
             if (camera == null)
             {
