@@ -379,7 +379,7 @@ namespace SunapiServerWeb.Module {
 
 			// Every accepted OperationType maps to the same stop-all action; a missing or other
 			// value is rejected.
-			if (operationType == "All" || operationType == "Tile" || operationType == "Pan" || operationType == "Zoom")
+			if (operationType == "All" || operationType == "Tilt" || operationType == "Tile" || operationType == "Pan" || operationType == "Zoom")
 				reqData.m_nAction = PTZ_ACTION.action_stop_all;
 			else
 				throw new SunapiException(SunapiHttpStatusCode.InvalidParameter);
