@@ -143,21 +143,29 @@ namespace SunapiServerWeb.Module
                     string dstStartTime = $"{dstStartTimeOfDay.Hour.ToString().PadLeft(2,'0')}:{dstStartTimeOfDay.Minute.ToString().PadLeft(2,'0')}:{dstStartTimeOfDay.Second.ToString().PadLeft(2, '0')}";
                     string dstEndTime = $"{dstEndTimeOfDay.Hour.ToString().PadLeft(2,'0')}:{dstEndTimeOfDay.Minute.ToString().PadLeft(2,'0')}:{dstEndTimeOfDay.Second.ToString().PadLeft(2, '0')}";
 
-                    systemDateInfo.POSIXTimeZone = $"STWT{localTimezoneInfo.BaseUtcOffset.TotalHours * -1}STWST,{localToPosixTZinfoTokens[1]}/{dstStartTime},{localToPosixTZinfoTokens[2]}/{dstEndTime}";
+                    systemDateInfo.POSIXTimeZone = $"STWT{ToPosixOffset(localTimezoneInfo.BaseUtcOffset)}STWST,{localToPosixTZinfoTokens[1]}/{dstStartTime},{localToPosixTZinfoTokens[2]}/{dstEndTime}";
                 }
                 else
                 {
-                    systemDateInfo.POSIXTimeZone = $"STWT{localTimezoneInfo.BaseUtcOffset.TotalHours * -1}STWST,{localToPosixTZinfoTokens[1]},{localToPosixTZinfoTokens[2]}";
+                    systemDateInfo.POSIXTimeZone = $"STWT{ToPosixOffset(localTimezoneInfo.BaseUtcOffset)}STWST,{localToPosixTZinfoTokens[1]},{localToPosixTZinfoTokens[2]}";
                 }
 
             }
             else
             {
                 //Non DST
-                systemDateInfo.POSIXTimeZone = $"STWT{localTimezoneInfo.BaseUtcOffset.TotalHours * -1}STWST";
+                systemDateInfo.POSIXTimeZone = $"STWT{ToPosixOffset(localTimezoneInfo.BaseUtcOffset)}STWST";
             }
 
             return systemDateInfo;
+        }
+
+        private static string ToPosixOffset(TimeSpan offset)
+        {
+            TimeSpan posix = offset.Negate();
+            string sign = posix < TimeSpan.Zero ? "-" : "";
+            posix = posix.Duration();
+            return posix.Minutes == 0 ? $"{sign}{posix.Hours}" : $"{sign}{posix.Hours}:{posix.Minutes:D2}";
         }
     }
 }
