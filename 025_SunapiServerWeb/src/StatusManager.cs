@@ -90,7 +90,7 @@ namespace SunapiServerWeb
             foreach (var info in infos)
             {
                 var value = info.GetValue(obj);
-                if(!value.GetType().IsValueType)
+                if(value != null && !value.GetType().IsValueType)
                 {
                     if (value.GetType() == typeof(EventData))
                     {
