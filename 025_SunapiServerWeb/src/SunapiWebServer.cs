@@ -147,7 +147,6 @@ namespace SunapiServerWeb
                         hostList.Add(baseUriHttps);
                         break;
                     case HTTPS_MODE.ONLY:
-                        hostList.Add(baseUriHttp);
                         hostList.Add(baseUriHttps);
                         break;
                     case HTTPS_MODE.OFF:
