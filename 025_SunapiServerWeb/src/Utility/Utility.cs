@@ -74,6 +74,8 @@ namespace SunapiServerWeb.Utility
                     // Only certificates valid right now are matched, so an expired stored one is
                     // not found and the new one is added beside it.
                     X509Certificate2 storeCert = GetCertificateFromStore(certName, storeName, storeLocation);
+                    if (storeCert != null && storeCert.Subject != certificate.Subject)
+                        storeCert = null;
 
                     if (storeCert == null)
                     {

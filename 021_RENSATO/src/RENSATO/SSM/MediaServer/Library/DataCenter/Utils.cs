@@ -116,6 +116,8 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
 
 					//인증서를 등록하지 않으면 *Any Certificate를 해도 오른쪽과 같은 에러 발생 'No SSL certificate is configured for socket ip_address:port'
 					X509Certificate2 currentCersificate = GetCertificateFromStore(certName, storeName, storeLocation);
+					if (currentCersificate != null && currentCersificate.Subject != certificate.Subject)
+						currentCersificate = null;
 					if (currentCersificate == null)
 					{
 						X509Store store = new X509Store(storeName, storeLocation);
@@ -268,6 +270,8 @@ namespace RENSATO.SSM.MediaServer.Library.DataCenter
 
 				//인증서를 등록하지 않으면 *Any Certificate를 해도 오른쪽과 같은 에러 발생 'No SSL certificate is configured for socket ip_address:port'
 				X509Certificate2 cert = GetCertificateFromStore(certName, storeName, storeLocation);
+				if (cert != null && cert.Subject != certificate.Subject)
+					cert = null;
 				if (cert == null)
 				{
 					X509Store store = new X509Store(storeName, storeLocation);
