@@ -197,19 +197,19 @@ public class PosEvent : IEventData
 
     public static bool operator ==(PosEvent lhs, PosEvent rhs)
     {
-        return lhs.Equals(rhs);
+        return object.Equals(lhs, rhs);
     }
 
     public static bool operator !=(PosEvent lhs, PosEvent rhs)
     {
-        return !lhs.Equals(rhs);
+        return !object.Equals(lhs, rhs);
     }
 
     public override bool Equals(object obj)
     {
         return obj is PosEvent &&
             ((PosEvent)obj).POS == POS &&
-            ((PosEvent)obj).KeywordMatch == KeywordMatch;
+            ((PosEvent)obj).KeywordMatch.Value == KeywordMatch.Value;
     }
 
     public override int GetHashCode()
@@ -262,12 +262,12 @@ public class ChannelEventInfo : IEventData
 
     public static bool operator ==(ChannelEventInfo lhs, ChannelEventInfo rhs)
     {
-        return lhs.Equals(rhs);
+        return object.Equals(lhs, rhs);
     }
 
     public static bool operator !=(ChannelEventInfo lhs, ChannelEventInfo rhs)
     {
-        return !lhs.Equals(rhs);
+        return !object.Equals(lhs, rhs);
     }
 
     public override bool Equals(object obj)
@@ -281,13 +281,36 @@ public class ChannelEventInfo : IEventData
             ((ChannelEventInfo)obj).NetworkAlarmInput.Value == NetworkAlarmInput.Value &&
             ((ChannelEventInfo)obj).MotionDetection.Value == MotionDetection.Value &&
             ((ChannelEventInfo)obj).FaceDetection.Value == FaceDetection.Value &&
-            ((ChannelEventInfo)obj).VideoAnalytics == VideoAnalytics &&
-            ((ChannelEventInfo)obj).AudioAnalytics == AudioAnalytics &&
+            SameVideoAnalytics(((ChannelEventInfo)obj).VideoAnalytics, VideoAnalytics) &&
+            SameAudioAnalytics(((ChannelEventInfo)obj).AudioAnalytics, AudioAnalytics) &&
             ((ChannelEventInfo)obj).DefocusDetection.Value == DefocusDetection.Value &&
             ((ChannelEventInfo)obj).FogDetection.Value == FogDetection.Value &&
             ((ChannelEventInfo)obj).SDFail.Value == SDFail.Value &&
             ((ChannelEventInfo)obj).SDFull.Value == SDFull.Value &&
             ((ChannelEventInfo)obj).Tracking.Value == Tracking.Value;
+    }
+
+    private static bool SameVideoAnalytics(VideoAnalyticsInfo a, VideoAnalyticsInfo b)
+    {
+        if (ReferenceEquals(a, b)) return true;
+        if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return false;
+        return a.Passing.Value == b.Passing.Value &&
+            a.Entering.Value == b.Entering.Value &&
+            a.Exiting.Value == b.Exiting.Value &&
+            a.Appearing.Value == b.Appearing.Value &&
+            a.Disappearing.Value == b.Disappearing.Value &&
+            a.Loitering.Value == b.Loitering.Value &&
+            a.Intrusion.Value == b.Intrusion.Value;
+    }
+
+    private static bool SameAudioAnalytics(AudioAnalyticsInfo a, AudioAnalyticsInfo b)
+    {
+        if (ReferenceEquals(a, b)) return true;
+        if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return false;
+        return a.Scream.Value == b.Scream.Value &&
+            a.Gunshot.Value == b.Gunshot.Value &&
+            a.Explosion.Value == b.Explosion.Value &&
+            a.GlassBreak.Value == b.GlassBreak.Value;
     }
 
     public override int GetHashCode()
