@@ -1472,9 +1472,8 @@ namespace XmlLib.FieldUtil
                     record.m_nIVEvtType = (IV_EVENT_TYPE)body.TIME_RECORD[i].IVEvtType;
                     record.m_tStart = ConvSystemTime(body.TIME_RECORD[i].TIME_START, record.m_tStart);
                     record.m_tEnd = ConvSystemTime(body.TIME_RECORD[i].TIME_END, record.m_tEnd);
-                    // Track IDs are not carried per record on input, so every parsed record gets
-                    // track 0.
-                    record.m_nTrackID = 0;
+                    // Each parsed record takes the track ID carried on its own TIME_RECORD.
+                    record.m_nTrackID = body.TIME_RECORD[i].TrackID;
 
                     search.m_lstRecData.Add(record);
                 }
@@ -1489,7 +1488,7 @@ namespace XmlLib.FieldUtil
 
             // The calendar array has one entry per element of m_aCalendar, in the same order.
             body.CALENDAR = new SearchRequestXmlCALENDAR[search.m_aCalendar.Length];
-            for (int i = 0; i < body.CAMERA_UID.Length; i++)
+            for (int i = 0; body.CAMERA_UID != null && i < body.CAMERA_UID.Length; i++)
             {
                 body.CAMERA_UID[i] = new SearchRequestXmlCAMERA_UID();
             }
@@ -1518,7 +1517,7 @@ namespace XmlLib.FieldUtil
             // One TIME_RECORD is written per record in m_lstRecData, in list order, each with its
             // own track ID.
             body.TIME_RECORD = new SearchRequestXmlTIME_RECORD[search.m_lstRecData.Count];
-            for (int i = 0; i < body.CAMERA_UID.Length; i++)
+            for (int i = 0; body.CAMERA_UID != null && i < body.CAMERA_UID.Length; i++)
             {
                 body.CAMERA_UID[i] = new SearchRequestXmlCAMERA_UID();
             }
