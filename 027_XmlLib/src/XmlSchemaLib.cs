@@ -700,7 +700,7 @@ public partial class MsgCMSLogConfirmAnnouncement {
     
     private MsgCMSLogConfirmAnnouncementParameter[] parameterField;
     
-    [System.Xml.Serialization.XmlElementAttribute(DataType="hexBinary")]
+    [System.Xml.Serialization.XmlElementAttribute()]
     public string logID {
         get {
             return this.logIDField;
@@ -755,7 +755,7 @@ public partial class MsgCMSLogConfirmAnnouncement {
         }
     }
     
-    [System.Xml.Serialization.XmlElementAttribute(DataType="hexBinary")]
+    [System.Xml.Serialization.XmlElementAttribute()]
     public string className {
         get {
             return this.classNameField;
@@ -774,7 +774,7 @@ public partial class MsgCMSLogConfirmAnnouncement {
         }
     }
     
-    [System.Xml.Serialization.XmlElementAttribute(DataType="hexBinary")]
+    [System.Xml.Serialization.XmlElementAttribute()]
     public string userID {
         get {
             return this.userIDField;
@@ -793,7 +793,7 @@ public partial class MsgCMSLogConfirmAnnouncement {
         }
     }
     
-    [System.Xml.Serialization.XmlElementAttribute(DataType="hexBinary")]
+    [System.Xml.Serialization.XmlElementAttribute()]
     public string keyword {
         get {
             return this.keywordField;
@@ -812,7 +812,7 @@ public partial class MsgCMSLogConfirmAnnouncement {
         }
     }
     
-    [System.Xml.Serialization.XmlElementAttribute(DataType="hexBinary")]
+    [System.Xml.Serialization.XmlElementAttribute()]
     public string description {
         get {
             return this.descriptionField;
