@@ -29,10 +29,11 @@ namespace SSM.Tests.XScreen
             public readonly Form Form = new Form { Width = 656, Height = 519, FormBorderStyle = FormBorderStyle.None };
             public readonly RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.XScreen Screen;
             public readonly List<MediaRequest> Opened = new List<MediaRequest>();
+            public readonly DataCenter Data = new DataCenter { SysInfo = new SystemInfo() };
 
             public Wall(int maxTiles)
             {
-                Screen = new RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.XScreen(new DataCenter { SysInfo = new SystemInfo() }) { Dock = DockStyle.Fill };
+                Screen = new RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11.XScreen(Data) { Dock = DockStyle.Fill };
                 Screen.nInitLayoutPattern = TilePatternData.MakeTilePatternData(1, 1);
                 Form.Controls.Add(Screen);
                 Form.Show();
@@ -177,6 +178,43 @@ namespace SSM.Tests.XScreen
                 }
                 // A frame for a closed tile is refused.
                 Assert.NotEqual((int)RES_CODE.SUCCESS, Hand(wall.Opened[1], Jpeg(Colors[1])));
+            }
+        }
+
+        [Fact]
+        public void AutoLayout_OpeningACameraAlreadyShown_OpensNoOtherTile()
+        {
+            using (var wall = new Wall(4))
+            {
+                wall.Screen.SetLayoutPattern(TilePatternData.MakeTilePatternData(2, 2));
+                wall.Screen.SetAutoLayoutMode(true);
+                wall.OpenCameras(3);
+                // The first tile is free again, ahead of the two still open.
+                wall.Screen.MediaClose_WithCamUID(wall.Opened[0].Uuid);
+
+                var again = new List<MediaRequest> { new MediaRequest { Uuid = wall.Opened[1].Uuid, ParentUuid = wall.Opened[1].ParentUuid, m_nStreamType = STREAM_TYPE.LIVE } };
+                Assert.Equal(0, wall.Screen.MediaOpen_FromEmptyTile(ref again));
+
+                Assert.Equal(3, wall.Opened.Count);
+                Assert.Equal(2, wall.Screen.GetMediaOpenedTilesStatus().Count);
+            }
+        }
+
+        [Fact]
+        public void SuccessfulMediaOpenResponse_LeavesTheTileOpen()
+        {
+            using (var wall = new Wall(4))
+            {
+                wall.Screen.SetLayoutPattern(TilePatternData.MakeTilePatternData(2, 2));
+                wall.OpenCameras(1);
+                MediaRequest opened = wall.Opened[0];
+                wall.Data.AddChannel(new Camera(opened.Uuid, Guid.Empty));
+
+                var response = new mediaserver.weldelor.objects.RequestObj(REQ_TYPE.MEDIA_OPEN) { m_nScreenID = opened.m_nScreenID, m_nResCode = RES_CODE.SRES_SUCCESS };
+                response.m_lstData.Add(opened);
+                wall.Screen.OnResponse(response);
+
+                Assert.Equal(opened.Uuid, Assert.Single(wall.Screen.GetMediaOpenedTilesStatus()).m_CamUuid);
             }
         }
     }
