@@ -33,6 +33,39 @@ namespace SSM.Tests.SystemService
             Assert.True(Until(() => dataCenter.GetChannel(cameraUuid).Status == ENTITY_STATUS.Nothing));
         }
 
+        [Fact]
+        public void FailBack_WithAUnitNotInTheDataCenter_StillUpdatesTheRestAndUnlocks()
+        {
+            LogIn();
+            // A fail-over completion that names a camera this DataCenter does not hold, then a known one.
+            var failBack = new EventObj(EVENT_TYPE.EVT_UPDATE, SUB_EVENT_TYPE.FAIL_OVER_COMPLETE) { m_nParam = 2 };
+            failBack.m_lstData.Add(new Camera(System.Guid.NewGuid(), recorderUuid));
+            failBack.m_lstData.Add(new Camera(cameraUuid, recorderUuid) { FailoverStatus = FAILOVER_STATUS.ACTIVATE });
+            data.OnEventEx(failBack, null);
+
+            Camera camera = (Camera)dataCenter.GetChannel(cameraUuid);
+            Assert.True(Until(() => camera.FailoverStatus == FAILOVER_STATUS.ACTIVATE));
+            // Another thread still gets into the DataCenter afterwards.
+            var lookup = System.Threading.Tasks.Task.Run(() => dataCenter.GetChannel(recorderUuid));
+            Assert.True(lookup.Wait(3000));
+        }
+
+        [Fact]
+        public void AlarmUpdate_ReachesTheClientWithTheStoredUnit()
+        {
+            LogIn();
+            // The media side reports a camera's new status in the alarm context.
+            var alarm = new EventObj(EVENT_TYPE.EVT_UPDATE, SUB_EVENT_TYPE.OBJECT) { m_nParam = 1 };
+            alarm.m_lstData.Add(new Camera(cameraUuid, recorderUuid) { Status = ENTITY_STATUS.ON });
+            media.OnEventEx(alarm, null);
+
+            Assert.True(Until(() => { lock (client.Events) return client.Events.Exists(e => e.m_nCommand == EVENT_TYPE.EVT_UPDATE); }));
+            EventObj got;
+            lock (client.Events) got = client.Events.Find(e => e.m_nCommand == EVENT_TYPE.EVT_UPDATE);
+            Assert.Same(dataCenter.GetChannel(cameraUuid), Assert.Single(got.m_lstData));
+            Assert.Equal(ENTITY_STATUS.ON, dataCenter.GetChannel(cameraUuid).Status);
+        }
+
         // SystemService takes events on its own message thread.
         static bool Until(System.Func<bool> done)
         {

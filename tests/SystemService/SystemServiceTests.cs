@@ -38,7 +38,8 @@ namespace SSM.Tests.SystemService
                 return Answer != null ? Answer(req) : 0;
             }
             public override int OnResponse(RequestObj res) { lock (Responses) Responses.Add(res); return 0; }
-            public override int OnEvent(EventObj evt) { return 0; }
+            public readonly List<EventObj> Events = new List<EventObj>();
+            public override int OnEvent(EventObj evt) { lock (Events) Events.Add(evt); return 0; }
             public override int ServiceStart() { return 0; }
             public override int ServiceStop() { return 0; }
             public RequestObj[] Got(REQ_TYPE cmd) { lock (Requests) return Requests.Where(r => r.m_nCommand == cmd).ToArray(); }
