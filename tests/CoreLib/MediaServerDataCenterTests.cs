@@ -72,5 +72,25 @@ namespace SSM.Tests.CoreLib
             Assert.Equal(USER_CAP.NONE, UserInfo.GetUserCap("nobody"));
             Assert.Equal(group, UserInfo.GetUserGroupUuid("viewer"));
         }
+
+        [Fact]
+        public void UnitsUpdateChannelGivesANewCameraItsStatus()
+        {
+            Units units = Units.inst();
+            CameraEx camera = new CameraEx(Guid.NewGuid(), Guid.NewGuid());
+            try
+            {
+                bool attributeChanged, statusChanged;
+                units.UpdateChannel(camera, out attributeChanged, out statusChanged);
+
+                Assert.True(attributeChanged);
+                Assert.Same(camera, units.GetChannel(camera.Uuid));
+                Assert.Equal(camera.ParentUuid, units.GetObjectStatus(camera.Uuid).m_ParantUuid);
+            }
+            finally
+            {
+                units.DeleteChannel(camera.Uuid);
+            }
+        }
     }
 }

@@ -78,5 +78,18 @@ namespace SSM.Tests.CoreLib
             byte[] joined = packets.Skip(2).SelectMany(p => p.Skip(14)).ToArray();
             Assert.Equal(idr.Skip(1).ToArray(), joined);
         }
+
+        [Fact]
+        public void H264SliceThatFitsOnePacketIsSentWhole()
+        {
+            byte[] slice = Slice(0x41, 500);
+            ushort seq = 7;
+
+            List<byte[]> packets = RtpH264Standard.GetH264(Media(1, 40, slice), ref seq);
+
+            // One single-NAL-unit packet, not one FU-A fragment with both start and end bits.
+            Assert.Single(packets);
+            Assert.Equal(slice, packets[0].Skip(12).ToArray());
+        }
     }
 }
