@@ -121,6 +121,22 @@ namespace SSM.Tests.FrontServers
         }
 
         [Fact]
+        public void ManagementServerDisconnectClosesTheLoggedInConsoles()
+        {
+            using (CsTestClient c = new CsTestClient(g.CsPort))
+            {
+                Assert.Equal(RES_CODE.SUCCESS, c.Login(g.DomainUuid, FrontServersFixture.DomainVersion, FrontServersFixture.User, FrontServersFixture.Password, STREAM_TYPE.CONTROL, 0));
+
+                // The event carries no data to send; the server ends its sessions instead, so the
+                // read ends well before the client's 10 s read timeout.
+                g.Cs.OnEvent(new EventObj(EVENT_TYPE.MANAGEMENT_SERVER_DISCONNECT));
+                System.Diagnostics.Stopwatch wait = System.Diagnostics.Stopwatch.StartNew();
+                Assert.ThrowsAny<System.IO.IOException>(() => { for (int i = 0; i < 50; i++) c.Read(); });
+                Assert.True(wait.ElapsedMilliseconds < 8000, "the session stayed open");
+            }
+        }
+
+        [Fact]
         public void LoggedInConsolesHeartbeatIsAnswered()
         {
             using (CsTestClient c = new CsTestClient(g.CsPort))
