@@ -1,6 +1,12 @@
 using System;
 using System.Linq;
+using mediaserver.weldelor.objects;
+using mediaserver.weldelor.units;
 using Newtonsoft.Json.Linq;
+using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
+using RENSATO.SSM.Libraries.DataStructure.Control;
+using RENSATO.SSM.MediaServer.Library.DataCenter;
 using Xunit;
 
 namespace SSM.Tests.GatewayService
@@ -145,6 +151,60 @@ namespace SSM.Tests.GatewayService
                 Assert.Contains("stop complete", log);    // recorder stopped (Lombok.stop)
                 Assert.DoesNotContain("Exception", log);
             }
+        }
+    }
+
+    /// <summary>Answers of the hub (SystemMan) joined in this process as Service1.Initialize joins it.</summary>
+    public class SystemManAnswerTests : IClassFixture<GatewayHubFixture>
+    {
+        private readonly GatewayHubFixture f;
+
+        public SystemManAnswerTests(GatewayHubFixture fixture) { f = fixture; }
+
+        [Fact]
+        public void CameraDeleteWithoutDeviceIdKeepsTheOtherCameras()
+        {
+            if (GlobalValue.RecordingServerUuid == Guid.Empty) GlobalValue.RecordingServerUuid = Guid.NewGuid();
+            if (Units.inst().GetChannel(GlobalValue.RecordingServerUuid) == null)
+                Units.inst().AddChannel(new BaseComponent(GlobalValue.RecordingServerUuid, Guid.Empty, CHANNEL_TYPE.RECORDING_SERVER));
+            Camera camera = new Camera(Guid.NewGuid(), GlobalValue.RecordingServerUuid);
+            Camera other = new Camera(Guid.NewGuid(), GlobalValue.RecordingServerUuid);
+            Units.inst().AddChannel(camera);
+            Units.inst().AddChannel(other);
+
+            RequestObj delete = new RequestObj(REQ_TYPE.DELETE_OBJECT, SUB_REQ_TYPE.CAMERA_REGIST);
+            delete.m_lstData.Add(camera);
+            f.Front.Send(delete);
+
+            Assert.Null(Units.inst().GetChannel(camera.Uuid));
+            Assert.NotNull(Units.inst().GetChannel(other.Uuid));
+            Units.inst().DeleteChannel(other.Uuid);
+        }
+
+        [Fact]
+        public void MultiPasswordWithOnePasswordIsStoredAndAnswered()
+        {
+            BaseComponent recorder = new BaseComponent(Guid.NewGuid(), Guid.Empty, CHANNEL_TYPE.RECORDING_SERVER);
+            Units.inst().AddChannel(recorder);
+            MultiPasswordInfo passwords = new MultiPasswordInfo();
+            passwords.Uuid = recorder.Uuid;
+            passwords.AdditionalPasswordList.Add("router1234");
+
+            // The device layer's answer to a one-password change, as it comes back to the hub.
+            RequestObj answer = new RequestObj(REQ_TYPE.SET_MULTI_PASSWORD);
+            answer.m_nSeqID = CommUtil.GetNextSeqID();
+            answer.m_nResCode = RES_CODE.S_OK;
+            answer.m_lstData.Add(passwords);
+            answer.PushRequestor(MAN_TYPE.RTSPSERVER_MAN);
+            f.Sys.OnResponse(answer);
+
+            RequestObj received = null;
+            DateTime until = DateTime.UtcNow.AddSeconds(10);
+            while (received == null && DateTime.UtcNow < until)
+                if (f.Front.Answers.TryTake(out RequestObj next, 100) && next.m_nSeqID == answer.m_nSeqID) received = next;
+            Assert.NotNull(received);
+            Assert.Equal("router1234", ((BaseComponent)Units.inst().GetChannel(recorder.Uuid)).NetInfo.m_arrAdditionalPassword[0]);
+            Units.inst().DeleteChannel(recorder.Uuid);
         }
     }
 }
