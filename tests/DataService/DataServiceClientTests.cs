@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -12,6 +13,7 @@ using Microsoft.Win32;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
+using Services.DataService;
 using SSMClient;
 using Xunit;
 using MediaObj = mediaserver.weldelor.objects.MEDIA;
@@ -73,6 +75,13 @@ namespace SSM.Tests.DataServiceTests
                 ordering = fixture.Domain.Client.SiteOrdering(new Guid(Site2));
             }
             Assert.Equal(new[] { Recorder1 + ":3" }, ordering);
+        }
+
+        [Fact]
+        public void HeartBeat_FailsWhileTheServerIsDown()
+        {
+            Assert.Equal((int)RES_CODE.NO_ERROR, fixture.Domain.Client.HeartBeat(fixture.Ports[1]));
+            Assert.Equal((int)RES_CODE.COMMUNICATION_NOT_OPEN, fixture.Domain.Client.HeartBeat(StandIn.FreePorts(1)[0]));
         }
 
         /// <summary>Stand-in and client, logged in once for the tests of the class.</summary>
@@ -237,6 +246,13 @@ namespace SSM.Tests.DataServiceTests
         }
 
         public string LoginResult() { return loginResult?.ToString(); }
+
+        /// <summary>The data service's heartbeat to a System Manager HTTPS port on this machine.</summary>
+        public int HeartBeat(int sslPort)
+        {
+            DataService dataService = (DataService)typeof(ClientManager).GetField("dataService", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(clientManager);
+            return dataService.HeartBeat("127.0.0.1", (ushort)sslPort);
+        }
 
         public bool WaitForEvent(EVENT_TYPE type, int milliseconds)
         {
