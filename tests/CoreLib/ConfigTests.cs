@@ -1,5 +1,6 @@
 using System.IO;
 using RENSATO.SSM.Libraries.DataStructure;
+using RENSATO.SSM.Libraries.DataStructure.Channels;
 using Xunit;
 
 namespace SSM.Tests.CoreLib
@@ -68,6 +69,26 @@ namespace SSM.Tests.CoreLib
                 Assert.Equal(7, INI_VALUE.MAX_BUFFERING_COUNT);
                 Assert.True(INI_VALUE.USE_WAN_FIRST);
             });
+        }
+
+        [Fact]
+        public void LayoutSavedInTheXmlSettingsIsFoundWithItsCameras()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ssm-layout-" + System.Guid.NewGuid() + ".xml");
+            try
+            {
+                XMLManager xml = new XMLManager(path);
+                Layout layout = new Layout { Uuid = System.Guid.NewGuid(), m_nScreenMode = SCREEN_MODE.MAP };
+                layout.m_lstCamGUID[0] = System.Guid.NewGuid();
+                Assert.Equal(0, xml.InsertLayout(layout));
+
+                Layout back = xml.SelectLayout(layout.Uuid);
+
+                Assert.NotNull(back);
+                Assert.Equal(layout.m_lstCamGUID[0], back.m_lstCamGUID[0]);
+                Assert.Equal(System.Guid.Empty, back.m_lstCamGUID[1]);
+            }
+            finally { File.Delete(path); }
         }
     }
 }
