@@ -196,6 +196,14 @@ namespace SSM.Tests.SunapiServer
         }
 
         [Fact]
+        public void AppConfigP2PControlWithoutChangeIsAnsweredOk()
+        {
+            // The setting as it stands (a change would restart the service).
+            string enable = Admin("appconfig.cgi?msubmenu=p2p&action=view").Body.StartsWith("P2PEnable=y") ? "y" : "n";
+            Assert.Equal(200, Admin("appconfig.cgi?msubmenu=p2p&action=control&enable=" + enable).Status);
+        }
+
+        [Fact]
         public void DigestAnswerIsCheckedAndUnknownPathIsNotFound()
         {
             const string path = Cgi + "system.cgi?msubmenu=deviceinfo&action=view";
