@@ -72,6 +72,22 @@ namespace SSM.Tests.CoreLib
         }
 
         [Fact]
+        public void ACameraDeletedBeforeItsRecorderArrivesStaysDeleted()
+        {
+            DataCenter dc = new DataCenter();
+            Domain domain = new Domain(Guid.NewGuid(), Guid.Empty);
+            Recorder recorder = new Recorder(Guid.NewGuid(), domain.Uuid, RECORDER_TYPE.NVR);
+            Camera camera = new Camera(Guid.NewGuid(), recorder.Uuid);
+            dc.AddChannel(domain);
+            dc.AddChannel(camera);
+            dc.DeleteChannel(camera.Uuid);
+            dc.AddChannel(recorder);
+
+            Assert.Null(dc.GetChannel(camera.Uuid));
+            Assert.DoesNotContain(camera, dc.GetChannelWithSubChannels(recorder.Uuid));
+        }
+
+        [Fact]
         public void UserPermissionComesFromTheUsersGroup()
         {
             Domain domain; Recorder recorder; Camera camera;
