@@ -62,7 +62,6 @@ namespace RENSATO.SSM.Libraries.DataStructure
         CH_CAM_PTZ = CAMERA,
         CHANNEL_PTZ = CAMERA,
         VIDEO_PTZ = CAMERA,
-        e_CHNL_PTZ = CAMERA,
         MEDIAGATEWAY = MEDIA_GATEWAY,
         CHTYPE_MEDIA_GATEWAY = MEDIA_GATEWAY,
         CHANNEL_TYPE_MEDIA_SERVER = MEDIA_GATEWAY,
@@ -83,5 +82,6 @@ namespace RENSATO.SSM.Libraries.DataStructure
         ALARMOUT = RELAY,
         CHANNEL_TYPE_ALARM_OUT = RELAY,
         CHANNEL_TYPE_POS_IN = POS,
+        e_CHNL_PTZ = POS,
     }
 }
