@@ -131,6 +131,107 @@ namespace SSM.Tests.FrontServers
             camera.Stop();
         }
 
+        [Fact]
+        public void DescribeReplyWhoseSdpArrivesAfterItsHeadersStillGivesTheMulticastGroup()
+        {
+            TcpListener camera = new TcpListener(IPAddress.Loopback, g.RecorderRtspPort);
+            camera.Start();
+            Thread cam = new Thread(() =>
+            {
+                using (TcpClient c = camera.AcceptTcpClient())
+                {
+                    NetworkStream s = c.GetStream();
+                    for (int i = 0; i < 4; i++)
+                    {
+                        string req;
+                        try { req = ReadRequest(s); }
+                        catch (IOException) { return; }   // the client went away
+                        string reply = "RTSP/1.0 200 OK\r\nCSeq: " + req.Substring(req.IndexOf("CSeq: ") + 6).Split('\r')[0] + "\r\n";
+                        string sdp = "v=0\r\nc=IN IP4 239.1.2.4/16\r\nm=video 6002 RTP/AVP 98\r\na=control:rtsp://127.0.0.1/multicast/trackID=v\r\n";
+                        if (req.StartsWith("DESCRIBE"))
+                            reply += "Content-Type: application/sdp\r\nContent-Length: " + sdp.Length + "\r\n\r\n";
+                        else
+                            reply += (req.StartsWith("SETUP") ? "Session: 4712;timeout=60\r\n" : "") + "\r\n";
+                        byte[] b = Encoding.ASCII.GetBytes(reply);
+                        s.Write(b, 0, b.Length);
+                        if (req.StartsWith("DESCRIBE"))
+                        {
+                            // the body comes in a later TCP read than the headers
+                            Thread.Sleep(300);
+                            b = Encoding.ASCII.GetBytes(sdp);
+                            s.Write(b, 0, b.Length);
+                        }
+                    }
+                    Thread.Sleep(500);
+                }
+            });
+            cam.IsBackground = true;
+            cam.Start();
+
+            FrontInput front = new FrontInput();
+            g.Hub.AcceptInput(front);
+            RtspClientMan man = (RtspClientMan)typeof(SystemMan).GetField("_rtspClientMan", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.Hub);
+            RequestObj open = new RequestObj(REQ_TYPE.MEDIA_OPEN);
+            open.m_nSeqID = CommUtil.GetNextSeqID();
+            open.funcOnResponse = res => 0;
+            open.m_lstData.Add(new MediaReq { Uuid = g.CameraUuid, m_nProfile = 3, m_nPtclType = MEDIA_PROTOCOL_TYPE.RTSP });
+            man.Request(ref open);
+
+            EventObj evt = null;
+            DateTime until = DateTime.UtcNow.AddSeconds(10);
+            while (evt == null && DateTime.UtcNow < until)
+                if (front.Events.TryTake(out EventObj e, 100) && e.m_nCommand == EVENT_TYPE.EVT_ADD_VIDEO_MULTICAST) evt = e;
+            g.Hub.DeleteInputSink(MAN_TYPE.RTSPSERVER_MAN);
+            camera.Stop();
+            Assert.NotNull(evt);
+            MulticastInfo info = (MulticastInfo)evt.m_lstData[0];
+            Assert.Equal("239.1.2.4", info.m_strMulticastIP);
+            Assert.Equal(6002, info.m_nMulticastPort);
+        }
+
+        [Fact]
+        public void RefusedAccountEndsTheRequestsAfterTheSecondChallenge()
+        {
+            TcpListener camera = new TcpListener(IPAddress.Loopback, g.RecorderRtspPort);
+            camera.Start();
+            int asked = 0;
+            Thread cam = new Thread(() =>
+            {
+                using (TcpClient c = camera.AcceptTcpClient())
+                {
+                    NetworkStream s = c.GetStream();
+                    c.ReceiveTimeout = 2000;
+                    try
+                    {
+                        // every request, with or without the account, is refused
+                        for (; asked < 50; asked++)
+                        {
+                            string req = ReadRequest(s);
+                            string reply = "RTSP/1.0 401 Unauthorized\r\nCSeq: " + req.Substring(req.IndexOf("CSeq: ") + 6).Split('\r')[0]
+                                + "\r\nWWW-Authenticate: Digest realm=\"cam\", nonce=\"n0nce\"\r\n\r\n";
+                            byte[] b = Encoding.ASCII.GetBytes(reply);
+                            s.Write(b, 0, b.Length);
+                        }
+                    }
+                    catch (IOException) { }
+                }
+            });
+            cam.IsBackground = true;
+            cam.Start();
+
+            RtspClientMan man = (RtspClientMan)typeof(SystemMan).GetField("_rtspClientMan", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.Hub);
+            RequestObj open = new RequestObj(REQ_TYPE.MEDIA_OPEN);
+            open.m_nSeqID = CommUtil.GetNextSeqID();
+            open.funcOnResponse = res => 0;
+            open.m_lstData.Add(new MediaReq { Uuid = g.CameraUuid, m_nProfile = 4, m_nPtclType = MEDIA_PROTOCOL_TYPE.RTSP });
+            man.Request(ref open);
+
+            Assert.True(cam.Join(15000), "the camera was still asked");
+            camera.Stop();
+            // OPTIONS without the account, then once with it
+            Assert.Equal(2, asked);
+        }
+
         private static string ReadRequest(Stream s)
         {
             StringBuilder sb = new StringBuilder();
