@@ -58,6 +58,38 @@ namespace SSM.Tests.DataManAdam
             }
         }
 
+        [Fact]
+        public void AlarmBeforeTheHostListensToEventsKeepsThePollingGoing()
+        {
+            var events = new BlockingCollection<DeviceEventArgs>();
+            var responses = new BlockingCollection<DeviceEventArgs>();
+            DataManager.DeviceEventSink onEvent = (id, e) => { if (id == 8) events.Add(e); };
+            DataManager.DeviceEventSink onResponse = (id, e) => { if (id == 8) responses.Add(e); };
+            // The host listens to responses only; alarm events come before it listens to them.
+            DataManager.Response += onResponse;
+            using (var module = new AdamStandInDevice("127.0.0.1", 5021, 0x6060, "pw", "io-room-2", 6))
+            {
+                try
+                {
+                    module.SetCoil(2, true);
+                    DataManager.DM.Connect(8, "ADAM-6060", "127.0.0.1", 5021, "admin", "pw", 0);
+                    Assert.Equal(ADAM_RES_CODE.NOERR, Next(responses, ADAM_COMMAND.DEVICE_CONNECT).Data);
+                    DataManager.DM.GetAdamDevice(8);
+                    Next(responses, ADAM_COMMAND.OBJECT_LIST);
+                    System.Threading.Thread.Sleep(600);
+
+                    DataManager.Event += onEvent;
+                    Assert.Equal(2, Next(events, ADAM_COMMAND.ALARM_TRIGGER).Data);
+                }
+                finally
+                {
+                    DataManager.DM.Disconnect(8);
+                    DataManager.Event -= onEvent;
+                    DataManager.Response -= onResponse;
+                }
+            }
+        }
+
         static DeviceEventArgs Next(BlockingCollection<DeviceEventArgs> queue, ADAM_COMMAND command)
         {
             DeviceEventArgs e;
