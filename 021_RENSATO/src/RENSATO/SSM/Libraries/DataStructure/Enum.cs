@@ -220,7 +220,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 		/// 
 		/// Rule상세 설정 : 인식 타입 중 정확도 사용 제외
 		/// 
-		/// [LightningV: Agent] issue #208158 : ANPR 제품명 Video Analytics -> AI Analytics로 변경
+		/// [LightningV: Agent] ANPR 제품명 Video Analytics -> AI Analytics로 변경
 		/// </summary>
 		EVENT_LICENSE_PLATE				= 0x0000000000002000,
 		

@@ -8,6 +8,6 @@ namespace RENSATO.SSM.Libraries.DataStructure
         NONE = 0x00,
         SSM = 0x01,
         LDAP = 0x02,
-        APPROVAL = 0x03,  // 2017-March-28, "REF.ISSUE NO.20419"
+        APPROVAL = 0x03,  // 2017-March-28
     }
 }
