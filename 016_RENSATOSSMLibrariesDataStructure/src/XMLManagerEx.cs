@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Diagnostics;
-using System.Security;
 using System.Text;
 
 namespace RENSATO.SSM.Libraries.DataStructure
