@@ -49,8 +49,7 @@ namespace DataManLibAdam
         {
             // Raises only when a host handler is attached, on the device thread or timer thread
             // that raised it.
-            DeviceEventSink handler = Response;
-            if (handler != null) handler(serverGroupID, e);
+            Response?.Invoke(serverGroupID, e);
         }
 
         /// <summary>
@@ -60,8 +59,7 @@ namespace DataManLibAdam
         private static void dm_Event(int serverGroupID, DataManAdam.EventArgs.DeviceEventArgs e)
         {
             // Like Response, raises only when a host handler is attached.
-            DeviceEventSink handler = Event;
-            if (handler != null) handler(serverGroupID, e);
+            Event?.Invoke(serverGroupID, e);
         }
     }
 }
