@@ -701,7 +701,7 @@ namespace DllRtspClientMan
                 packet.Buffer[packet.RecvLength - 2].Equals((byte)'\r') &&
                 packet.Buffer[packet.RecvLength - 1].Equals((byte)'\n'))
             {
-                string text = System.Text.ASCIIEncoding.ASCII.GetString(packet.Buffer, 0, (int)packet.RecvLength);
+                string text = System.Text.ASCIIEncoding.ASCII.GetString(packet.Buffer, 0, packet.RecvLength);
                 int headerEnd = text.IndexOf("\r\n\r\n");
                 if (headerEnd >= 0)
                 {
@@ -711,7 +711,7 @@ namespace DllRtspClientMan
                         int lineEnd = text.IndexOf("\r\n", lenPos);
                         int contentLength;
                         if (Int32.TryParse(text.Substring(lenPos + 15, lineEnd - lenPos - 15).Trim(), out contentLength)
-                            && (int)packet.RecvLength < headerEnd + 4 + contentLength)
+                            && packet.RecvLength < headerEnd + 4 + contentLength)
                             return false;
                     }
                 }
