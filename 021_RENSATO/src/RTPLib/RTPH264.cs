@@ -170,9 +170,9 @@ namespace RTPLib {
 
             lock (RTPH264.s_seqLock) {
                 ushort seq;
-                RTPH264.s_seqNums.TryGetValue((uint)rtpHeader.nSyncSrcID, out seq);
+                RTPH264.s_seqNums.TryGetValue(rtpHeader.nSyncSrcID, out seq);
                 seq++;
-                RTPH264.s_seqNums[(uint)rtpHeader.nSyncSrcID] = seq;
+                RTPH264.s_seqNums[rtpHeader.nSyncSrcID] = seq;
                 rtpHeader.nSeqNumber = seq;
             }
 
