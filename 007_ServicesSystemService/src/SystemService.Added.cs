@@ -53,7 +53,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
     public static class DataCenterCapacity
     {
         /// <summary>
-        /// DataCenter.CheckSystemCapacityInfo as SystemService.8 calls it: 0 when nCount items of
+        /// DataCenter.CheckSystemCapacityInfo as SystemService.Requests calls it: 0 when nCount items of
         /// the kind fit the system (a playback group fits at most one screen's tiles,
         /// DEF_VALUE.MAX_SCREEN_TILE_NUM), 1 when they exceed it.
         /// </summary>

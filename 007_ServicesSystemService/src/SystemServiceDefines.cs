@@ -5,7 +5,7 @@ using System;
 
 namespace RENSATO.SSM.Libraries.DataStructure
 {
-    /// <summary>Return codes of the request/response routing (SystemService.2): 0 is success, every error is negative.</summary>
+    /// <summary>Return codes of the request/response routing (SystemService.Routing): 0 is success, every error is negative.</summary>
     public static class RCRDEF
     {
         public const int NO_ERROR = 0;
@@ -14,7 +14,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public const int NOT_EXIST_REQUESTER_IN_MANLIST = -3;
     }
 
-    /// <summary>Return codes of the control handlers (SystemService.4).</summary>
+    /// <summary>Return codes of the control handlers (SystemService.Session).</summary>
     public static class RESULT
     {
         public const int RES_SUCCESS = 0;
@@ -22,14 +22,14 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public const int RES_CANT_FIND = -2;
     }
 
-    /// <summary>Return codes of Evt_DeleteObject (SystemService.10).</summary>
+    /// <summary>Return codes of Evt_DeleteObject (SystemService.DeleteObject).</summary>
     public static class RESULT_CODE
     {
         public const int SUCCESS = 0;
         public const int NOT_FOUND = -1;
     }
 
-    /// <summary>Return codes of the inputs (SystemService.12) and of Evt_UpdateObject.</summary>
+    /// <summary>Return codes of the inputs (SystemService.Inputs) and of Evt_UpdateObject.</summary>
     public static class ERROR_CODE
     {
         public const int NONE = 0;
@@ -37,7 +37,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public const int SYS__INVALID_OBJECT_UUID = -1;
     }
 
-    /// <summary>Results of Evt_AddObject (SystemService.9), cast to int by the caller.</summary>
+    /// <summary>Results of Evt_AddObject (SystemService.AddObject), cast to int by the caller.</summary>
     public enum COMMON_ERROR_CODE
     {
         SUCCESS = 0,
@@ -80,7 +80,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         STREAM_AUDIO = ENTITY_CAPABILITY.LISTEN,
     }
 
-    /// <summary>Unit capability bits other pieces name (SystemService.4, .7).</summary>
+    /// <summary>Unit capability bits other pieces name (SystemService.Session, SystemService.MappingAndControl).</summary>
     public static class ENTITY_CAP
     {
         public const ENTITY_CAPABILITY ENTITY_CAP_VIDEO = ENTITY_CAPABILITY.LIVE;
@@ -97,13 +97,13 @@ namespace RENSATO.SSM.Libraries.DataStructure
         AlarmOutCloseCmd = 1,
     }
 
-    /// <summary>Capacity kinds DataCenter.CheckSystemCapacityInfo checks (SystemService.8).</summary>
+    /// <summary>Capacity kinds DataCenter.CheckSystemCapacityInfo checks (SystemService.Requests).</summary>
     public enum DATA_CENTER_CAPACITY_TYPE
     {
         PLAYBACK = 0,
     }
 
-    /// <summary>Event-table commands (SystemService.8 Req_EventTable/Res_EventTable), carried in m_nCommand.</summary>
+    /// <summary>Event-table commands (SystemService.Requests Req_EventTable/Res_EventTable), carried in m_nCommand.</summary>
     public static class CMD_TYPE
     {
         public const REQ_TYPE CMD_RENSATO_SET = REQ_TYPE.REQ_EVENTTABLE_ADD;
@@ -111,7 +111,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         public const REQ_TYPE CMD_RES_GET = REQ_TYPE.REQ_EVENTTABLE_INFO;
     }
 
-    /// <summary>Names of the client event words that SystemService.12 and SystemService.cs cast to EVENT_TYPE/SUB_EVENT_TYPE.</summary>
+    /// <summary>Names of the client event words that SystemService.Inputs and SystemService.cs cast to EVENT_TYPE/SUB_EVENT_TYPE.</summary>
     public static class CStdDefine
     {
         public enum EVENT_TYPE
@@ -142,7 +142,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         public STREAM_TYPE m_lStreamTtype;
     }
 
-    /// <summary>Playback open/close of a channel group; Uuid is a channel of the group (SystemService.8 Req_GetObject).</summary>
+    /// <summary>Playback open/close of a channel group; Uuid is a channel of the group (SystemService.Requests Req_GetObject).</summary>
     public class PlayGroupCtrl : BaseCommand
     {
     }

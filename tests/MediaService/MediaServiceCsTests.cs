@@ -89,7 +89,7 @@ namespace SSM.Tests.MediaService
                 rig.Gateway.Next();
                 Assert.Equal((ushort)REQ_TYPE.GET_OBJECT, rig.Gateway.Next().Header.nCommand);
 
-                // As 007 sends it (SystemService.7.cs Req_PtzControl -> RequestEx(MEDIAGW)).
+                // As 007 sends it (SystemService.MappingAndControl.cs Req_PtzControl -> RequestEx(MEDIAGW)).
                 PtzCtrl ptz = new PtzCtrl();
                 ptz.Uuid = rig.Camera.Uuid;
                 ptz.ParentUuid = rig.Mg.Uuid;
