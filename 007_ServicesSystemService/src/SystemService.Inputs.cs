@@ -112,7 +112,7 @@ namespace Services.SystemService
         {
             (m_BaseMan as SystemService).PushMessage(ResObj);
 
-            return (int)ERROR_CODE.ERR_SUCCESS;
+            return ERROR_CODE.ERR_SUCCESS;
         }
 
         public override int OnEvent(EventObj EvtObj)
@@ -124,7 +124,7 @@ namespace Services.SystemService
                 (EvtObj.m_nCommand == (EVENT_TYPE)DataStructure.CStdDefine.EVENT_TYPE.EVT_LOGIN && (int)EvtObj.m_nSubCommand != (int)DataStructure.CStdDefine.EVENT_TYPE.SUB_EVT_LOGIN_MAIN_SERVER_CHANGED))
             {
                 (m_BaseMan as SystemService).PushMessage(EvtObj);
-                return (int)ERROR_CODE.ERR_SUCCESS;
+                return ERROR_CODE.ERR_SUCCESS;
             }
             // 이벤트 전달
 

@@ -322,8 +322,7 @@ namespace Services.SystemService
 
         public override int OnMedia(MediaObj MedObj)
         {
-            int nRet = mediaProvider.OnMedia(MedObj);
-            return nRet;
+            return mediaProvider.OnMedia(MedObj);
         }
         #region Send Request
         /// <summary>
@@ -365,7 +364,7 @@ namespace Services.SystemService
         public override int OnResponseEx(RequestObj ResObj)
         {
             int nRet = RCRDEF.GENERAL_ERROR;
-            MAN_TYPE nManType = (MAN_TYPE)MAN_TYPE.NONMAN;
+            MAN_TYPE nManType = MAN_TYPE.NONMAN;
 
             IManager.IManInputSink input = null;
 
