@@ -252,7 +252,7 @@ namespace Services.SystemService
 						{
 							strPtzCmd = strPtzCmd.Insert(strPtzCmd.Length, string.Format("DayNight(Mode:{0}), ", ((ImageCamera)cmdInfo).m_ImageCameraDayNight.m_nDayNightMode));
 						}
-						else if ((int)((ImageCamera)cmdInfo).m_ImageCameraExposure.m_nParameter == 0x200)
+						else if (((ImageCamera)cmdInfo).m_ImageCameraExposure.m_nParameter == IMAGE_CAMERA_EXPOSURE_PARAM.PIRISPOSITION)
 						{
 							strPtzCmd = strPtzCmd.Insert(strPtzCmd.Length, string.Format("P-Iris(Value:{0}), ", ((ImageCamera)cmdInfo).m_ImageCameraExposure.m_nPIRISPosition));
 						}
