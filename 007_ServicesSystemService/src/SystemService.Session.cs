@@ -426,7 +426,7 @@ namespace Services.SystemService
             ((Camera)_channel).m_AudioOutInfo = ((Camera)_temp).m_AudioOutInfo;
             _channel.Disable = _temp.Disable;
 
-            // IEB#17929 상용/순찰 감시화면인 경우, CCTV 카메라 장치 연결가능 정보 온라인 시 초기화
+            // 상용/순찰 감시화면인 경우, CCTV 카메라 장치 연결가능 정보 온라인 시 초기화
             if (
                  (_oldStatus & ENTITY_STATUS.ENTITY_STATUS_STATUS_SHIFT) != (((Camera)_temp).Status & ENTITY_STATUS.ENTITY_STATUS_STATUS_SHIFT) &&
                  (((Camera)_temp).Status & ENTITY_STATUS.ENTITY_STATUS_STATUS_SHIFT) == ENTITY_STATUS.ENTITY_STATUS_STATUS_ONLINE
@@ -522,7 +522,7 @@ namespace Services.SystemService
       {
         mediaProvider.ChangeMediaStatus(listCamera, EVENT_TYPE.STOP);
 
-        // IEB#18074 : 미연결 장치(실시간 or 재생) 전환 후 장치 연결시 커서 점유권한 체크
+        // 미연결 장치(실시간 or 재생) 전환 후 장치 연결시 커서 점유권한 체크
         if (ResObj.m_lstData.Count > 0 && ResObj.m_lstData[0] is Recorder)
         {
           var _recorderInfo = (Recorder)ResObj.m_lstData[0];
