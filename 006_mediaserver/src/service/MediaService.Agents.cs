@@ -173,7 +173,6 @@ namespace mediaserver.service
         /// <param name="is_notify_event"> 이벤트 알림 여부 </param>
         public int removeAgent(uint agent_id, Boolean is_notify_event)
         {
-            Boolean trueValue = true;
             MediaAgent agent = findByAgentID(agent_id);
 
             // The agent leaves both indexes before it is closed, so lookups during the close no
@@ -187,7 +186,7 @@ namespace mediaserver.service
             }
             else if (agent.m_bMediaOpened)
             {
-                if (is_notify_event == trueValue)
+                if (is_notify_event)
                 {
                     agent.evtMediaEvent(EVENT_TYPE.MEDIA_CLOSED);
                 }
@@ -1192,10 +1191,9 @@ namespace mediaserver.service
 
         private MediaAgent findByAgentID(uint agent_id)
         {
-            Boolean trueValue = true;
             // Check then read is two steps; a concurrent removal between them makes the indexer
             // throw.
-            return (this.agentsByID.ContainsKey(agent_id) == trueValue) ? this.agentsByID[agent_id] : null;
+            return this.agentsByID.ContainsKey(agent_id) ? this.agentsByID[agent_id] : null;
         }
 
         private MediaAgent findByTokenID(uint token_id)
@@ -1212,7 +1210,6 @@ namespace mediaserver.service
 
         private List<MediaAgent> findByCameraID(Guid camera_id)
         {
-            Boolean trueValue = true;
             // Only cameras with an index entry give a list, possibly empty; unknown cameras give
             // null.
             if (!this.agentIDsByCamera.ContainsKey(camera_id))
@@ -1226,7 +1223,7 @@ namespace mediaserver.service
             // break this enumeration.
             foreach (uint agent_id in this.agentIDsByCamera[camera_id])
             {
-                if (this.agentsByID.ContainsKey(agent_id) == trueValue)
+                if (this.agentsByID.ContainsKey(agent_id))
                 {
                     agents.Add(this.agentsByID[agent_id]);
                 }
@@ -1268,9 +1265,8 @@ namespace mediaserver.service
 
         private void insert(MediaAgent agent)
         {
-            Boolean trueValue = true;
             // An ID already present is ignored, so the first agent under an ID wins.
-            if (this.agentsByID.ContainsKey(agent.agentID) != trueValue)
+            if (!this.agentsByID.ContainsKey(agent.agentID))
             {
                 this.agentsByID.TryAdd(agent.agentID, agent);
 
