@@ -264,12 +264,7 @@ namespace mediaserver.service
                         MediaToken token = agent.findByMediaID(talkCtrl.m_lstEntry[0].m_nMediaID);
                         if (null != token)
                         {
-                            int n_talk_on;
-                            if (talkCtrl.m_nControl == MEDIA_CONTROL.START_TALK)
-                                n_talk_on = 1;
-                            else
-                                n_talk_on = 0;
-                            token.isTalk = (n_talk_on == 1 ? true : false);
+                            token.isTalk = talkCtrl.m_nControl == MEDIA_CONTROL.START_TALK;
                         }
                         else if (agent.channelID == talkCtrl.m_lstEntry[0].m_Uuid)
                         {
@@ -354,8 +349,7 @@ namespace mediaserver.service
                     }
                     else
                     {
-                        Object[] values = new Object[] { talkCtrl.Uuid };
-                        this.log.debugf("[ERROR] MediaProvider.ChangeTalkStatus : camChannel(UUID={0}) == null", values);
+                        this.log.debugf("[ERROR] MediaProvider.ChangeTalkStatus : camChannel(UUID={0}) == null", talkCtrl.Uuid);
                     }
                 }
             }
@@ -551,8 +545,7 @@ namespace mediaserver.service
 
                     if (sess.SessionCount() == 0)
                     {
-                        Object[] values = new Object[] { req.m_nSessID, sess.CameraUID, sess.VideoUID, sess.MediaID };
-                        this.log.debugf("LOG_OUT_SESSION RtpMediaSession Close() SessID({0}), CamUID({1}) VideoUID({2}), MediaID({3})", values);
+                        this.log.debugf("LOG_OUT_SESSION RtpMediaSession Close() SessID({0}), CamUID({1}) VideoUID({2}), MediaID({3})", req.m_nSessID, sess.CameraUID, sess.VideoUID, sess.MediaID);
 
                         // Frees the multicast address so isValidIP can hand it out again.
                         removeIP(sess.m_strMulticastIP);
@@ -633,8 +626,7 @@ namespace mediaserver.service
 
                 if (mediaReq.m_nPtclType == MEDIA_PROTOCOL_TYPE.RTP_UDP_MULTICAST)
                 {
-                    Object[] values = new Object[] { res.m_nCommand, mediaReq.Uuid.ToString(), mediaReq.m_nProfile, mediaReq.m_nAgentMID, mediaReq.m_nMediaID, mediaReq.m_strMulticastIP, mediaReq.m_nMulticastPort };
-                    this.log.debugf("[RES2] CMD({0}) Multicast, CamUID({1}), VideoUID({2}), AgentMID({3}), MediaID({4}), MulticastIP({5}), Port({6})", values);
+                    this.log.debugf("[RES2] CMD({0}) Multicast, CamUID({1}), VideoUID({2}), AgentMID({3}), MediaID({4}), MulticastIP({5}), Port({6})", res.m_nCommand, mediaReq.Uuid.ToString(), mediaReq.m_nProfile, mediaReq.m_nAgentMID, mediaReq.m_nMediaID, mediaReq.m_strMulticastIP, mediaReq.m_nMulticastPort);
 
                     // Session key is camera UUID and profile, e.g. "<uuid>_2" for profile 2, the
                     // same key the session map uses.
