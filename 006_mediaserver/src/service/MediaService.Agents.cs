@@ -71,7 +71,7 @@ namespace mediaserver.service
                     WaitHandle waitHandle = new System.Threading.AutoResetEvent(false);
                     _timer.Dispose(waitHandle);
                     waitHandle.WaitOne();
-                    ((IDisposable)waitHandle).Dispose();
+                    waitHandle.Dispose();
                     waitHandle = null;
 
 
@@ -608,7 +608,7 @@ namespace mediaserver.service
             }
             agent.resMediaOpen(res);
             Guid id = mediaReq.Uuid;
-            Unit camUnit = (Unit)((DataCenter)Units.inst()).GetChannel(id);
+            Unit camUnit = ((DataCenter)Units.inst()).GetChannel(id);
             if (null != camUnit)
             {
                 res.m_lstData.Add(camUnit);
@@ -856,7 +856,7 @@ namespace mediaserver.service
 
             // The media ID is matched against tokens, not agent IDs, unlike resMediaControl which
             // treats it as an agent ID.
-            agent = findByTokenID((uint)mediaCtrl.m_nMediaID);
+            agent = findByTokenID(mediaCtrl.m_nMediaID);
             if (agent == null)
             {
                 return -1;
@@ -877,7 +877,7 @@ namespace mediaserver.service
 
             MediaAgent agent;
             Control.MediaCtrl talkCtrl = (Control.MediaCtrl)res.m_lstData[0];
-            agent = findByAgentID((uint)talkCtrl.m_nMediaID);
+            agent = findByAgentID(talkCtrl.m_nMediaID);
             if (null == agent)
             {
                 return -1;
