@@ -32,9 +32,9 @@ namespace DllSmClientMan
         private RegisteredWaitHandle m_MessageQueueStop;
         private EventObj m_LastSentEvent;
 
-        /// <summary>Events the hub sends to the System Manager (SystemMan.7 device connect/disconnect,
-        /// SystemMan.10 port/SNMP info, daily counts, audio detect, defocus, audio analytics,
-        /// SystemMan.12 changed objects).</summary>
+        /// <summary>Events the hub sends to the System Manager (SystemMan.DeviceObjects device connect/disconnect,
+        /// SystemMan.Camera port/SNMP info, daily counts, audio detect, defocus, audio analytics,
+        /// SystemMan.Failover changed objects).</summary>
         private static readonly HashSet<EVENT_TYPE> s_SmEvents = new HashSet<EVENT_TYPE>
         {
             EVENT_TYPE.EVT_DEV_CONNECT, EVENT_TYPE.EVT_DEV_DISCONNECT, EVENT_TYPE.EVT_PORT_INFO,
@@ -147,7 +147,7 @@ namespace DllSmClientMan
             }
         }
 
-        /// <summary>Hands changed units to the hub (SystemMan.8 Req_UpdateObject).</summary>
+        /// <summary>Hands changed units to the hub (SystemMan.UpdateObject Req_UpdateObject).</summary>
         private void UpdateObject(SUB_REQ_TYPE nSubCommand, List<BaseObject> objects)
         {
             if (objects.Count == 0) return;

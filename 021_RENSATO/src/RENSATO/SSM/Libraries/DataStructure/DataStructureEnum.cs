@@ -586,7 +586,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         RQ_ALARM_OUT_CTRL = ALARM_OUT_CONTROL, // 014 SystemMan.Response: RQ_* = the command the request that comes back carries
         RQ_ANALYTICS_OPERATION = 60314,
         RQ_CAMERA_CONNECT = 60315,
-        RQ_DDNS_REGISTER = REQ_DDN_REGISTER_UPDATE, // the DDNS register SystemMan.8 sends with a DdnsRegister; its result becomes the DDNS_TEST event
+        RQ_DDNS_REGISTER = REQ_DDN_REGISTER_UPDATE, // the DDNS register SystemMan.UpdateObject sends with a DdnsRegister; its result becomes the DDNS_TEST event
         RQ_DEV_CONNECT = DEVICE_CONNECT,
         RQ_DEV_DISCONNECT = DEVICE_DISCONNECT,
         RQ_DEV_RECORD_RESTART = 60319,

@@ -1005,7 +1005,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
         MAN_PROTOCOL_ID = DEVICE_MAN,
         MAN_PTZ_CONTROL = DEVICE_MAN,
         MAN_RECORDSET = DB_MODULE,
-        MAN_RTSP = DEVICE_MAN, // 014 SystemMan.8 sends device work here (update/delete object, DDNS, PTZ: "RtspMan" = the device streaming side); events to the RTSP server use MAN_TYPE_RTSP
+        MAN_RTSP = DEVICE_MAN, // 014 SystemMan.UpdateObject sends device work here (update/delete object, DDNS, PTZ: "RtspMan" = the device streaming side); events to the RTSP server use MAN_TYPE_RTSP
         MAN_SPLUNKER = 4417,
         MAN_SYSTEM = SYSTEM, // SystemMan (014): its own type SYSTEM and its inputs/sinks MAN_SYSTEM are one
         MAN_SYSTEM_ID = SYSTEM,
