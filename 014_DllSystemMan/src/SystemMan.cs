@@ -584,11 +584,11 @@ public void OnObjectChangedEvent(Guid uuid, DataCenter.CHANGED_OBJECT_TYPE type,
 
                                 if (timezoneInfo.IsDaylightSavingTime(startTime))
                                 {
-                                    searchTime.m_tStart.bDST = (byte)1;
+                                    searchTime.m_tStart.bDST = 1;
                                 }
                                 else
                                 {
-                                    searchTime.m_tStart.bDST = (byte)0;
+                                    searchTime.m_tStart.bDST = 0;
                                 }
 
                                 // The end time is checked on its own, because a search range can
@@ -604,11 +604,11 @@ public void OnObjectChangedEvent(Guid uuid, DataCenter.CHANGED_OBJECT_TYPE type,
                                                         DateTimeKind.Utc);
                                 if (timezoneInfo.IsDaylightSavingTime(endTime))
                                 {
-                                    searchTime.m_tEnd.bDST = (byte)1;
+                                    searchTime.m_tEnd.bDST = 1;
                                 }
                                 else
                                 {
-                                    searchTime.m_tEnd.bDST = (byte)0;
+                                    searchTime.m_tEnd.bDST = 0;
                                 }
                             }
                         }
