@@ -336,11 +336,11 @@ namespace DllSystemMan
             {
                 // The unit found by UUID replaces the request data in place. Returning 0 sends no
                 // response, so the caller reads the changed request.
-                var analyzer = Units.inst().GetChannel(ReqObj.m_lstData[0].Uuid) as CameraEx;
-                if (analyzer != null)
-                    ReqObj.m_lstData[0] = analyzer;
+                var camera = Units.inst().GetChannel(ReqObj.m_lstData[0].Uuid) as CameraEx;
+                if (camera != null)
+                    ReqObj.m_lstData[0] = camera;
 
-                return (int)0;
+                return 0;
             }
             #endregion SUPPORT_CHANNEL_INFO_WITH_CURR_ADDR
 
@@ -487,7 +487,7 @@ namespace DllSystemMan
 
             log.info("Res_ConfigInitialize : Process Exit..");
 
-            return (int)0;
+            return 0;
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace DllSystemMan
 
                 Req_ServiceStop(new RequestObj(REQ_TYPE.SERVICE_STOP));
 
-                return (int)0;
+                return 0;
             }
             else
             {
