@@ -145,7 +145,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                             // box.
                             if ((int)ErrorCode.IDS_CMS_SYSTEM_MEMORY_FULL == ret)
                             {
-                                if ((int)this.m_nViewerType == (int)MAN_TYPE.MAN_VMD)
+                                if (this.m_nViewerType == MAN_TYPE.MAN_VMD)
                                 {
                                     this.Req_VMD_CameraResult(tile.nTileID, Guid.Empty, layout.m_lstCamGUID[index]);
                                     break;
@@ -235,7 +235,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                                 // again.
                                 if ((int)ErrorCode.IDS_CMS_SYSTEM_MEMORY_FULL == ret)
                                 {
-                                    if ((int)this.m_nViewerType == (int)MAN_TYPE.MAN_VMD)
+                                    if (this.m_nViewerType == MAN_TYPE.MAN_VMD)
                                     {
                                         this.Req_VMD_CameraResult(tile as Tile);
                                     }

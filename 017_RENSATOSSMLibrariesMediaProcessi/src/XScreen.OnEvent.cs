@@ -91,9 +91,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             if (tileRect.Y < TileCenter.TILE_GAP-1)
                 tileRect.Y = TileCenter.TILE_GAP-2;
             if (tileRect.X + tileRect.Width > m_TileCenter.ScreenSize.Width)
-                tileRect.X = (int)m_TileCenter.ScreenSize.Width - tileRect.Width - (TileCenter.TILE_GAP - 1);
+                tileRect.X = m_TileCenter.ScreenSize.Width - tileRect.Width - (TileCenter.TILE_GAP - 1);
             if (tileRect.Y + tileRect.Height > m_TileCenter.ScreenSize.Height)
-                tileRect.Y = (int)m_TileCenter.ScreenSize.Height - tileRect.Height - (TileCenter.TILE_GAP - 1);
+                tileRect.Y = m_TileCenter.ScreenSize.Height - tileRect.Height - (TileCenter.TILE_GAP - 1);
 
             tile.SetTileRect(tileRect, m_TileCenter.ScreenSize);
 
@@ -134,9 +134,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             if (tileRect.Y < TileCenter.TILE_GAP-1)
                 tileRect.Y = TileCenter.TILE_GAP-2;
             if (tileRect.X + tileRect.Width > m_TileCenter.ScreenSize.Width)
-                tileRect.X = (int)m_TileCenter.ScreenSize.Width - tileRect.Width - (TileCenter.TILE_GAP - 1);
+                tileRect.X = m_TileCenter.ScreenSize.Width - tileRect.Width - (TileCenter.TILE_GAP - 1);
             if (tileRect.Y + tileRect.Height > m_TileCenter.ScreenSize.Height)
-                tileRect.Y = (int)m_TileCenter.ScreenSize.Height - tileRect.Height - (TileCenter.TILE_GAP - 1);
+                tileRect.Y = m_TileCenter.ScreenSize.Height - tileRect.Height - (TileCenter.TILE_GAP - 1);
 
             tile.SetTileRect(tileRect, m_TileCenter.ScreenSize);
 
@@ -174,9 +174,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             if (tileRect.Y < TileCenter.TILE_GAP-1)
                 tileRect.Y = TileCenter.TILE_GAP-2;
             if (tileRect.X + tileRect.Width > m_TileCenter.ScreenSize.Width)
-                tileRect.X = (int)m_TileCenter.ScreenSize.Width - tileRect.Width - (TileCenter.TILE_GAP - 1);
+                tileRect.X = m_TileCenter.ScreenSize.Width - tileRect.Width - (TileCenter.TILE_GAP - 1);
             if (tileRect.Y + tileRect.Height > m_TileCenter.ScreenSize.Height)
-                tileRect.Y = (int)m_TileCenter.ScreenSize.Height - tileRect.Height - (TileCenter.TILE_GAP - 1);
+                tileRect.Y = m_TileCenter.ScreenSize.Height - tileRect.Height - (TileCenter.TILE_GAP - 1);
 
             tile.SetTileRect(tileRect, m_TileCenter.ScreenSize);
 
