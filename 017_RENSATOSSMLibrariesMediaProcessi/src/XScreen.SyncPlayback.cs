@@ -295,7 +295,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
             StopSyncPlaybackTimer();
 
             m_bDoSyncronization = true;
-            m_timerSyncPlayback = new System.Timers.Timer(500);
+            m_timerSyncPlayback = new System.Timers.Timer(SYNC_TIMER_PERIOD);
             m_timerSyncPlayback.Elapsed += new System.Timers.ElapsedEventHandler(SyncPlaybackTimer_Elapsed);
             m_timerSyncPlayback.Start();
         }
@@ -446,7 +446,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                 }
                 else if (newMinTimes.ContainsKey(pair.Key) && newMinTimes[pair.Key] == pair.Value)
                 {
-                    if (m_NoMediaCount[pair.Key] < 6)
+                    if (m_NoMediaCount[pair.Key] < MAX_NO_MEDIA_COUNT)
                         m_NoMediaCount[pair.Key]++;
                 }
                 else
@@ -467,7 +467,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 
             // After any sync command, m_nSyncSkipCount is reset to 0 and six ticks (about 3 s at
             // 500 ms) pass before correction, giving tiles time to report fresh times.
-            if (m_nSyncSkipCount < 6)
+            if (m_nSyncSkipCount < MAX_SYNC_SKIP_COUNT)
             {
                 m_nSyncSkipCount++;
                 StartSyncPlaybackTimer();
@@ -484,7 +484,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     // Servers with no count yet (first tick after joining) or a count at the cap
                     // of 6 are skipped.
                     if (m_NoMediaCount.ContainsKey(tile.nDeviceUID) == false ||
-                        m_NoMediaCount[tile.nDeviceUID] == 6)
+                        m_NoMediaCount[tile.nDeviceUID] == MAX_NO_MEDIA_COUNT)
                     {
                         // 해당 레코딩서버에서 영상 데이터를 수신하지 못했다.
                         continue;
@@ -549,9 +549,9 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
         /// <returns></returns>
         private bool IsNoMediaReceiveServer(Guid RecordingServerUuid)
         {
-            // 6 must match the cap used in SyncPlaybackTimer_Elapsed; the count never goes above
+            // MAX_NO_MEDIA_COUNT is the cap used in SyncPlaybackTimer_Elapsed; the count never goes above
             // it.
-            return (m_NoMediaCount.ContainsKey(RecordingServerUuid) && m_NoMediaCount[RecordingServerUuid] == 6);
+            return (m_NoMediaCount.ContainsKey(RecordingServerUuid) && m_NoMediaCount[RecordingServerUuid] == MAX_NO_MEDIA_COUNT);
         }
 
         /// <summary>

@@ -176,7 +176,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
                     m_bWheelZoommingNow = false;
                     // A notch arrived during the last interval, so clear the flag and check again
                     // in 500 ms. The zoom stops only after one full interval passes with no notch.
-                    m_timerWheelZoom.Change(500, 0);
+                    m_timerWheelZoom.Change(WHEEL_ZOOM_GAP, 0);
                 }
                 else
                 {
