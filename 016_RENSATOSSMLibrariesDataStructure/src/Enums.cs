@@ -138,7 +138,7 @@ namespace RENSATO.SSM.Libraries.DataStructure
 
 namespace RENSATO.SSM.Libraries.DataStructure.Control
 {
-    /// <summary>Confirmation state of an event log; tested as bit flags (023 ObjectConverter.6).</summary>
+    /// <summary>Confirmation state of an event log; tested as bit flags (023 ObjectConverter.LogQuery).</summary>
     [Flags]
     public enum CONFIRM_STATUS
     {
