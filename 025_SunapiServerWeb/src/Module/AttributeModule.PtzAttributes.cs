@@ -342,10 +342,10 @@ namespace SunapiServerWeb.Module
 			{
 				// With a specific name, an unknown name still throws from the single-attribute
 				// method, whereas a permission denial yields an empty list.
-				SunapiAttribute attributeredInfo = GetPtzSupportLimitChannelAttribute(userGroup, unit, attribute);
-				if (attributeredInfo != null)
+				SunapiAttribute attributeInfo = GetPtzSupportLimitChannelAttribute(userGroup, unit, attribute);
+				if (attributeInfo != null)
 				{
-					attributes.Add(attributeredInfo);
+					attributes.Add(attributeInfo);
 				}
 			}
 
@@ -501,10 +501,10 @@ namespace SunapiServerWeb.Module
 			{
 				// A single named request yields an empty list when the user lacks access, and
 				// never a null list.
-				SunapiAttribute attributeredInfo = GetMediaSupportChannelAttribute(userGroup, unit, attribute);
-				if (attributeredInfo != null)
+				SunapiAttribute attributeInfo = GetMediaSupportChannelAttribute(userGroup, unit, attribute);
+				if (attributeInfo != null)
 				{
-					attributes.Add(attributeredInfo);
+					attributes.Add(attributeInfo);
 				}
 			}
 
