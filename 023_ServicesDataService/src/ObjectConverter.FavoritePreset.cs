@@ -527,11 +527,11 @@ namespace Services.DataService
                 federationsiteStubModel.syncJob.timeinterval = (int)federationSiteInfo.syncObj.timeInterval;
                 federationsiteStubModel.syncJob.status = federationSiteInfo.syncObj.status;
                 federationsiteStubModel.syncJob.enable = federationSiteInfo.syncObj.isEnabled;
-                long longerrCode = 0;
+                long lastSyncTime = 0;
                 // lastSync is a string. Anything that is not a whole number, including null, is
                 // sent as 0.
-                if (long.TryParse(federationSiteInfo.syncObj.lastSync, out longerrCode))
-                    federationsiteStubModel.syncJob.lastsynctime = longerrCode;
+                if (long.TryParse(federationSiteInfo.syncObj.lastSync, out lastSyncTime))
+                    federationsiteStubModel.syncJob.lastsynctime = lastSyncTime;
                 else
                     federationsiteStubModel.syncJob.lastsynctime = 0;
             }
