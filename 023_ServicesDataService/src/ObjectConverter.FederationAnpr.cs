@@ -257,20 +257,20 @@ namespace Services.DataService
         /// <returns></returns>
         public static RENSATO.SSM.Libraries.DataStructure.Control.VehicleInfo ConvertToVehicle(VehicleInfoStubModel vehicleInfo)
         {
-            RENSATO.SSM.Libraries.DataStructure.Control.VehicleInfo vel = new RENSATO.SSM.Libraries.DataStructure.Control.VehicleInfo();
+            RENSATO.SSM.Libraries.DataStructure.Control.VehicleInfo vehicle = new RENSATO.SSM.Libraries.DataStructure.Control.VehicleInfo();
 
-            vel.plateNumber = vehicleInfo.plateNumber;
-            vel.name = vehicleInfo.name;
-            vel.phoneNumber = vehicleInfo.phoneNumber;
-            vel.plateCategory = vehicleInfo.plateCategory;
-            vel.address1 = vehicleInfo.address1;
-            vel.address2 = vehicleInfo.address2;
-            vel.color = vehicleInfo.color;
-            vel.carType = vehicleInfo.carType;
-            vel.createDate = vehicleInfo.createDate;
-            vel.expireDate = vehicleInfo.expireDate;
-            vel.description = vehicleInfo.description;
-            return vel;
+            vehicle.plateNumber = vehicleInfo.plateNumber;
+            vehicle.name = vehicleInfo.name;
+            vehicle.phoneNumber = vehicleInfo.phoneNumber;
+            vehicle.plateCategory = vehicleInfo.plateCategory;
+            vehicle.address1 = vehicleInfo.address1;
+            vehicle.address2 = vehicleInfo.address2;
+            vehicle.color = vehicleInfo.color;
+            vehicle.carType = vehicleInfo.carType;
+            vehicle.createDate = vehicleInfo.createDate;
+            vehicle.expireDate = vehicleInfo.expireDate;
+            vehicle.description = vehicleInfo.description;
+            return vehicle;
         }
 
         /// <summary>
