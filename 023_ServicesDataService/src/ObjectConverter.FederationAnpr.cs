@@ -24,7 +24,7 @@ namespace Services.DataService
         /// Random is not thread-safe; concurrent callers of static converters must not draw from
         /// this instance without a lock.
         /// </summary>
-        private static Random rd = new Random(seed);
+        private static Random random = new Random(seed);
 
         #region FederationEvent
 

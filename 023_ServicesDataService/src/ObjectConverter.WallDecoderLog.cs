@@ -429,13 +429,13 @@ namespace Services.DataService
             model.decoderMonitorIndex = decoderMonitor.m_nDecoderMonitorIndex;
             model.activated = decoderMonitor.m_bActivated;
 
-            // Builds an oid by appending 20 characters picked through rd from the hex digits in
+            // Builds an oid by appending 20 characters picked through random from the hex digits in
             // possible, so a new oid is produced on every call.
             string possible = "ABCDEF0123456789";
             char[] chars = possible.ToCharArray();
             for (int i = 0; i < 20; i++)
             {
-                model.oid += chars[rd.Next(0, chars.Length - 1)];
+                model.oid += chars[random.Next(0, chars.Length - 1)];
             }
             return model;
         }
@@ -537,7 +537,7 @@ namespace Services.DataService
             char[] chars = possible.ToCharArray();
             for (int i = 0; i < 20; i++)
             {
-                wallModel.oid += chars[rd.Next(0, chars.Length - 1)];
+                wallModel.oid += chars[random.Next(0, chars.Length - 1)];
             }
 
             return wallModel;
