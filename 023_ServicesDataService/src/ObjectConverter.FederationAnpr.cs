@@ -402,7 +402,7 @@ namespace Services.DataService
             anprLogUpdateModel.confirmDescription = anprLogUpdate.confirmDescription;
             anprLogUpdateModel.sourceSystemUuid = anprLogUpdate.sourceSystemUuid.ToString();  
             // A confirm type of 0 is taken as unset and leaves the model's confirmType unchanged.
-            if ((int)anprLogUpdate.confirmType != 0)
+            if (anprLogUpdate.confirmType != 0)
                 anprLogUpdateModel.confirmType = (int)anprLogUpdate.confirmType;
         }
 

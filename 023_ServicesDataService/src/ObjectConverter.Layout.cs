@@ -41,7 +41,7 @@ namespace Services.DataService
 				if (layout.m_lstCamGUID[i] != System.Guid.Empty)
 				{
 					CameraDataStubModel camSrc = new CameraDataStubModel();
-					camSrc.Channel = (int)(i + 1);
+					camSrc.Channel = i + 1;
 					camSrc.CamUID = layout.m_lstCamGUID[i].ToString();
 					camSrc.profile = layout.m_lstProfileID[i];
 
@@ -76,8 +76,8 @@ namespace Services.DataService
 
 			// The grid size goes out after the rectangles, and selectLayout reads it back only
 			// when the rectangle list is non-null.
-			layoutSrc.LAYOUT.totalColumns = (int)layout.TilePatternData.m_nTotalColums;
-			layoutSrc.LAYOUT.totalRows = (int)layout.TilePatternData.m_nTotalRows;
+			layoutSrc.LAYOUT.totalColumns = layout.TilePatternData.m_nTotalColums;
+			layoutSrc.LAYOUT.totalRows = layout.TilePatternData.m_nTotalRows;
 			
 
             layoutSrc.MAP = new List<MapDataStubModel>();
