@@ -31,20 +31,20 @@ namespace SunapiServerWeb.Module
                 sunapiAttribute.Type = SunapiAttribute.ValueType.BOOL;
                 // Defog support is reported from the weather-mode capability flag. Each flag test
                 // requires every bit of the mask to be set.
-                sunapiAttribute.Value = (((ENTITY_CAPABILITY)unit.Capability & ENTITY_CAPABILITY.SUP_WEATHER_MODE) == ENTITY_CAPABILITY.SUP_WEATHER_MODE) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
+                sunapiAttribute.Value = ((unit.Capability & ENTITY_CAPABILITY.SUP_WEATHER_MODE) == ENTITY_CAPABILITY.SUP_WEATHER_MODE) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
                 sunapiAttribute.AccessLevel = ImageSupportChannelAttributeName.GetCurrentAccessLevel(ImageSupportChannelAttributeName.AccessLevelList, attribute, sunapiAccessLevelType);
             }
             else if (attribute == ImageSupportChannelAttributeName.FISHEYE_LENS)
             {
                 sunapiAttribute.Type = SunapiAttribute.ValueType.BOOL;
                 // Fisheye lens support is taken from the dual-image-mode capability flag.
-                sunapiAttribute.Value = (((ENTITY_CAPABILITY)unit.Capability & ENTITY_CAPABILITY.SUP_DUAL_IMAGE_MODE) == ENTITY_CAPABILITY.SUP_DUAL_IMAGE_MODE) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
+                sunapiAttribute.Value = ((unit.Capability & ENTITY_CAPABILITY.SUP_DUAL_IMAGE_MODE) == ENTITY_CAPABILITY.SUP_DUAL_IMAGE_MODE) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
                 sunapiAttribute.AccessLevel = ImageSupportChannelAttributeName.GetCurrentAccessLevel(ImageSupportChannelAttributeName.AccessLevelList, attribute, sunapiAccessLevelType);
             }
             else if (attribute == ImageSupportChannelAttributeName.DEWARPED_VIEW)
             {
                 sunapiAttribute.Type = SunapiAttribute.ValueType.BOOL;
-                sunapiAttribute.Value = (((ENTITY_CAPABILITY)unit.Capability & ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) == ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
+                sunapiAttribute.Value = ((unit.Capability & ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) == ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
                 sunapiAttribute.AccessLevel = ImageSupportChannelAttributeName.GetCurrentAccessLevel(ImageSupportChannelAttributeName.AccessLevelList, attribute, sunapiAccessLevelType);
             }
             else if (attribute == ImageSupportChannelAttributeName.PROFILE_BASED_DEWARPEDVIEW)
@@ -52,7 +52,7 @@ namespace SunapiServerWeb.Module
                 sunapiAttribute.Type = SunapiAttribute.ValueType.BOOL;
                 // The profile-based dewarped view is reported from the same dewarping flag as
                 // DEWARPED_VIEW, so both attributes always agree.
-                sunapiAttribute.Value = (((ENTITY_CAPABILITY)unit.Capability & ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) == ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
+                sunapiAttribute.Value = ((unit.Capability & ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) == ENTITY_CAPABILITY.SUP_DEWARPING_VIEW) ? BOOLEAN.TRUE : BOOLEAN.FALSE;
                 sunapiAttribute.AccessLevel = ImageSupportChannelAttributeName.GetCurrentAccessLevel(ImageSupportChannelAttributeName.AccessLevelList, attribute, sunapiAccessLevelType);
             }
             else if (attribute == ImageSupportChannelAttributeName.SIMPLE_FOCUS)
