@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using DllRtspServerMan;
 using DllSystemMan;
@@ -180,6 +182,55 @@ namespace SSM.Tests.DeviceLayer
                 }
             }
         }
+
+        /// <summary>The nonce of the web server's digest challenge to a GET without credentials.</summary>
+        public string WebNonce()
+        {
+            DateTime until = DateTime.UtcNow.AddSeconds(20);
+            while (true)
+            {
+                try
+                {
+                    using (WebRequest.Create("http://127.0.0.1:" + HttpPort + "/cgihandle.aspx?msubmenu=alive").GetResponse())
+                        return null;
+                }
+                catch (WebException ex) when (ex.Response is HttpWebResponse r)
+                {
+                    using (r)
+                        return Regex.Match(r.Headers["WWW-Authenticate"], "nonce=\"([^\"]*)\"").Groups[1].Value;
+                }
+                catch (WebException) when (DateTime.UtcNow < until)
+                {
+                    Thread.Sleep(250);
+                }
+            }
+        }
+
+        /// <summary>Status of a GET answered with an MD5-sess digest (qop auth) made here on the given nonce.</summary>
+        public int WebGetWithDigest(string pathAndQuery, string nonce)
+        {
+            Func<string, string> md5 = text =>
+            {
+                using (var h = MD5.Create())
+                    return BitConverter.ToString(h.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
+            };
+            const string realm = "SSM Server", cnonce = "0a4f113b", nc = "00000001";
+            string ha1 = md5(md5(User + ":" + realm + ":" + Password) + ":" + nonce + ":" + cnonce);
+            string response = md5(ha1 + ":" + nonce + ":" + nc + ":" + cnonce + ":auth:" + md5("GET:" + pathAndQuery));
+            var req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + HttpPort + pathAndQuery);
+            req.Headers["Authorization"] = "Digest username=\"" + User + "\", realm=\"" + realm + "\", nonce=\"" + nonce + "\", uri=\"" + pathAndQuery +
+                "\", cnonce=\"" + cnonce + "\", nc=" + nc + ", qop=auth, response=\"" + response + "\", opaque=\"5ccc069c403ebaf9f0171e9517f40e41\", algorithm=\"MD5-sess\"";
+            try
+            {
+                using (var res = (HttpWebResponse)req.GetResponse())
+                    return (int)res.StatusCode;
+            }
+            catch (WebException ex) when (ex.Response is HttpWebResponse r)
+            {
+                using (r)
+                    return (int)r.StatusCode;
+            }
+        }
     }
 
     public class DeviceManJobTests : IClassFixture<DeviceManJobsFixture>
@@ -264,6 +315,17 @@ namespace SSM.Tests.DeviceLayer
             stand.Profiles[0].Codec = XNSE_VIDEO_CODEC_TYPE.XNSE_VIDEO_CODEC_TYPE_JPEG;
             Assert.Equal(RES_CODE.OK, f.Devices(DeviceManJobsFixture.Req(REQ_TYPE.GW_MGR_REQ_FRAME_INFO, SUB_REQ_TYPE.REQUEST, camera)).m_nResCode);
             Assert.Equal(CODEC_TYPE.JPEG, camera.GetVideoProfileInfo(1).m_nVideoCodec);
+        }
+
+        [Fact]
+        public void WebDigestIsTakenOnlyOnANonceTheServerIssued()
+        {
+            // Each challenge carries a new nonce, and a digest made on it is taken.
+            string first = f.WebNonce(), second = f.WebNonce();
+            Assert.NotEqual(first, second);
+            Assert.Equal(200, f.WebGetWithDigest("/cgihandle.aspx?msubmenu=alive", first));
+            // A digest with the right password on a nonce this server never issued gets a new challenge.
+            Assert.Equal(401, f.WebGetWithDigest("/cgihandle.aspx?msubmenu=alive", "dcd98b7102dd2f0e8b11d0f600bfb0c093"));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ namespace Nancy.Authentication.Digest
 {
     using System;
     using System.Diagnostics.CodeAnalysis;
+    using System.Globalization;
     using System.Security.Cryptography;
 
     using Nancy.Bootstrapper;
@@ -16,6 +17,17 @@ namespace Nancy.Authentication.Digest
         /// Gets the Digest authentication scheme.
         /// </summary>
         private const string SCHEME = "Digest";
+
+        /// <summary>
+        /// Signs the nonces this process issues: a nonce is its issue time (16 hex digits) and the
+        /// time's HMAC under a key made at start, so no other nonce is taken.
+        /// </summary>
+        private static readonly HMACSHA256 NonceHash = new HMACSHA256();
+
+        /// <summary>
+        /// How long an issued nonce is accepted; a later answer gets a new challenge marked stale.
+        /// </summary>
+        private static readonly TimeSpan NonceLifetime = TimeSpan.FromMinutes(5);
 
         /// <summary>
         /// Enables Digest authentication.
@@ -86,12 +98,14 @@ namespace Nancy.Authentication.Digest
             {
                 if (context.Response.StatusCode == Nancy.HttpStatusCode.Unauthorized)
                 {
+                    var credentials = ExtractCredentialsFromHeaders(context.Request);
                     context.Response.Headers["WWW-Authenticate"] =
-                        string.Format("{0} realm=\"{1}\", qop=\"auth\",nonce=\"{2}\", opaque=\"{3}\", algorithm=\"MD5-sess\"",
+                        string.Format("{0} realm=\"{1}\", qop=\"auth\",nonce=\"{2}\", opaque=\"{3}\", algorithm=\"MD5-sess\"{4}",
                         SCHEME,
                         configuration.Realm,
-                        "dcd98b7102dd2f0e8b11d0f600bfb0c093",
-                        "5ccc069c403ebaf9f0171e9517f40e41");
+                        MakeNonce(DateTime.UtcNow.Ticks),
+                        "5ccc069c403ebaf9f0171e9517f40e41",
+                        credentials != null && NonceAge(credentials[2]) >= NonceLifetime ? ", stale=\"true\"" : "");
                 }
             };
         }
@@ -101,7 +115,7 @@ namespace Nancy.Authentication.Digest
         {
             var credentials = ExtractCredentialsFromHeaders(context.Request);
 
-            if (credentials != null)
+            if (credentials != null && NonceAge(credentials[2]) < NonceLifetime)
             {
                 var identity = configuration.UserValidator.Validate(credentials);
                 if (identity != null)
@@ -109,6 +123,27 @@ namespace Nancy.Authentication.Digest
                     context.CurrentUser = identity;
                 }
             }
+        }
+
+        private static string MakeNonce(long ticks)
+        {
+            lock (NonceHash)
+            {
+                return ticks.ToString("x16") + BitConverter.ToString(NonceHash.ComputeHash(BitConverter.GetBytes(ticks))).Replace("-", "").ToLowerInvariant();
+            }
+        }
+
+        /// <summary>
+        /// The age of a nonce this process issued, or null for any other nonce.
+        /// </summary>
+        private static TimeSpan? NonceAge(string nonce)
+        {
+            long ticks;
+            if (nonce.Length <= 16 || !long.TryParse(nonce.Substring(0, 16), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out ticks) || nonce != MakeNonce(ticks))
+            {
+                return null;
+            }
+            return TimeSpan.FromTicks(DateTime.UtcNow.Ticks - ticks);
         }
 
         private static string[] ExtractCredentialsFromHeaders(Request request)
