@@ -24,6 +24,7 @@ using SSM.Tests.GatewayService;
 using XNSHelper;
 using XnseSdk.DataStructure;
 using Xunit;
+using MediaReq = mediaserver.weldelor.objects.MediaReq;
 
 namespace SSM.Tests.DeviceLayer
 {
@@ -395,6 +396,44 @@ namespace SSM.Tests.DeviceLayer
             Assert.NotNull(TalkToken(camera));
             stand.Unplug();
             DeviceManJobsFixture.WaitFor(() => TalkToken(camera) == null, "talk token of " + camera.Uuid + " after the drop");
+        }
+
+        [Fact]
+        public void DeleteAllRecordMediaSessionUnlinksThePlaybackReceivers()
+        {
+            StandInCamera stand;
+            CameraEx camera = f.NewCamera(f.RecorderUuid, out stand);
+            f.Connect(camera);
+            mediaserver.service.device.MainDeviceSession session = f.Dev.Center.FindSession(camera.Uuid);
+            int speed = StandInCamera.PlaybackSpeed;
+            StandInCamera.PlaybackSpeed = 1;   // the playback stays behind the camera's recording
+            try
+            {
+                uint live = OpenMedia(camera, 41, false), playback = OpenMedia(camera, 42, true);
+                List<mediaserver.service.device.MediaDataReceiver> receivers = null;
+                session.DeleteAllRecordMediaSession(false, false);
+                Assert.Null(session.GetMediaInfoByCMID(playback));
+                Assert.False(session.GetMediaReceiverByClientSessionID(42, ref receivers));
+                Assert.NotNull(session.GetMediaInfoByCMID(live));
+            }
+            finally
+            {
+                StandInCamera.PlaybackSpeed = speed;
+            }
+        }
+
+        /// <summary>Opens profile 1 of the camera for the client session (a playback of the last and next hour, or live); its client media ID.</summary>
+        private uint OpenMedia(Camera camera, uint sessionId, bool playback)
+        {
+            MediaReq mediaReq = new MediaReq { Uuid = camera.Uuid, m_nProfile = 1, m_nStreamType = STREAM_TYPE.MEDIA_STREAM_MEDIA, funcOnMedia = m => 0 };
+            if (playback)
+            {
+                mediaReq.m_lstTime.Add(new MediaReq.TimeInfo { m_tStart = new SYSTEM_TIME(DateTime.Now.AddHours(-1)), m_tEnd = new SYSTEM_TIME(DateTime.Now.AddHours(1)) });
+            }
+            RequestObj open = DeviceManJobsFixture.Req(REQ_TYPE.MEDIA_OPEN, SUB_REQ_TYPE.NONE, mediaReq);
+            open.m_nSessID = sessionId;
+            Assert.Equal(RES_CODE.OK, f.Devices(open).m_nResCode);
+            return mediaReq.m_nMediaID;
         }
 
         private static RequestObj Talk(Camera camera, MEDIA_CONTROL control)

@@ -1611,15 +1611,15 @@ namespace mediaserver.service.device
                 }
                 DeleteMediaInfo(array[i].DeviceMID);
                 List<MediaDataReceiver> list3 = new List<MediaDataReceiver>(array[i].MediaReceivers.Values);
-                // The receivers are copied and the media's own map cleared before each one is
-                // deleted.
-                array[i].MediaReceivers.Clear();
+                // The receivers are deleted from a copy, and the media's own map cleared after
+                // them, as DeleteMediaReceiver looks each one up in it.
                 MediaDataReceiver[] array2 = new MediaDataReceiver[list3.Count];
                 list3.CopyTo(array2);
                 for (int j = 0; j < array2.Length; j++)
                 {
                     DeleteMediaReceiver(array2[j].ClientMID);
                 }
+                array[i].MediaReceivers.Clear();
                 array[i]?.Dispose();
 
             }
