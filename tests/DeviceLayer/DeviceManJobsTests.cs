@@ -422,6 +422,20 @@ namespace SSM.Tests.DeviceLayer
             }
         }
 
+        [Fact]
+        public void DeleteAllMediaSessionUnlinksTheLiveReceivers()
+        {
+            StandInCamera stand;
+            CameraEx camera = f.NewCamera(f.RecorderUuid, out stand);
+            f.Connect(camera);
+            mediaserver.service.device.MainDeviceSession session = f.Dev.Center.FindSession(camera.Uuid);
+            uint live = OpenMedia(camera, 43, false);
+            List<mediaserver.service.device.MediaDataReceiver> receivers = null;
+            session.DeleteAllMediaSession();
+            Assert.Null(session.GetMediaInfoByCMID(live));
+            Assert.False(session.GetMediaReceiverByClientSessionID(43, ref receivers));
+        }
+
         /// <summary>Opens profile 1 of the camera for the client session (a playback of the last and next hour, or live); its client media ID.</summary>
         private uint OpenMedia(Camera camera, uint sessionId, bool playback)
         {

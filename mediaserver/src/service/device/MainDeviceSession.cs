@@ -1676,13 +1676,13 @@ namespace mediaserver.service.device
                 }
                 DeleteMediaInfo(array[i].DeviceMID);
                 List<MediaDataReceiver> list2 = new List<MediaDataReceiver>(array[i].MediaReceivers.Values);
-                array[i].MediaReceivers.Clear();
                 MediaDataReceiver[] array2 = new MediaDataReceiver[list2.Count];
                 list2.CopyTo(array2);
                 for (int j = 0; j < array2.Length; j++)
                 {
                     DeleteMediaReceiver(array2[j].ClientMID);
                 }
+                array[i].MediaReceivers.Clear();
                 array[i]?.Dispose();
             }
         }
