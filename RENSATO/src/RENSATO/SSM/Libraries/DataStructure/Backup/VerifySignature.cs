@@ -69,7 +69,8 @@ namespace RENSATO.SSM.Libraries.DataStructure.Backup
             System.DateTime uiWakeupTime = System.DateTime.Now;
             do
             {
-                IntPtr val = IntPtr.Zero;
+                // No signature verifier is here, so the verification ends at once with -1 (failed).
+                IntPtr val = new IntPtr(-1);
                 retValue = val.ToInt32();
                 UIntPtr lValue = new UIntPtr();
                 lValue = UIntPtr.Zero;
