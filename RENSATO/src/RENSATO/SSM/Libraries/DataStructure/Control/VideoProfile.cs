@@ -203,13 +203,13 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         }
 
         /// <summary>
-        /// Deep copy. MemberwiseClone shares every reference field, so VideoInfo and each fisheye
-        /// submenu are copied again here. m_VideoResolution is still shared with the original, so
-        /// changing its size through the clone also changes the original.
+        /// Deep copy. MemberwiseClone shares every reference field, so the resolution, VideoInfo and
+        /// each fisheye submenu are copied again here.
         /// </summary>
         public VideoProfileInfo Copy()
         {
             VideoProfileInfo clone = (VideoProfileInfo)MemberwiseClone();
+            clone.m_VideoResolution = new VideoResolution(m_VideoResolution.Width, m_VideoResolution.Height);
             // Throws if m_VideoGetInfo has been set to null.
             clone.m_VideoGetInfo = m_VideoGetInfo.Copy();
             List<FishEyeSubMenu> lstClone = new List<FishEyeSubMenu>();
