@@ -171,7 +171,7 @@ namespace Services.DataService
 			userModel.address = user.m_strAddress;
 			userModel.description = user.Description;
 			userModel.email = user.m_strEmail;
-			userModel.name = StrongPW.EncryptUserID(user.Name);
+			userModel.userId = StrongPW.EncryptUserID(user.Name);
 
 			// 암호화
 			if (user.m_bEncryption == true)
@@ -187,7 +187,7 @@ namespace Services.DataService
 			}
 
 			userModel.phone = user.m_strPhone;
-			// This assignment replaces the encrypted ID stored in name above.
+			// name carries the user name; the encrypted login ID goes in userId above.
 			userModel.name = user.m_strUserName; // 사용자 API용
 			userModel.permission = (uint)user.m_nPermission;
 			userModel.userType = (int)user.m_userType;

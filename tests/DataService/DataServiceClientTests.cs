@@ -127,6 +127,19 @@ namespace SSM.Tests.DataServiceTests
         }
     }
 
+    public class ObjectConverterUserTests
+    {
+        /// <summary>A user sent in the v3 shape keeps its login ID (encrypted, in userId) beside its user name.</summary>
+        [Fact]
+        public void ConvertV3_KeepsTheLoginIdBesideTheUserName()
+        {
+            User user = new User(Guid.NewGuid(), Guid.NewGuid()) { Name = "operator", m_strUserName = "Operator", m_strPassword = "oper1234" };
+            var model = ObjectConverter.convertV3(user);
+            Assert.Equal("operator", StrongPW.DecryptUserID(model.userId));
+            Assert.Equal("Operator", model.name);
+        }
+    }
+
     /// <summary>The System Manager stand-in (stubs/SystemManager) as a process on the given ports: http, https, broker.</summary>
     public sealed class StandIn : IDisposable
     {
