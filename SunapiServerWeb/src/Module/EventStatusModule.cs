@@ -49,8 +49,14 @@ namespace SunapiServerWeb.Module
                 string textData = changedEventStatus.GetMonitorString(CONTENT_TYPE.TEXT);
                 string jsonData = changedEventStatus.GetMonitorString(CONTENT_TYPE.JSON);
                 // Iterates over a snapshot so that removing a failed client from Clients inside
-                // the loop does not break enumeration of the live dictionary.
-                Dictionary<string, ClientInfo> tempClients = new Dictionary<string, ClientInfo>(Clients);
+                // the loop does not break enumeration of the live dictionary. Every access to
+                // Clients locks it: request threads add to it while this push and the timer copy
+                // and remove. The writes to the streams stay outside the lock.
+                Dictionary<string, ClientInfo> tempClients;
+                lock (Clients)
+                {
+                    tempClients = new Dictionary<string, ClientInfo>(Clients);
+                }
                 // Built once per push so that every client in this round gets the same value; "u"
                 // formatting with the space replaced gives a form such as 2000-01-02T03:04:05Z.
                 string timestamp = String.Format("Timestamp={0}\r\n", DateTime.UtcNow.ToString("u", CultureInfo.CreateSpecificCulture("en-US")).Replace(" ", "T"));
@@ -95,7 +101,10 @@ namespace SunapiServerWeb.Module
                         // client that still holds a monitor stream stays registered.
                         if (kv.Value.MonitorDiffStreamResponse == null && kv.Value.MonitorStreamResponse == null)
                         {
-                            Clients.Remove(kv.Key);
+                            lock (Clients)
+                            {
+                                Clients.Remove(kv.Key);
+                            }
                         }
                     }
                 }
@@ -123,7 +132,11 @@ namespace SunapiServerWeb.Module
                     string jsonData = StatusManager.EventStatus.GetMonitorString(CONTENT_TYPE.JSON);
                     // Iterates over a snapshot so that Clients.Remove in the catch block does not
                     // break enumeration of the live dictionary.
-                    Dictionary<string, ClientInfo> tempClients = new Dictionary<string, ClientInfo>(Clients);
+                    Dictionary<string, ClientInfo> tempClients;
+                    lock (Clients)
+                    {
+                        tempClients = new Dictionary<string, ClientInfo>(Clients);
+                    }
                     string timestamp = String.Format("Timestamp={0}\r\n", DateTime.UtcNow.ToString("u", CultureInfo.CreateSpecificCulture("en-US")).Replace(" ", "T"));
                     foreach (KeyValuePair<string, ClientInfo> kv in tempClients)
                     {
@@ -154,12 +167,18 @@ namespace SunapiServerWeb.Module
                         {
                             log.Exception(ex);
                             log.Error(string.Format("[EventStatusMonitorDataPushTimer] failed to write to client, removing reference. Client : {0} / {1}", kv.Key, kv.Value.UserName));
-                            Clients.Remove(kv.Key);
+                            lock (Clients)
+                            {
+                                Clients.Remove(kv.Key);
+                            }
                             kv.Value.MonitorStreamResponse.Close();
                             kv.Value.MonitorStreamResponse = null;
                             if (kv.Value.MonitorDiffStreamResponse == null && kv.Value.MonitorStreamResponse == null)
                             {
-                                Clients.Remove(kv.Key);
+                                lock (Clients)
+                                {
+                                    Clients.Remove(kv.Key);
+                                }
                             }
                         }
                     }
@@ -210,20 +229,26 @@ namespace SunapiServerWeb.Module
                                     // at most one entry; a later request from the same address
                                     // still gets a stream, but that stream is never registered or
                                     // pushed to.
-                                    if (!Clients.TryGetValue(Context.Request.UserHostAddress, out ClientInfo clientOut))
+                                    lock (Clients)
                                     {
-                                        // The IncludeTimestamp query value is converted to bool by
-                                        // the dynamic query binding.
-                                        Clients.Add(Context.Request.UserHostAddress, new ClientInfo(Context.CurrentUser.UserName, contentType, monitorResponse, null, Request.Query["IncludeTimestamp"]));
-                                        log.Infof("Clinet Add URI({0}) UserAddr({1}) UserName({2}) ContentType({3})", Context.Request.Url, Context.Request.UserHostAddress, Context.CurrentUser.UserName, contentType);
+                                        if (!Clients.TryGetValue(Context.Request.UserHostAddress, out ClientInfo clientOut))
+                                        {
+                                            // The IncludeTimestamp query value is converted to bool by
+                                            // the dynamic query binding.
+                                            Clients.Add(Context.Request.UserHostAddress, new ClientInfo(Context.CurrentUser.UserName, contentType, monitorResponse, null, Request.Query["IncludeTimestamp"]));
+                                            log.Infof("Clinet Add URI({0}) UserAddr({1}) UserName({2}) ContentType({3})", Context.Request.Url, Context.Request.UserHostAddress, Context.CurrentUser.UserName, contentType);
+                                        }
                                     }
                                     return monitorResponse;
                                 case "monitordiff":
                                     StreamWriterResponse monitordiffResponse = new StreamWriterResponse(Response, contentType, StatusManager.EventStatus.GetMonitorString(contentType));
-                                    if (!Clients.TryGetValue(Context.Request.UserHostAddress, out ClientInfo clientOut2))
+                                    lock (Clients)
                                     {
-                                        Clients.Add(Context.Request.UserHostAddress, new ClientInfo(Context.CurrentUser.UserName, contentType, null, monitordiffResponse, Request.Query["IncludeTimestamp"]));
-                                        log.Infof("Clinet Add URI({0}) UserAddr({1}) UserName({2}) ContentType({3})", Context.Request.Url, Context.Request.UserHostAddress, Context.CurrentUser.UserName, contentType);
+                                        if (!Clients.TryGetValue(Context.Request.UserHostAddress, out ClientInfo clientOut2))
+                                        {
+                                            Clients.Add(Context.Request.UserHostAddress, new ClientInfo(Context.CurrentUser.UserName, contentType, null, monitordiffResponse, Request.Query["IncludeTimestamp"]));
+                                            log.Infof("Clinet Add URI({0}) UserAddr({1}) UserName({2}) ContentType({3})", Context.Request.Url, Context.Request.UserHostAddress, Context.CurrentUser.UserName, contentType);
+                                        }
                                     }
                                     return monitordiffResponse;
                                 case "check":
