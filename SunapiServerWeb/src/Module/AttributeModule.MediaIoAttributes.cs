@@ -81,22 +81,22 @@ namespace SunapiServerWeb.Module
             else if (attribute == MediaSupportChannelAttributeName.AUDIO_ENCODING_TYPE)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append((((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_HTS_AAC) == (int)AUDIO_CODEC.AUDIO_CODEC_HTS_AAC) ? "AAC," : "");
+                sb.Append((((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_HTS_AAC) == (int)AUDIO_CODEC.AUDIO_CODEC_HTS_AAC) ? "AAC," : "");
                 // Any one of the three G711 variant bits is enough to list a single "G711," entry,
                 // so no variant is listed twice.
-                sb.Append(((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711) == (int)AUDIO_CODEC.AUDIO_CODEC_G711 ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711A) == (int)AUDIO_CODEC.AUDIO_CODEC_G711A ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711U) == (int)AUDIO_CODEC.AUDIO_CODEC_G711U ? "G711," : "");
+                sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711) == (int)AUDIO_CODEC.AUDIO_CODEC_G711 ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711A) == (int)AUDIO_CODEC.AUDIO_CODEC_G711A ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711U) == (int)AUDIO_CODEC.AUDIO_CODEC_G711U ? "G711," : "");
                 // This test uses the same three bits as the G711 test above, so G723 is listed
                 // exactly when G711 is.
-                sb.Append(((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711) == (int)AUDIO_CODEC.AUDIO_CODEC_G711 ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711A) == (int)AUDIO_CODEC.AUDIO_CODEC_G711A ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711U) == (int)AUDIO_CODEC.AUDIO_CODEC_G711U ? "G723," : "");
+                sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711) == (int)AUDIO_CODEC.AUDIO_CODEC_G711 ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711A) == (int)AUDIO_CODEC.AUDIO_CODEC_G711A ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711U) == (int)AUDIO_CODEC.AUDIO_CODEC_G711U ? "G723," : "");
                 // Any one of these four bits produces a single "G726," entry.
-                sb.Append(((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_IMA) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_IMA ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_GSM) == (int)AUDIO_CODEC.AUDIO_CODEC_GSM ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_DVI) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_DVI ||
-                    ((int)camera.m_nVideoCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_YAMAHA) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_YAMAHA ? "G726," : "");
+                sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_IMA) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_IMA ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_GSM) == (int)AUDIO_CODEC.AUDIO_CODEC_GSM ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_DVI) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_DVI ||
+                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_YAMAHA) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_YAMAHA ? "G726," : "");
 
                 sunapiAttribute.Type = SunapiAttribute.ValueType.ENUM;
                 sunapiAttribute.Value = sb.ToString();
