@@ -16,8 +16,6 @@ namespace Services.SystemService
         /// </summary>
         private int Evt_AddObject(EventObj EvtObj)
         {
-            Guid parentUuid = Guid.Empty;
-
             // The event is rejected only when it has neither a Uuid nor any data. Either one alone
             // lets processing continue.
             if (Guid.Empty == EvtObj.m_Uuid &&
@@ -195,8 +193,9 @@ namespace Services.SystemService
                 case SUB_EVENT_TYPE.AddInputModeChange_ctrl:
                     {
                         // When m_nParam is 2, the batch is merged against existing channels. In
-                        // any other case the items are added directly, and the event is neither
-                        // forwarded nor followed by refresh requests.
+                        // any other case an event whose Uuid is already registered is refused,
+                        // else the items are added directly, and the event is neither forwarded
+                        // nor followed by refresh requests.
                         if (EvtObj.m_nParam == 2)
                         {
                             // Both lists are taken before m_lstData is cleared, because the clear
@@ -272,7 +271,7 @@ namespace Services.SystemService
                         }
                         else
                         {
-                            if (null != dataCenter.GetChannel(parentUuid))
+                            if (null != dataCenter.GetChannel(EvtObj.m_Uuid))
                             {
                                 return (int)COMMON_ERROR_CODE.DUPLICATE_UUID;
                             }

@@ -66,6 +66,25 @@ namespace SSM.Tests.SystemService
             Assert.Equal(ENTITY_STATUS.ON, dataCenter.GetChannel(cameraUuid).Status);
         }
 
+        [Fact]
+        public void AddCamera_WithARegisteredUuid_IsRefusedAndKeepsTheStoredCamera()
+        {
+            LogIn();
+            var stored = dataCenter.GetChannel(cameraUuid);
+            // An add outside the merge (m_nParam not 2) that names a camera already held.
+            var again = new EventObj(EVENT_TYPE.EVT_ADD, SUB_EVENT_TYPE.AddCamera) { m_Uuid = cameraUuid };
+            again.m_lstData.Add(new Camera(cameraUuid, recorderUuid));
+            data.OnEventEx(again, null);
+            // A new camera after it shows the first event was handled.
+            var newUuid = System.Guid.NewGuid();
+            var added = new EventObj(EVENT_TYPE.EVT_ADD, SUB_EVENT_TYPE.AddCamera) { m_Uuid = newUuid };
+            added.m_lstData.Add(new Camera(newUuid, recorderUuid));
+            data.OnEventEx(added, null);
+
+            Assert.True(Until(() => dataCenter.GetChannel(newUuid) != null));
+            Assert.Same(stored, dataCenter.GetChannel(cameraUuid));
+        }
+
         // SystemService takes events on its own message thread.
         static bool Until(System.Func<bool> done)
         {
