@@ -489,8 +489,9 @@ namespace Services.SystemService
             }
 
 
-            // 更新上線 Epos 裝置的媒體狀態 / Update media status of online Epos devices
-            List<BaseObj> lstObj = ResObj.m_lstData.FindAll(data => data is Epos && ((long)((Epos)data).Status & 0x01) == 0x01);
+            // 更新 Epos 裝置的媒體狀態 / Update media status of the Epos devices in the response
+            // (the branches above deleted them or set them offline)
+            List<BaseObj> lstObj = ResObj.m_lstData.FindAll(data => data is Epos);
             mediaProvider.ChangeMediaStatus(lstObj, EVENT_TYPE.Evt_Dev_DisConnect);
 
             return ret;
