@@ -334,8 +334,7 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
 
         public WallLayout DeepCopy()
         {
-            // Items are cloned one by one below, but each item keeps sharing its camera array with
-            // the source item.
+            // Items are cloned one by one below, each with its own camera array.
             WallLayout ret = this.MemberwiseClone() as WallLayout;
             ret.m_lstWallLayoutItem = new List<WallLayoutItem>();
             foreach (WallLayoutItem item in m_lstWallLayoutItem)
@@ -353,12 +352,14 @@ namespace RENSATO.SSM.Libraries.DataStructure.Channels
             [JsonProperty(PropertyName = "type")]
             public MONITOR_ITEM_TYPE m_nMonitorItemType;
             /// <summary>
-            /// This clone shares m_arrCamUuid with the source item, so writing a camera slot in one
-            /// item changes it in the other.
+            /// The clone gets its own copy of m_arrCamUuid, so writing a camera slot in one item
+            /// leaves the other as it was.
             /// </summary>
             public WallLayoutItem Copy()
             {
-                return this.MemberwiseClone() as WallLayoutItem;
+                WallLayoutItem ret = this.MemberwiseClone() as WallLayoutItem;
+                ret.m_arrCamUuid = m_arrCamUuid?.Clone() as Guid[];
+                return ret;
             }
             [JsonProperty(PropertyName = "itemId")]
             public Guid m_MonitorItemUuid = Guid.Empty;
