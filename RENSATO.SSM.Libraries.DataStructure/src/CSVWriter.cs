@@ -31,20 +31,19 @@ namespace RENSATO.SSM.Libraries.DataStructure
             bool firstColumn = true;
             foreach (string value in row)
             {
-                // A null value is dropped without a separator, so the columns after it shift left
-                // by one.
-                if (value == null)
-                    continue;
                 // Add separator if this isn't the first value
                 if (!firstColumn)
                     builder.Append('\t');
+                firstColumn = false;
+                // A null value leaves its column empty, so the columns after it keep their place.
+                if (value == null)
+                    continue;
                 // Implement special handling for values that contain a quote
                 // Enclose in quotes and double up any double quotes
                 if (value.IndexOfAny(new char[] { '"' }) != -1)
                     builder.AppendFormat("\"{0}\"", value.Replace("\"", "\"\""));
                 else
                     builder.Append(value);
-                firstColumn = false;
             }
             // Set before the write, so it holds the line even when writing fails.
             row.m_strLineText = builder.ToString();

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using Xunit;
@@ -19,5 +21,16 @@ namespace SSM.Tests.CoreLib
             Assert.Equal(Guid.Empty, layout.m_lstWallLayoutItem[0].m_arrCamUuid[0]);
         }
 
+        [Fact]
+        public void CsvRowWithNullMiddleValueKeepsColumns()
+        {
+            var stream = new MemoryStream();
+            var row = new CsvWriter.CsvRow { "a", null, "c" };
+            using (var writer = new CsvWriter(stream))
+                Assert.Equal(0, writer.WriteRow(row));
+
+            Assert.Equal("a\t\tc", row.m_strLineText);
+            Assert.Equal("a\t\tc" + Environment.NewLine, Encoding.Unicode.GetString(stream.ToArray()).TrimStart('\uFEFF'));
+        }
     }
 }
