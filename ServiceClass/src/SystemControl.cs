@@ -790,19 +790,17 @@ namespace ServiceClass
                 for(int i = 0; i < processes.Length; i++)
                 {
                     Process currentProcess = processes[i];
-                    while (!currentProcess.HasExited)
-                    {
-                        if (currentProcess.StartInfo.FileName == strPathName)
-                            return true;
-                    }
-                    return false;
+                    // StartInfo holds no file name for a process this object did not start; the
+                    // main module is the file the process runs.
+                    if (!currentProcess.HasExited && currentProcess.MainModule.FileName == strPathName)
+                        return true;
                 }
             }
             catch (Exception)
             {
                 return false;
             }
-            return true;
+            return false;
         }
 
 

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using System.Xml;
 using XmlLib;
 using Xunit;
@@ -49,6 +51,34 @@ namespace SSM.Tests.CoreLib
             {
                 File.Delete(path);
             }
+        }
+
+        /// <summary>
+        /// 019 SystemControl.IsRunning (a watched program's IsRunningExe): a live process of the same
+        /// name that runs another file is not the program, and no process of the name is none.
+        /// </summary>
+        [Fact]
+        public void IsRunningAnswersForAnotherFileOfTheNameAndForNone()
+        {
+            string name = "nap" + new Random().Next(100000, 999999);
+            string dir = Path.Combine(Path.GetTempPath(), name);
+            Directory.CreateDirectory(dir);
+            File.Copy("/bin/sleep", Path.Combine(dir, name));
+            Process other = Process.Start(Path.Combine(dir, name), "30");
+            try
+            {
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => Process.GetProcessesByName(name).Length > 0, 5000));
+                Task<bool> running = Task.Run(() => ServiceClass.SystemControl.IsRunning(@"C:\Program\" + name + ".exe"));
+                Assert.True(running.Wait(5000), "IsRunning returns while the other process lives");
+                Assert.False(running.Result);
+            }
+            finally
+            {
+                other.Kill();
+                other.WaitForExit();
+                Directory.Delete(dir, true);
+            }
+            Assert.False(ServiceClass.SystemControl.IsRunning(@"C:\Program\" + name + ".exe"));
         }
     }
 }
