@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using PostReviewBoard1;
 using RENSATO.SSM.ServiceManager.Views.NetworkSetting;
+using ServiceClass.SSM.SunapiServer;
+using ServiceClass.SSM.SystemManager;
 using Xunit;
 using SM = RENSATO.SSM.ServiceManager.ServiceManager;
 
@@ -257,6 +259,19 @@ namespace SSM.Tests.ServiceManagerProgram
 
                 UI.Field<ToolStripMenuItem>(sm, "exitToolStripMenuItem").PerformClick();
                 Assert.True(UI.Pump(() => sm.IsDisposed, 5000));
+            }
+            finally { Exit(sm); }
+        }
+
+        [Fact]
+        public void OlderSetupDialogsShowTheStoredLanguage()
+        {
+            // the stored language is English (1)
+            SM sm = Open();
+            try
+            {
+                Assert.Equal("OK", UI.Field<Button>(UI.Field<SystemManagerSetupForm>(sm, "m_SystemManagerSetupForm"), "m_btnOK").Text);
+                Assert.Equal("OK", UI.Field<Button>(UI.Field<SunapiServerSetupForm>(sm, "m_SunapiServerSetupForm"), "m_btnOK").Text);
             }
             finally { Exit(sm); }
         }

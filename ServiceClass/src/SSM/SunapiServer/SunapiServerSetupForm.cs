@@ -22,7 +22,7 @@ namespace ServiceClass.SSM.SunapiServer
             //
             InitializeComponent();
             InitUI();
-            SetLanguage(LANGUAGE_TYPE.KOREAN);
+            SetLanguage(LANGUAGE_TYPE.LNG_LAST);
         }
 
         /// <summary>

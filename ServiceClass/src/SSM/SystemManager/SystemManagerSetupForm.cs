@@ -17,7 +17,7 @@ namespace ServiceClass.SSM.SystemManager
             
             InitUI();
 
-            SetLanguage(LANGUAGE_TYPE.KOREAN);
+            SetLanguage(LANGUAGE_TYPE.LNG_LAST);
         }
 
         public void RegCallbackFunc(Callback_Apply func)
