@@ -147,7 +147,8 @@ namespace RENSATO.SSM.ServiceManager
                 m_EventWaitHandle.WaitOne();
                 m_EventWaitHandle.Close();
 
-                ShowSM();
+                // The window belongs to the UI thread, so it is shown there.
+                this.Invoke(new Dele_UI(ShowSM));
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using PostReviewBoard1;
 using RENSATO.SSM.ServiceManager.Views.NetworkSetting;
@@ -274,6 +275,29 @@ namespace SSM.Tests.ServiceManagerProgram
                 Assert.Equal("OK", UI.Field<Button>(UI.Field<SunapiServerSetupForm>(sm, "m_SunapiServerSetupForm"), "m_btnOK").Text);
             }
             finally { Exit(sm); }
+        }
+
+        [Fact]
+        public void SignalOfASecondLaunchBringsTheWindowForward()
+        {
+            bool check = Control.CheckForIllegalCrossThreadCalls;
+            // as on Windows, a control touched from a thread other than its own throws
+            Control.CheckForIllegalCrossThreadCalls = true;
+            SM sm = new SM();
+            try
+            {
+                sm.Show();
+                Assert.True(UI.Pump(() => !sm.Visible, 5000), "the program starts in the tray");
+                // what a second launch does (Program.Main)
+                using (EventWaitHandle signal = new EventWaitHandle(false, EventResetMode.ManualReset, "SST_8000_START_SERVICE_MANAGER_EE"))
+                    signal.Set();
+                Assert.True(UI.Pump(() => sm.Visible, 5000), "the window comes forward");
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = check;
+                Exit(sm);
+            }
         }
     }
 }
