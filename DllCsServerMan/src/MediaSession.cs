@@ -83,7 +83,8 @@ namespace DllCsServerMan
                     return false;
                 }
 
-                if (header.nBodySize < 0 || header.nBodySize > int.MaxValue - nHeaderSize)
+                // The protocol's clients drop a media body of 6553600 bytes or more as too big.
+                if (header.nBodySize < 0 || header.nBodySize >= 6553600)
                 {
                     log.debugf("MediaSession::IsDoneRecvPacket() [IP:Port({0}:{1}), MgUID({2})] : Close by Error body size({3})", strAddress, nPort, m_Uuid, header.nBodySize);
                     Close();
