@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
+using RENSATO.SSM.Libraries.DataStructure.Control;
 using Xunit;
 
 namespace SSM.Tests.CoreLib
@@ -19,6 +20,18 @@ namespace SSM.Tests.CoreLib
             copy.m_lstWallLayoutItem[0].m_arrCamUuid[0] = Guid.NewGuid();
 
             Assert.Equal(Guid.Empty, layout.m_lstWallLayoutItem[0].m_arrCamUuid[0]);
+        }
+
+        [Fact]
+        public void VideoProfileCopyKeepsTheResolutionApart()
+        {
+            var profile = new VideoProfileInfo();
+            profile.m_VideoResolution.Width = 1920;
+            VideoProfileInfo copy = profile.Copy();
+
+            copy.m_VideoResolution.Width = 640;
+
+            Assert.Equal(1920, profile.m_VideoResolution.Width);
         }
 
         [Fact]

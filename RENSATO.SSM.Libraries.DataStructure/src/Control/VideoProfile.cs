@@ -94,14 +94,15 @@ namespace RENSATO.SSM.Libraries.DataStructure.Control
         public string m_strOID;
         protected ulong m_nCapability;
         /// <summary>
-        /// MemberwiseClone copies every field shallowly. m_VideoGetInfo and each FishEyeSubMenu are
-        /// then copied through their own Copy, so the clone gets new instances of those.
-        /// m_VideoResolution is not replaced, so the clone and the original share one instance.
-        /// Throws if m_VideoGetInfo, the list or any item in it is null.
+        /// MemberwiseClone copies every field shallowly. m_VideoResolution is then made anew and
+        /// m_VideoGetInfo and each FishEyeSubMenu copied through their own Copy, so the clone gets
+        /// new instances of those.
+        /// Throws if m_VideoResolution, m_VideoGetInfo, the list or any item in it is null.
         /// </summary>
         public VideoProfileInfo Copy()
         {
             VideoProfileInfo sCopy = (VideoProfileInfo)this.MemberwiseClone();
+            sCopy.m_VideoResolution = new VideoResolution(m_VideoResolution.Width, m_VideoResolution.Height);
 
             sCopy.m_VideoGetInfo = m_VideoGetInfo.Copy();
 

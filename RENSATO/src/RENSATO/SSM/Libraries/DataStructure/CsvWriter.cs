@@ -41,8 +41,8 @@ namespace RENSATO.SSM.Libraries.DataStructure
                 if (!firstColumn)
                     builder.Append('\t');
                 // Implement special handling for values that contain a quote
-                // Enclose in quotes and double up any double quotes
-                if (value.IndexOfAny(new char[] { '"' }) != -1)
+                // Enclose in quotes and double up any double quotes; a null value leaves its column empty
+                if (value != null && value.IndexOfAny(new char[] { '"' }) != -1)
                     builder.AppendFormat("\"{0}\"", value.Replace("\"", "\"\""));
                 else
                     builder.Append(value);
