@@ -45,5 +45,13 @@ namespace SSM.Tests.CoreLib
             Assert.Equal("a\t\tc", row.m_strLineText);
             Assert.Equal("a\t\tc" + Environment.NewLine, Encoding.Unicode.GetString(stream.ToArray()).TrimStart('\uFEFF'));
         }
+
+        [Fact]
+        public void RoleWithSystemConfigLacksComponentConfig()
+        {
+            var role = new Role(Guid.NewGuid()) { UserPermission = USER_PERMISSION.SYSTEM_CONFIG };
+
+            Assert.False(role.UserPermission.HasFlag(USER_PERMISSION.COMPONENT_CONFIG));
+        }
     }
 }
