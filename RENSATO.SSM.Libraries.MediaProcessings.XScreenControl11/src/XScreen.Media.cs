@@ -39,6 +39,7 @@ namespace RENSATO.SSM.Libraries.MediaProcessings.XScreenControl11
 				{
 					SystemInfo dsys = m_DataCenter.SysInfo;
 					SetParam(dsys.m_nDisplayOSD, dsys.m_nDateFormat, dsys.m_nTimeFormat, dsys.m_bViewCamName2, dsys.m_bKeepAspectRatio, dsys.m_nEventSingleMode, dsys.m_nHighProfileTileWidth, dsys.m_nHighProfileTileHeight, dsys.m_nFullDecChannel, dsys.m_nDeblockingChannel, dsys.IsUseIframeHighPriority, dsys.m_bUseDigitSignature, dsys.KeepVideoUniformity, dsys.m_nBufferingSec, ((Domain)obj).m_bUsePriorityColorDisplayForEvent);
+					Evt_EventTable();
 				}
 				else if (obj.GetType() == typeof(UserGroup))
 				{
