@@ -400,9 +400,9 @@ namespace DllSystemMan
             UnitStatus[] status = null;
 
             List<Guid> lstRemovableUuidPtz = new List<Guid>();
-            try
+            while (_isAutoAbsPtzThreadStart)
             {
-                while (_isAutoAbsPtzThreadStart)
+                try
                 {
                     Thread.Sleep((int)AUTO_ABS_PTZ_STOP_PERIOD_MILLSSECONDS);
 
@@ -490,10 +490,10 @@ namespace DllSystemMan
                         }
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                log.exception(e);
+                catch (Exception e)
+                {
+                    log.exception(e);
+                }
             }
             log.info("[INFO] ThreadGetAutoAbsPtz END");
         }

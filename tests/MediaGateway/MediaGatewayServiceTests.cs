@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using mediaserver.weldelor.objects;
 using mediaserver.weldelor.units;
 using Newtonsoft.Json.Linq;
@@ -205,6 +206,29 @@ namespace SSM.Tests.GatewayService
             Assert.NotNull(received);
             Assert.Equal("router1234", ((BaseComponent)Units.inst().GetChannel(recorder.Uuid)).NetInfo.m_arrAdditionalPassword[0]);
             Units.inst().DeleteChannel(recorder.Uuid);
+        }
+
+        [Fact]
+        public void PtzWatchdogGoesOnAfterARoundThatThrew()
+        {
+            Camera camera = new Camera(Guid.NewGuid(), Guid.NewGuid());
+            Units.inst().AddChannel(camera);
+            Units.inst().GetObjectStatus(camera.Uuid).AddAutoAbsPtz(7);
+            // The sessions' side fails the first AUTO_ABS_OFF the watchdog sends for this camera.
+            int rounds = 0;
+            DllSystemMan.ISystemInput sessions = new DllSystemMan.ISystemInput(f.Sys, MAN_TYPE.SESSION);
+            sessions.Request = (ref RequestObj req) =>
+            {
+                if (req.m_lstData.Count > 0 && req.m_lstData[0] is PtzCtrl ptz && ptz.Uuid == camera.Uuid && Interlocked.Increment(ref rounds) == 1)
+                    throw new InvalidOperationException("Collection was modified");
+                return 0;
+            };
+            f.Sys.AddInput(sessions);
+
+            DateTime until = DateTime.UtcNow.AddSeconds(10);
+            while (Volatile.Read(ref rounds) < 2 && DateTime.UtcNow < until) Thread.Sleep(100);
+            Units.inst().DeleteChannel(camera.Uuid);
+            Assert.True(rounds >= 2, "AUTO_ABS_OFF rounds sent: " + rounds);
         }
     }
 }
