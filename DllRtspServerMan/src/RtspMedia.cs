@@ -368,9 +368,9 @@ namespace DllRtspServerMan
 
             frame.m_nChannel = 1;
             frame.m_nSampling = 8;
-            // This divides by the 90 kHz clock to give milliseconds. For example, 900,000 becomes
-            // 10,000.
-            frame.m_nTimeStamp = recordtime / 90;
+            // This divides by the 8 kHz audio clock to give milliseconds. For example, 80,000
+            // becomes 10,000.
+            frame.m_nTimeStamp = recordtime / 8;
 
             // Payload types 0 and 8 are the static G711 types. Every other type is treated as AAC,
             // with m_nBits set from the dynamic type number.

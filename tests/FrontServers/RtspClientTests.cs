@@ -15,6 +15,7 @@ using RENSATO.SSM.Libraries.DataStructure;
 using RENSATO.SSM.Libraries.DataStructure.Channels;
 using RENSATO.SSM.Libraries.DataStructure.Control;
 using RENSATO.SSM.Libraries.DataStructure.IManager;
+using RENSATO.SSM.Libraries.Network;
 using Xunit;
 using MediaReq = mediaserver.weldelor.objects.MediaReq;
 
@@ -230,6 +231,24 @@ namespace SSM.Tests.FrontServers
             camera.Stop();
             // OPTIONS without the account, then once with it
             Assert.Equal(2, asked);
+        }
+
+        [Fact]
+        public void TalkAudioTimestampIsTakenInMillisecondsOfTheEightKilohertzClock()
+        {
+            // A G711 talk packet of the RTSP front server (005) with RTP timestamp 80,000: ten
+            // seconds of the 8 kHz audio clock.
+            RecvPacket rtp = new RecvPacket(null, 12 + 160);
+            rtp.RecvLength = 12 + 160;
+            rtp.Buffer[0] = 0x80;
+            rtp.Buffer[1] = 0x08;
+            rtp.Buffer[5] = 0x01;
+            rtp.Buffer[6] = 0x38;
+            rtp.Buffer[7] = 0x80;
+            MethodInfo make = typeof(DllRtspServerMan.RtspServerMan).Assembly.GetType("DllRtspServerMan.RtspMedia").GetMethod("MakeAudioFrame");
+            AudioFrame frame = (AudioFrame)make.Invoke(null, new object[] { 8, rtp });
+            Assert.Equal(CODEC_TYPE.AUDIO_G711, frame.m_nCodecType);
+            Assert.Equal(10000u, frame.m_nTimeStamp);
         }
 
         private static string ReadRequest(Stream s)
