@@ -232,7 +232,7 @@ namespace DllRtspServerMan
                         if (frame.m_nCodecType != CODEC_TYPE.AUDIO_G711)
                         {
                             AudioFrame tempFrame = (AudioFrame)frame;
-                            TranscodeAudio(ref tempFrame, session);
+                            if (TranscodeAudio(ref tempFrame, session) != 0) return -1;
 
                         }
 
