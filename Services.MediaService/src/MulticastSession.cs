@@ -868,7 +868,7 @@ namespace Services.MediaService
                 audio.m_btFrame = nBuffer;
                 ((AudioFrame)audio).m_nChannel = 1;
                 ((AudioFrame)audio).m_nSampling = 8;
-                ((BaseFrame)(AudioFrame)audio).m_nTimeStamp = nRTPTimeStamp / 90;
+                ((BaseFrame)(AudioFrame)audio).m_nTimeStamp = nRTPTimeStamp / 8;
                 if (nPayLoadType == G711_PAYLOAD_TYPE)
                 {
                     ((AudioFrame)audio).m_nBits = 8;
