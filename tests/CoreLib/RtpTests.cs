@@ -11,6 +11,7 @@ namespace SSM.Tests.CoreLib
     /// <summary>
     /// RtpH264Standard packetises one H.264 frame as the RTSP and CS servers do: SPS/PPS whole,
     /// slices as FU-A fragments of at most 1400 bytes, marker bit on the frame's last packet.
+    /// RTPH264 (32-byte header with the 'YJ' record-time extension) writes the same fixed header.
     /// </summary>
     public class RtpTests
     {
@@ -90,6 +91,22 @@ namespace SSM.Tests.CoreLib
             // One single-NAL-unit packet, not one FU-A fragment with both start and end bits.
             Assert.Single(packets);
             Assert.Equal(slice, packets[0].Skip(12).ToArray());
+        }
+
+        [Fact]
+        public void H264WithRecordTimeExtensionCarriesNinetyKilohertzTimestampAndSsrcInNetworkOrder()
+        {
+            MEDIA media = Media(0x11223344, 40, Slice(0x65, 3000));
+            media.frames[0].m_tRecTime = new SYSTEM_TIME(new DateTime(2024, 5, 1, 12, 0, 0));
+
+            List<byte[]> packets = RTPH264.GetH264(media);
+
+            Assert.Equal(3, packets.Count);
+            foreach (byte[] p in packets)
+            {
+                Assert.Equal(40u * 90, Be32(p, 4));
+                Assert.Equal(0x11223344u, Be32(p, 8));
+            }
         }
     }
 }

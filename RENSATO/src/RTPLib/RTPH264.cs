@@ -39,9 +39,9 @@ namespace RTPLib {
             // the frame later gets 0xe2 in that byte.
             rtpHeader.nRTPHead = 0x6290;
             rtpHeader.nSeqNumber = RTPH264.s_seqNum;
-            // Uses the record time rather than a media clock, so all packets of one frame share
-            // the same timestamp.
-            rtpHeader.nTimeStamp = CommUtil.ConvertSystemTimeToLocalTimeT(frame.m_tRecTime);
+            // The 90 kHz video clock is 90 ticks per millisecond; all packets of one frame share
+            // the same timestamp. The record time goes in the extension.
+            rtpHeader.nTimeStamp = frame.m_nTimeStamp * 90;
             rtpHeader.nSyncSrcID = MedObj.m_nMediaID;
             rtpHeader.bExtProfile = new byte[2];
             rtpHeader.bExtProfile[0] = (byte)'Y';
@@ -184,11 +184,13 @@ namespace RTPLib {
 
             Buffer.BlockCopy(rtpbuf, 0, src, 0, RTPH264.nRtpHeaderSize);
 
-            // Only the sequence number is swapped to network order. The timestamp, SSRC and
+            // The sequence number, timestamp and SSRC are swapped to network order. The
             // extension fields are written in host byte order.
             byte temp = src[2];
             src[2] = src[3];
             src[3] = temp;
+            RtpUtil.ConvertEndian(ref src, 4, 4);
+            RtpUtil.ConvertEndian(ref src, 8, 4);
         }
         #endregion
     }
