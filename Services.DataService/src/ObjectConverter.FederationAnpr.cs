@@ -121,12 +121,12 @@ namespace Services.DataService
         }
 
         /// <summary>
-        /// Type is not copied back, so the returned pattern keeps the default ConfigType whatever
-        /// the model carried.
+        /// The model's type is copied back into ConfigType, the reverse of the conversion above.
         /// </summary>
         public static TilePatternData ConvertTilePatternData(TilePatternDataModel tilePatternDataModel)
         {
             var tilePatternData = new TilePatternData();
+            tilePatternData.ConfigType = (CONFIGURATION_TYPE)tilePatternDataModel.type;
             tilePatternData.Name = tilePatternDataModel.name;
             // new Guid throws on a null or malformed string, so the model must carry both
             // identifiers in a parseable form.

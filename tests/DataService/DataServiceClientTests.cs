@@ -138,6 +138,14 @@ namespace SSM.Tests.DataServiceTests
             Assert.Equal("operator", StrongPW.DecryptUserID(model.userId));
             Assert.Equal("Operator", model.name);
         }
+
+        [Fact]
+        public void ConvertTilePatternData_KeepsTheTypeBothWays()
+        {
+            TilePatternData pattern = TilePatternData.MakeTilePatternData(2, 2);
+            pattern.ConfigType = CONFIGURATION_TYPE.TILE_SPOT;
+            Assert.Equal(CONFIGURATION_TYPE.TILE_SPOT, ObjectConverter.ConvertTilePatternData(ObjectConverter.ConvertTilePatternData(pattern)).ConfigType);
+        }
     }
 
     /// <summary>The System Manager stand-in (stubs/SystemManager) as a process on the given ports: http, https, broker.</summary>
