@@ -675,7 +675,7 @@ namespace Services.DataService
                 StartLoginTimer();
             }
 
-            return false;
+            return bResult;
         }
 
         public int NotifyEventLog(DataStructure.Control.Log log)

@@ -84,6 +84,19 @@ namespace SSM.Tests.DataServiceTests
             Assert.Equal((int)RES_CODE.COMMUNICATION_NOT_OPEN, fixture.Domain.Client.HeartBeat(StandIn.FreePorts(1)[0]));
         }
 
+        /// <summary>
+        /// Redirect to another media gateway that answers the session heartbeat and runs the broker
+        /// (the stand-in, named "localhost" so that it is not this service's address) reports success.
+        /// </summary>
+        [Fact]
+        public void Redirect_ToAnAnsweringGateway_ReportsSuccess()
+        {
+            int[] ports = StandIn.FreePorts(3);
+            using (new StandIn(ports))
+            using (ClientDomain domain = new ClientDomain(ports, true))
+                Assert.True(domain.Client.Redirect("localhost", ports[1]));
+        }
+
         /// <summary>Stand-in and client, logged in once for the tests of the class.</summary>
         public class LoggedInClient : IDisposable
         {
@@ -295,6 +308,17 @@ namespace SSM.Tests.DataServiceTests
         public string[] Configs()
         {
             return DataCenter.GetInstance().GetAllConfigList().Select(c => c.GetType().Name + ":" + c.Name).ToArray();
+        }
+
+        /// <summary>The data service's redirect, with one more media gateway at the given address and HTTPS port.</summary>
+        public bool Redirect(string address, int sslPort)
+        {
+            MediaGateway gateway = new MediaGateway(Guid.NewGuid(), DEF_VALUE.DEFAULT_MGMT_UID);
+            gateway.NetInfo.SetAddress(ADDRESS_TYPE.ADDRESS, address);
+            gateway.ServerSslPort = sslPort;
+            DataCenter.GetInstance().AddChannel(gateway);
+            DataService dataService = (DataService)typeof(ClientManager).GetField("dataService", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(clientManager);
+            return (bool)typeof(DataService).GetMethod("Redirect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataService, new object[] { false, Guid.Empty });
         }
 
         public string[] SiteOrdering(Guid site)
