@@ -2434,7 +2434,7 @@ namespace Services.DataService
             DataStructure.Control.SiteTableInfo siteTableInfo = new DataStructure.Control.SiteTableInfo();
             Guid userGroupGuid = Guid.Empty;
             Guid.TryParse(userGroupAssign.assignMessageList[0].userGroupGuid, out userGroupGuid);
-            siteTableInfo.Uuid = dataCenter.UserGroupUuid;
+            siteTableInfo.Uuid = userGroupGuid;
             siteTableInfo.Operation = DataStructure.Control.SiteTableInfo.OPERATION.REMOVE_CHANNEL;
 
             foreach (var info in userGroupAssign.assignMessageList)

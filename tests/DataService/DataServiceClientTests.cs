@@ -84,6 +84,27 @@ namespace SSM.Tests.DataServiceTests
             Assert.Equal((int)RES_CODE.COMMUNICATION_NOT_OPEN, fixture.Domain.Client.HeartBeat(StandIn.FreePorts(1)[0]));
         }
 
+        [Fact]
+        public void ChannelAssignDelete_RemovesTheChannelFromTheMessagesUserGroupOnly()
+        {
+            Guid administrators = new Guid("f0000000-0000-0000-0000-000000000001"), operators = new Guid("f0000000-0000-0000-0000-000000000002");
+            Guid relay = new Guid("c0000000-0000-0000-0000-000000000021");
+            ClientRunner client = fixture.Domain.Client;
+            for (int crud = 1; crud <= 4; crud += 3)
+            {
+                string body = "{\"mesgType\":\"DBUpdateChannelAssign\",\"message\":{\"crudOperation\":" + crud + ",\"assignMessageList\":[{\"channelGuid\":\"" + relay
+                    + "\",\"parentGuid\":\"" + Recorder1 + "\",\"siteGuid\":\"e0000000-0000-0000-0000-000000000001\",\"userGroupGuid\":\"" + operators + "\"}]}}";
+                using (WebClient web = new WebClient())
+                    web.UploadString("http://127.0.0.1:" + fixture.Ports[0] + "/stub/mq/MGMT_TOPIC?MESG_TYPE=BROADCAST", body);
+                // Assigned: the node reaches the group's table; removed: the unit leaves DataCenter after the table update.
+                for (int i = 0; i < 100 && (crud == 1 ? !client.SiteTableHas(operators, relay) : client.HasUnit(relay)); i++)
+                    Thread.Sleep(100);
+            }
+            Assert.False(client.HasUnit(relay));
+            Assert.False(client.SiteTableHas(operators, relay));
+            Assert.True(client.SiteTableHas(administrators, relay));
+        }
+
         /// <summary>
         /// Redirect to another media gateway that answers the session heartbeat and runs the broker
         /// (the stand-in, named "localhost" so that it is not this service's address) reports success.
@@ -319,6 +340,14 @@ namespace SSM.Tests.DataServiceTests
             DataCenter.GetInstance().AddChannel(gateway);
             DataService dataService = (DataService)typeof(ClientManager).GetField("dataService", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(clientManager);
             return (bool)typeof(DataService).GetMethod("Redirect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dataService, new object[] { false, Guid.Empty });
+        }
+
+        public bool HasUnit(Guid uuid) { return DataCenter.GetInstance().GetChannel(uuid) != null; }
+
+        public bool SiteTableHas(Guid userGroup, Guid channel)
+        {
+            SiteTable table = DataCenter.GetInstance().GetSiteTable(userGroup);
+            return table != null && table.GetNode(channel) != null;
         }
 
         public string[] SiteOrdering(Guid site)
