@@ -17,7 +17,17 @@ namespace SSM.Tests.SunapiServer
             var group = new UserGroup(Guid.NewGuid(), Guid.Empty) { m_nPermission = USER_CAP.ADMIN };
             MethodInfo get = typeof(AttributeModule).GetMethod("GetMediaSupportChannelAttribute", BindingFlags.NonPublic | BindingFlags.Instance);
             var attribute = (SunapiServerWeb.Datastructure.attribute.SunapiAttribute)get.Invoke(new AttributeModule(), new object[] { group, camera, "AudioEncodingType" });
-            Assert.StartsWith("G711,", attribute.Value);
+            Assert.Equal("G711,", attribute.Value);
+        }
+
+        [Fact]
+        public void AudioEncodingTypeListsG723ApartFromG711()
+        {
+            var camera = new Camera(Guid.NewGuid(), Guid.Empty) { m_nAudioCodecCap = CODEC_TYPE.G723 };
+            var group = new UserGroup(Guid.NewGuid(), Guid.Empty) { m_nPermission = USER_CAP.ADMIN };
+            MethodInfo get = typeof(AttributeModule).GetMethod("GetMediaSupportChannelAttribute", BindingFlags.NonPublic | BindingFlags.Instance);
+            var attribute = (SunapiServerWeb.Datastructure.attribute.SunapiAttribute)get.Invoke(new AttributeModule(), new object[] { group, camera, "AudioEncodingType" });
+            Assert.Equal("G723,", attribute.Value);
         }
     }
 }

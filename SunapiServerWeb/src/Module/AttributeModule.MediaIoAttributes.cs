@@ -87,11 +87,7 @@ namespace SunapiServerWeb.Module
                 sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711) == (int)AUDIO_CODEC.AUDIO_CODEC_G711 ||
                     ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711A) == (int)AUDIO_CODEC.AUDIO_CODEC_G711A ||
                     ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711U) == (int)AUDIO_CODEC.AUDIO_CODEC_G711U ? "G711," : "");
-                // This test uses the same three bits as the G711 test above, so G723 is listed
-                // exactly when G711 is.
-                sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711) == (int)AUDIO_CODEC.AUDIO_CODEC_G711 ||
-                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711A) == (int)AUDIO_CODEC.AUDIO_CODEC_G711A ||
-                    ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G711U) == (int)AUDIO_CODEC.AUDIO_CODEC_G711U ? "G723," : "");
+                sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_G723) == (int)AUDIO_CODEC.AUDIO_CODEC_G723 ? "G723," : "");
                 // Any one of these four bits produces a single "G726," entry.
                 sb.Append(((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_IMA) == (int)AUDIO_CODEC.AUDIO_CODEC_ADPCM_IMA ||
                     ((int)camera.m_nAudioCodecCap & (int)AUDIO_CODEC.AUDIO_CODEC_GSM) == (int)AUDIO_CODEC.AUDIO_CODEC_GSM ||
