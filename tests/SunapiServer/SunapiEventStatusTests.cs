@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Net;
+using System.Text;
 using System.Threading;
 using RENSATO.SSM.Libraries.DataStructure;
 using Xunit;
@@ -47,6 +50,47 @@ namespace SSM.Tests.SunapiServer
                 check = Admin("eventstatus.cgi?msubmenu=eventstatus&action=check");
             }
             Assert.True(check.Contains("Channel.1.MotionDetection=True"), check);
+        }
+
+        [Fact]
+        public void MonitorDiffFromTheAddressOfAMonitorGetsTheChanges()
+        {
+            // Both streams from 127.0.0.1: the monitordiff comes from an address that holds an entry.
+            using (HttpWebResponse monitor = Open("monitor"))
+            using (HttpWebResponse diff = Open("monitordiff"))
+            {
+                ReadUntil(monitor.GetResponseStream(), "Channel.1.FaceDetection=");
+                Stream diffStream = diff.GetResponseStream();
+                ReadUntil(diffStream, "Channel.1.FaceDetection=");
+                string evt = "{\"id\":\"8\",\"type\":" + (uint)LOG_TYPE.LOG_TYPE_VIDEO_SENSOR_SCENE_FACE_DETECT +
+                    ",\"sourceID\":\"" + Camera2 + "\",\"sourcePID\":\"b0000000-0000-0000-0000-000000000001\",\"status\":0,\"context\":\"start\"}";
+                using (var web = new WebClient())
+                    web.UploadString("http://127.0.0.1:" + m_Server.SmPort + "/stub/mq/EVENT_TOPIC?MESG_TYPE=BROADCAST", evt);
+                ReadUntil(diffStream, "Channel.1.FaceDetection=True");
+            }
+        }
+
+        private HttpWebResponse Open(string action)
+        {
+            var req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + m_Server.HttpPort + Cgi + "eventstatus.cgi?msubmenu=eventstatus&action=" + action);
+            var cache = new CredentialCache();
+            cache.Add(new Uri("http://127.0.0.1:" + m_Server.HttpPort + "/"), "Digest", new NetworkCredential("admin", "admin1234"));
+            req.Credentials = cache;
+            req.ReadWriteTimeout = 10000;
+            return (HttpWebResponse)req.GetResponse();
+        }
+
+        /// <summary>Reads the open stream until the text has come (a read times out after 10 s).</summary>
+        private static void ReadUntil(Stream stream, string text)
+        {
+            var buffer = new byte[4096];
+            var read = new StringBuilder();
+            while (!read.ToString().Contains(text))
+            {
+                int n = stream.Read(buffer, 0, buffer.Length);
+                Assert.True(n > 0, "stream closed before " + text);
+                read.Append(Encoding.UTF8.GetString(buffer, 0, n));
+            }
         }
 
         [Fact]

@@ -227,8 +227,8 @@ namespace SunapiServerWeb.Module
                                     StreamWriterResponse monitorResponse = new StreamWriterResponse(Response, contentType, StatusManager.EventStatus.GetMonitorString(contentType));
                                     // Clients are keyed by the host address, so one address holds
                                     // at most one entry; a later request from the same address
-                                    // still gets a stream, but that stream is never registered or
-                                    // pushed to.
+                                    // sets its stream on that entry, in place of an earlier
+                                    // stream of the same kind.
                                     lock (Clients)
                                     {
                                         if (!Clients.TryGetValue(Context.Request.UserHostAddress, out ClientInfo clientOut))
@@ -237,6 +237,10 @@ namespace SunapiServerWeb.Module
                                             // the dynamic query binding.
                                             Clients.Add(Context.Request.UserHostAddress, new ClientInfo(Context.CurrentUser.UserName, contentType, monitorResponse, null, Request.Query["IncludeTimestamp"]));
                                             log.Infof("Clinet Add URI({0}) UserAddr({1}) UserName({2}) ContentType({3})", Context.Request.Url, Context.Request.UserHostAddress, Context.CurrentUser.UserName, contentType);
+                                        }
+                                        else
+                                        {
+                                            clientOut.MonitorStreamResponse = monitorResponse;
                                         }
                                     }
                                     return monitorResponse;
@@ -248,6 +252,10 @@ namespace SunapiServerWeb.Module
                                         {
                                             Clients.Add(Context.Request.UserHostAddress, new ClientInfo(Context.CurrentUser.UserName, contentType, null, monitordiffResponse, Request.Query["IncludeTimestamp"]));
                                             log.Infof("Clinet Add URI({0}) UserAddr({1}) UserName({2}) ContentType({3})", Context.Request.Url, Context.Request.UserHostAddress, Context.CurrentUser.UserName, contentType);
+                                        }
+                                        else
+                                        {
+                                            clientOut2.MonitorDiffStreamResponse = monitordiffResponse;
                                         }
                                     }
                                     return monitordiffResponse;
