@@ -155,6 +155,11 @@ namespace AccessDB
 
             return this._isChanged;
         }
+        static int ToInt(object value)
+        {
+            return value is DBNull ? 0 : Convert.ToInt32(value);
+        }
+
         public bool GetCameraTable(List<MEDIA_CHANNEL> lstCamera)
         {
             if (this._isChanged == false)
@@ -178,17 +183,16 @@ namespace AccessDB
                     MEDIA_CHANNEL media = new MEDIA_CHANNEL();
                     media.id = reader.GetValue(41).ToString();
                     media.oid = reader.GetValue(1).ToString();
-                    // These direct (int) casts throw InvalidCastException on DBNull or on any
-                    // column type other than Int32. The catch then returns false, and the cameras
-                    // already added stay in the list.
-                    int uid = (int)reader.GetValue(0);
+                    // ToInt reads a null column as 0 and converts any other integer or Yes/No
+                    // column type, so such a value does not end the load midway.
+                    int uid = ToInt(reader.GetValue(0));
                     // The stored uid is one less than the Camera key. For example, a key of 5
                     // gives "4". GetDeviceTable compares this shifted value with the Device
                     // table's first column.
                     media.uid = (uid - 1).ToString();
                     media.scheduleId = reader.GetValue(10).ToString();
                     string stg;
-                    int diskind = (int)reader.GetValue(39);
+                    int diskind = ToInt(reader.GetValue(39));
                     if (diskind != 0)
                     {
                         for (int i = 0; i < 26; ++i)
@@ -216,27 +220,27 @@ namespace AccessDB
                     media.duration[5].preDuration = 0;
                     media.duration[5].postDuration = 0;
 
-                    media.duration[0].preDuration = (int)reader.GetValue(12);
-                    media.duration[0].postDuration = (int)reader.GetValue(13);
+                    media.duration[0].preDuration = ToInt(reader.GetValue(12));
+                    media.duration[0].postDuration = ToInt(reader.GetValue(13));
 
-                    media.duration[1].preDuration = (int)reader.GetValue(14);
-                    media.duration[1].postDuration = (int)reader.GetValue(15);
+                    media.duration[1].preDuration = ToInt(reader.GetValue(14));
+                    media.duration[1].postDuration = ToInt(reader.GetValue(15));
 
                     // Only the pre value is read for VLOSS. Its post stays at the constructor's 0,
                     // and the CSV writes only the VLOSS pre value.
-                    media.duration[2].preDuration = (int)reader.GetValue(16);
+                    media.duration[2].preDuration = ToInt(reader.GetValue(16));
 
-                    media.duration[3].preDuration = (int)reader.GetValue(17);
-                    media.duration[3].postDuration = (int)reader.GetValue(18);
+                    media.duration[3].preDuration = ToInt(reader.GetValue(17));
+                    media.duration[3].postDuration = ToInt(reader.GetValue(18));
 
                     // Columns 50 and 51 hold AUDIO, not 19 and 20. The column indexes follow the
                     // table layout, not the enum order.
-                    media.duration[4].preDuration = (int)reader.GetValue(50);
-                    media.duration[4].postDuration = (int)reader.GetValue(51);
+                    media.duration[4].preDuration = ToInt(reader.GetValue(50));
+                    media.duration[4].postDuration = ToInt(reader.GetValue(51));
 
-                    media.retentionPeriod = (int)reader.GetValue(48);
-                    media.useAudioRecord = ((int)reader.GetValue(49) > 0 ? true : false);
-                    media.useArbRecord = ((int)reader.GetValue(55) > 0 ? true : false);
+                    media.retentionPeriod = ToInt(reader.GetValue(48));
+                    media.useAudioRecord = (ToInt(reader.GetValue(49)) > 0 ? true : false);
+                    media.useArbRecord = (ToInt(reader.GetValue(55)) > 0 ? true : false);
 
                     //not exist usefields
                     media.useContinuousOnlyForLow = false;
@@ -326,7 +330,7 @@ namespace AccessDB
                         if (media.uid.CompareTo(strUid) == 0)
                         {
                             media.ip = reader.GetValue(8).ToString();
-                            media.devicePort = (int)reader.GetValue(9);
+                            media.devicePort = ToInt(reader.GetValue(9));
                             macIp = media.ip;
                         }
                         else
@@ -342,7 +346,7 @@ namespace AccessDB
                                 // matched a camera. That row has to come before this one in reader
                                 // order, or the ip stays "" (or whatever earlier row set it).
                                 media.ip = macIp;
-                                media.devicePort = (int)reader.GetValue(9);
+                                media.devicePort = ToInt(reader.GetValue(9));
                             }
                         }
                     }
@@ -378,7 +382,7 @@ namespace AccessDB
                 {
                     // Every row overwrites the flag, so only the last StorageServer row counts.
                     // With no rows the constructor's default of true remains.
-                    _boverwrite = ((int)reader.GetValue(23) > 0 ? true : false);
+                    _boverwrite = (ToInt(reader.GetValue(23)) > 0 ? true : false);
                 }
             }
             catch (Exception e)
@@ -411,7 +415,7 @@ namespace AccessDB
                 {
                     DISK_STATUS disk;
                     disk.name = reader.GetValue(1).ToString();
-                    disk.status = (int)reader.GetValue(2);
+                    disk.status = ToInt(reader.GetValue(2));
                     lstDisk.Add(disk);
                 }
             }

@@ -112,6 +112,31 @@ namespace SSM.Tests.AccessDB
         }
 
         [Fact]
+        public void NullAndSmallIntegerCameraColumnsAreReadAndEveryCameraIsListed()
+        {
+            string folder = NewFolder();
+            try
+            {
+                using (var conn = new OdbcConnection("Driver=SQLite3;Database=" + folder + "MS_MASTER.mdb"))
+                {
+                    conn.Open();
+                    Exec(conn, Create("Camera", 56, 1, 41).Replace("c55 INTEGER", "c55 SMALLINT"));
+                    Exec(conn, Insert("Camera", 56, Camera(5, "OID-1", 1, 0, 1, 30, 1, 1, "CAM-A")));
+                    Exec(conn, Insert("Camera", 56, Camera(6, "OID-2", 2, 0, 11, 7, 0, 0, "CAM-B")));
+                    Exec(conn, "update Camera set c16 = NULL where c0 = 6");
+                }
+
+                Assert.Equal(0, RunProgram(folder));
+
+                Assert.Equal(new[] {
+                    "CAM-A, , ,0,30,1,4,True,True,1,2,3,4,5,6,7,8,9,0,0,True,0",
+                    "CAM-B, , ,0,7,2,5,False,False,11,12,13,14,0,16,17,18,19,0,0,True,0",
+                }, File.ReadAllLines(folder + "CameraList.txt"));
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+
+        [Fact]
         public void FolderWithoutDatabaseGivesEmptyListsAndCreatesNoDatabase()
         {
             string folder = NewFolder();
