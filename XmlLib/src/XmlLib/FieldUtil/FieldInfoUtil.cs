@@ -43,8 +43,8 @@ namespace XmlLib.FieldUtil
             var mySrcPropertyField = mySrcType.GetProperty(fieldSrc);
             var mySrcField = mySrcType.GetField(fieldSrc, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             var myDestField = myDestType.GetField(fieldDst, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            // False only when a member is missing; a failed conversion or an unsupported source
-            // type still returns true.
+            // False only when a member is missing; a failed conversion or an unsupported
+            // destination type still returns true.
             if ((mySrcField == null && mySrcPropertyField==null) || myDestField == null)
                 return false;
 
@@ -53,9 +53,9 @@ namespace XmlLib.FieldUtil
                 var myValue = mySrcField.GetValue(src);
                 try
                 {
-                    // Only integer source types are copied, converted to the source's own type;
-                    // other types leave dst unchanged.
-                    switch (Type.GetTypeCode(mySrcField.FieldType))
+                    // Only integer destination fields are written, the value converted to the
+                    // destination field's type; other types leave dst unchanged.
+                    switch (Type.GetTypeCode(myDestField.FieldType))
                     {
                         case TypeCode.Int16: myDestField.SetValue(myDestObject, Convert.ToInt16(myValue)); break;
                         case TypeCode.Int32: myDestField.SetValue(myDestObject, Convert.ToInt32(myValue)); break;
@@ -78,7 +78,7 @@ namespace XmlLib.FieldUtil
                 var myValue = mySrcPropertyField.GetValue(src,null);
                 try
                 {
-                    switch (Type.GetTypeCode(mySrcPropertyField.PropertyType))
+                    switch (Type.GetTypeCode(myDestField.FieldType))
                     {
                         case TypeCode.Int16: myDestField.SetValue(myDestObject, Convert.ToInt16(myValue)); break;
                         case TypeCode.Int32: myDestField.SetValue(myDestObject, Convert.ToInt32(myValue)); break;
