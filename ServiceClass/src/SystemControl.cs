@@ -469,9 +469,7 @@ namespace ServiceClass
                 infoXML = XMLSerializeManager.DeserializeObject<ServiceManagerInfoXml>(document.InnerXml);
 
                 string installedPath = GetServiceSubRegValue(name, SystemControl.INSTALLED_PATH);
-                // The loop runs over WatchServices but indexes WatchProcess, so the two arrays
-                // need the same length; a shorter WatchProcess throws and returns null.
-                for (int i = 0; i < infoXML.WatchServices.Length; i++)
+                for (int i = 0; i < infoXML.WatchProcess.Length; i++)
                 {
                     CommonApp.CommonExe exe = new CommonApp.CommonExe(installedPath + "\\" + infoXML.WatchProcess[i].FilePath, infoXML.WatchProcess[i].DisplayFileName);
                     exeList.Add(exe);

@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Xml;
+using Microsoft.Win32;
 using XmlLib;
 using Xunit;
 
@@ -50,6 +53,51 @@ namespace SSM.Tests.CoreLib
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        /// <summary>
+        /// 019 SystemControl.GetExeClass: one program for each WatchProcess entry, however many
+        /// WatchServices entries the file holds. The product's key goes into a registry store of
+        /// the test's own (Mono keeps HKLM in files every program here shares).
+        /// </summary>
+        [Fact]
+        public void ExeClassGivesEveryWatchedProcess()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "smi-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "info.xml"),
+                "<ServiceManagerInfoXml>" +
+                "<WatchServices><ServiceName>MediaGateway</ServiceName><ServiceDisplayName>Media Gateway</ServiceDisplayName></WatchServices>" +
+                "<WatchProcess><FilePath>Config.exe</FilePath><DisplayFileName>Config</DisplayFileName></WatchProcess>" +
+                "<WatchProcess><FilePath>Viewer.exe</FilePath><DisplayFileName>Viewer</DisplayFileName></WatchProcess>" +
+                "</ServiceManagerInfoXml>");
+            Type handler = typeof(Registry).Assembly.GetType("Microsoft.Win32.KeyHandler");
+            FieldInfo machine = handler.GetField("machine_store", BindingFlags.Static | BindingFlags.NonPublic);
+            object shared = machine.GetValue(null);
+            Action<object> use = store =>
+            {
+                machine.SetValue(null, store);
+                foreach (string name in new[] { "key_to_handler", "dir_to_handler" })
+                    ((System.Collections.Hashtable)handler.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            };
+            use(Path.Combine(dir, "registry"));
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Fensafen\Velnelor\TSM-2100\ServiceManager\Product"))
+                {
+                    key.SetValue("ServiceXMLPath", Path.Combine(dir, "info.xml"));
+                    key.SetValue("InstalledPath", "C:\\Product");
+                }
+
+                var exes = ServiceClass.SystemControl.GetExeClass("Product");
+
+                Assert.Equal(new[] { "Config", "Viewer" }, exes.Select(e => e.GetFileName).ToArray());
+            }
+            finally
+            {
+                use(shared);
+                Directory.Delete(dir, true);
             }
         }
 
