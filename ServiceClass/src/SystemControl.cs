@@ -303,7 +303,9 @@ namespace ServiceClass
             try
             {
                 string path = "SOFTWARE\\Fensafen\\Velnelor\\TSM-2100\\ServiceManager\\" + keyName;
-                regKey = Registry.LocalMachine.OpenSubKey(path, false);
+                // The same 64-bit view GetSubKeys lists the subkeys from.
+                regKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                regKey = regKey.OpenSubKey(path, false);
                 if (regKey != null)
                 {
                     // A missing value makes GetValue return null, so ToString throws and the catch
