@@ -614,8 +614,8 @@ namespace RENSATO.SSM.ServiceManager
             {
                 if (m_lstService[i].IsShowlist)
                 {
-                    m_dataGridViewServiceStatus.Rows.Add(new object[] { m_lstService[i].GetServiceDisplayName, "Initializing", "Initializing" });
-                    m_dataGridViewServiceStatus[SERVICE_NAME, i].Tag = m_lstService[i].GetServiceName;
+                    int row = m_dataGridViewServiceStatus.Rows.Add(new object[] { m_lstService[i].GetServiceDisplayName, "Initializing", "Initializing" });
+                    m_dataGridViewServiceStatus[SERVICE_NAME, row].Tag = m_lstService[i].GetServiceName;
                 }
             }
         }
@@ -644,13 +644,27 @@ namespace RENSATO.SSM.ServiceManager
         {
             for (int i = 0; i < m_lstService.Count; i++)
             {
+                // The service's row is the one whose name cell Tag holds its service name, as in
+                // UpdateServiceStatus; a service not shown in the list has no row.
+                int row = -1;
+                for (int j = 0; j < m_dataGridViewServiceStatus.Rows.Count; j++)
+                {
+                    if (m_dataGridViewServiceStatus[SERVICE_NAME, j].Tag.ToString() == m_lstService[i].GetServiceName)
+                    {
+                        row = j;
+                    }
+                }
+                if (row == -1)
+                {
+                    continue;
+                }
                 if (m_lstService[i].GetServiceDisplayName == SystemControl.SYSTEM_MANAGER)
                 {
                     if (type == ServiceClass.SERVICE_TYPE.All || type == ServiceClass.SERVICE_TYPE.System)
                     {
-                        if (((ServiceControllerStatus)m_dataGridViewServiceStatus[SERVICE_STATUS, i].Tag) != ServiceControllerStatus.Stopped)
+                        if (((ServiceControllerStatus)m_dataGridViewServiceStatus[SERVICE_STATUS, row].Tag) != ServiceControllerStatus.Stopped)
                         {
-                            Execute("/StopService #" + m_dataGridViewServiceStatus[SERVICE_NAME, i].Tag.ToString());
+                            Execute("/StopService #" + m_dataGridViewServiceStatus[SERVICE_NAME, row].Tag.ToString());
                             m_bflagSMServiceRestart = true;
                         }
                     }
@@ -660,10 +674,10 @@ namespace RENSATO.SSM.ServiceManager
                 {
                     if (type == ServiceClass.SERVICE_TYPE.All || type == ServiceClass.SERVICE_TYPE.Media)
                     {
-                        if (((ServiceControllerStatus)m_dataGridViewServiceStatus[SERVICE_STATUS, i].Tag) != ServiceControllerStatus.Stopped)
+                        if (((ServiceControllerStatus)m_dataGridViewServiceStatus[SERVICE_STATUS, row].Tag) != ServiceControllerStatus.Stopped)
                         {
 
-                            Execute("/StopService #" + m_dataGridViewServiceStatus[SERVICE_NAME, i].Tag.ToString());
+                            Execute("/StopService #" + m_dataGridViewServiceStatus[SERVICE_NAME, row].Tag.ToString());
                             m_bflagMGServiceRestart = true;
                         }
                     }
@@ -672,10 +686,10 @@ namespace RENSATO.SSM.ServiceManager
                 {
                     if (type == ServiceClass.SERVICE_TYPE.All || type == ServiceClass.SERVICE_TYPE.Sunapi)
                     {
-                        if (((ServiceControllerStatus)m_dataGridViewServiceStatus[SERVICE_STATUS, i].Tag) != ServiceControllerStatus.Stopped)
+                        if (((ServiceControllerStatus)m_dataGridViewServiceStatus[SERVICE_STATUS, row].Tag) != ServiceControllerStatus.Stopped)
                         {
 
-                            Execute("/StopService #" + m_dataGridViewServiceStatus[SERVICE_NAME, i].Tag.ToString());
+                            Execute("/StopService #" + m_dataGridViewServiceStatus[SERVICE_NAME, row].Tag.ToString());
                             m_bflagSunapiServerRestart = true;
                         }
                     }

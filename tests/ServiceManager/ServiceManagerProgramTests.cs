@@ -94,6 +94,34 @@ namespace SSM.Tests.ServiceManagerProgram
         }
 
         [Fact]
+        public void NetworkChangeRestartsTheRunningServiceOfItsRowWhenAHiddenServiceComesFirst()
+        {
+            SM sm = Open();
+            try
+            {
+                // a service kept out of the list (019 CommonService.SetOption(false, ...)) ahead of the shown ones
+                Type common = typeof(ServiceClass.BaseServiceClass).Assembly.GetType("ServiceClass.CommonApp.CommonService");
+                object hidden = Activator.CreateInstance(common, "Hidden", "Hidden", "Hidden.exe", "");
+                common.GetMethod("SetOption").Invoke(hidden, new object[] { false, 0 });
+                UI.Field<System.Collections.Generic.List<ServiceClass.BaseServiceClass>>(sm, "m_lstService").Insert(0, (ServiceClass.BaseServiceClass)hidden);
+                DataGridView grid = Grid(sm);
+                UI.Call(grid, "OnCellClick", new DataGridViewCellEventArgs(2, 1));
+                Assert.True(UI.Pump(() => Column(sm, 1)[1] == "Running", 8000));
+
+                // what Apply of an edited Media Gateway view calls
+                int mark = m_fx.Mark();
+                UI.Call(sm, "ChangeSetting", ServiceClass.SERVICE_TYPE.Media);
+                Assert.True(WaitFor(mark, "/StopService #SSM MediaServerService"));
+                Assert.True(WaitFor(mark, "/StartService #SSM MediaServerService"));
+
+                Assert.True(UI.Pump(() => Column(sm, 1)[1] == "Running", 8000));
+                UI.Call(grid, "OnCellClick", new DataGridViewCellEventArgs(2, 1));
+                Assert.True(UI.Pump(() => Column(sm, 1)[1] == "Stopped", 8000));
+            }
+            finally { Exit(sm); }
+        }
+
+        [Fact]
         public void NetworkSettingsShowsTheSetupViewsAndApplySendsTheEditedOnes()
         {
             SM sm = Open();
